@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using CyteVel.ViewModels;
+using CyteVel.ViewModels.CustomControls.AugmentationControl;
+using TalmeVo.Localization;
+using TalmeVo.API.Util;
+using static TalmeVo.Localization.LocalizationManager;
+
+namespace CyteVel.Views.TrainWizard
+{
+    /// <summary>
+    /// AugmentationView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class AugmentationView : UserControl
+    {
+        public static readonly DependencyProperty ParentDataContextProperty =
+            DependencyProperty.Register("ParentDataContext", typeof(object), typeof(AugmentationView), new PropertyMetadata(null));
+
+        public object ParentDataContext
+        {
+            get { return (object)GetValue(ParentDataContextProperty); }
+            set { SetValue(ParentDataContextProperty, value); }
+        }
+        public AugmentationView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Windows;
+
+namespace CyteVel.Dialogs.Views.MoreMenu
+{
+    /// <summary>
+    /// Interaction logic for ImageSetByNameDialogView.xaml
+    /// </summary>
+    public partial class ImageSetByNameDialogView : System.Windows.Controls.UserControl
+    {
+        public ImageSetByNameDialogView()
+        {
+            InitializeComponent();
+        }
+
+        private void UserControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            bool newValue = (bool)e.NewValue;
+            if (newValue) // Visible
+            {
+                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(() =>
+                {
+                    this.RadioBtn_Train.Focus();
+                }));
+            }
+        }
+    }
+}

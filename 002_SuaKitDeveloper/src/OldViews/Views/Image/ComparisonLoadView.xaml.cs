@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using DalmeDor.Model.ProjectData;
+using CyteVel.ViewModels.Image;
+
+
+namespace CyteVel.Dialogs.Views.Image
+{
+    /// <summary>
+    /// ComparisonLoadView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ComparisonLoadView : UserControl
+    {
+        #region Constructor
+        public ComparisonLoadView()
+        {
+            InitializeComponent();
+        }
+        #endregion
+    }
+}

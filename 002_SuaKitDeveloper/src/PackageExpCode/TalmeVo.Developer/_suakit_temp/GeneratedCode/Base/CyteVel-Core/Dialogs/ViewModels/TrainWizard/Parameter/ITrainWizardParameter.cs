@@ -1,0 +1,7 @@
+namespace CyteVel.ViewModels.TrainWizard.Parameter
+{
+    public interface ITrainWizardParameter
+    {
+        void Init();
+    }
+}

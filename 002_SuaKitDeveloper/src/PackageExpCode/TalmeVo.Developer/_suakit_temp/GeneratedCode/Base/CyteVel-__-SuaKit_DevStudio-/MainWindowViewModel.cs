@@ -1,0 +1,13 @@
+using GalaSoft.MvvmLight;
+using TalmeVo.Localization.Localization.Language;
+
+namespace CyteVel.DrawingTool
+{
+    public enum ActionType
+    {
+       Select,
+       Panning,
+       LookResult,
+       Draw,
+    }
+}

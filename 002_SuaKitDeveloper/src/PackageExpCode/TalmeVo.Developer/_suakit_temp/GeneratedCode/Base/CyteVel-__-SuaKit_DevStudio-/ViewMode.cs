@@ -1,0 +1,12 @@
+namespace CyteVel
+{
+    public enum ViewMode
+    {
+        Project,
+        Resize,
+        Report,
+        VisualLabeler,
+        FeatureVisualizer,
+        ModelCenter,
+    }
+}

@@ -1,0 +1,12 @@
+using CyteVel.ViewModels;
+
+namespace CyteVel.CoreService.Base.Classification
+{
+    class ClassificationEvaluateService
+    {
+        public ClassificationEvaluateService()
+        {
+
+        }
+    }
+}

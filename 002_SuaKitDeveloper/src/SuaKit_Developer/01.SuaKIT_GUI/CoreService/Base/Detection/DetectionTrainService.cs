@@ -1,0 +1,10 @@
+namespace CyteVel.CoreService.Base.Detection
+{
+    class DetectionTrainService
+    {
+        public DetectionTrainService()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CyteVel.CoreService.Base.Segmentation
+{
+    class SegmentationEvaluateService
+    {
+        public SegmentationEvaluateService()
+        {
+
+        }
+    }
+}

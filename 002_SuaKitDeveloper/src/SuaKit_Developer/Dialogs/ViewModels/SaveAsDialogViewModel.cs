@@ -1,0 +1,7 @@
+namespace CyteVel.Dialogs.ViewModels
+{
+    class SaveAsDialogViewModel
+    {
+        public SaveAsDialogViewModel() { }
+    }
+}

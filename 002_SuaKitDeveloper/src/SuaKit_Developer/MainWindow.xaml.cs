@@ -1,0 +1,50 @@
+using TalmeVo;
+using CyteVel.Properties;
+using SuaKitLocalization;
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Win32;
+using DalmeDor.Utility;
+
+namespace CyteVel
+{
+    public partial class MainWindow
+    {
+        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
+        private static extern bool SetDllDirectory(string pathName);
+
+        public MainWindow()
+        {
+            var value = Registry.GetValue(
+                        @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\nvlddmkm", "DCHUVen", null);
+
+            if (value == null)
+            {
+                const string cudaDirectoryName = "NVSMI";
+                var programFilesDirectoryName = Environment.GetEnvironmentVariable("ProgramFiles");
+                var dllFilePath = programFilesDirectoryName + @"\NVIDIA Corporation\" + cudaDirectoryName;
+                if (!SetDllDirectory(dllFilePath))
+                {
+                    var errorCode = Marshal.GetLastWin32Error();
+
+                    throw new Exception("failed to set dll directory");
+                }
+            }
+
+            InitializeComponent();
+        }
+
+        private void OverView_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void TabView_Loaded(object sender, RoutedEventArgs e)
+        {
+            var style = new Style();
+            style.Setters.Add(new Setter(VisibilityProperty, Visibility.Collapsed));
+            TabView.ItemContainerStyle = style;
+        }
+    }
+}

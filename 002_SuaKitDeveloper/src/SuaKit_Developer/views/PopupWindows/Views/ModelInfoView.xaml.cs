@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using MahApps.Metro.Controls;
+
+namespace CyteVel.Views.PopupWindows.Views
+{
+    /// <summary>
+    /// ModelInfoView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ModelInfoView : MetroWindow
+    {
+        public ModelInfoView()
+        {
+            InitializeComponent();
+        }
+    }
+}

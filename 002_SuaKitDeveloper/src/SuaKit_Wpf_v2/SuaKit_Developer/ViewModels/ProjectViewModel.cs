@@ -1,0 +1,586 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+using OpenCvSharp;
+using Newtonsoft.Json;
+using MahApps.Metro.Controls.Dialogs;
+using Microsoft.WindowsAPICodePack.Dialogs;
+
+using SuaKit.API;
+using CyteVel.Enums;
+using CyteVel.Views;
+using CyteVel.Models;
+using CyteVel.Dialogs;
+using CyteVel.Helpers;
+using CyteVel.Dispatcher;
+using CyteVel.Dialogs.Views;
+using CyteVel.Dialogs.ViewModels;
+using CyteVel.ViewModels.Base;
+using Logger = DalmeDor.Utility.Logger;
+using PelvoNia.ExceptionService;
+using PelvoNia.DataBase.Migration;
+using SuaKitLocalization = TalmeVo.Localization;
+using CyteVelIslandModel = DalmeDor.Model.GUI.IslandModel;
+using DalmeDor.Platform.Error;
+using DalmeDor.Model.Core;
+using DalmeDor.Model.ProjectData;
+using DalmeDor.Platform.FileSystem;
+using PelvoNia.DataBase;
+using SuaKITProjectMigrator = PelvoNia.ProjectService.ProjectLoader;
+
+namespace CyteVel.ViewModels
+{
+    public partial class ProjectViewModel : BaseViewModel
+    {
+        #region NewProject
+
+        public void NewProject()
+        {
+            if (ProjectProcess)
+                return;
+
+            if (AvailableGPUList.Where(m => m.IsActivation).ToList().Count == 0 &&
+                 TechniqueSetting.Instance.UseGPU == true)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode548);
+                return;
+            }
+
+            if (AvailableGPUList.Count == 0)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2048);
+                ProjectProcess = false;
+                return;
+            }
+
+            if (AvailableGPUList.Count > 0 && AvailableGPUList[0].GPUName.Contains("Failed to initialize"))
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2048);
+                ProjectProcess = false;
+                return;
+            }
+            if (TechniqueSetting.Instance.UseGPU == true && ConditionSetting.Instance.MinimumCapacityGPUList.FirstOrDefault(element => element.TargetGPU == AvailableGPUList[0] && element.ModelCapaIndex == 1) == null)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode813);
+                return;
+            }
+
+            if (AvailableGPUList.Sum(m => m.SelectedGPUData.GpuDeviceInfo.TotalGpuMemory) < 512d)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode548);
+                return;
+            }
+
+            OpenNewTabTrigger();
+
+            if (TechniqueSetting.Instance.UseGPU == true && ConditionSetting.Instance.MinimumCapacityGPUList.FirstOrDefault(element => element.TargetGPU == AvailableGPUList[0] && element.ModelCapaIndex == 1) == null)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode813);
+                return;
+            }
+        }
+        #endregion
+
+        #region Open Project
+
+
+        public void OpenProject()
+        {
+            var target = DialogHelper.Instance.OpenProject();
+        }
+
+        private async void LoadProjectData(string projectPath)
+        {
+            ErrorBox errorBox = ProjectDatabaseMigrator.PreCheck();
+            if (errorBox.DialogCode != -1)
+            {
+                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String819"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
+                return;
+            }
+
+            ProjectProcess = false;
+
+            var projectData = new PelvoNia.ProjectService.ProjectManager.ProjectData(projectPath);
+
+            string target = Utility.DecoderPath(projectPath);
+            string[] tempArr = target.Split('*');
+
+            if (projectData.ErrorDialogCode == ErrorDialogCode.DialogCode663)
+            {
+                MessageBoxResult quesResult = DialogHelper.Instance.ConfirmProjectMigration(tempArr[tempArr.Length - 1], Path.GetDirectoryName(target));
+                if (quesResult == MessageBoxResult.Yes)
+                {
+                    string path = string.Empty;
+                    string name = string.Empty;
+                    bool? open = null;
+                    string memo = string.Empty;
+
+                    Nullable<bool> result = DialogHelper.Instance.ShowProjectMigrationDialog(tempArr[tempArr.Length - 1], Path.GetDirectoryName(target), out path, out name, out open, out memo);
+                    if (result != null)
+                    {
+                        if (result == true)
+                        {
+                            string sourcePath = target.Split(new[] { "sua" }, StringSplitOptions.None)[0].Replace(@"\", "/");
+
+                            ProjectUnitViewModel tempSaveAs = new ProjectUnitViewModel();
+                            tempSaveAs.Save(path, name, memo);
+
+                            bool successCopy = await Task.Run(() => Utility.CopyProject(sourcePath, (path + "/" + name)));
+                            if (successCopy)
+                            {
+                                tempSaveAs.Copy(path, name, memo);
+                                LoadProjectData(path + "\\" + name + "\\" + name + ".sua");
+                            }
+                        }
+                    }
+                }
+                return;
+            }
+
+            if (projectData.IsDataValid == null)
+            {
+                await PelvoNia.ProjectService.ProjectManager.CreateDataIntegrityFileAsync(projectData);
+                projectData.IsDataValid = true;
+            }
+            else
+            {
+                if (projectData.IsDataValid == false)
+                {
+                    PelvoNia.ProjectService.IProjectIntegrityService service = PelvoNia.ServiceFactory.GetService<PelvoNia.ProjectService.IProjectIntegrityService>(PelvoNia.ProjectService.IProjectIntegrityService.InstanceName);
+                    PelvoNia.ProjectService.InvalidIntegrityModel tempResultMig = await service.ProjectInvalidCheckTask(projectData);
+                    if (tempResultMig.CheckSum)
+                    {
+                        bool? quesResult = DialogHelper.Instance.ShowOkCancelDialog((int)ErrorDialogCode.DialogCode2049);
+                        if(quesResult != true)
+                        {
+                            return;
+                        }
+                        else
+                        {
+                            ProjectProcess = true;
+                            ProcessMessage = $"Migration {projectData.ProjectInfo.ProjectName}....";
+                        }
+
+                        string path = string.Empty;
+                        string name = string.Empty;
+                        bool? open = null;
+                        string memo = string.Empty;
+
+                        var dResult = DialogHelper.Instance.ShowProjectMigrationDialog(projectData.ProjectInfo.ProjectName, projectData.ProjectInfo.ProjectPath, out path, out name, out open, out memo);
+                        if (dResult != null)
+                        {
+                            if (dResult == true)
+                            {
+                                projectData.ProjectInfo.ProjectPath = path + @"\" + name;
+                                projectData.ProjectInfo.ProjectName = name;
+                                projectData.ProjectInfo.Memo = memo;
+
+                                projectData.UpdateProjectPath(projectData.ProjectInfo.ProjectPath);
+                                projectData.UpdateProjectName(projectData.ProjectInfo.ProjectName);
+                                projectData.UpdateMemo(projectData.ProjectInfo.Memo);
+                                service.ProjectJsonFilePathModify(projectData);
+                            }
+                        }
+
+                        PelvoNia.ProjectService.InvalidIntegrityModel invalidResultMig = await service.ProjectInvalidCheckTask(projectData);
+                        if (invalidResultMig.IsValidationCheck)
+                        {
+                            if (invalidResultMig.InvalidModels.Count != 0)
+                            {
+                                IntegrityErrorDialogView dialog = new IntegrityErrorDialogView();
+                                dialog.Owner = Application.Current.MainWindow;
+                                IntegrityErrorDialogViewModel vm = new IntegrityErrorDialogViewModel(
+                                    projectData.ProjectInfo,
+                                    projectData.ImageModels,
+                                    projectData.TrainModelList,
+                                    invalidResultMig.InvalidImages,
+                                    invalidResultMig.InvalidModels);
+
+                                dialog.DataContext = vm;
+                                dialog.ShowDialog();
+                                if (dialog.DialogResult == false)
+                                {
+                                    return;
+                                }
+                                else
+                                {
+                                    projectData.ImageModels = new List<ImageModel>(vm.OriginalImages);
+                                    projectData.TrainModelList = new ObservableCollection<TrainDataModel>(vm.OriginalModels);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
+                            ProjectProcess = false;
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
+                        ProjectProcess = false;
+                        return;
+                    }
+                }
+            }
+
+            if (projectData.IsValidImagesDirectory == false)
+            {
+                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String819"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{(int)projectData.ErrorDialogCode}")));
+                return;
+            }
+
+            try
+            {
+                if (HistoryService.Instance.CheckData(projectData.ProjectInfo))
+                {
+                    HistoryService.Instance.UpdateData(projectData.ProjectInfo);
+                }
+                else
+                {
+                    HistoryService.Instance.InsertProjectData(projectData.ProjectInfo);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"Failed to update history data: message={ex.Message}");
+            }
+            ProjectProcess = true;
+            ProcessMessage = $"Loading {projectData.ProjectInfo.ProjectName}....";
+
+            ProjectContentModel model = new ProjectContentModel();
+            ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
+            model.ProjectInfo = projectData.ProjectInfo;
+            viewModel.ImageList = new List<ImageModel>(projectData.ImageModels);
+            viewModel.ClassInfo = projectData.ClassModel;
+            viewModel.TagInfo = projectData.TagInfoModel;
+            viewModel.VisualLabelerTrainList = projectData.VisualLabelerData;
+            viewModel.FeatureVisualizerTrainList = projectData.FeatureVisualizerData;
+            viewModel.WizardAugDataModel = projectData.AugDataModel;
+            viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
+            viewModel.CurrentImages.Source = viewModel.ImageList;
+            viewModel.ModelList = new ObservableCollection<TrainDataModel>(projectData.TrainModelList);
+            viewModel.InitService(model.ProjectInfo, true);
+
+            if (model.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
+            {
+                OneClassLearningView view = new OneClassLearningView();
+                view.DataContext = viewModel;
+                model.ViewModel = viewModel;
+                model.View = view;
+            }
+            else
+            {
+                ProjectUnitView view = new ProjectUnitView();
+                view.DataContext = viewModel;
+
+                model.ViewModel = viewModel;
+                model.View = view;
+
+            }
+            ProjectList.Add(model);
+            SelectedProject = model;
+            Home.IsEnableSession = false;
+
+            DeleteHighResolutionDirectory(viewModel);
+
+            bool isDetection = model.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
+            int classCount = viewModel.ClassInfo.ClassList.Count;
+            bool isMaxImageDialogOn = InvalidMaxImageWithClassCount(isDetection, classCount, viewModel.ImageList);
+            if (isMaxImageDialogOn)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2254);
+            }
+        }
+        #endregion
+
+        #region Project Save
+        public void Save()
+        {
+            if (SelectedProject == null)
+                return;
+
+            var projectViewModel = SelectedProject.ViewModel as ProjectUnitViewModel;
+            projectViewModel.Save();
+        }
+
+        public void SaveAs()
+        {
+            if (SelectedProject == null)
+                return;
+
+            var tempFirst = (SelectedProject as ProjectContentModel);
+            var projectViewModel = SelectedProject.ViewModel as ProjectUnitViewModel;
+            string defaultProjectName = $@"{tempFirst.Name}-{DateTime.Now.ToString().Replace(":", "")}".Replace("-", "");
+            string defaultPath = tempFirst.ProjectPath;
+            string defaultProjectMemo = tempFirst.Memo;
+
+            tempFirst = null;
+
+            string path = string.Empty;
+            string name = string.Empty;
+            bool? open = null;
+            string memo = string.Empty;
+
+            var result = DialogHelper.Instance.ShowProjectSaveAsDialog(defaultProjectName, defaultPath, out path, out name, out open, out memo);
+            if (result != null)
+            {
+                if (result == true)
+                {
+                    string sourcePath = (SelectedProject.ProjectPath + @"/" + SelectedProject.Name + ".sua").Split(new[] { "sua" }, StringSplitOptions.None)[0];
+
+                    ProjectUnitViewModel tempSaveAs = new ProjectUnitViewModel();
+                    tempSaveAs.Save(path, name, memo);
+
+                    Task.Factory.StartNew(() => Utility.CopyProject(sourcePath, (path + "\\" + name) + "\\"))
+                        .ContinueWith(task =>
+                        {
+                            if (task.Result)
+                            {
+                                ErrorBox errorBox = ProjectDatabaseMigrator.Migration((path + "\\" + name + "\\" + name + ".sua"));
+                                if (errorBox.DialogCode != -1)
+                                {
+                                    switch (errorBox.DialogCode)
+                                    {
+                                        case (int)ErrorDialogCode.DialogCode663:
+                                            DialogHelper.Instance.ShowWarning(errorBox.DialogCode);
+                                            break;
+                                        case (int)ErrorDialogCode.DialogCode2252:
+                                            DialogHelper.Instance.ShowWarning(errorBox.DialogCode);
+                                            break;
+                                        default:
+                                            DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String820"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
+                                            break;
+                                    }
+                                    return;
+                                }
+
+                                Application.Current.Dispatcher.Invoke(() => tempSaveAs.Copy(path, name, memo));
+                                Application.Current.Dispatcher.Invoke(() => LoadProjectData(path + "\\" + name + "\\" + name + ".sua"));
+                            }
+                        });
+                }
+            }
+        }
+
+        #endregion
+
+        #region Project Migrator
+        public async void ProjectMigration(object sender)
+        {
+            string projectDataInfoPath = (string)sender;
+            string projectPath = projectDataInfoPath.Split(new[] { "inf" }, StringSplitOptions.None)[0];
+            var projectUnitViewModel = new ProjectUnitViewModel();
+
+            bool? flag = DialogHelper.Instance.ShowOkCancelDialog((int)ErrorDialogCode.DialogCode2049);
+            if (flag == null)
+            {
+                return;
+            }
+            if (!(bool)flag)
+            {
+                CloseNewTapTrigger();
+                
+                return;
+            }
+
+            ErrorBox errorBox = ProjectDatabaseMigrator.MigrationToMapFile(projectDataInfoPath);
+            if (errorBox.DialogCode != -1)
+            {
+                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String820"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
+                return;
+            }
+
+            ProjectProcess = true;
+            ProcessMessage = $"Migration {projectDataInfoPath.Split(new[] { "inf" }, StringSplitOptions.None)[0].Split(new[] { @"\" }, StringSplitOptions.None).LastOrDefault()}....";
+
+            var oldProjectData = new SuaKITProjectMigrator.OldProjectManager(projectDataInfoPath);
+
+            errorBox = ProjectDatabaseMigrator.Migration(oldProjectData.NewMapFilePath);
+            if (errorBox.DialogCode != -1)
+            {
+                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String820"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
+                return;
+            }
+
+            DirectoryInfo tempSavePath = new DirectoryInfo(projectPath + $"..{@"\MigrationTemp"}");
+            if (!tempSavePath.Exists)
+                tempSavePath.Create();
+            else
+            {
+                tempSavePath.Delete(true);
+                tempSavePath.Create();
+            }
+
+            string newPath = string.Empty, newName = string.Empty, newMemo = string.Empty;
+            bool? newOpen = null;
+
+            Nullable<bool> result = DialogHelper.Instance.ShowProjectMigrationDialog(oldProjectData.ProjectName, tempSavePath.FullName, out newPath, out newName, out newOpen, out newMemo);
+
+            if (result == null)
+                return;
+
+            var projectData = oldProjectData.LoadProjectData();
+            projectUnitViewModel.InitProjectMigratorModelList(projectData);
+
+            if (projectData.IsDataValid == true)
+            {
+                if (result == true)
+                {
+                    projectUnitViewModel.RePathInfo(tempSavePath.FullName + @"\" + newName, tempSavePath.FullName + @"\" + newName + @"\" + newName + ".sua", newPath + @"\" + newName + @"\" + newName + ".sua");
+                    await Task.Run(() => projectUnitViewModel.MigrationSave(newPath, newName, newMemo));
+                    projectUnitViewModel.CurrentImages = new System.Windows.Data.CollectionViewSource();
+                    projectUnitViewModel.CurrentImages.Source = projectUnitViewModel.ImageList;
+                    projectUnitViewModel.InitService(projectUnitViewModel.ProjectInfo, true);
+                    ProjectContentModel model = new ProjectContentModel();
+                    model.ProjectInfo = projectUnitViewModel.ProjectInfo;
+                    ProjectUnitView view = new ProjectUnitView();
+                    view.DataContext = projectUnitViewModel;
+                    model.ViewModel = projectUnitViewModel;
+                    model.View = view;
+                    projectUnitViewModel.Save();
+                    view = null;
+                    projectUnitViewModel = null;
+                    model = null;
+                }
+            }
+            else
+            {
+                if (projectData.IsDataValid == false)
+                {
+                    PelvoNia.ProjectService.IProjectIntegrityService service = PelvoNia.ServiceFactory.GetService<PelvoNia.ProjectService.IProjectIntegrityService>(PelvoNia.ProjectService.IProjectIntegrityService.InstanceName);
+                    var invalidResultMig = await service.ProjectInvalidCheckTask(projectData);
+                    if (invalidResultMig.IsValidationCheck)
+                    {
+                        if (invalidResultMig.InvalidModels.Count != 0)
+                        {
+                            IntegrityErrorDialogView dialog = new IntegrityErrorDialogView();
+                            dialog.Owner = Application.Current.MainWindow;
+                            IntegrityErrorDialogViewModel vm = new IntegrityErrorDialogViewModel(
+                                projectUnitViewModel.ProjectInfo,
+                                projectUnitViewModel.ImageList,
+                                projectUnitViewModel.ModelList,
+                                invalidResultMig.InvalidImages,
+                                invalidResultMig.InvalidModels);
+
+                            dialog.DataContext = vm;
+                            dialog.ShowDialog();
+                            if (dialog.DialogResult == false)
+                            {
+                                return;
+                            }
+                            else
+                            {
+                                projectUnitViewModel.ImageList = new List<ImageModel>(vm.OriginalImages);
+                                projectUnitViewModel.ModelList = new ObservableCollection<TrainDataModel>(vm.OriginalModels);
+                            }
+                        }
+
+                        projectUnitViewModel.RePathInfo(tempSavePath.FullName + @"\" + newName, tempSavePath.FullName + @"\" + newName + @"\" + newName + ".sua", newPath + @"\" + newName + @"\" + newName + ".sua");
+                        await Task.Run(() => projectUnitViewModel.MigrationSave(newPath, newName, newMemo));
+
+                        projectUnitViewModel.CurrentImages = new System.Windows.Data.CollectionViewSource();
+                        projectUnitViewModel.CurrentImages.Source = projectUnitViewModel.ImageList;
+                        projectUnitViewModel.InitService(projectUnitViewModel.ProjectInfo, true);
+                        ProjectContentModel model = new ProjectContentModel();
+                        model.ProjectInfo = projectUnitViewModel.ProjectInfo;
+                        ProjectUnitView view = new ProjectUnitView();
+                        view.DataContext = projectUnitViewModel;
+                        model.ViewModel = projectUnitViewModel;
+                        model.View = view;
+                        ProjectList.Add(model);
+                        SelectedProject = ProjectList[ProjectList.Count - 1];
+                        projectUnitViewModel.Save();
+                        try
+                        {
+                            if (HistoryService.Instance.CheckData(projectUnitViewModel.ProjectInfo))
+                            {
+                                HistoryService.Instance.UpdateData(projectUnitViewModel.ProjectInfo);
+                            }
+                            else
+                            {
+                                HistoryService.Instance.InsertProjectData(projectUnitViewModel.ProjectInfo);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error($"Failed to update history: message={ex.Message}");
+                        }
+
+                        bool isDetectionMig = projectUnitViewModel.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
+                        int classCountMig = projectUnitViewModel.ClassInfo.ClassList.Count;
+                        bool isMaxImageDialogOnMig = InvalidMaxImageWithClassCount(isDetectionMig, classCountMig, projectUnitViewModel.ImageList);
+                        if (isMaxImageDialogOnMig)
+                        {
+                            DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2254);
+                        }
+
+                        view = null;
+                        projectUnitViewModel = null;
+                        model = null;
+
+                        return;
+                    }
+                    else
+                    {
+                        DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
+                        return;
+                    }
+                }
+            }
+
+            ProjectContentModel model2 = new ProjectContentModel();
+            ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
+            model2.ProjectInfo = projectData.ProjectInfo;
+            viewModel.ImageList = new List<ImageModel>(projectData.ImageModels);
+            viewModel.ClassInfo = projectData.ClassModel;
+            viewModel.TagInfo = projectData.TagInfoModel;
+            viewModel.VisualLabelerTrainList = projectData.VisualLabelerData;
+            viewModel.FeatureVisualizerTrainList = projectData.FeatureVisualizerData;
+            viewModel.WizardAugDataModel = projectData.AugDataModel;
+            viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
+            viewModel.CurrentImages.Source = viewModel.ImageList;
+            viewModel.ModelList = new ObservableCollection<TrainDataModel>(projectData.TrainModelList);
+            viewModel.InitService(model2.ProjectInfo, true);
+
+            model2.ViewModel = viewModel;
+            model2.View = new ProjectUnitView { DataContext = viewModel };
+            ProjectList.Add(model2);
+            SelectedProject = ProjectList[ProjectList.Count - 1];
+            viewModel.Save();
+
+            try
+            {
+                if (HistoryService.Instance.CheckData(viewModel.ProjectInfo))
+                {
+                    HistoryService.Instance.UpdateData(viewModel.ProjectInfo);
+                }
+                else
+                {
+                    HistoryService.Instance.InsertProjectData(viewModel.ProjectInfo);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"Failed to update history: message={ex.Message}");
+            }
+
+            bool isDetection = model2.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
+            int classCount = viewModel.ClassInfo.ClassList.Count;
+            bool isMaxImageDialogOn = InvalidMaxImageWithClassCount(isDetection, classCount, viewModel.ImageList);
+            if (isMaxImageDialogOn)
+            {
+                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2254);
+            }
+        }
+        #endregion
+    }
+}

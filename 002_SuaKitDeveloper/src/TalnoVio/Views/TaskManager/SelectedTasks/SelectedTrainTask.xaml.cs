@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CyteVel.Views.TaskManager.SelectedTasks
+{
+    /// <summary>
+    /// SelectedTrainTask.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class SelectedTrainTask : UserControl
+    {
+        public object ParentDataContext
+        {
+            get { return (object)GetValue(ParentDataContextProperty); }
+            set { SetValue(ParentDataContextProperty, value); }
+        }
+        public static readonly DependencyProperty ParentDataContextProperty =
+            DependencyProperty.Register("ParentDataContext", typeof(object), typeof(SelectedTrainTask));
+
+        public SelectedTrainTask()
+        {
+            InitializeComponent();
+        }
+
+        private void LbLogs_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            lbLogs.ScrollToEnd();
+        }
+    }
+}

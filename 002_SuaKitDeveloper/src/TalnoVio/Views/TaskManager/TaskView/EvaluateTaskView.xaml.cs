@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace CyteVel.Views.TaskManager.TaskView
+{
+    /// <summary>
+    /// EvaluateTaskView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class EvaluateTaskView : UserControl
+    {
+        public EvaluateTaskView()
+        {
+            InitializeComponent();
+        }
+    }
+}

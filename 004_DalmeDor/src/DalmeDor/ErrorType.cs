@@ -1,0 +1,8 @@
+namespace DalmeDor
+{
+    public enum ErrorType
+    {
+        NONE,
+        GPU_FAIL
+    }
+}

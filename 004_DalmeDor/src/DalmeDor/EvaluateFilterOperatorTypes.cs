@@ -1,0 +1,8 @@
+namespace DalmeDor
+{
+    public enum EvaluateFilterOperatorTypes
+    {
+        AND,
+        OR
+    }
+}

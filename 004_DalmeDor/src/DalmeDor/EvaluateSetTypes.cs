@@ -1,0 +1,10 @@
+namespace DalmeDor
+{
+    public enum EvaluateSetTypes
+    {
+        ALL,
+        Train,
+        Test,
+        TrainWithValidation
+    }
+}

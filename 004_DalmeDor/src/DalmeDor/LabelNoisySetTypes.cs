@@ -1,0 +1,10 @@
+namespace DalmeDor
+{
+    public enum LabelNoisySetTypes
+    {
+        None,
+        All,
+        TrainVal,
+        Test
+    }
+}

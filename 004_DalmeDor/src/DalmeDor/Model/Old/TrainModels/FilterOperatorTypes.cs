@@ -1,0 +1,8 @@
+namespace DalmeDor.Model.OldData.TrainModels
+{
+    public enum FilterOperatorTypes
+    {
+        AND,
+        OR
+    }
+}

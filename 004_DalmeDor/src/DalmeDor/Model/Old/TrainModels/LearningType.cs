@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace DalmeDor.Model.OldData.TrainModels
+{
+    public enum LearningType
+    {
+        Beginning,
+
+        Continuous
+    }
+}

@@ -1,0 +1,10 @@
+namespace DalmeDor.Model.OldData.TrainModels
+{
+    public enum ModelType
+    {
+        Dolphin,
+        Dragon,
+        Sensitive,
+        Contextual
+    }
+}

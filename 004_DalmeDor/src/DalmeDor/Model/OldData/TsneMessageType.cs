@@ -1,0 +1,8 @@
+namespace DalmeDor.Model.OldData
+{
+    public enum TsneMessageType
+    {
+        TrainCompleted,
+        MapImageReceived,
+    }
+}

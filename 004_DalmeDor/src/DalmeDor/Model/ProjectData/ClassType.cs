@@ -1,0 +1,8 @@
+namespace DalmeDor.Model.ProjectData
+{
+    public enum ClassType
+    {
+        Normal,
+        Unlabeled
+    }
+}

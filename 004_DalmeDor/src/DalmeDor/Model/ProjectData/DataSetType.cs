@@ -1,0 +1,7 @@
+namespace DalmeDor.Model.ProjectData
+{
+    public enum DataSetType
+    {
+        TrainVal, Test, All
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace DalmeDor.Model.ProjectData
+{
+    public enum ImageInputType
+    {
+        Single,
+        Comparison,
+        Multi
+    }
+}

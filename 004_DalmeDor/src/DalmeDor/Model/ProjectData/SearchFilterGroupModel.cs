@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace DalmeDor.Model.ProjectData
+{
+    public class SearchFilterGroupModel
+    {
+        public List<SearchFilterModel> AndItems { get; set; } = new List<SearchFilterModel>();
+    }
+
+}

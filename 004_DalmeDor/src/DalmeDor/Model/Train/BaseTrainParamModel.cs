@@ -1,0 +1,10 @@
+namespace DalmeDor.Model.Train
+{
+    using GalaSoft.MvvmLight;
+    using System;
+
+    public abstract class BaseTrainParamModel : ObservableObject, ICloneable
+    {
+        public abstract object Clone();
+    }
+}

@@ -1,0 +1,9 @@
+namespace DalmeDor
+{
+    public enum NetworkSizeModes
+    {
+        None,
+        NetworkSize,
+        PatchSize
+    }
+}

@@ -1,0 +1,8 @@
+namespace DalmeDor
+{
+    public enum PopupType
+    {
+        Mask,
+        Result
+    }
+}

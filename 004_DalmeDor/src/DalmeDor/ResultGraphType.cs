@@ -1,0 +1,8 @@
+namespace DalmeDor
+{
+    public enum ResultGraphType
+    {
+        Uncertainty,
+        Probability
+    }
+}

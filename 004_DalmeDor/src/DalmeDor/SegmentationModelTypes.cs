@@ -1,0 +1,10 @@
+using TalmeVo.Localization;
+
+namespace DalmeDor
+{
+    public enum SegmentationModelTypes
+    {
+        Sensitive,
+        Contextual,
+    }
+}

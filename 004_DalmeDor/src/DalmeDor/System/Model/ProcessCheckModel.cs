@@ -1,0 +1,6 @@
+namespace DalmeDor.Model
+{
+	public class ProcessCheckModel
+	{
+	}
+}

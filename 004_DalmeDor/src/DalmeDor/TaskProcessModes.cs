@@ -1,0 +1,8 @@
+namespace DalmeDor
+{
+    public enum TaskProcessModes
+    {
+        Processing,
+        Done
+    }
+}

@@ -1,0 +1,14 @@
+using TalmeVo.Localization;
+
+namespace DalmeDor
+{
+    public enum TaskProcessStates
+    {
+        Waiting,
+        Ready,
+        Running,
+        Stopping,
+        Done,
+        Fail
+    }
+}

@@ -1,0 +1,10 @@
+namespace DalmeDor
+{
+    public enum TaskProcessingTypes
+    {
+        Train,
+        Evaluate,
+        TrainAndAfterEvaluate,
+        LabelNoiseDetection,
+    }
+}

@@ -1,0 +1,11 @@
+namespace DalmeDor
+{
+    public enum TrainModelCapacities
+    {
+        Small,
+        Normal,
+        Large,
+        ExtraLarge,
+        Advanced,
+    }
+}

@@ -1,0 +1,8 @@
+namespace DalmeDor.Message
+{
+    public enum MenuType
+    {
+        CopyProject,
+        SaveAll,
+    }
+}

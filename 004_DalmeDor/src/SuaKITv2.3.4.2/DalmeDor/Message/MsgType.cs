@@ -1,0 +1,9 @@
+namespace DalmeDor.Message
+{
+    public enum MsgType
+    {
+        View,
+        Language,
+        Load
+    }
+}

@@ -1,0 +1,80 @@
+namespace TalmeVo {
+
+using System;
+using System.Runtime.InteropServices;
+
+public class Message : IDisposable {
+  private HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  internal Message(IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  internal static HandleRef getCPtr(Message obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~Message() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          SuaKIT234PINVOKE.delete_Message(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+      GC.SuppressFinalize(this);
+    }
+  }
+
+  public enum MessageType {
+    MSG_UNKNOWN = 0,
+    MSG_GENERAL = 1,
+    MSG_TRAIN_VALIDATIONLOSS = 2,
+    MSG_TRAIN_MODELSAVE = 3,
+    MSG_ERR = 4
+  }
+
+  public Message() : this(SuaKIT234PINVOKE.new_Message__SWIG_0(), true) {
+  }
+
+  public Message(string data, long size, Message.MessageType msgt) : this(SuaKIT234PINVOKE.new_Message__SWIG_1(new SuaKIT234PINVOKE.SWIGWStringMarshal(data).swigCPtr, size, (int)msgt), true) {
+  }
+
+  public string GetData() {
+    return Marshal.PtrToStringUni(SuaKIT234PINVOKE.Message_GetData(swigCPtr));
+  }
+
+  public long GetSize() {
+    return SuaKIT234PINVOKE.Message_GetSize(swigCPtr);
+  }
+
+  public Message.MessageType GetMsgType() {
+    return (Message.MessageType)SuaKIT234PINVOKE.Message_GetMsgType(swigCPtr);
+  }
+
+  public string GetModelFilePath() {
+    return Marshal.PtrToStringUni(SuaKIT234PINVOKE.Message_GetModelFilePath(swigCPtr));
+  }
+
+  public void GetValidationInfo(ref float minLoss, ref int minIteration, ref float recentLoss, ref int recentIteration) {
+    SuaKIT234PINVOKE.Message_GetValidationInfo(swigCPtr, ref minLoss, ref minIteration, ref recentLoss, ref recentIteration);
+  }
+
+  public bool isEmpty() {
+    return SuaKIT234PINVOKE.Message_isEmpty(swigCPtr);
+  }
+
+  public Message(Message src) : this(SuaKIT234PINVOKE.new_Message__SWIG_2(Message.getCPtr(src)), true) {
+    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+  }
+
+}
+
+}

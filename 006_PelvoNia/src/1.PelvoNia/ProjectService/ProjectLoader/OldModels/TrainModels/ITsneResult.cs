@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
+{
+	public interface ITsneResult
+	{
+		List<TsneModel> TsnePositions { get; set; }
+	}
+}

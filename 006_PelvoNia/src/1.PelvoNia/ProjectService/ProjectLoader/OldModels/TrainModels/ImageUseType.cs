@@ -1,0 +1,10 @@
+namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
+{
+	public enum ImageUseType
+	{
+		None,
+		Train,
+		Test,
+		Validation,
+	}
+}

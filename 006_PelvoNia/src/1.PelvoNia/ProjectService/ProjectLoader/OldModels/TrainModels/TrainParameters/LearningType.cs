@@ -1,0 +1,8 @@
+namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters
+{
+	public enum LearningType
+	{
+		Beginning,
+		Continuous
+	}
+}

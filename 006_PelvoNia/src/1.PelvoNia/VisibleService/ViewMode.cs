@@ -1,0 +1,8 @@
+namespace PelvoNia.VisibleService
+{
+	public enum ViewMode
+	{
+		Single,
+		Multi
+	}
+}

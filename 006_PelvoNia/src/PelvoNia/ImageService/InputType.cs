@@ -1,0 +1,11 @@
+namespace PelvoNia.ImageService
+{
+    /// <summary>
+    /// 입력 유형
+    /// </summary>
+    public enum InputType
+    {
+        Single,
+        Multi
+    }
+}

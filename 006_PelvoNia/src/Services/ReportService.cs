@@ -1,0 +1,26 @@
+namespace PelvoNia.ReportService
+{
+    public class ReportService
+    {
+        #region Init
+        private static ReportService _instance;
+
+        public ReportService Instance
+        {
+            get
+            {
+                if (_instance == null)
+                    _instance = new ReportService();
+                return _instance;
+            }
+        }
+
+        private ReportService()
+        {
+
+        }
+        #endregion
+
+
+    }
+}

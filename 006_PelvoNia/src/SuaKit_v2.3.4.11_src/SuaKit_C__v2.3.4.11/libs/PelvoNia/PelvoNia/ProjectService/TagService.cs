@@ -1,0 +1,18 @@
+namespace PelvoNia.ProjectService {
+    using DalmeDor.Model.ProjectData;
+    using DalmeDor.JsonSerializer;
+    using Newtonsoft.Json;
+    using TalmeVo.Localization;
+    internal class TagService   {
+
+        /// <summary>
+        /// Tag 생성자
+        /// </summary>
+        public TagService()  {
+
+
+
+        }
+
+    }
+}

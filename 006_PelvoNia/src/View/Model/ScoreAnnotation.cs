@@ -1,0 +1,77 @@
+using OxyPlot;
+using OxyPlot.Annotations;
+
+namespace PelvoNia.ProjectService
+{
+    public class ScoreAnnotation : TextAnnotation
+    {
+        public ScoreAnnotation()
+        {
+        }
+
+        public string Text { get; set; }
+        public DataPoint TextPosition { get; set; }
+
+        public bool ZoomMode { get; set; }
+        public double Rate { get; set; }
+        public double Min { get; set; }
+        public double Max { get; set; }
+
+        public string Tag { get; set; }
+
+        public override void Render(IRenderContext rc)
+        {
+            base.Render(rc);
+
+            double plotAreaWidth = PlotModel.PlotArea.Width;
+            if (ZoomMode)
+            {
+                if (TextPosition.X < Min)
+                {
+                    return;
+                }
+
+                if (TextPosition.X > Max)
+                {
+                    return;
+                }
+                // zoom in
+                double zoom = (TextPosition.X - Min) / Rate;
+                double horizonValue = PlotModel.PlotArea.Left + plotAreaWidth * zoom - 6;
+                double verticalValue = PlotModel.PlotArea.Top - TextPosition.Y - 14;
+
+                if (!Tag.Equals("B"))
+                {
+                    rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(35, 15)),
+                        this.Background, this.Stroke, this.StrokeThickness);
+                }
+                else
+                {
+                    rc.DrawEllipse(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(15, 15)),
+                        this.Background, this.Stroke, this.StrokeThickness);
+                }
+
+                rc.DrawText(new ScreenPoint(horizonValue + 2, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);
+            }
+            else
+            {
+                
+                double horizonValue = PlotModel.PlotArea.Left + plotAreaWidth*TextPosition.X - 6;
+                double verticalValue = PlotModel.PlotArea.Top - TextPosition.Y - 14;
+
+                if (!Tag.Equals("B"))
+                {
+                    rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(35, 15)),
+                        this.Background, this.Stroke, this.StrokeThickness);
+                }
+                else
+                {
+                    rc.DrawEllipse(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(15, 15)),
+                        this.Background, this.Stroke, this.StrokeThickness);
+                }
+
+                rc.DrawText(new ScreenPoint(horizonValue + 2, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);
+            }
+        }
+    }
+}
