@@ -233,7 +233,7 @@ namespace SystemInfoManagerW
                 CryptoStream cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Read);
                 // 암호화된 바이트를 길이로 읽음
                 byte[] decrypted = new byte[encryptedBytes.Length];
-                int count = cs.Read(decrypted, 0, decrypted.Length);
+                int count = cs.ReadAtLeast(decrypted, decrypted.Length, false);
                 // 텍스트로 디코딩
                 string plain = System.Text.Encoding.UTF8.GetString(decrypted, 0, count);
 
