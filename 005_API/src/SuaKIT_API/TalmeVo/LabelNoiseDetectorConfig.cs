@@ -25,7 +25,7 @@ public class LabelNoiseDetectorConfig : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          SuaKIT234PINVOKE.delete_LabelNoiseDetectorConfig(swigCPtr);
+          TalmeVo234PINVOKE.delete_LabelNoiseDetectorConfig(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -33,32 +33,32 @@ public class LabelNoiseDetectorConfig : IDisposable {
     }
   }
 
-  public LabelNoiseDetectorConfig() : this(SuaKIT234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_0(), true) {
+  public LabelNoiseDetectorConfig() : this(TalmeVo234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_0(), true) {
   }
 
-  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType, int multiImgCount, DepthType imageDepth) : this(SuaKIT234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_1(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType, multiImgCount, (int)imageDepth), true) {
+  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType, int multiImgCount, DepthType imageDepth) : this(TalmeVo234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_1(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType, multiImgCount, (int)imageDepth), true) {
   }
 
-  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType, int multiImgCount) : this(SuaKIT234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_2(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType, multiImgCount), true) {
+  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType, int multiImgCount) : this(TalmeVo234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_2(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType, multiImgCount), true) {
   }
 
-  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType) : this(SuaKIT234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_3(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType), true) {
+  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel, InputDataType inputDataType) : this(TalmeVo234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_3(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel, (int)inputDataType), true) {
   }
 
-  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel) : this(SuaKIT234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_4(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel), true) {
+  public LabelNoiseDetectorConfig(int numberOfClasses, int modelCapacity, int imageHeight, int imageWidth, int imageChannel) : this(TalmeVo234PINVOKE.new_LabelNoiseDetectorConfig__SWIG_4(numberOfClasses, modelCapacity, imageHeight, imageWidth, imageChannel), true) {
   }
 
   public SWIGTYPE_p_void _GetInternal() {
-    IntPtr cPtr = SuaKIT234PINVOKE.LabelNoiseDetectorConfig__GetInternal(swigCPtr);
+    IntPtr cPtr = TalmeVo234PINVOKE.LabelNoiseDetectorConfig__GetInternal(swigCPtr);
     return (cPtr == IntPtr.Zero) ? null : new SWIGTYPE_p_void(cPtr, false);
   }
 
   public Status GetStatus() {
-    return (Status)SuaKIT234PINVOKE.LabelNoiseDetectorConfig_GetStatus(swigCPtr);
+    return (Status)TalmeVo234PINVOKE.LabelNoiseDetectorConfig_GetStatus(swigCPtr);
   }
 
   public Status _resetInternal(SWIGTYPE_p_void _new) {
-    return (Status)SuaKIT234PINVOKE.LabelNoiseDetectorConfig__resetInternal(swigCPtr, SWIGTYPE_p_void.getCPtr(_new));
+    return (Status)TalmeVo234PINVOKE.LabelNoiseDetectorConfig__resetInternal(swigCPtr, SWIGTYPE_p_void.getCPtr(_new));
   }
 
 }

@@ -25,7 +25,7 @@ public class Message : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          SuaKIT234PINVOKE.delete_Message(swigCPtr);
+          TalmeVo234PINVOKE.delete_Message(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -41,38 +41,38 @@ public class Message : IDisposable {
     MSG_ERR = 4
   }
 
-  public Message() : this(SuaKIT234PINVOKE.new_Message__SWIG_0(), true) {
+  public Message() : this(TalmeVo234PINVOKE.new_Message__SWIG_0(), true) {
   }
 
-  public Message(string data, long size, Message.MessageType msgt) : this(SuaKIT234PINVOKE.new_Message__SWIG_1(new SuaKIT234PINVOKE.SWIGWStringMarshal(data).swigCPtr, size, (int)msgt), true) {
+  public Message(string data, long size, Message.MessageType msgt) : this(TalmeVo234PINVOKE.new_Message__SWIG_1(new TalmeVo234PINVOKE.SWIGWStringMarshal(data).swigCPtr, size, (int)msgt), true) {
   }
 
   public string GetData() {
-    return Marshal.PtrToStringUni(SuaKIT234PINVOKE.Message_GetData(swigCPtr));
+    return Marshal.PtrToStringUni(TalmeVo234PINVOKE.Message_GetData(swigCPtr));
   }
 
   public long GetSize() {
-    return SuaKIT234PINVOKE.Message_GetSize(swigCPtr);
+    return TalmeVo234PINVOKE.Message_GetSize(swigCPtr);
   }
 
   public Message.MessageType GetMsgType() {
-    return (Message.MessageType)SuaKIT234PINVOKE.Message_GetMsgType(swigCPtr);
+    return (Message.MessageType)TalmeVo234PINVOKE.Message_GetMsgType(swigCPtr);
   }
 
   public string GetModelFilePath() {
-    return Marshal.PtrToStringUni(SuaKIT234PINVOKE.Message_GetModelFilePath(swigCPtr));
+    return Marshal.PtrToStringUni(TalmeVo234PINVOKE.Message_GetModelFilePath(swigCPtr));
   }
 
   public void GetValidationInfo(ref float minLoss, ref int minIteration, ref float recentLoss, ref int recentIteration) {
-    SuaKIT234PINVOKE.Message_GetValidationInfo(swigCPtr, ref minLoss, ref minIteration, ref recentLoss, ref recentIteration);
+    TalmeVo234PINVOKE.Message_GetValidationInfo(swigCPtr, ref minLoss, ref minIteration, ref recentLoss, ref recentIteration);
   }
 
   public bool isEmpty() {
-    return SuaKIT234PINVOKE.Message_isEmpty(swigCPtr);
+    return TalmeVo234PINVOKE.Message_isEmpty(swigCPtr);
   }
 
-  public Message(Message src) : this(SuaKIT234PINVOKE.new_Message__SWIG_2(Message.getCPtr(src)), true) {
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+  public Message(Message src) : this(TalmeVo234PINVOKE.new_Message__SWIG_2(Message.getCPtr(src)), true) {
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
   }
 
 }

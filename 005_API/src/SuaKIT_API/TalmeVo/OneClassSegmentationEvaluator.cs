@@ -25,7 +25,7 @@ public class OneClassSegmentationEvaluator : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          SuaKIT234PINVOKE.delete_OneClassSegmentationEvaluator(swigCPtr);
+          TalmeVo234PINVOKE.delete_OneClassSegmentationEvaluator(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -33,90 +33,90 @@ public class OneClassSegmentationEvaluator : IDisposable {
     }
   }
 
-  public OneClassSegmentationEvaluator(string modelPath, DeviceDescriptor devDesc, bool warmingup) : this(SuaKIT234PINVOKE.new_OneClassSegmentationEvaluator__SWIG_0(new SuaKIT234PINVOKE.SWIGWStringMarshal(modelPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc), warmingup), true) {
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+  public OneClassSegmentationEvaluator(string modelPath, DeviceDescriptor devDesc, bool warmingup) : this(TalmeVo234PINVOKE.new_OneClassSegmentationEvaluator__SWIG_0(new TalmeVo234PINVOKE.SWIGWStringMarshal(modelPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc), warmingup), true) {
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
   }
 
-  public OneClassSegmentationEvaluator(string modelPath, DeviceDescriptor devDesc) : this(SuaKIT234PINVOKE.new_OneClassSegmentationEvaluator__SWIG_1(new SuaKIT234PINVOKE.SWIGWStringMarshal(modelPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc)), true) {
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+  public OneClassSegmentationEvaluator(string modelPath, DeviceDescriptor devDesc) : this(TalmeVo234PINVOKE.new_OneClassSegmentationEvaluator__SWIG_1(new TalmeVo234PINVOKE.SWIGWStringMarshal(modelPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc)), true) {
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
   }
 
   public Status Evaluate(ImageData image, Size normWindowSize, FloatArray resultProbMap, ref float resultScore, FloatArray scoreDist, ImageData maskImage) {
-    Status ret = (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_0(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, FloatArray.getCPtr(scoreDist), ImageData.getCPtr(maskImage));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_0(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, FloatArray.getCPtr(scoreDist), ImageData.getCPtr(maskImage));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public Status Evaluate(ImageData image, Size normWindowSize, FloatArray resultProbMap, ref float resultScore, FloatArray scoreDist) {
-    Status ret = (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_1(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, FloatArray.getCPtr(scoreDist));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_1(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, FloatArray.getCPtr(scoreDist));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public Status Evaluate(ImageData image, Size normWindowSize, FloatArray resultProbMap, ref float resultScore, ImageData maskImage) {
-    Status ret = (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_2(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, ImageData.getCPtr(maskImage));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_2(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore, ImageData.getCPtr(maskImage));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public Status Evaluate(ImageData image, Size normWindowSize, FloatArray resultProbMap, ref float resultScore) {
-    Status ret = (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_3(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore);
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_Evaluate__SWIG_3(swigCPtr, ImageData.getCPtr(image), Size.getCPtr(normWindowSize), FloatArray.getCPtr(resultProbMap), ref resultScore);
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static ulong GetMaxNetworkSize(string networkPath, DeviceDescriptor devDesc) {
-    ulong ret = SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetMaxNetworkSize(new SuaKIT234PINVOKE.SWIGWStringMarshal(networkPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    ulong ret = TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetMaxNetworkSize(new TalmeVo234PINVOKE.SWIGWStringMarshal(networkPath).swigCPtr, DeviceDescriptor.getCPtr(devDesc));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public ulong GetClassTotalNum() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetClassTotalNum(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetClassTotalNum(swigCPtr);
   }
 
   public string GetClassLabelName(ulong i) {
-    return Marshal.PtrToStringAnsi(SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetClassLabelName(swigCPtr, i));
+    return Marshal.PtrToStringAnsi(TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetClassLabelName(swigCPtr, i));
   }
 
   public DeviceDescriptor GetDeviceDescriptor() {
-    return new DeviceDescriptor(SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetDeviceDescriptor(swigCPtr), true);
+    return new DeviceDescriptor(TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetDeviceDescriptor(swigCPtr), true);
   }
 
   public ulong GetDeviceId() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetDeviceId(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetDeviceId(swigCPtr);
   }
 
   public DeviceKind GetDeviceKind() {
-    return (DeviceKind)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetDeviceKind(swigCPtr);
+    return (DeviceKind)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetDeviceKind(swigCPtr);
   }
 
   public Status GetStatus() {
-    return (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetStatus(swigCPtr);
+    return (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetStatus(swigCPtr);
   }
 
   public Status Destroy() {
-    return (Status)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_Destroy(swigCPtr);
+    return (Status)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_Destroy(swigCPtr);
   }
 
   public ulong GetNetworkH() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetNetworkH(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetNetworkH(swigCPtr);
   }
 
   public ulong GetNetworkW() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetNetworkW(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetNetworkW(swigCPtr);
   }
 
   public ulong GetNetworkC() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetNetworkC(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetNetworkC(swigCPtr);
   }
 
   public ulong GetMultiImageCount() {
-    return SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetMultiImageCount(swigCPtr);
+    return TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetMultiImageCount(swigCPtr);
   }
 
   public InputDataType GetDataType() {
-    return (InputDataType)SuaKIT234PINVOKE.OneClassSegmentationEvaluator_GetDataType(swigCPtr);
+    return (InputDataType)TalmeVo234PINVOKE.OneClassSegmentationEvaluator_GetDataType(swigCPtr);
   }
 
 }

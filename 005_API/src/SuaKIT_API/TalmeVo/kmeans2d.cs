@@ -25,7 +25,7 @@ public class kmeans2d : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          SuaKIT234PINVOKE.delete_kmeans2d(swigCPtr);
+          TalmeVo234PINVOKE.delete_kmeans2d(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -39,26 +39,26 @@ public class kmeans2d : IDisposable {
     DIM_PRIOR = 2
   }
 
-  public kmeans2d() : this(SuaKIT234PINVOKE.new_kmeans2d(), true) {
+  public kmeans2d() : this(TalmeVo234PINVOKE.new_kmeans2d(), true) {
   }
 
   public ulong GetItemLength() {
-    return SuaKIT234PINVOKE.kmeans2d_GetItemLength(swigCPtr);
+    return TalmeVo234PINVOKE.kmeans2d_GetItemLength(swigCPtr);
   }
 
   public void Push2dItem(float x, float y) {
-    SuaKIT234PINVOKE.kmeans2d_Push2dItem(swigCPtr, x, y);
+    TalmeVo234PINVOKE.kmeans2d_Push2dItem(swigCPtr, x, y);
   }
 
   public Status CalcKmeans(ulong clusterCnt, FloatArray resultCenters, kmeans2d.ResultOpt resOpt) {
-    Status ret = (Status)SuaKIT234PINVOKE.kmeans2d_CalcKmeans__SWIG_0(swigCPtr, clusterCnt, FloatArray.getCPtr(resultCenters), (int)resOpt);
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.kmeans2d_CalcKmeans__SWIG_0(swigCPtr, clusterCnt, FloatArray.getCPtr(resultCenters), (int)resOpt);
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public Status CalcKmeans(ulong clusterCnt, FloatArray resultCenters) {
-    Status ret = (Status)SuaKIT234PINVOKE.kmeans2d_CalcKmeans__SWIG_1(swigCPtr, clusterCnt, FloatArray.getCPtr(resultCenters));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.kmeans2d_CalcKmeans__SWIG_1(swigCPtr, clusterCnt, FloatArray.getCPtr(resultCenters));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 

@@ -25,7 +25,7 @@ public class JobManager : global::System.IDisposable {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          SuaKIT234PINVOKE.delete_JobManager(swigCPtr);
+          TalmeVo234PINVOKE.delete_JobManager(swigCPtr);
         }
         swigCPtr = new HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -34,91 +34,91 @@ public class JobManager : global::System.IDisposable {
   }
 
   public static Status RegisterJob(Job job) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_RegisterJob(Job.getCPtr(job));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_RegisterJob(Job.getCPtr(job));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status GetActiveJobs(Int64Array outActiveJobIDs) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetActiveJobs(Int64Array.getCPtr(outActiveJobIDs));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetActiveJobs(Int64Array.getCPtr(outActiveJobIDs));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status GetAllCompeletedJobs(Int64Array outCompletedJobIDs) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetAllCompeletedJobs(Int64Array.getCPtr(outCompletedJobIDs));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetAllCompeletedJobs(Int64Array.getCPtr(outCompletedJobIDs));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status GetWaitedJobsOrder(Int64Array outWaitedJobIDs) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetWaitedJobsOrder(Int64Array.getCPtr(outWaitedJobIDs));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetWaitedJobsOrder(Int64Array.getCPtr(outWaitedJobIDs));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status SwapJobsOrder(int jobsID1, int jobsID2) {
-    return (Status)SuaKIT234PINVOKE.JobManager_SwapJobsOrder(jobsID1, jobsID2);
+    return (Status)TalmeVo234PINVOKE.JobManager_SwapJobsOrder(jobsID1, jobsID2);
   }
 
   public static Message GetJobSchedulingMessage() {
-    return new Message(SuaKIT234PINVOKE.JobManager_GetJobSchedulingMessage(), true);
+    return new Message(TalmeVo234PINVOKE.JobManager_GetJobSchedulingMessage(), true);
   }
 
   public static Message GetJobMessage(int jobID) {
-    return new Message(SuaKIT234PINVOKE.JobManager_GetJobMessage(jobID), true);
+    return new Message(TalmeVo234PINVOKE.JobManager_GetJobMessage(jobID), true);
   }
 
   public static Status StopRequest(int jobID) {
-    return (Status)SuaKIT234PINVOKE.JobManager_StopRequest(jobID);
+    return (Status)TalmeVo234PINVOKE.JobManager_StopRequest(jobID);
   }
 
   public static Status UnregisterRequest(int jobID) {
-    return (Status)SuaKIT234PINVOKE.JobManager_UnregisterRequest(jobID);
+    return (Status)TalmeVo234PINVOKE.JobManager_UnregisterRequest(jobID);
   }
 
   public static Status GetFreeDevice(DeviceDescriptorArray devDescArr) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetFreeDevice(DeviceDescriptorArray.getCPtr(devDescArr));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetFreeDevice(DeviceDescriptorArray.getCPtr(devDescArr));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status GetRunningDevice(int jobID, DeviceDescriptorArray devDescArr) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetRunningDevice(jobID, DeviceDescriptorArray.getCPtr(devDescArr));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetRunningDevice(jobID, DeviceDescriptorArray.getCPtr(devDescArr));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status StopAllJobsRequest() {
-    return (Status)SuaKIT234PINVOKE.JobManager_StopAllJobsRequest();
+    return (Status)TalmeVo234PINVOKE.JobManager_StopAllJobsRequest();
   }
 
   public static Status SetTargetDevices(DeviceDescriptorArray targetDevices) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_SetTargetDevices(DeviceDescriptorArray.getCPtr(targetDevices));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_SetTargetDevices(DeviceDescriptorArray.getCPtr(targetDevices));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static Status GetTargetDevices(DeviceDescriptorArray targetDevices) {
-    Status ret = (Status)SuaKIT234PINVOKE.JobManager_GetTargetDevices(DeviceDescriptorArray.getCPtr(targetDevices));
-    if (SuaKIT234PINVOKE.SWIGPendingException.Pending) throw SuaKIT234PINVOKE.SWIGPendingException.Retrieve();
+    Status ret = (Status)TalmeVo234PINVOKE.JobManager_GetTargetDevices(DeviceDescriptorArray.getCPtr(targetDevices));
+    if (TalmeVo234PINVOKE.SWIGPendingException.Pending) throw TalmeVo234PINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
   public static long GetCompletedJobsCount() {
-    return SuaKIT234PINVOKE.JobManager_GetCompletedJobsCount();
+    return TalmeVo234PINVOKE.JobManager_GetCompletedJobsCount();
   }
 
   public static long GetWaitedJobsCount() {
-    return SuaKIT234PINVOKE.JobManager_GetWaitedJobsCount();
+    return TalmeVo234PINVOKE.JobManager_GetWaitedJobsCount();
   }
 
   public static long GetActiveJobsCount() {
-    return SuaKIT234PINVOKE.JobManager_GetActiveJobsCount();
+    return TalmeVo234PINVOKE.JobManager_GetActiveJobsCount();
   }
 
   public static Status RemoveFinishedJobs(int jobID) {
-    return (Status)SuaKIT234PINVOKE.JobManager_RemoveFinishedJobs(jobID);
+    return (Status)TalmeVo234PINVOKE.JobManager_RemoveFinishedJobs(jobID);
   }
 
 }
