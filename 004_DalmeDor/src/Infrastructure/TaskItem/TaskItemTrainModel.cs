@@ -10,7 +10,6 @@ using DalmeDor.Model.Evaluate;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.Train;
-using DalmeDor.Model.User;
 using DalmeDor.Utility;
 using System;
 using System.Collections.Generic;

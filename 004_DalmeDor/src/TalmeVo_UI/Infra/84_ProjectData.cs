@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using MetadataExtractor.Formats.Exif;
-using OpenCvSharp.Extensions;
 using OpenCvSharp;
 using Newtonsoft.Json;
 using OxyPlot;

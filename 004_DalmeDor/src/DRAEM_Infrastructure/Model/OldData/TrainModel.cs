@@ -83,7 +83,7 @@ namespace DalmeDor.Model.OldData.TrainModels
 
             var projectType = projectInfo.ProjectType;
             var toClass = 96;
-            if (projectType == ProjectType.Classifier)
+            if (projectType == ProjectType.Classification)
             {
                 toClass = 128;
                 var max = 1600;

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.TrainModel;
+using DalmeDor.Model.Train;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

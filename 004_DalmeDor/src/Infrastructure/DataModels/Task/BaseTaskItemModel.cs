@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using Newtonsoft.Json;
 using TalmeVo;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Utils;
+using DalmeDor.Utility;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -39,5 +39,14 @@ namespace DalmeDor.Message
         SaveFromTaskManager,
         ShowMultiView,
         SaveAsProject,
+        RefreshProject,
+        UnCheckAllLabel,
+        ImageRelatedCancel,
+        CancelActivator,
+        PreActivatorCompulsion,
+        ActivatorCompulsion,
+        ParamsCompulsion,
+        WorkSpaceCompulsion,
+        OpenFromTaskManager,
     }
 }

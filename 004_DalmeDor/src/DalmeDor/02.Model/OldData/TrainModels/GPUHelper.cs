@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using DalmeDor.Model.Common;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -251,8 +251,8 @@ namespace DalmeDor.Model.ProjectData
             }
         }
 
-        private Visibility _visibilityFixButton;
-        public Visibility VisibilityFixButton
+        private System.Windows.Visibility _visibilityFixButton;
+        public System.Windows.Visibility VisibilityFixButton
         {
             get
             {

@@ -4,7 +4,7 @@ using System.Windows.Media;
 using System.Windows.Media.TextFormatting;
 using GalaSoft.MvvmLight;
 using Newtonsoft.Json;
-using TalmeVo.Localization.Languages;
+using TalmeVo.Localization;
 
 namespace DalmeDor.Model.ProjectData
 {

@@ -1,0 +1,31 @@
+// Stands in for GalaSoft MvvmLight's Command.EventToCommand (written from the XAML that uses it): runs Command when its
+// event trigger fires, passing the event args if PassEventArgsToCommand.
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://www.galasoft.ch/mvvmlight", "GalaSoft.MvvmLight.Command")]
+
+namespace GalaSoft.MvvmLight.Command
+{
+    public class EventToCommand : DependencyObject
+    {
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(EventToCommand));
+
+        public ICommand Command
+        {
+            get => (ICommand)GetValue(CommandProperty);
+            set => SetValue(CommandProperty, value);
+        }
+
+        public bool PassEventArgsToCommand { get; set; }
+
+        public void Invoke(object parameter)
+        {
+            var arg = PassEventArgsToCommand ? parameter : null;
+            if (Command != null && Command.CanExecute(arg))
+                Command.Execute(arg);
+        }
+    }
+}
