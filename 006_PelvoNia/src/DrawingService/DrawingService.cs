@@ -926,7 +926,7 @@ namespace PelvoNia.DrawingService
         {
             _undoRedoHelper.AddUndo(data, model);
 
-            Messenger.Default.Send(new ProjectMessage { Order = Order.HistoryChanged });
+            Messenger.Default.Send(new ProjectMessage { Order = Order.UndoRedo });
         }
 
         public bool EndMagic(ClassModel selectedClass, DrawData.Type drawType, DrawData data)
@@ -962,7 +962,7 @@ namespace PelvoNia.DrawingService
 
                     _guide = null;
 
-                    Messenger.Default.Send(new ProjectMessage { Order = Order.HistoryChanged });
+                    Messenger.Default.Send(new ProjectMessage { Order = Order.UndoRedo });
 
                     return true;
 
@@ -999,7 +999,7 @@ namespace PelvoNia.DrawingService
 
                     _guide = null;
 
-                    Messenger.Default.Send(new ProjectMessage { Order = Order.HistoryChanged });
+                    Messenger.Default.Send(new ProjectMessage { Order = Order.UndoRedo });
 
                     return true;
             }
@@ -1081,7 +1081,7 @@ namespace PelvoNia.DrawingService
 
                 if (flag)
                 {
-                    Messenger.Default.Send(new ProjectMessage { Order = Order.HistoryChanged });
+                    Messenger.Default.Send(new ProjectMessage { Order = Order.UndoRedo });
                 }
 
                 return false;
@@ -1371,15 +1371,15 @@ namespace PelvoNia.DrawingService
             bool flag = false;
             switch (model.InputType)
             {
-                case ImageInputType.SingleImage:
+                case ImageInputType.Single:
                     flag = false;
                     multiSet.ImageCount = 1;
                     break;
-                case ImageInputType.MultiImage:
+                case ImageInputType.Comparison:
                     flag = true;
                     multiSet.ImageCount = 2;
                     break;
-                case ImageInputType.GroupImage:
+                case ImageInputType.Multi:
                     flag = true;
                     multiSet.ImageCount = model.ImageCountByGroup;
                     break;

@@ -1,10 +1,9 @@
 using OxyPlot;
 using OxyPlot.Annotations;
 using OxyPlot.Axes;
+using OxyPlot.Legends;
 using OxyPlot.Series;
-using DalmeDor.Helper;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.UIBinding;
 using TalmeVo.Localization;
 using System;
 using System.Collections.Generic;
@@ -675,12 +674,14 @@ namespace PelvoNia.ProjectService
             var plotModel = new PlotModel
             {
                 IsLegendVisible = false,
+                Legends = { new Legend {
                 LegendSymbolLength = 15,
                 LegendOrientation = LegendOrientation.Horizontal,
                 LegendPlacement = LegendPlacement.Outside,
                 LegendPosition = LegendPosition.TopRight,
                 LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
                 LegendBorder = OxyColors.Black,
+                } },
 
                 PlotAreaBorderColor = OxyColors.Gray,
             };
@@ -750,12 +751,14 @@ namespace PelvoNia.ProjectService
             var plotModel = new PlotModel
             {
                 IsLegendVisible = false,
+                Legends = { new Legend {
                 LegendSymbolLength = 15,
                 LegendOrientation = LegendOrientation.Horizontal,
                 LegendPlacement = LegendPlacement.Outside,
                 LegendPosition = LegendPosition.TopRight,
                 LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
                 LegendBorder = OxyColors.Black,
+                } },
 
                 PlotAreaBorderColor = OxyColors.Gray,
             };
@@ -982,12 +985,14 @@ namespace PelvoNia.ProjectService
             var plotModel = new PlotModel
             {
                 IsLegendVisible = true,
+                Legends = { new Legend {
                 LegendSymbolLength = 15,
                 LegendOrientation = LegendOrientation.Horizontal,
                 LegendPlacement = LegendPlacement.Inside,
                 LegendPosition = LegendPosition.TopRight,
                 LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
                 LegendBorder = OxyColors.DarkGray,
+                } },
 
                 PlotAreaBorderColor = OxyColors.Gray,
             };
@@ -1041,12 +1046,14 @@ namespace PelvoNia.ProjectService
             var plotModel = new PlotModel
             {
                 IsLegendVisible = false,
+                Legends = { new Legend {
                 LegendSymbolLength = 15,
                 LegendOrientation = LegendOrientation.Horizontal,
                 LegendPlacement = LegendPlacement.Outside,
                 LegendPosition = LegendPosition.TopRight,
                 LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
                 LegendBorder = OxyColors.Black,
+                } },
                 PlotAreaBorderColor = OxyColors.Gray,
             };
 

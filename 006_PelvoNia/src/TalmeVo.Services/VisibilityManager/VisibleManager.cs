@@ -1,7 +1,6 @@
 using System;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
-using DalmeDor.Threads.SelectorManager;
 
 namespace PelvoNia.VisibleService
 {

@@ -41,7 +41,7 @@ namespace PelvoNia.ProjectService
                 double verticalValue = PlotModel.PlotArea.Bottom + TextPosition.Y;
 
                 rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue + 6, verticalValue + 1), new OxySize(55, 15)),
-                    this.Background, this.Stroke, this.StrokeThickness);
+                    this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
 
                 rc.DrawText(new ScreenPoint(horizonValue + 6, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);
             }
@@ -51,7 +51,7 @@ namespace PelvoNia.ProjectService
                 double verticalValue = PlotModel.PlotArea.Bottom + TextPosition.Y;
 
                 rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(55, 15)),
-                    this.Background, this.Stroke, this.StrokeThickness);
+                    this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
 
                 rc.DrawText(new ScreenPoint(horizonValue, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);
             }

@@ -43,12 +43,12 @@ namespace PelvoNia.ProjectService
                 if (!Tag.Equals("B"))
                 {
                     rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(35, 15)),
-                        this.Background, this.Stroke, this.StrokeThickness);
+                        this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
                 }
                 else
                 {
                     rc.DrawEllipse(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(15, 15)),
-                        this.Background, this.Stroke, this.StrokeThickness);
+                        this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
                 }
 
                 rc.DrawText(new ScreenPoint(horizonValue + 2, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);
@@ -62,12 +62,12 @@ namespace PelvoNia.ProjectService
                 if (!Tag.Equals("B"))
                 {
                     rc.DrawRectangle(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(35, 15)),
-                        this.Background, this.Stroke, this.StrokeThickness);
+                        this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
                 }
                 else
                 {
                     rc.DrawEllipse(new OxyRect(new ScreenPoint(horizonValue - 2, verticalValue + 1), new OxySize(15, 15)),
-                        this.Background, this.Stroke, this.StrokeThickness);
+                        this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
                 }
 
                 rc.DrawText(new ScreenPoint(horizonValue + 2, verticalValue), this.Text, this.TextColor, this.Font, this.FontSize, this.FontWeight);

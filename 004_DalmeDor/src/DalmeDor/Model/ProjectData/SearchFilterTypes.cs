@@ -50,6 +50,8 @@ namespace DalmeDor.Model.ProjectData
         BLOB_MIN_WIDTH,
         BLOB_MIN_HEIGHT,
         IMAGE_WIDTH,
-        IMAGE_HEIGHT
+        IMAGE_HEIGHT,
+        VALID,
+        INVALID
     }
 }

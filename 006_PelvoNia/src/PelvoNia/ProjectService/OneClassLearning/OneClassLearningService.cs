@@ -52,31 +52,31 @@ namespace PelvoNia.ProjectService.OneClassLearning
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2219"),
                         IsEnabled = true,
-                        Order = MenuOrder.First
+                        Order = MenuOrder.DeleteImage
                     },
                     new ContextMenuModel()
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2220"),
                         IsEnabled = true,
-                        Order = MenuOrder.Second
+                        Order = MenuOrder.ExportImage
                     },
                     new ContextMenuModel()
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2221"),
                         IsEnabled = true,
-                        Order = MenuOrder.Third
+                        Order = MenuOrder.ClearSet
                     },
                     new ContextMenuModel()
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2223"),
                         IsEnabled = false,
-                        Order = MenuOrder.Fifth
+                        Order = MenuOrder.ClearLabel
                     },
                     new ContextMenuModel()
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2251"),
                         IsEnabled = true,
-                        Order = MenuOrder.Seventh
+                        Order = MenuOrder.ClearTag
                     },
             };
         }
@@ -101,7 +101,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
 
             model.Total = imageDatas.Count;
             model.Train = imageDatas.Where(item => item.Set == ImageSet.Train).Select(o => o).Count();
-            model.Validation = imageDatas.Where(item => item.Set == ImageSet.Validate).Select(o => o).Count();
+            model.Validation = imageDatas.Where(item => item.Set == ImageSet.Validation).Select(o => o).Count();
             model.Test = imageDatas.Where(item => item.Set == ImageSet.Test).Select(o => o).Count();
             model.Labeled = imageDatas.Where(item => item.SelectedClass != null && item.SelectedClass.Name != string.Empty).Select(o => o).Count();
         }
@@ -141,7 +141,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
                                 case ImageSet.Train:
                                     afterClass.TrainImageCount++;
                                     break;
-                                case ImageSet.Validate:
+                                case ImageSet.Validation:
                                     afterClass.ValidationImageCount++;
                                     break;
                                 case ImageSet.Test:
@@ -167,7 +167,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
                             case ImageSet.Train:
                                 afterClass.TrainImageCount++;
                                 break;
-                            case ImageSet.Validate:
+                            case ImageSet.Validation:
                                 afterClass.ValidationImageCount++;
                                 break;
                             case ImageSet.Test:
@@ -200,7 +200,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
                         case ImageSet.Train:
                             Cinfo.TrainImageCount++;
                             break;
-                        case ImageSet.Validate:
+                        case ImageSet.Validation:
                             Cinfo.ValidationImageCount++;
                             break;
                         case ImageSet.Test:
@@ -241,32 +241,32 @@ namespace PelvoNia.ProjectService.OneClassLearning
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String2205"),
-                     Menu = MoreMenuType.ResetClass,
+                     Menu = MoreMenuType.EditColumn,
                  },
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String2207"),
-                     Menu = MoreMenuType.ClearMask,
+                     Menu = MoreMenuType.SetByFileName,
                  },
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String2209"),
-                     Menu = MoreMenuType.ClearPixelwiseLabel,
+                     Menu = MoreMenuType.ImportLabel,
                  },
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String2211"),
-                     Menu = MoreMenuType.ClearUserLabel,
+                     Menu = MoreMenuType.ExportAll,
                  },
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String2212"),
-                     Menu = MoreMenuType.ResetSplit,
+                     Menu = MoreMenuType.ExportCsv,
                  },
                  new MoreMenuItemModel()
                  {
                      Title=LocalizationLib.GetLocalizaionString("String434"),
-                     Menu = MoreMenuType.ResetAlink,
+                     Menu = MoreMenuType.ChangeProject,
                  },
             };
         }

@@ -1,8 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OpenCvSharp;
-using TalmeVo.Localization.Resources;
-using DalmeDor.Model.OldData.Base;
+using TalmeVo.Localization;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Train;
@@ -18,6 +17,8 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using ImageModel = DalmeDor.Model.ProjectData.ImageModel;
+using TrainModel = DalmeDor.Model.OldData.TrainModels.TrainModel;
 
 namespace PelvoNia.ProjectService
 {
@@ -73,15 +74,15 @@ namespace PelvoNia.ProjectService
         //프로젝트 폴더를 생성
         private ErrorBox CreateProjectDirectory(ProjectInfoModel model)
         {
-            LongPathUri projectRootDirectory = new LongPathUri(model.LongProjectPath.FullDirectory);
+            LongPathUri projectRootDirectory = new LongPathUri(model.LongProjectPath.FullDirectory, LongPathUri.Type.Directory);
             Logger.Debug("Checking project directory: path=" + projectRootDirectory.FullDirectory);
             if(projectRootDirectory.Exists() == true)
             {
                 Logger.Error("The Project directory already exists, abort: path=" + projectRootDirectory.FullDirectory);
-                return ErrorBox.Create(ErrorBox.Result.Error, 241);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 241);
             }
             ErrorBox errorBox = projectRootDirectory.CreateDirectoryRecursively();
-            if(errorBox.Error != ErrorBox.Result.Success)
+            if(errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to create project directory, abort: path=" + projectRootDirectory.FullDirectory);
                 return errorBox;
@@ -91,7 +92,7 @@ namespace PelvoNia.ProjectService
             {
                 projectRootDirectory.SetRelativeDirectory(path);
                 errorBox = projectRootDirectory.CreateDirectoryRecursively();
-                if(errorBox.Error != ErrorBox.Result.Success)
+                if(errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Failed to create project directory, abort: path=" + projectRootDirectory.FullDirectory);
                     return errorBox;
@@ -116,7 +117,7 @@ namespace PelvoNia.ProjectService
         {
             Logger.Info("Initializing Project directory...");
             ErrorBox result = CreateProjectDirectory(model);
-            if (result.Error != ErrorBox.Result.Success)
+            if (result.Error != ErrorBox.Result.OK)
             {
                 Logger.Warn("Initializing Project directory was not successful");
             }
@@ -140,7 +141,7 @@ namespace PelvoNia.ProjectService
 
             // 최대 길이 검사
             ErrorBox errorBox = longPathUri.ValidatePath();
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Could not load project due to the path rule: path=" + longPathUri.FullPath);
                 return new Tuple<ProjectInfoModel, int>(null, errorBox.DialogCode);
@@ -157,7 +158,7 @@ namespace PelvoNia.ProjectService
                     result = jObject.ToObject<ProjectInfoModel>();
                 }
             }, _erroBox => errorBox = _erroBox);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to parse JSON data while loading project: path=" + longPathUri.FullPath);
                 return new Tuple<ProjectInfoModel, int>(null, errorBox.DialogCode);
@@ -169,7 +170,7 @@ namespace PelvoNia.ProjectService
             longPathUri.SetFileName(realProjectName + ".sua");
 
             string savedProjectName = result.ProjectName;
-            LongPathUri savedLongPathUri = new LongPathUri(result.ProjectPath);
+            LongPathUri savedLongPathUri = new LongPathUri(result.ProjectPath, LongPathUri.Type.Directory);
             savedLongPathUri.SetRelativeDirectory(savedProjectName);
             savedLongPathUri.SetFileName(savedProjectName + ".sua");
 
@@ -194,7 +195,7 @@ namespace PelvoNia.ProjectService
 
                 }, _errorBox => errorBox = _errorBox);
             }
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Error were detected while creating a new JSON file: path=" + longPathUri.FullPath);
                 return new Tuple<ProjectInfoModel, int>(null, errorBox.DialogCode);
@@ -208,7 +209,7 @@ namespace PelvoNia.ProjectService
         {
             ProjectData projectData = new ProjectData();
 
-            LongPathUri dataDirectory = new LongPathUri(fullProjectDirectory);
+            LongPathUri dataDirectory = new LongPathUri(fullProjectDirectory, LongPathUri.Type.Directory);
             dataDirectory.SetRelativeDirectory("\\Data");
             Logger.Debug("Loading data file: path=" + dataDirectory.FullPath);
             if(dataDirectory.Exists() == false)
@@ -218,7 +219,7 @@ namespace PelvoNia.ProjectService
             }
 
             ErrorBox errorBox = dataDirectory.ValidatePath();
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 return ProjectData.CreateFailureData(errorBox.DialogCode);
             }
@@ -282,14 +283,14 @@ namespace PelvoNia.ProjectService
                         {
                             projectData.Error = true;
                             projectData.ErrorDialogCode = imageDataResult.Item2;
-                            return LongPathUri.ForEachReturn.Break;
+                            return LongPathUri.ForEachReturn.BREAK;
                         }
                         projectData.ImageModels.AddRange(imageDataResult.Item1);
                         Logger.Info("Loading image data(" + projectData.ImageModels.Count + ")...Done.");
                     }
                 }
 
-                return LongPathUri.ForEachReturn.Continue;
+                return LongPathUri.ForEachReturn.CONTINUE;
             }, _errorBox =>
             {
                 projectData.Error = true;
@@ -400,7 +401,7 @@ namespace PelvoNia.ProjectService
         // Sub-functions를 이용하여 데이터 셋 파일을 읽어서 리턴
         private Tuple<List<ImageModel>, int> LoadProjectImages(string fullProjectDirectory, string imageFileFullPath)
         {
-            LongPathUri imgLongPathUri = new LongPathUri(fullProjectDirectory);
+            LongPathUri imgLongPathUri = new LongPathUri(fullProjectDirectory, LongPathUri.Type.Directory);
             imgLongPathUri.SetRelativeDirectory("\\Image");
 
             Logger.Debug("Loading image data file: path=" + imgLongPathUri.FullPath);
@@ -412,7 +413,7 @@ namespace PelvoNia.ProjectService
             }
 
             ErrorBox errorBox = imgLongPathUri.ValidatePath();
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 return new Tuple<List<ImageModel>, int>(null, errorBox.DialogCode);
             }
@@ -426,14 +427,14 @@ namespace PelvoNia.ProjectService
 
             imageModelList.ForEach(element =>
             {
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                     return;
 
                 foreach (var imagePath in element.ImageFiles)
                 {
                     imgLongPathUri.SetFileName(imagePath.FileName);
                     errorBox = imgLongPathUri.ValidatePath();
-                    if (errorBox.Error != ErrorBox.Result.Success)
+                    if (errorBox.Error != ErrorBox.Result.OK)
                     {
                         Logger.Error("Invalid image path found: path =" + imagePath.FileName);
                         break;
@@ -460,7 +461,7 @@ namespace PelvoNia.ProjectService
                 }
             });
 
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 return new Tuple<List<ImageModel>, int>(null, errorBox.DialogCode);
             }
@@ -498,7 +499,7 @@ namespace PelvoNia.ProjectService
 
         private BaseTrainParamModel LoadProjectParamSettingData(string paramSettingFullPath, ProjectType PrjType, ImageInputType InputType)
         {
-            if (InputType == ImageInputType.SingleChannel)
+            if (InputType == ImageInputType.Single)
             {
                 if (PrjType == ProjectType.Segmentation)
                 {
@@ -512,12 +513,12 @@ namespace PelvoNia.ProjectService
                 {
                     return SimpleJsonConverter<DetectionParamModel>.ObjectFromFile(paramSettingFullPath);
                 }
-                else if (PrjType == ProjectType.OclSegmentation)
+                else if (PrjType == ProjectType.OneClassLearning)
                 {
                     return SimpleJsonConverter<SegmentationOclParamModel>.ObjectFromFile(paramSettingFullPath);
                 }
             }
-            else if (InputType == ImageInputType.Interchannel)
+            else if (InputType == ImageInputType.Comparison)
             {
                 if (PrjType == ProjectType.Segmentation)
                 {
@@ -528,7 +529,7 @@ namespace PelvoNia.ProjectService
                     return SimpleJsonConverter<ClassficationICParamModel>.ObjectFromFile(paramSettingFullPath);
                 }
             }
-            else if (InputType == ImageInputType.Multichannel)
+            else if (InputType == ImageInputType.Multi)
             {
                 if (PrjType == ProjectType.Segmentation)
                 {
@@ -634,7 +635,7 @@ namespace PelvoNia.ProjectService
             copyModel.ProjectName = newProjectName;
             copyModel.ProjectMemo = copyMemo;
 
-            LongPathUri targetProjectPath = new LongPathUri(copyPath ?? string.Empty);
+            LongPathUri targetProjectPath = new LongPathUri(copyPath ?? string.Empty, LongPathUri.Type.Directory);
             copyModel.ProjectPath = targetProjectPath.BaseDirectory;
             copyModel.LongProjectPath = targetProjectPath;
             copyModel.LongProjectPath.SetRelativeDirectory(newProjectName);
@@ -644,18 +645,18 @@ namespace PelvoNia.ProjectService
             if (model.ProjectPath + "\\" + model.ProjectName == targetProjectPath.FullDirectory)
             {
                 Logger.Warn("The target path is the origin path.");
-                return ErrorBox.Create(ErrorBox.Result.Error, 2100);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 2100);
             }
 
             Logger.Info("Copying project started: path=" + copyModel.LongProjectPath.FullDirectory);
             ErrorBox errorBox = CreateProjectDirectory(copyModel);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to copy project: path=" + copyModel.LongProjectPath.FullDirectory);
                 return errorBox;
             }
 
-            LongPathUri targetImagePath = new LongPathUri(copyModel.LongProjectPath.FullDirectory + "Image");
+            LongPathUri targetImagePath = new LongPathUri(copyModel.LongProjectPath.FullDirectory + "Image", LongPathUri.Type.Directory);
 
             string originImagePath = model.ProjectPath + "\\" + model.ProjectName + "\\Image";
             string targetImageFullPath = targetImagePath.FullDirectory;
@@ -663,7 +664,7 @@ namespace PelvoNia.ProjectService
             Logger.Info("Copying project image data: originImagePath=" + originImagePath+", targetImagePath="+targetImageFullPath);
 
             errorBox = DirectoryCopy(originImagePath, targetImageFullPath, true, false);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to copy project: path=" + copyModel.LongProjectPath.FullDirectory);
                 return errorBox;
@@ -737,22 +738,22 @@ namespace PelvoNia.ProjectService
             catch (Exception ex)
             {
                 Logger.Error("ProjectManager Copy CommonSave Exception __ ", ex);
-                return ErrorBox.Create(ErrorBox.Result.Error, 814);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 814);
             }
             
             Logger.Info("Copying project was successful: path=" + copyModel.LongProjectPath.FullDirectory);
 
-            return ErrorBox.Create(ErrorBox.Result.Success, 0);
+            return ErrorBox.Create(ErrorBox.Result.OK, 0);
         }
 
         public ErrorBox Migration(string originPath, string savePath, ProjectInfoModel info, List<ImageModel> images, ClassInfoModel classData, TagInfoModel tag, ObservableCollection<TrainDataModel> modelList
             , List<TrainModel> vlModel = null, List<TrainModel> fvModel = null, AugDataModel augSetting = null, BaseTrainParamModel paramSetting = null)
         {
-            LongPathUri projectRootDirectory = new LongPathUri(savePath + "\\" + info.ProjectName);
+            LongPathUri projectRootDirectory = new LongPathUri(savePath + "\\" + info.ProjectName, LongPathUri.Type.Directory);
             Logger.Info("Starting project migration: path=" + projectRootDirectory.FullDirectory);
 
             ErrorBox errorBox = projectRootDirectory.ValidatePath();
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to migrating project: path=" + projectRootDirectory.FullDirectory);
                 return errorBox;
@@ -760,9 +761,9 @@ namespace PelvoNia.ProjectService
 
             foreach (string path in _paths)
             {
-                LongPathUri longPathUri = new LongPathUri(projectRootDirectory.FullDirectory + path);
+                LongPathUri longPathUri = new LongPathUri(projectRootDirectory.FullDirectory + path, LongPathUri.Type.Directory);
                 errorBox = longPathUri.CreateDirectoryRecursively();
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Failed to create directories for migration: path=" + longPathUri.FullDirectory);
                     return errorBox;
@@ -770,14 +771,14 @@ namespace PelvoNia.ProjectService
             }
 
             errorBox = DirectoryCopy(originPath + "\\image", projectRootDirectory.FullDirectory + "Image", false);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to copying image directory: path=" + projectRootDirectory.FullDirectory + "Image");
                 return errorBox;
             }
 
             errorBox = errorBox = DirectoryCopy(originPath + "\\model", projectRootDirectory.FullDirectory + "Model", false, true);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to create directories for migration: path=" + projectRootDirectory.FullDirectory + "Model");
                 return errorBox;
@@ -806,7 +807,7 @@ namespace PelvoNia.ProjectService
             copyModel.ProjectName = newProjectName;
             copyModel.ProjectMemo = newMemo;
 
-            LongPathUri targetProjectPath = new LongPathUri(saveAsPath ?? string.Empty);
+            LongPathUri targetProjectPath = new LongPathUri(saveAsPath ?? string.Empty, LongPathUri.Type.Directory);
             copyModel.ProjectPath = targetProjectPath.BaseDirectory;
             copyModel.LongProjectPath = targetProjectPath;
             copyModel.LongProjectPath.SetRelativeDirectory(newProjectName);
@@ -820,17 +821,17 @@ namespace PelvoNia.ProjectService
             if (expectedModelPathLength >= 260)
             {
                 Logger.Error("Failed to save as a new project, exceeded maximum path length: path=" + targetProjectPath.FullDirectory + ", expectedModelPathLength=" + expectedModelPathLength);
-                return ErrorBox.Create(ErrorBox.Result.Error, 2100);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 2100);
             }
 
             if (projectInfo.ProjectPath + "\\" + projectInfo.ProjectName == targetProjectPath.FullDirectory)
             {
                 Logger.Warn("The target path is the origin path.");
-                return ErrorBox.Create(ErrorBox.Result.Error, 2100);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 2100);
             }
 
             var errorBox = CreateProjectDirectory(copyModel);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Failed to copy project: path=" + copyModel.LongProjectPath.FullDirectory);
                 return errorBox;
@@ -843,7 +844,7 @@ namespace PelvoNia.ProjectService
                 string targetPath = targetProjectPath.FullDirectory + "\\" + element;
 
                 ErrorBox _errorBox = DirectoryCopy(originalPath, targetPath, true);
-                if(_errorBox.Error != ErrorBox.Result.Success)
+                if(_errorBox.Error != ErrorBox.Result.OK)
                 {
                     concurrentErrorBoxes.Add(_errorBox);
                 }
@@ -885,7 +886,7 @@ namespace PelvoNia.ProjectService
             });
             
             // Image 지우기
-            var dimage = new DirectoryInfo(new LongPathUri(copyModel.LongProjectPath.FullDirectory + "Image").FullDirectory);
+            var dimage = new DirectoryInfo(new LongPathUri(copyModel.LongProjectPath.FullDirectory + "Image", LongPathUri.Type.Directory).FullDirectory);
             
             Parallel.ForEach(dimage.GetFiles(), file =>
             {
@@ -922,11 +923,11 @@ namespace PelvoNia.ProjectService
             catch (Exception ex)
             {
                 Logger.Error("ProjectManager SaveAs CommonSave Exception __ ", ex);
-                return ErrorBox.Create(ErrorBox.Result.Error, 814);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 814);
             }
 
             Logger.Info("Saving as a new project was successful: path=" + copyModel.LongProjectPath.FullDirectory);
-            return ErrorBox.Create(ErrorBox.Result.Success, 0);
+            return ErrorBox.Create(ErrorBox.Result.OK, 0);
         }
 
         private ErrorBox CommonSave(string projectDirectory, ProjectInfoModel model, IList<ImageModel> images, ClassInfoModel classData, TagInfoModel tag
@@ -937,7 +938,7 @@ namespace PelvoNia.ProjectService
 
             Logger.Info("Saving project: path=" + projectDirectory);
 
-            ErrorBox errorBox = ErrorBox.Create(ErrorBox.Result.Success, 0);
+            ErrorBox errorBox = ErrorBox.Create(ErrorBox.Result.OK, 0);
 
             LongPathUri.WriteUTF8TextFile(projectDirectory + "\\" + model.ProjectName + ".sua", FileMode.Create, writer =>
              {
@@ -945,7 +946,7 @@ namespace PelvoNia.ProjectService
              }, _errorBox => errorBox = _errorBox);
 
 
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Error were detected while saving project data file: path=" + projectDirectory + "\\" + model.ProjectName + ".sua");
                 return errorBox;
@@ -959,7 +960,7 @@ namespace PelvoNia.ProjectService
                 writer.Write(str);
             }, _errorBox => errorBox = _errorBox);
 
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Error were detected while saving project memo file: path=" + projectDirectory + "\\Project_Memo.txt");
                 return errorBox;
@@ -983,7 +984,7 @@ namespace PelvoNia.ProjectService
                             {
                                 new JsonSerializer().Serialize(writer, tempList);
                             }, _errorBox => errorBox = _errorBox);
-                            if (errorBox.Error != ErrorBox.Result.Success)
+                            if (errorBox.Error != ErrorBox.Result.OK)
                             {
                                 Logger.Error("Error were detected while saving project image data file: path=" + imageFilePath);
                                 return errorBox;
@@ -998,7 +999,7 @@ namespace PelvoNia.ProjectService
                         {
                             new JsonSerializer().Serialize(writer, tempList);
                         }, _errorBox => errorBox = _errorBox);
-                        if (errorBox.Error != ErrorBox.Result.Success)
+                        if (errorBox.Error != ErrorBox.Result.OK)
                         {
                             Logger.Error("Error were detected while saving project image data file: path=" + imageFilePath);
                             return errorBox;
@@ -1031,7 +1032,7 @@ namespace PelvoNia.ProjectService
                 var str = JsonConvert.SerializeObject(classData);
                 writer.Write(str);
             }, _errorBox => errorBox = _errorBox);
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Error were detected while saving project class data file: path=" + projectDirectory + "\\Data\\classInfo.dat");
                 return errorBox;
@@ -1046,7 +1047,7 @@ namespace PelvoNia.ProjectService
                     var str = JsonConvert.SerializeObject(tag);
                     writer.Write(str);
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project tag data file: path=" + projectDirectory + "\\Data\\tagInfo.dat");
                     return errorBox;
@@ -1066,7 +1067,7 @@ namespace PelvoNia.ProjectService
                     var str = JsonConvert.SerializeObject(vlTrainList);
                     writer.Write(str);
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project train data file: path=" + projectDirectory + "\\Data\\vl_trainlist.dat");
                     return errorBox;
@@ -1086,7 +1087,7 @@ namespace PelvoNia.ProjectService
                     var str = JsonConvert.SerializeObject(fvTrainList);
                     writer.Write(str);
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project fv train data file: path=" + projectDirectory + "\\Data\\fv_trainlist.dat");
                     return errorBox;
@@ -1106,7 +1107,7 @@ namespace PelvoNia.ProjectService
                     var str = JsonConvert.SerializeObject(augSetting);
                     writer.Write(str);
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project aug setting data file: path=" + projectDirectory + "\\Data\\augSettingInfo.dat");
                     return errorBox;
@@ -1127,7 +1128,7 @@ namespace PelvoNia.ProjectService
                     switch (model.InputType)
                     {
                         default: break;
-                        case ImageInputType.SingleChannel:
+                        case ImageInputType.Single:
                             switch (model.ProjectType)
                             {
                                 default: break;
@@ -1143,13 +1144,13 @@ namespace PelvoNia.ProjectService
                                     str = JsonConvert.SerializeObject(paramSetting as DetectionParamModel);
                                     writer.Write(str);
                                     break;
-                                case ProjectType.OclSegmentation:
+                                case ProjectType.OneClassLearning:
                                     str = JsonConvert.SerializeObject(paramSetting as SegmentationOclParamModel);
                                     writer.Write(str);
                                     break;
                             }
                             break;
-                        case ImageInputType.Interchannel:
+                        case ImageInputType.Comparison:
                             switch (model.ProjectType)
                             {
                                 case ProjectType.Segmentation:
@@ -1162,7 +1163,7 @@ namespace PelvoNia.ProjectService
                                     break;
                             }
                             break;
-                        case ImageInputType.Multichannel:
+                        case ImageInputType.Multi:
                             switch (model.ProjectType)
                             {
                                 case ProjectType.Segmentation:
@@ -1177,7 +1178,7 @@ namespace PelvoNia.ProjectService
                             break;
                     }
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project param setting data file: path=" + projectDirectory + "\\Data\\paramSettingInfo.dat");
                     return errorBox;
@@ -1198,7 +1199,7 @@ namespace PelvoNia.ProjectService
                     var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects };
                     serializer.Serialize(writer, TrainModelList);
                 }, _errorBox => errorBox = _errorBox);
-                if (errorBox.Error != ErrorBox.Result.Success)
+                if (errorBox.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error("Error were detected while saving project train model data file: path=" + projectDirectory + "\\Data\\ModelDataList.dat");
                     return errorBox;

@@ -12,7 +12,7 @@ namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
         public int Idx { get; set; } = 0;
         public int GroupIdx { get; set; } = 0;
         [JsonProperty(ItemConverterType = typeof(StringEnumConverter))]
-        public ImageUseType ImageUseType { get; set; } = ImageUseType.DontUse;
+        public ImageUseType ImageUseType { get; set; } = ImageUseType.None;
         public string FileName { get; set; } = "";
         public string FilePath { get; set; } = "";
         public int ImageWidth { get; set; } = 0;

@@ -10,11 +10,11 @@ namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
         public DateTime LatestDate { get; set; } = System.DateTime.Now;
         public string Version { get; set; }
         [JsonProperty(ItemConverterType = typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public ProjectType ProjectType { get; set; } = ProjectType.Inspection;
+        public ProjectType ProjectType { get; set; } = ProjectType.OneClassification;
         [JsonProperty(ItemConverterType = typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public InspectionType InspectionType { get; set; } = InspectionType.Classification;
         [JsonProperty(ItemConverterType = typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public InputImageType InputImageType { get; set; } = InputImageType.Image;
+        public InputImageType InputImageType { get; set; } = InputImageType.One;
         public string ProjectFolder { get; set; }
         public string ProjectFileName { get; set; }
         public string ProjectName { get; set; }
@@ -23,7 +23,7 @@ namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
         public int ImageMaxHeight { get; set; } = 0;
         public int ImageChannel { get; set; } = 3;
         public bool IsModelCapacitySelected { get; set; } = false;
-        public ModelCapacityTypes ModelCapacityType { get; set; } = ModelCapacityTypes.Lite;
+        public ModelCapacityTypes ModelCapacityType { get; set; } = ModelCapacityTypes.Small;
         public List<ImageModel> ImageList { get; set; } = new List<ImageModel>();
         public List<ClassBaseModel> ClassList { get; set; } = new List<ClassBaseModel>();
         public List<TrainModel> TrainModelList { get; set; } = new List<TrainModel>();

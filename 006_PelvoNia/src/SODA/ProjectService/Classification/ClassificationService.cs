@@ -39,22 +39,22 @@ namespace PelvoNia.ProjectService.Classification
 
         public void ClearSet(List<ImageModel> images)
         {
-            images.ForEach(element => element.Set = ImageSet.Exclude);
+            images.ForEach(element => element.Set = ImageSet.None);
         }
 
         public List<ContextMenuModel> GetMenu()
         {
             List<ContextMenuModel> menus = new List<ContextMenuModel>();
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"), IsEnabled = true, Order = MenuOrder.Set });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"), IsEnabled = true, Order = MenuOrder.Label });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"), IsEnabled = true, Order = MenuOrder.Mask });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"), IsEnabled = false, Order = MenuOrder.Pixelwise });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"), IsEnabled = false, Order = MenuOrder.Package });
-            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Image)
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"), IsEnabled = true, Order = MenuOrder.DeleteImage });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"), IsEnabled = true, Order = MenuOrder.ExportImage });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"), IsEnabled = true, Order = MenuOrder.ClearSet });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"), IsEnabled = false, Order = MenuOrder.ClearMask });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"), IsEnabled = false, Order = MenuOrder.ClearLabel });
+            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Single)
             {
-                menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2224"), IsEnabled = false, Order = MenuOrder.Crop });
+                menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2224"), IsEnabled = false, Order = MenuOrder.ClearPixelWiseLabel });
             }
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"), IsEnabled = true, Order = MenuOrder.Remove });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"), IsEnabled = true, Order = MenuOrder.ClearTag });
 
             return menus;
         }
@@ -235,18 +235,18 @@ namespace PelvoNia.ProjectService.Classification
         public List<MoreMenuItemModel> SetMoreItems()
         {
             List<MoreMenuItemModel> moreMenu = new List<MoreMenuItemModel>();
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2205"), Menu = MoreMenuType.DataSet });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2206"), Menu = MoreMenuType.Label });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2207"), Menu = MoreMenuType.Mask });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2208"), Menu = MoreMenuType.Pixelwise });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2209"), Menu = MoreMenuType.Package });
-            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Image)
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2205"), Menu = MoreMenuType.EditColumn });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2206"), Menu = MoreMenuType.AutoSet });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2207"), Menu = MoreMenuType.SetByFileName });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2208"), Menu = MoreMenuType.ImportMask });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2209"), Menu = MoreMenuType.ImportLabel });
+            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Single)
             {
-                moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2210"), Menu = MoreMenuType.Crop });
+                moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2210"), Menu = MoreMenuType.LabelingByFileName });
             }
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2211"), Menu = MoreMenuType.Remove });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2212"), Menu = MoreMenuType.DataAuto });
-            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String434"), Menu = MoreMenuType.PolygonCustom });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2211"), Menu = MoreMenuType.ExportAll });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2212"), Menu = MoreMenuType.ExportCsv });
+            moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String434"), Menu = MoreMenuType.ChangeProject });
             return moreMenu;
         }
 
@@ -307,7 +307,7 @@ namespace PelvoNia.ProjectService.Classification
                 {
                     if (info != null)
                     {
-                        if (info.InputType != ImageInputType.Image)
+                        if (info.InputType != ImageInputType.Single)
                         {
                             if (i == 8 || i == 9)
                             {

@@ -241,7 +241,7 @@ namespace PelvoNia.ImageService {
 
             int ch = image.Channels();
 
-            if (Info.ProjectType == ProjectType.AnomalyDetect && Info.InputType == ImageInputType.ImageFromFile)
+            if (Info.ProjectType == ProjectType.OneClassLearning && Info.InputType == ImageInputType.Single)
             {
                 switch (ch)
                 {
@@ -810,8 +810,8 @@ namespace PelvoNia.ImageService {
 
             foreach (var item in searchFilterList)
             {
-                if (item.FilterType == SearchFilterTypes.NumOfDetected ||
-                    item.FilterType == SearchFilterTypes.NumOfUser)
+                if (item.FilterType == SearchFilterTypes.DETECTED_NUM ||
+                    item.FilterType == SearchFilterTypes.LABELED_NUM)
                 {
                     int numValue;
                     if (int.TryParse(item.SearchText, out numValue))
@@ -823,8 +823,8 @@ namespace PelvoNia.ImageService {
                         invalidSearchFilterList.Add(item);
                     }
                 }
-                else if (item.FilterType == SearchFilterTypes.Probability ||
-                         item.FilterType == SearchFilterTypes.Uncertainty)
+                else if (item.FilterType == SearchFilterTypes.LOWER_THRESHOLD ||
+                         item.FilterType == SearchFilterTypes.LOWER_UNCERTAINTY)
                 {
                     double doubleValue;
                     if (double.TryParse(item.SearchText, out doubleValue))
@@ -856,7 +856,7 @@ namespace PelvoNia.ImageService {
 
             foreach (var item in searchFilterList)
             {
-                if (item.OperatorType == FilterOperatorTypes.And)
+                if (item.OperatorType == FilterOperatorTypes.AND)
                 {
                     if (this._searchFilterGroupList.Count == 0)
                     {
@@ -865,7 +865,7 @@ namespace PelvoNia.ImageService {
 
                     this._searchFilterGroupList.LastOrDefault().AndItems.Add(item);
                 }
-                else if (item.OperatorType == FilterOperatorTypes.Or)
+                else if (item.OperatorType == FilterOperatorTypes.OR)
                 {
                     this._searchFilterGroupList.Add(new SearchFilterGroupModel());
 
@@ -918,16 +918,16 @@ namespace PelvoNia.ImageService {
 
             switch (filter.FilterType)
             {
-                case SearchFilterTypes.Set_TrainValidation:
+                case SearchFilterTypes.TRAIN_VAL:
                     {
-                        if (imageData.Set == ImageSet.Training ||
+                        if (imageData.Set == ImageSet.Train ||
                             imageData.Set == ImageSet.Validation)
                         {
                             result = true;
                         }
                     }
                     break;
-                case SearchFilterTypes.Resize_NotResized:
+                case SearchFilterTypes.NOT_RESIZED:
                     {
                         if (imageData.IsResized == false)
                         {
@@ -935,7 +935,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Valid_Invalid:
+                case SearchFilterTypes.INVALID:
                     {
                         if (!imageData.ImageFiles.Any(item => item.IsValid))
                         {
@@ -943,7 +943,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Valid_Valid:
+                case SearchFilterTypes.VALID:
                     {
                         if (!imageData.ImageFiles.Any(item => !item.IsValid))
                         {
@@ -951,12 +951,12 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Any:
+                case SearchFilterTypes.ALL:
                     {
                         result = true;
                     }
                     break;
-                case SearchFilterTypes.FileName:
+                case SearchFilterTypes.FILE_NAME:
                     {
                         string text = filter.StringValue;
                         foreach (var file in imageData.ImageFiles)
@@ -969,15 +969,15 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Set_Train:
+                case SearchFilterTypes.TRAIN:
                     {
-                        if (imageData.Set == ImageSet.Training)
+                        if (imageData.Set == ImageSet.Train)
                         {
                             result = true;
                         }
                     }
                     break;
-                case SearchFilterTypes.Set_Validation:
+                case SearchFilterTypes.VALIDATION:
                     {
                         if (imageData.Set == ImageSet.Validation)
                         {
@@ -985,7 +985,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Set_Test:
+                case SearchFilterTypes.TEST:
                     {
                         if (imageData.Set == ImageSet.Test)
                         {
@@ -993,23 +993,23 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Set_Unset:
+                case SearchFilterTypes.SET:
                     {
-                        if (imageData.Set != ImageSet.Unused)
+                        if (imageData.Set != ImageSet.None)
                         {
                             result = true;
                         }
                     }
                     break;
-                case SearchFilterTypes.Set_Set:
+                case SearchFilterTypes.NONE:
                     {
-                        if (imageData.Set == ImageSet.Unused)
+                        if (imageData.Set == ImageSet.None)
                         {
                             result = true;
                         }
                     }
                     break;
-                case SearchFilterTypes.Label_Class:
+                case SearchFilterTypes.LABELED_CLASS:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText) ||
                             (imageData.SelectedClass != null &&
@@ -1019,7 +1019,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Detect_Class:
+                case SearchFilterTypes.DETECTED_CLASS:
                     {
                         string text = filter.SearchText == null ? "" : filter.SearchText.ToLower();
                         if (text.Equals("unknown"))
@@ -1043,10 +1043,10 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Label_Assigned:
+                case SearchFilterTypes.LABELED:
                     {
                         if (this.ViewType == ViewType.VL ||
-                            Info.ProjectType == ProjectType.AnomalyDetect ||
+                            Info.ProjectType == ProjectType.OneClassLearning ||
                             Info.ProjectType == ProjectType.Classification)
                         {
                             if (imageData.SelectedClass != null)
@@ -1061,10 +1061,10 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Label_NotAssigned:
+                case SearchFilterTypes.NOT_LABELED:
                     {
                         if (this.ViewType == ViewType.VL ||
-                            Info.ProjectType == ProjectType.AnomalyDetect ||
+                            Info.ProjectType == ProjectType.OneClassLearning ||
                             Info.ProjectType == ProjectType.Classification)
                         {
                             if (imageData.SelectedClass == null)
@@ -1079,7 +1079,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.NumOfUser: //UserLabel
+                case SearchFilterTypes.LABELED_NUM: //UserLabel
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1098,7 +1098,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Train_Trained:
+                case SearchFilterTypes.TRAINED:
                     {
                         if (imageData.IsTrained == true)
                         {
@@ -1106,7 +1106,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Train_NonTrained:
+                case SearchFilterTypes.NOT_TRAINED:
                     {
                         if (imageData.IsTrained == false)
                         {
@@ -1114,7 +1114,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Detect_Detected:
+                case SearchFilterTypes.DETECTED:
                     {
                         if (imageData.DetectedLabels != null &&
                             imageData.DetectedLabels.Count != 0)
@@ -1123,7 +1123,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Detect_NonDetected:
+                case SearchFilterTypes.NOT_DETECTED:
                     {
                         if (imageData.DetectedLabels == null ||
                             imageData.DetectedLabels.Count <= 0)
@@ -1132,7 +1132,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.NumOfDetected: //DetectedLabel
+                case SearchFilterTypes.DETECTED_NUM: //DetectedLabel
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1151,7 +1151,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Test_Tested:
+                case SearchFilterTypes.TESTED:
                     {
                         if (imageData.IsTested == true)
                         {
@@ -1159,7 +1159,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Test_NonTested:
+                case SearchFilterTypes.NOT_TESTED:
                     {
                         if (imageData.IsTested == false)
                         {
@@ -1167,7 +1167,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Test_Same:
+                case SearchFilterTypes.MATCH:
                     {
                         if (imageData.SelectedClass != null &&
                             imageData.DetectedClass != null &&
@@ -1177,7 +1177,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Test_Different:
+                case SearchFilterTypes.MISMATCH:
                     {
                         if (imageData.SelectedClass != null &&
                             imageData.DetectedClass != null &&
@@ -1187,7 +1187,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.ProbabilityUnder:
+                case SearchFilterTypes.PROBABILITY_HIGHER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1198,12 +1198,12 @@ namespace PelvoNia.ImageService {
                             double thres = 0;
                             double.TryParse(filter.SearchText, out thres);
 
-                            if (Info.ProjectType == ProjectType.AnomalyDetect &&
+                            if (Info.ProjectType == ProjectType.OneClassLearning &&
                                 imageData.Probability < thres)
                             {
                                 result = false;
                             }
-                            else if (Info.ProjectType != ProjectType.AnomalyDetect)
+                            else if (Info.ProjectType != ProjectType.OneClassLearning)
                             {
                                 if (imageData.DetectedLabels != null &&
                                     imageData.DetectedLabels.Count != 0)
@@ -1223,7 +1223,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.ProbabilityOver:
+                case SearchFilterTypes.PROBABILITY_LOWER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1234,12 +1234,12 @@ namespace PelvoNia.ImageService {
                             double thres = 0;
                             double.TryParse(filter.SearchText, out thres);
 
-                            if (Info.ProjectType == ProjectType.AnomalyDetect &&
+                            if (Info.ProjectType == ProjectType.OneClassLearning &&
                                 imageData.Probability > thres)
                             {
                                 result = false;
                             }
-                            else if (Info.ProjectType != ProjectType.AnomalyDetect)
+                            else if (Info.ProjectType != ProjectType.OneClassLearning)
                             {
                                 if (imageData.DetectedLabels != null &&
                                     imageData.DetectedLabels.Count != 0 &&
@@ -1255,7 +1255,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.UncertaintyUnder:
+                case SearchFilterTypes.UNCERTAINTY_HIGHER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1273,7 +1273,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.UncertaintyOver:
+                case SearchFilterTypes.UNCERTAINTY_LOWER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1291,7 +1291,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Mask_HasMask:
+                case SearchFilterTypes.PIXEL_LABELED:
                     {
                         if (imageData.UserLabels != null &&
                             imageData.UserLabels.Count != 0)
@@ -1300,7 +1300,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Mask_NoMask:
+                case SearchFilterTypes.PIXEL_NOT_LABELED:
                     {
                         if (imageData.UserLabels == null ||
                                 imageData.UserLabels.Count <= 0)
@@ -1309,7 +1309,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Noise:
+                case SearchFilterTypes.NOISE_HIGHER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1321,7 +1321,7 @@ namespace PelvoNia.ImageService {
 
                             if (double.TryParse(filter.SearchText, out std))
                             {
-                                if (Info.ProjectType == ProjectType.AnomalyDetect &&
+                                if (Info.ProjectType == ProjectType.OneClassLearning &&
                                     imageData.Noise >= std)
                                 {
                                     result = true;
@@ -1334,7 +1334,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.NoiseOver:
+                case SearchFilterTypes.NOISE_LOWER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1346,7 +1346,7 @@ namespace PelvoNia.ImageService {
 
                             if (double.TryParse(filter.SearchText, out std))
                             {
-                                if (Info.ProjectType == ProjectType.AnomalyDetect &&
+                                if (Info.ProjectType == ProjectType.OneClassLearning &&
                                          imageData.Noise <= std)
                                 {
                                     result = true;
@@ -1359,7 +1359,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Tag:
+                case SearchFilterTypes.TAG:
                     {
                         string text = filter.StringValue;
                         if (imageData.Tag != null &&
@@ -1369,7 +1369,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.NumOfOcl:
+                case SearchFilterTypes.BLOB_NUM:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1388,7 +1388,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.MaxScore:
+                case SearchFilterTypes.MAX_SCORE_HIGHER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1406,7 +1406,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.MaxScoreUnder:
+                case SearchFilterTypes.MAX_SCORE_LOWER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1424,7 +1424,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.OclThreshold:
+                case SearchFilterTypes.THRESHOLD_HIGHER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1442,7 +1442,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.OclThresholdUnder:
+                case SearchFilterTypes.THRESHOLD_LOWER_THAN:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1460,7 +1460,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.MaskMinHeight:
+                case SearchFilterTypes.BLOB_MIN_HEIGHT:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1478,7 +1478,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.MaskMinWidth:
+                case SearchFilterTypes.BLOB_MIN_WIDTH:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1496,7 +1496,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Width:
+                case SearchFilterTypes.IMAGE_WIDTH:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {
@@ -1514,7 +1514,7 @@ namespace PelvoNia.ImageService {
                         }
                     }
                     break;
-                case SearchFilterTypes.Height:
+                case SearchFilterTypes.IMAGE_HEIGHT:
                     {
                         if (string.IsNullOrEmpty(filter.SearchText))
                         {

@@ -12,5 +12,6 @@ namespace DalmeDor.Model.ProjectData
         ExportCsv,
         VisualLabeler,
         CopyProject,
+        ChangeProject,
     }
 }

@@ -5,8 +5,8 @@ namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParam
 {
     public class TrainParameterModel : ITrainBaseParameter, IClassTestParameter, ISegmentationParameter, IDetectionParameter, IFeatureVisualizerParameter
     {
-        public ModelType ModelType { get; set; } = ModelType.Classification;
-        public LearningType LearningType { get; set; } = LearningType.TransferLearning;
+        public ModelType ModelType { get; set; } = ModelType.Dolphin;
+        public LearningType LearningType { get; set; } = LearningType.Beginning;
         public int SelectedPatchSizeIndex { get; set; } = 0;
         public int ValidationRatio { get; set; } = 0;
         public int Stride { get; set; } = 1;

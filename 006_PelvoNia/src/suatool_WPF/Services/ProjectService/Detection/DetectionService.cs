@@ -1,10 +1,8 @@
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using OpenCvSharp;
-using IxmevanKit.Localization;
-using DalmeDor.Logger;
+using TalmeVo.Localization;
 using DalmeDor.Model.EnumData;
-using DalmeDor.Model.Messanger;
 using DalmeDor.Model.ProjectData;
 using PelvoNia.Interfaces;
 using System;
@@ -71,7 +69,7 @@ namespace PelvoNia.ProjectService.Detection
         {
             images.ForEach(element =>
             {
-                element.Set = ImageSet.Unknown;
+                element.Set = ImageSet.None;
             });
         }
 
@@ -85,37 +83,37 @@ namespace PelvoNia.ProjectService.Detection
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2219"),
                     IsEnabled = true,
-                    Order = MenuOrder.Delete
+                    Order = MenuOrder.DeleteImage
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2220"),
                     IsEnabled = true,
-                    Order =MenuOrder.SetImages
+                    Order =MenuOrder.ExportImage
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2221"),
                     IsEnabled = true,
-                    Order = MenuOrder.AutoLabeling
+                    Order = MenuOrder.ClearSet
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2222"),
                     IsEnabled = false,
-                    Order = MenuOrder.SegLabeling
+                    Order = MenuOrder.ClearMask
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2223"),
                     IsEnabled = false,
-                    Order = MenuOrder.DefectMask
+                    Order = MenuOrder.ClearLabel
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2251"),
                     IsEnabled = true,
-                    Order = MenuOrder.LotNumberChange
+                    Order = MenuOrder.ClearTag
                 },
             };
         }
@@ -156,42 +154,42 @@ namespace PelvoNia.ProjectService.Detection
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2205"),
-                    Menu = MoreMenuType.GoodSet,
+                    Menu = MoreMenuType.EditColumn,
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2206"),
-                    Menu = MoreMenuType.BadSet,
+                    Menu = MoreMenuType.AutoSet,
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2207"),
-                    Menu = MoreMenuType.UnKnownSet,
+                    Menu = MoreMenuType.SetByFileName,
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2208"),
-                    Menu = MoreMenuType.ClearSet
+                    Menu = MoreMenuType.ImportMask
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2213"),
-                    Menu = MoreMenuType.ClearMask
+                    Menu = MoreMenuType.VisualLabeler
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2211"),
-                    Menu = MoreMenuType.LoadMask
+                    Menu = MoreMenuType.ExportAll
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2212"),
-                    Menu = MoreMenuType.SaveMask
+                    Menu = MoreMenuType.ExportCsv
                 },
                 new MoreMenuItemModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String434"),
-                    Menu = MoreMenuType.UpdateClassName
+                    Menu = MoreMenuType.ChangeProject
                 }
             };
         }

@@ -18,6 +18,8 @@ namespace PelvoNia.ProjectService.ProjectLoader.OldModels.ProjectModels
         /// <summary>
         /// 객체 검출
         /// </summary>
-        Detection
+        Detection,
+
+        Sensitivity
     }
 }

@@ -1,6 +1,5 @@
 namespace PelvoNia.ProjectService {
     using DalmeDor.Model.ProjectData;
-    using DalmeDor.JsonSerializer;
     using Newtonsoft.Json;
     using TalmeVo.Localization;
     internal class TagService   {

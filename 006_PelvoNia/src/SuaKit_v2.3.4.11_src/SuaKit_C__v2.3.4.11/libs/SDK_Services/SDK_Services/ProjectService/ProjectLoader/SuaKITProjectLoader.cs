@@ -7,7 +7,6 @@ namespace PelvoNia.ProjectService.ProjectLoader {
     using OldProjectFile = ProjectLoader.OldModels.TrainModels;
     using NewProjectFile = DalmeDor.Model.ProjectData;
     using OldProjectModels = ProjectLoader.OldModels.ProjectModels;
-    using DalmeDor.Global;
     using ProjectLoader.Loader;
     using DalmeDor.Model.ProjectData;
 

@@ -1,6 +1,4 @@
 namespace PelvoNia.ProjectService.Segmentation {
-    using DalmeDor.JsonSerializer;
-    using DalmeDor.Model.Enum;
     using DalmeDor.Model.ProjectData;
     using DalmeDor.Utility;
     using OpenCvSharp;
@@ -67,7 +65,7 @@ namespace PelvoNia.ProjectService.Segmentation {
         /// <param name="images"></param>
         public void ClearSet(List<ImageModel> images) {
             images.ForEach(element => {
-                element.Set = ImageSet.NONE;
+                element.Set = ImageSet.None;
             });
         }
 
@@ -77,12 +75,12 @@ namespace PelvoNia.ProjectService.Segmentation {
         /// <returns></returns>
         public List<ContextMenuModel> GetMenu() {
             return new List<ContextMenuModel> {
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"),IsEnabled= true, Order = MenuOrder.NONE},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"),IsEnabled= true, Order = MenuOrder.TRAIN},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"),IsEnabled= true, Order = MenuOrder.VALIDATION},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"),IsEnabled= false, Order = MenuOrder.TEST},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"),IsEnabled= false, Order = MenuOrder.UNLABELED},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"),IsEnabled= true, Order = MenuOrder.CLASS},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"),IsEnabled= true, Order = MenuOrder.DeleteImage},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"),IsEnabled= true, Order = MenuOrder.ExportImage},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"),IsEnabled= true, Order = MenuOrder.ClearSet},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"),IsEnabled= false, Order = MenuOrder.ClearMask},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"),IsEnabled= false, Order = MenuOrder.ClearLabel},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"),IsEnabled= true, Order = MenuOrder.ClearTag},
             };
         }
 
@@ -123,15 +121,15 @@ namespace PelvoNia.ProjectService.Segmentation {
         /// <returns></returns>
         public List<MoreMenuItemModel> SetMoreItems() {
             return new List<MoreMenuItemModel> {
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2205"), Menu=MoreMenuType.IMPORT_MASK},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2206"), Menu=MoreMenuType.EXPORT_MASK},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2207"), Menu=MoreMenuType.DELETE_MASK},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2208"), Menu=MoreMenuType.CHANGE_SIZE},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2213"), Menu=MoreMenuType.REMOVE_DATA},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2211"), Menu=MoreMenuType.NORMAL_CLASS},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2212"), Menu=MoreMenuType.ABNORMAL_CLASS},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2214"), Menu=MoreMenuType.SET_CLASS},
-                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String434"), Menu=MoreMenuType.MAKE_COLOR_MASK}
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2205"), Menu=MoreMenuType.EditColumn},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2206"), Menu=MoreMenuType.AutoSet},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2207"), Menu=MoreMenuType.SetByFileName},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2208"), Menu=MoreMenuType.ImportMask},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2213"), Menu=MoreMenuType.VisualLabeler},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2211"), Menu=MoreMenuType.ExportAll},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2212"), Menu=MoreMenuType.ExportCsv},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2214"), Menu=MoreMenuType.CopyProject},
+                new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String434"), Menu=MoreMenuType.ChangeProject}
             };
         }
         /// <summary>
@@ -159,13 +157,13 @@ namespace PelvoNia.ProjectService.Segmentation {
                                         var map = changed.First(element => element.PrimaryKey == key);
                                         label.Class = map;
                                         switch (image.Set) {
-                                            case ImageSet.TRAIN:
+                                            case ImageSet.Train:
                                                 map.TrainImageCount++;
                                                 break;
-                                            case ImageSet.VALIDATION:
+                                            case ImageSet.Validation:
                                                 map.ValidationImageCount++;
                                                 break;
-                                            case ImageSet.TEST:
+                                            case ImageSet.Test:
                                                 map.TestImageCount++;
                                                 break;
                                         }
@@ -181,13 +179,13 @@ namespace PelvoNia.ProjectService.Segmentation {
                                     var newclass = changed.First(element => element.PrimaryKey == key);
                                     label.Class = newclass;
                                     switch (image.Set) {
-                                        case ImageSet.TRAIN:
+                                        case ImageSet.Train:
                                             newclass.TrainImageCount++;
                                             break;
-                                        case ImageSet.VALIDATION:
+                                        case ImageSet.Validation:
                                             newclass.ValidationImageCount++;
                                             break;
-                                        case ImageSet.TEST:
+                                        case ImageSet.Test:
                                             newclass.TestImageCount++;
                                             break;
                                     }
@@ -215,13 +213,13 @@ namespace PelvoNia.ProjectService.Segmentation {
                 foreach (var data in info.ClassList) {
                     if (image.UserLabels.Any(element => element.Class != null && data.PrimaryKey == element.Class.PrimaryKey)) {
                         switch (image.Set) {
-                            case ImageSet.TRAIN:
+                            case ImageSet.Train:
                                 data.TrainImageCount++;
                                 break;
-                            case ImageSet.VALIDATION:
+                            case ImageSet.Validation:
                                 data.ValidationImageCount++;
                                 break;
-                            case ImageSet.TEST:
+                            case ImageSet.Test:
                                 data.TestImageCount++;
                                 break;
                         }
@@ -251,15 +249,15 @@ namespace PelvoNia.ProjectService.Segmentation {
             model.Total = imageDatas.Count;
 
             model.Train = (from item in imageDatas
-                           where item.Set == ImageSet.TRAIN
+                           where item.Set == ImageSet.Train
                            select item).Select(o => o).Count();
 
             model.Validation = (from item in imageDatas
-                                where item.Set == ImageSet.VALIDATION
+                                where item.Set == ImageSet.Validation
                                 select item).Select(o => o).Count();
 
             model.Test = (from item in imageDatas
-                          where item.Set == ImageSet.TEST
+                          where item.Set == ImageSet.Test
                           select item).Select(o => o).Count();
 
             model.Labeled = (from item in imageDatas

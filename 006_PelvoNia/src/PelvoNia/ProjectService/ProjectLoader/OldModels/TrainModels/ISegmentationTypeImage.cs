@@ -1,0 +1,6 @@
+namespace PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels
+{
+    public interface ISegmentationTypeImage : ILabelTypeImage
+    {
+    }
+}
