@@ -1,14 +1,11 @@
-using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Shell;
 using TalmeVo;
 using CyteVel.Properties;
-using CyteVel.Utility;
-using DalmeDor.Enum;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
-using SuaKitLocalization;
+using TalmeVo.Localization;
 using PelvoNia.DataBase;
 using System;
 using System.Collections.Generic;
@@ -40,7 +37,7 @@ namespace CyteVel
             }
 
             Logger.Info($"============================== SuaKIT Start ==============================");
-            TalmeVo.SuaKIT_Version version = UnitFunction.SuaKIT_GetVersion();
+            TalmeVo.TalmeVo_Version version = UnitFunction.TalmeVo_GetVersion();
             Logger.Info($"SuaKIT Version: {version.majorVersion}.{version.minorVersion}.{version.patchVersion}.{version.buildNumber}");
 
             // Set up exception handling
@@ -67,7 +64,7 @@ namespace CyteVel
 
                 if (Path.GetExtension(path) == ".sua")
                 {
-                    Messenger.Default.Send(new DalmeDor.Message.ViewChangeMessage { Message = path, Order = MsgType.VIEW_ADDITIONAL });
+                    Messenger.Default.Send(new DalmeDor.Message.ViewChangeMessage { Message = path, Order = MsgType.Load });
                 }
             }
 

@@ -1,6 +1,6 @@
 using TalmeVo;
 using CyteVel.Properties;
-using SuaKitLocalization;
+using TalmeVo.Localization;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;

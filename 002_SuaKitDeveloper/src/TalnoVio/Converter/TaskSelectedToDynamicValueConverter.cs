@@ -9,7 +9,7 @@ namespace CyteVel.Converter
 
     using Newtonsoft.Json.Linq;
 
-    using TalmeVo.Analysis;
+    using TalmeVo;
 
     using DalmeDor;
     using DalmeDor.Model.Evaluate;
@@ -108,7 +108,7 @@ namespace CyteVel.Converter
 
                 case "STATUS":
                     var tmpRefStates = (TaskProcessStates)value;
-                    if (tmpRefStates == TaskProcessStates.None || tmpRefStates == TaskProcessStates.Waiting)
+                    if (tmpRefStates == TaskProcessStates.Ready || tmpRefStates == TaskProcessStates.Waiting)
                     {
                         return System.Windows.Visibility.Collapsed;
                     }
@@ -157,7 +157,7 @@ namespace CyteVel.Converter
                 {
                     case "PROGRESS_PERCENT_VISIBLE":
                         var tmpRefState = (TaskProcessStates)CurrentValue;
-                        if (tmpRefState == TaskProcessStates.Processing || tmpRefState == TaskProcessStates.Stopping)
+                        if (tmpRefState == TaskProcessStates.Running || tmpRefState == TaskProcessStates.Stopping)
                         {
                             return System.Windows.Visibility.Visible;
                         }
@@ -169,7 +169,7 @@ namespace CyteVel.Converter
 
                     case "PROGRESS_STATE_VISIBLE":
                         var tmpRefState1 = (TaskProcessStates)CurrentValue;
-                        if (tmpRefState1 == TaskProcessStates.Processing || tmpRefState1 == TaskProcessStates.Stopping)
+                        if (tmpRefState1 == TaskProcessStates.Running || tmpRefState1 == TaskProcessStates.Stopping)
                         {
                             return System.Windows.Visibility.Collapsed;
                         }
@@ -244,7 +244,7 @@ namespace CyteVel.Converter
                         var tmpRefTask = CurrentTask as TaskItemEvalModel;
                         if (tmpRefTask != null)
                         {
-                            if (tmpRefTask.Header.ProcessType == TaskProcessingTypes.EvaluationExternAfter)
+                            if (tmpRefTask.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                             {
                                 var tmpRefAfter = tmpRefTask.AfterEvaluateFilterSetting;
                                 return tmpRefAfter != null ? tmpRefAfter.ClassFilters : null;
@@ -260,7 +260,7 @@ namespace CyteVel.Converter
                         if (tmpRefTask1 != null)
                         {
                             if (tmpRefTask1.Header.ProjectType.Equals(ProjectType.Detection) &&
-                                tmpRefTask1.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter))
+                                tmpRefTask1.Header.ProcessType.Equals(TaskProcessingTypes.Evaluate))
                             {
                                 if (tmpRefTask1.EvaluateFilterSetting != null)
                                 {
@@ -279,9 +279,9 @@ namespace CyteVel.Converter
                             }
 
                             if (tmpRefTask1.Header.ProjectType.Equals(ProjectType.Detection) &&
-                                tmpRefTask1.Header.ProcessType.Equals(TaskProcessingTypes.EvaluationExternAfter) &&
+                                tmpRefTask1.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate) &&
                                 tmpRefTask1.Header.CurrentAfterProcessingType
-                                    .Equals(TaskAfterEvaluateProcessingTypes.ObjectEvaluation))
+                                    .Equals(TaskAfterEvaluateProcessingTypes.Evaluate))
                             {
                                 if (tmpRefTask1.AfterEvaluateFilterSetting != null)
                                 {
@@ -390,8 +390,8 @@ namespace CyteVel.Converter
                         return this.GetTrainParameterValue(CurrentTask, ValueName);
                     case "TRAIN_CLASS_WEIGHT":
                         if (CurrentTask.Header.ProjectType != ProjectType.OneClassLearning
-                            && (CurrentTask.Header.ProcessType == TaskProcessingTypes.Training
-                                || CurrentTask.Header.ProcessType == TaskProcessingTypes.EvalAndTrainAfter))
+                            && (CurrentTask.Header.ProcessType == TaskProcessingTypes.Train
+                                || CurrentTask.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate))
                         {
                             if (CurrentTask is TaskItemTrainModel)
                             {
@@ -407,8 +407,8 @@ namespace CyteVel.Converter
                         return null;
                     case "TRAIN_CLASS_WEIGHT_VISIBLE":
                         if (CurrentTask.Header.ProjectType != ProjectType.OneClassLearning
-                            && (CurrentTask.Header.ProcessType == TaskProcessingTypes.Training
-                                || CurrentTask.Header.ProcessType == TaskProcessingTypes.EvalAndTrainAfter))
+                            && (CurrentTask.Header.ProcessType == TaskProcessingTypes.Train
+                                || CurrentTask.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate))
                         {
                             return Visibility.Visible;
                         }
@@ -490,7 +490,7 @@ namespace CyteVel.Converter
                                     return null;
                                 }
 
-                                if (CurrentTask.Header.ProcessType == TaskProcessingTypes.SelectLabelNoisySet)
+                                if (CurrentTask.Header.ProcessType == TaskProcessingTypes.LabelNoiseDetection)
                                 {
                                     return this.GetTrainParemeterLndClassficationValue(tmpRefParamClass, ValueName);
                                 }
@@ -693,15 +693,15 @@ namespace CyteVel.Converter
                     case "TRAIN_INFO_NOISYSET_VISIBLE":
                         return Visibility.Collapsed;
                     case "TRAIN_INFO_METHOD":
-                        if (Param.LearningMethod.Equals(LearningMethods.TransferLearning))
+                        if (Param.LearningMethod.Equals(LearningMethods.Continue))
                         {
                             return string.Format(
                                 "{0} ({1})",
-                                LearningMethods.TransferLearning.ToString(),
+                                LearningMethods.Continue.ToString(),
                                 Param.ContinueModelCreationDate);
                         }
 
-                        return LearningMethods.FromScratch.ToString();
+                        return LearningMethods.New.ToString();
                     case "TRAIN_INFO_METHOD_VISIBLE":
                         return Visibility.Visible;
                     case "TRAIN_INFO_ANCHORS":
@@ -1174,7 +1174,7 @@ namespace CyteVel.Converter
                         }
 
                         StringBuilder anchors = new StringBuilder();
-                        if (Param.ModelType == DetectionModelTypes.YOLO)
+                        if (Param.ModelType == DetectionModelTypes.Dolphin)
                         {
                             for (int i = 0; i < Param.Anchors.Count; i++)
                             {
@@ -1316,7 +1316,7 @@ namespace CyteVel.Converter
                 switch (ValueName)
                 {
                     case "AFTEREVAL_USE":
-                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter))
+                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate))
                         {
                             return "ON";
                         }
@@ -1325,9 +1325,9 @@ namespace CyteVel.Converter
                     case "AFTEREVAL_USE_VISIBLE":
                         return Visibility.Visible;
                     case "AFTEREVAL_TARGET_SET":
-                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter)
+                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate)
                             && CurrentTask.Header.CurrentAfterProcessingType
-                                .Equals(TaskAfterEvaluateProcessingTypes.RealtimeEvaluation))
+                                .Equals(TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate))
                         {
                             DataSetType tmpRefType = CurrentTask.GetEvaluateDatasetType();
                             switch (tmpRefType)
@@ -1341,19 +1341,19 @@ namespace CyteVel.Converter
 
                         return null;
                     case "AFTEREVAL_TARGET_SET_VISIBLE":
-                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter)
+                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate)
                             && CurrentTask.Header.CurrentAfterProcessingType
-                                .Equals(TaskAfterEvaluateProcessingTypes.RealtimeEvaluation))
+                                .Equals(TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate))
                         {
                             return Visibility.Visible;
                         }
 
                         return Visibility.Collapsed;
                     case "AFTEREVAL_WINDOW_SIZE":
-                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter)
+                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate)
                             && CurrentTask.Header.ProjectType.Equals(ProjectType.OneClassLearning)
                             && CurrentTask.Header.CurrentAfterProcessingType
-                                .Equals(TaskAfterEvaluateProcessingTypes.RealtimeEvaluation))
+                                .Equals(TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate))
                         {
                             if (CurrentTask is TaskItemTrainAndEvaluateModel)
                             {
@@ -1380,10 +1380,10 @@ namespace CyteVel.Converter
 
                         return null;
                     case "AFTEREVAL_WINDOW_SIZE_VISIBLE":
-                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter)
+                        if (CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate)
                             && CurrentTask.Header.ProjectType.Equals(ProjectType.OneClassLearning)
                             && CurrentTask.Header.CurrentAfterProcessingType
-                                .Equals(TaskAfterEvaluateProcessingTypes.RealtimeEvaluation))
+                                .Equals(TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate))
                         {
                             return Visibility.Visible;
                         }
@@ -1393,7 +1393,7 @@ namespace CyteVel.Converter
                         var tmpRefTask2 = CurrentTask as TaskItemTrainAndEvaluateModel;
                         if (tmpRefTask2 != null)
                         {
-                            if (tmpRefTask2.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter))
+                            if (tmpRefTask2.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate))
                             {
                                 return tmpRefTask2.AfterEvaluateSetting?.ClassFilters;
                             }
@@ -1401,10 +1401,10 @@ namespace CyteVel.Converter
 
                         return null;
                     case "AFTEREVAL_CLASS_FILTER_VISIBLE":
-                            if(CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.EvalAndTrainAfter)
+                            if(CurrentTask.Header.ProcessType.Equals(TaskProcessingTypes.TrainAndAfterEvaluate)
                             && CurrentTask.Header.ProjectType.Equals(ProjectType.OneClassLearning).Equals(false)
                             && CurrentTask.Header.CurrentAfterProcessingType
-                                .Equals(TaskAfterEvaluateProcessingTypes.RealtimeEvaluation))
+                                .Equals(TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate))
                         {
                             return Visibility.Visible;
                         }

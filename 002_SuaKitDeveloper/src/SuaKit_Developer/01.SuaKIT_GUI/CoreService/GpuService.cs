@@ -1,7 +1,7 @@
 using TalmeVo;
 using System.Collections.Generic;
 using DalmeDor.Utility;
-using DalmeDor.Model.Core;
+using DalmeDor.Model.OldData.TrainModels;
 using System;
 
 namespace CyteVel.CoreService

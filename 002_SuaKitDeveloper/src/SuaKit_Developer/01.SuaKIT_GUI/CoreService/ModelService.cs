@@ -40,7 +40,7 @@ namespace CyteVel.CoreService
             {
                 TrainedModelInfo importedModel = new TrainedModelInfo();
                 Status status = UnitFunction.GetTrainedModelInfo(importedModel, modelPath);
-                if (status != Status.SUKIT_RESULT_OK) return null;
+                if (status != Status.SUCCESS) return null;
 
                 // Copy model file to destPath
                 try
@@ -65,7 +65,7 @@ namespace CyteVel.CoreService
 
         public ModelType GetProjectType(ProjectType projectType)
         {
-            ModelType result = ModelType.DEFAULT;
+            ModelType result = ModelType.UNKNOWN_MODEL_TYPE;
             if (projectType == ProjectType.Classification)
             {
                 result = ModelType.CLASSIFICATION;
@@ -80,29 +80,29 @@ namespace CyteVel.CoreService
             }
             else if (projectType == ProjectType.OneClassLearning)
             {
-                result = ModelType.ONE_CLASS_LEARNING;
+                result = ModelType.ONECLASS_SEGMENTATION;
             }
             return result;
         }
 
         private DetectionModelTypes GetDetectionModelType(ModelType apiModelType)
         {
-            DetectionModelTypes result = DetectionModelTypes.YOLOV3;
+            DetectionModelTypes result = DetectionModelTypes.Dolphin;
             switch (apiModelType)
             {
-                case ModelType.DETECTION_YOLOV3: result = DetectionModelTypes.YOLOV3; break;
-                case ModelType.DETECTION_YOLOV2: result = DetectionModelTypes.YOLOV2; break;
+                case ModelType.DETECTION_DOLPHIN: result = DetectionModelTypes.Dolphin; break;
+                case ModelType.DETECTION_DRAGON: result = DetectionModelTypes.Dragon; break;
             }
             return result;
         }
 
         private SegmentationModelTypes GetSegmentationModelType(ModelType apiModelType)
         {
-            SegmentationModelTypes result = SegmentationModelTypes.UNET;
+            SegmentationModelTypes result = SegmentationModelTypes.Sensitive;
             switch (apiModelType)
             {
-                case ModelType.SEGMENTATION_UNET: result = SegmentationModelTypes.UNET; break;
-                case ModelType.SEGMENTATION_UNETPLUS: result = SegmentationModelTypes.UNETPLUS; break;
+                case ModelType.SEGMENTATION_SENSITIVE: result = SegmentationModelTypes.Sensitive; break;
+                case ModelType.SEGMENTATION_CONTEXTUAL: result = SegmentationModelTypes.Contextual; break;
             }
             return result;
         }
@@ -112,10 +112,10 @@ namespace CyteVel.CoreService
             int result = 0;
             switch (apiModelType)
             {
-                case ModelType.SEGMENTATION_UNET:
+                case ModelType.SEGMENTATION_SENSITIVE:
                     result = (patchSize == 128 ? 0 : 1);
                     break;
-                case ModelType.SEGMENTATION_UNETPLUS:
+                case ModelType.SEGMENTATION_CONTEXTUAL:
                     result = (patchSize == 256 ? 0 : 1);
                     break;
             }
@@ -208,7 +208,7 @@ namespace CyteVel.CoreService
                 {
                     Num = refClassList.Count + 1,
                     PrimaryKey = System.Guid.NewGuid(),
-                    ClassType = ClassType.Background,
+                    ClassType = ClassType.Unlabeled,
                     Name = "unlabeled",
                     Color = "#FFFFFF"
                 });
@@ -253,7 +253,7 @@ namespace CyteVel.CoreService
             switch (this.ProjectInfo.ProjectType)
             {
                 case ProjectType.Classification:
-                    if (this.ProjectInfo.InputType == ImageInputType.UnitImage)
+                    if (this.ProjectInfo.InputType == ImageInputType.Single)
                     {
                         trainModel.TrainParameter = new ClassficationParamModel()
                         {
@@ -265,7 +265,7 @@ namespace CyteVel.CoreService
                             ValidSetRatio = (int)importedModel.validationRatio
                         };
                     }
-                    else if(this.ProjectInfo.InputType == ImageInputType.Mosaic)
+                    else if(this.ProjectInfo.InputType == ImageInputType.Comparison)
                     {
                         trainModel.TrainParameter = new ClassficationICParamModel()
                         {
@@ -277,7 +277,7 @@ namespace CyteVel.CoreService
                             ValidSetRatio = (int)importedModel.validationRatio
                         };
                     }
-                    else if (this.ProjectInfo.InputType == ImageInputType.MultiChannel)
+                    else if (this.ProjectInfo.InputType == ImageInputType.Multi)
                     {
                         trainModel.TrainParameter = new ClassficationMultiParamModel()
                         {
@@ -332,7 +332,7 @@ namespace CyteVel.CoreService
                     break;
                     
                 case ProjectType.Segmentation:
-                    if (this.ProjectInfo.InputType == ImageInputType.UnitImage)
+                    if (this.ProjectInfo.InputType == ImageInputType.Single)
                     {
                         SegmentationParamModel segmentationParam = new SegmentationParamModel();
                         segmentationParam.ModelType = this.GetSegmentationModelType(importedModel.modelType);
@@ -348,7 +348,7 @@ namespace CyteVel.CoreService
                         segmentationParam.ValidSetRatio = (int)importedModel.validationRatio;
                         trainModel.TrainParameter = segmentationParam;
                     }
-                    else if(this.ProjectInfo.InputType == ImageInputType.Mosaic)
+                    else if(this.ProjectInfo.InputType == ImageInputType.Comparison)
                     {
                         SegmentationICParamModel segmentationParam = new SegmentationICParamModel();
                         segmentationParam.ModelType = this.GetSegmentationModelType(importedModel.modelType);
@@ -364,7 +364,7 @@ namespace CyteVel.CoreService
                         segmentationParam.ValidSetRatio = (int)importedModel.validationRatio;
                         trainModel.TrainParameter = segmentationParam;
                     }
-                    else if(this.ProjectInfo.InputType == ImageInputType.MultiChannel)
+                    else if(this.ProjectInfo.InputType == ImageInputType.Multi)
                     {
                         SegmentationMultiParamModel segmentationParam = new SegmentationMultiParamModel();
                         segmentationParam.ModelType = this.GetSegmentationModelType(importedModel.modelType);

@@ -1,6 +1,6 @@
-using TalmeVo.Core;
+using TalmeVo;
 using System.Windows;
-using static CyteVel.Common.DialogHelper;
+using CyteVel.Dialogs;
 
 namespace CyteVel.Dialogs.Views
 {

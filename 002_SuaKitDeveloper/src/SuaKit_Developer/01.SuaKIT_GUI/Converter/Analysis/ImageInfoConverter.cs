@@ -1,5 +1,4 @@
 using DalmeDor;
-using DalmeDor.Model.Analysis;
 using System;
 
 namespace CyteVel.Converter

@@ -10,7 +10,7 @@ namespace CyteVel.Converter
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             TaskItemHeaderModel headerModel = (TaskItemHeaderModel)value;
-            if(headerModel != null && headerModel.ProcessType == TaskProcessingTypes.Train && headerModel.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.Accept)
+            if(headerModel != null && headerModel.ProcessType == TaskProcessingTypes.Train && headerModel.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate)
             {
                 return System.Windows.Visibility.Visible;
             }

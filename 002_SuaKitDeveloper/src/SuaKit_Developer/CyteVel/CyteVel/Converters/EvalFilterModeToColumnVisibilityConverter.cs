@@ -21,7 +21,7 @@ namespace CyteVel.Converter
             {
                 TaskItemEvalModel TaskItem = (TaskItemEvalModel)value;
 
-                if(TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndEval)
+                if(TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                 {
                     if (Enum.GetName(typeof(EvaluateFilterModes), TaskItem.AfterEvaluateFilterSetting.FilterMode) == parameter.ToString())
                         return Visibility.Visible;
@@ -37,7 +37,7 @@ namespace CyteVel.Converter
             {
                 TaskItemTrainAndEvaluateModel TaskItem = (TaskItemTrainAndEvaluateModel)value;
 
-                if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndEval)
+                if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                 {
                     if (Enum.GetName(typeof(EvaluateFilterModes), TaskItem.AfterEvaluateSetting.FilterMode) == parameter.ToString())
                         return Visibility.Visible;

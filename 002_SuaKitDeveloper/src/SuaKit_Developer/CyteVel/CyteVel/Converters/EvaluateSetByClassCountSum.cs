@@ -5,7 +5,6 @@ using System.Windows.Data;
 using CyteVel.ViewModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor;
-using CyteVel.DataGridBehaviors;
 
 namespace CyteVel.Converter
 {
@@ -25,9 +24,9 @@ namespace CyteVel.Converter
                             return (model.TrainImageCount + model.ValidationImageCount + model.TestImageCount).ToString();
                         }
 
-                    case EvaluateSetTypes.TRAIN: { return model.TrainImageCount.ToString(); }
-                    case EvaluateSetTypes.TEST: { return model.TestImageCount.ToString(); }
-                    case EvaluateSetTypes.TRAIN_VALIDATION: { return (model.TrainImageCount + model.ValidationImageCount).ToString(); }
+                    case EvaluateSetTypes.Train: { return model.TrainImageCount.ToString(); }
+                    case EvaluateSetTypes.Test: { return model.TestImageCount.ToString(); }
+                    case EvaluateSetTypes.TrainWithValidation: { return (model.TrainImageCount + model.ValidationImageCount).ToString(); }
                 }
 
                 return 0.ToString();
@@ -42,9 +41,9 @@ namespace CyteVel.Converter
                         return (item.TrainCount + item.ValidationCount + item.TestCount).ToString(); 
                     }
 
-                case EvaluateSetTypes.TRAIN: { return item.TrainCount.ToString(); }
-                case EvaluateSetTypes.TEST: { return item.TestCount.ToString(); }
-                case EvaluateSetTypes.TRAIN_VALIDATION: { return (item.TrainCount + item.ValidationCount).ToString(); }
+                case EvaluateSetTypes.Train: { return item.TrainCount.ToString(); }
+                case EvaluateSetTypes.Test: { return item.TestCount.ToString(); }
+                case EvaluateSetTypes.TrainWithValidation: { return (item.TrainCount + item.ValidationCount).ToString(); }
             }
 
             return 0.ToString();

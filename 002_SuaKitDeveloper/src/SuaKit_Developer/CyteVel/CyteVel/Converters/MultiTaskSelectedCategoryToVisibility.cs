@@ -203,7 +203,7 @@ namespace CyteVel.Converter
 
                 case "CATEGORY_EVAL_FILTER":
                     {
-                        if(TaskItem.Header.ProjectType.Equals(ProjectType.VAD_OCR))
+                        if(TaskItem.Header.ProjectType.Equals(ProjectType.OneClassLearning))
                         {
                             return Visibility.Collapsed;
                         }
@@ -212,7 +212,7 @@ namespace CyteVel.Converter
 
                 case "CATEGORY_EVAL_WINDOW_SIZE":
                     {
-                        if (TaskItem.Header.ProjectType.Equals(ProjectType.VAD_OCR))
+                        if (TaskItem.Header.ProjectType.Equals(ProjectType.OneClassLearning))
                         {
                             return Visibility.Visible;
                         }

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using DalmeDor;
-using DalmeDor.Model.Project;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.ProjectData;
 
@@ -26,27 +25,27 @@ namespace CyteVel.Converter
 
                 switch (TaskItem.ProjectType)
                 {
-                    case ProjectType.VIDEO_ANALYSIS:
+                    case ProjectType.Segmentation:
                         {
-                            if (mode == NetworkSizeModes.Big) return Visibility.Visible;
+                            if (mode == NetworkSizeModes.PatchSize) return Visibility.Visible;
                             return Visibility.Collapsed;
                         }
 
-                    case ProjectType.OCR:
+                    case ProjectType.Classification:
                         {
-                            if (mode == NetworkSizeModes.Small) return Visibility.Visible;
+                            if (mode == NetworkSizeModes.NetworkSize) return Visibility.Visible;
                             return Visibility.Collapsed;
                         }
 
-                    case ProjectType.OBJECT_DETECTION:
+                    case ProjectType.Detection:
                         {
-                            if (mode == NetworkSizeModes.Small) return Visibility.Visible;
+                            if (mode == NetworkSizeModes.NetworkSize) return Visibility.Visible;
                             return Visibility.Collapsed;
                         }
 
-                    case ProjectType.VAD_OCR:
+                    case ProjectType.OneClassLearning:
                         {
-                            if (mode == NetworkSizeModes.Big) return Visibility.Visible;
+                            if (mode == NetworkSizeModes.PatchSize) return Visibility.Visible;
                             return Visibility.Collapsed;
                         }
                 }
@@ -58,27 +57,27 @@ namespace CyteVel.Converter
 
             switch (Project.ProjectInfo.ProjectType)
             {
-                case ProjectType.VIDEO_ANALYSIS:
+                case ProjectType.Segmentation:
                     {
-                        if (mode == NetworkSizeModes.Big) return Visibility.Visible;
+                        if (mode == NetworkSizeModes.PatchSize) return Visibility.Visible;
                         return Visibility.Collapsed;
                     }
 
-                case ProjectType.OCR:
+                case ProjectType.Classification:
                     {
-                        if (mode == NetworkSizeModes.Small) return Visibility.Visible;
+                        if (mode == NetworkSizeModes.NetworkSize) return Visibility.Visible;
                         return Visibility.Collapsed;
                     }
 
-                case ProjectType.OBJECT_DETECTION:
+                case ProjectType.Detection:
                     {
-                        if (mode == NetworkSizeModes.Small) return Visibility.Visible;
+                        if (mode == NetworkSizeModes.NetworkSize) return Visibility.Visible;
                         return Visibility.Collapsed;
                     }
 
-                case ProjectType.VAD_OCR:
+                case ProjectType.OneClassLearning:
                     {
-                        if (mode == NetworkSizeModes.Big) return Visibility.Visible;
+                        if (mode == NetworkSizeModes.PatchSize) return Visibility.Visible;
                         return Visibility.Collapsed;
                     }
             }

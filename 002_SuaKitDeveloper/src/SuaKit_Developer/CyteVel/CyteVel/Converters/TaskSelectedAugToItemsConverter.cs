@@ -50,7 +50,7 @@ namespace CyteVel.Converter
             {
                 // TaskType Check
                 TaskItemTrainModel T = (TaskItemTrainModel)value;
-                if (T.Header.ProcessType == TaskProcessingTypes.CreateModel)
+                if (T.Header.ProcessType == TaskProcessingTypes.LabelNoiseDetection)
                 {
                     if (parameter != null)
                     {

@@ -187,7 +187,7 @@ namespace CyteVel.Converter
 
                 case "CATEGORY_EVAL_FILTER":
                     {
-                        if (TaskItem.Header.ProjectType.Equals(DalmeDor.Model.ProjectData.ProjectType.VAD_OCR))
+                        if (TaskItem.Header.ProjectType.Equals(DalmeDor.Model.ProjectData.ProjectType.OneClassLearning))
                         {
                             return Visibility.Collapsed;
                         }
@@ -196,7 +196,7 @@ namespace CyteVel.Converter
 
                 case "CATEGORY_EVAL_WINDOW_SIZE":
                     {
-                        if (TaskItem.Header.ProjectType.Equals(DalmeDor.Model.ProjectData.ProjectType.VAD_OCR))
+                        if (TaskItem.Header.ProjectType.Equals(DalmeDor.Model.ProjectData.ProjectType.OneClassLearning))
                         {
                             return Visibility.Visible;
                         }

@@ -31,8 +31,8 @@ namespace CyteVel.Converter
             // Multi Task Item일 경우의 조건을 확인
             string RequestItem = parameter.ToString();
 
-            if (taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndEval &&
-                taskItem.Header.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.Separately)
+            if (taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate &&
+                taskItem.Header.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate)
             {
                 TaskItemTrainAndEvaluateModel TrainAndEvalModel = value as TaskItemTrainAndEvaluateModel;
                 if (TrainAndEvalModel == null) return DependencyProperty.UnsetValue;
@@ -57,9 +57,9 @@ namespace CyteVel.Converter
                             switch (TrainAndEvalModel.AfterEvaluateSetting.AfterEvaluateSet)
                             {
                                 case EvaluateSetTypes.ALL: return "ALL";
-                                case EvaluateSetTypes.TRAIN: return "Train";
-                                case EvaluateSetTypes.TEST: return "Test";
-                                case EvaluateSetTypes.TRAIN_VALIDATION: return "Train & Valid.";
+                                case EvaluateSetTypes.Train: return "Train";
+                                case EvaluateSetTypes.Test: return "Test";
+                                case EvaluateSetTypes.TrainWithValidation: return "Train & Valid.";
                             }
                             return "Train & Valid.";
                         }
@@ -116,7 +116,7 @@ namespace CyteVel.Converter
                             return DependencyProperty.UnsetValue;
                     }
                 }
-                else if (taskItem.Header.ProcessType == TaskProcessingTypes.Eval)
+                else if (taskItem.Header.ProcessType == TaskProcessingTypes.Evaluate)
                 {
                     switch (RequestItem)
                     {
