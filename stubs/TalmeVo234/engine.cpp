@@ -601,7 +601,7 @@ static Img mapImg(const std::vector<float>& v, int w, int h) { Img g(w, h, 1); f
 struct Run {
   std::mutex mu;
   std::deque<Msg> q;
-  std::atomic<bool> stop{false}, busy{false};
+  std::atomic<bool> stop{false}, busy{false}, done{false}; // done: results complete (set before the final message)
   std::thread th;
   int st = OK;
   std::string err;
@@ -823,6 +823,7 @@ static int train(Task& t, Run& r) {
       for (auto& b : ax) { double d = 0; for (size_t j = 0; j < D; j++) d += (S.x[i * D + j] - g[j]) * b[j]; r.res.out.push_back(d); }
   }
   r.model = m;
+  r.done = true;
   r.post(J({{"TRAINNING_STAT", "END"}}));
   r.post(J({{"TRAINNING_STAT", "COMPLETED"}}));
   return OK;
@@ -865,6 +866,7 @@ static int evaluate(Task& t, Run& r) {
     r.res.ev.push_back(e);
     r.post(J({{"EVALUATING_STAT", "RUN"}, {"completedNum", N(i + 1)}, {"totalNum", N(N0)}}));
   }
+  r.done = true;
   r.post(J({{"EVALUATING_STAT", "COMPLETE"}}));
   return OK;
 }
@@ -1496,7 +1498,7 @@ EX void* CSharp_Job_GetReults(JobH* h) { return new JR{h ? h->j : nullptr}; }
 EX void* CSharp_new_JobResults__SWIG_0() { return new JR(); }
 EX void* CSharp_new_JobResults__SWIG_1(JR* s) { return s ? new JR(*s) : (raise(X_NULL, "JobResults is null"), nullptr); }
 EX void CSharp_delete_JobResults(JR* r) { delete r; }
-static Res* res(JR* r) { return r && r->j && finished(r->j->state) ? &r->j->r.res : nullptr; }
+static Res* res(JR* r) { return r && r->j && (finished(r->j->state) || r->j->r.done) ? &r->j->r.res : nullptr; }
 EX int CSharp_JobResults_GetJobType(JR* r) { return r && r->j ? r->j->t.type : 0; }
 EX i64 CSharp_JobResults_GetJobId(JR* r) { return r && r->j ? r->j->id : -1; }
 EX i64 CSharp_JobResults_GetCount(JR* r) { Res* s = res(r); return !s ? 0 : r->j->t.type >= 5 ? s->saved.size() : s->ev.size(); }

@@ -6,12 +6,12 @@ namespace CyteVel.ViewModels
     using Newtonsoft.Json;
     using TalmeVo;
     using TalmeVo.Localization;
-    using DalmeDor.Model.LabelNoiseDetectionModel;
+using static DalmeDor.Model.LabelNoiseDetectionModel;
     using DalmeDor.Model.ProjectData;
     using DalmeDor.Utility;
     using CyteVel.ViewModels.Base;
     using System.Text;
-    using InputDataType = SuaKIT.InputDataType;
+using InputDataType = TalmeVo.InputDataType;
 
     public partial class ModelCenterViewModel : BaseViewModel
     {
@@ -25,7 +25,7 @@ namespace CyteVel.ViewModels
             TalmeVo.Rect rect = null;
             var inputType = EnumHelper.GetCoreTypeFromImageInputType(Prj.ProjectInfo.InputType);
             int inputtype = Convert.ToInt32(inputType);
-            if (inputType.Equals(InputDataType.__NONE) || inputtype.Equals(0))
+            if (inputType.Equals(InputDataType.NON) || inputtype.Equals(0))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2287");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2288");
@@ -36,7 +36,7 @@ namespace CyteVel.ViewModels
 
             switch (inputType)
             {
-                case InputDataType._image:
+                case InputDataType.SINGLE:
                     foreach (var imgFile in Prj.ImageList.Where((img) => img.Set.Equals(SetType)))
                     {
                         if (imgFile.ROI != null && imgFile.ROI.AlreadySet)
@@ -55,16 +55,13 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType._video_file:
-                    break;
-
-                case InputDataType._multi_images:
+                case InputDataType.COMPARISON:
                     return null;
 
-                case InputDataType._multi_channel:
+                case InputDataType.MULTIMG:
                     return null;
 
-                case InputDataType.__NONE:
+                case InputDataType.NON:
                     Console.WriteLine("error! This part should not be reached.");
                     throw new Exception("error! This part should not be reached.");
                 default:
@@ -81,7 +78,7 @@ namespace CyteVel.ViewModels
             TalmeVo.Rect rect = null;
             var inputType = EnumHelper.GetCoreTypeFromImageInputType(Prj.ProjectInfo.InputType);
             int inputtype = Convert.ToInt32(inputType);
-            if (inputType.Equals(InputDataType.__NONE) || inputtype.Equals(0))
+            if (inputType.Equals(InputDataType.NON) || inputtype.Equals(0))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2267");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2288");
@@ -92,7 +89,7 @@ namespace CyteVel.ViewModels
 
             switch (inputType)
             {
-                case InputDataType._image:
+                case InputDataType.SINGLE:
                     {
                         var imageList = Prj.ImageList.Where((img) => img.Set.Equals(SetType)).ToList();
                         var labelClass = GetLabelClass(imageList);
@@ -117,10 +114,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType._video_file:
-                    break;
-
-                case InputDataType._multi_images:
+                case InputDataType.COMPARISON:
                     {
                         var imageList = Prj.ImageList.Where((img) => img.Set.Equals(SetType)).ToList();
                         var labelClass = GetLabelClass(imageList);
@@ -144,7 +138,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType._multi_channel:
+                case InputDataType.MULTIMG:
                     {
                         var imageList = Prj.ImageList.Where((img) => img.Set.Equals(SetType)).ToList();
                         var labelClass = GetLabelClass(imageList);
@@ -173,7 +167,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType.__NONE:
+                case InputDataType.NON:
                     Console.WriteLine("error! This part should not be reached.");
                     throw new Exception("error! This part should not be reached.");
                 default:
@@ -190,7 +184,7 @@ namespace CyteVel.ViewModels
             TalmeVo.Rect rect = null;
             ClassificationTrainData trainData = null;
 
-            if (inputType.Equals(InputDataType.__NONE))
+            if (inputType.Equals(InputDataType.NON))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2267");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2288");
@@ -201,7 +195,7 @@ namespace CyteVel.ViewModels
 
             switch (inputType)
             {
-                case InputDataType._image:
+                case InputDataType.SINGLE:
                     #region
                     var imageList = ImageList.Where((img) => 
                     GetImageSetFromNoisySetMatch(NoisySet, img.Set)
@@ -220,7 +214,7 @@ namespace CyteVel.ViewModels
                         }
 
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls)=>cls.ClassId.Equals( imgFile.SortedClassId)));
+                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls)=>cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         if (IsPixelWise == true)
                         {
                             string strLabel = GetJsonStringFromLabels(labelClass, imgFile.UserLabels);
@@ -235,7 +229,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
                     #endregion
-                case InputDataType._multi_images:
+                case InputDataType.COMPARISON:
                 #region
                     foreach (var imgFile in ImageList.Where((img) => GetImageSetFromNoisySetMatch(NoisySet, img.Set)))
                     {
@@ -248,14 +242,14 @@ namespace CyteVel.ViewModels
                             rect = new Rect() { x = 0, y = 0, width = (ulong)imgFile.ImageWidth, height = (ulong)imgFile.ImageHeight };
                         }
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls) => cls.ClassId.Equals(imgFile.SortedClassId)));
+                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls) => cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         trainData.PushComparisonDataInfoWithJson(imgFile.ImageFiles[0].FilePath, imgFile.ImageFiles[1].FilePath, intLabel, strMask, rect);
                         rect.Dispose();
                         rect = null;
                     }
                     break;
                 #endregion
-                case InputDataType._multi_channel:
+                case InputDataType.MULTIMG:
                     foreach (var imgFile in ImageList.Where((img) => GetImageSetFromNoisySetMatch(NoisySet, img.Set)))
                     {
                         if (imgFile.ROI != null && imgFile.ROI.AlreadySet)
@@ -267,7 +261,7 @@ namespace CyteVel.ViewModels
                             rect = new Rect() { x = 0, y = 0, width = (ulong)imgFile.ImageWidth, height = (ulong)imgFile.ImageHeight };
                         }
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls) => cls.ClassId.Equals(imgFile.SortedClassId)));
+                        int intLabel = ClassList.IndexOf(ClassList.FirstOrDefault((cls) => cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         StringBuilder strMultiFile = new StringBuilder(string.Empty);
                         foreach (var imgPathModel in imgFile.ImageFiles)
                         {
@@ -279,7 +273,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType.__NONE:
+                case InputDataType.NON:
                     Console.WriteLine("error! This part should not be reached.");
                     throw new Exception("error! This part should not be reached.");
                 default:
@@ -296,7 +290,7 @@ namespace CyteVel.ViewModels
             TalmeVo.Rect rect = null;
             var inputType = EnumHelper.GetCoreTypeFromImageInputType(Prj.ProjectInfo.InputType);
             int inputtype = Convert.ToInt32(inputType);
-            if (inputType.Equals(InputDataType.__NONE) || inputtype.Equals(0))
+            if (inputType.Equals(InputDataType.NON) || inputtype.Equals(0))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2267");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2288");
@@ -307,7 +301,7 @@ namespace CyteVel.ViewModels
 
             switch (inputType)
             {
-                case InputDataType._image:
+                case InputDataType.SINGLE:
 
                     var imageList = Prj.ImageList.Where((img) => img.Set.Equals(SetType)).ToList();
                     var labelClass = GetLabelClass(imageList);
@@ -324,7 +318,7 @@ namespace CyteVel.ViewModels
                         }
 
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.ClassId.Equals(imgFile.SortedClassId)));
+                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         if (Prj.PixelWiseChecked == true)
                         {
                             string strLabel = GetJsonStringFromLabels(labelClass, imgFile.UserLabels);
@@ -339,7 +333,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType._multi_images:
+                case InputDataType.COMPARISON:
                     foreach (var imgFile in Prj.ImageList.Where((img) => img.Set.Equals(SetType)))
                     {
                         if (imgFile.ROI != null && imgFile.ROI.AlreadySet)
@@ -351,14 +345,14 @@ namespace CyteVel.ViewModels
                             rect = new Rect() { x = 0, y = 0, width = (ulong)imgFile.ImageWidth, height = (ulong)imgFile.ImageHeight };
                         }
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.ClassId.Equals(imgFile.SortedClassId)));
+                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         trainData.PushComparisonDataInfoWithJson(imgFile.ImageFiles[0].FilePath, imgFile.ImageFiles[1].FilePath, intLabel, strMask, rect);
                         rect.Dispose();
                         rect = null;
                     }
                     break;
 
-                case InputDataType._multi_channel:
+                case InputDataType.MULTIMG:
                     foreach (var imgFile in Prj.ImageList.Where((img) => img.Set.Equals(SetType)))
                     {
                         if (imgFile.ROI != null && imgFile.ROI.AlreadySet)
@@ -370,7 +364,7 @@ namespace CyteVel.ViewModels
                             rect = new Rect() { x = 0, y = 0, width = (ulong)imgFile.ImageWidth, height = (ulong)imgFile.ImageHeight };
                         }
                         string strMask = GetJsonStringFromMasking(imgFile.Masks);
-                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.ClassId.Equals(imgFile.SortedClassId)));
+                        int intLabel = Prj.ClassInfo.ClassList.IndexOf(Prj.ClassInfo.ClassList.FirstOrDefault((cls) => cls.PrimaryKey.Equals(imgFile.SelectedClass?.PrimaryKey)));
                         StringBuilder strMultiFile = new StringBuilder(string.Empty);
                         foreach (var imgPathModel in imgFile.ImageFiles)
                         {
@@ -382,7 +376,7 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType.__NONE:
+                case InputDataType.NON:
                     Console.WriteLine("error! This part should not be reached.");
                     throw new Exception("error! This part should not be reached.");
                 default:
@@ -395,18 +389,18 @@ namespace CyteVel.ViewModels
         {
             switch (NoisySet)
             {
-                case TargetSet.__NONE:
+                case TargetSet.None:
                     return false;
-                case TargetSet.TRAIN_VALID:
-                    if (ImgSet == ImageSet.TRAIN || ImgSet == ImageSet.VALIDATION || ImgSet == ImageSet.TEST)
+                case TargetSet.All:
+                    if (ImgSet == ImageSet.Train || ImgSet == ImageSet.Validation || ImgSet == ImageSet.Test)
                         return true;
                     break;
-                case TargetSet.TRAIN_ONLY:
-                    if (ImgSet == ImageSet.TRAIN || ImgSet == ImageSet.VALIDATION)
+                case TargetSet.TrainVal:
+                    if (ImgSet == ImageSet.Train || ImgSet == ImageSet.Validation)
                         return true;
                     break;
-                case TargetSet.TEST_ONLY:
-                    if (ImgSet == ImageSet.TEST)
+                case TargetSet.Test:
+                    if (ImgSet == ImageSet.Test)
                         return true;
                     break;
                 default:

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using IxmevanKIT;
+using TalmeVo;
 using CyteVel.ViewModels.Base;
 using DalmeDor;
 using DalmeDor.Utility;
@@ -28,7 +28,7 @@ namespace CyteVel.ViewModels
         {
             AugmentationConfig       augmentConfig = null;
             DetectionTrainConfig     detectionConfig = null;
-            NetSizeMode = NetworkSizeModes.Unknown;
+            NetSizeMode = NetworkSizeModes.None;
             NetSizeString = string.Empty;
             
             try
@@ -70,7 +70,7 @@ namespace CyteVel.ViewModels
                 float minEpochs = 0;
 
                 int validation_ratio = 20;
-                DetectionModelTypes modelType = DetectionModelTypes.Yolo;
+                DetectionModelTypes modelType = DetectionModelTypes.Dolphin;
 
                 int Epochs = 100;
                 int ModelCapacity = 2;
@@ -78,17 +78,17 @@ namespace CyteVel.ViewModels
                 FloatArray Anchors = new FloatArray();
                 int input_width = 512;
                 int input_height = 512;
-                InputDataType     inputType = InputDataType.Img;
+                InputDataType     inputType = InputDataType.SINGLE;
                 int imageCountByGroup = 1;
 
                 for (int i = 0; i < Class_Count; i++)
                 {
-                    class_weight.SetAt((ulong)i, (int)Classes[i].Weight);                    
+                    class_weight.SetAt((ulong)i, Classes[i].TrainWizardClassWeight.GetValueOrDefault(1));                    
                 }
 
                 switch (PrjInfo.InputType)
                 {
-                    case ImageInputType.MultiData:
+                    case ImageInputType.Single:
                     {
 						DetectionParamModel param = (DetectionParamModel)Parameter;
 						
@@ -147,21 +147,21 @@ namespace CyteVel.ViewModels
 
 						//-------
 						// InputDataType
-						inputType = InputDataType.Img;
+						inputType = InputDataType.SINGLE;
 
 						//--------
 						// ImageDataCount
 						imageCountByGroup = PrjInfo.ImageCountByGroup;
 						
-						NetSizeMode = NetworkSizeModes.WidthHeight;
+						NetSizeMode = NetworkSizeModes.NetworkSize;
 						NetSizeString = string.Format("{0} X {1}", input_width, input_height);
 						break;
 					}
-                    case ImageInputType.ICData:
+                    case ImageInputType.Comparison:
                         {
                             return null;
                         }
-                    case ImageInputType.MFCData:
+                    case ImageInputType.Multi:
                         {
                             return null;
                         }                        
@@ -180,7 +180,7 @@ namespace CyteVel.ViewModels
                                                            inputType,
                                                            imageCountByGroup,
                                                            ImageDepth,
-                                                           modelType == DetectionModelTypes.Yolo ? ModelType.IxmevanKitYoloDetection : ModelType.IxmevanKitMaskDetection,                                                          
+                                                           modelType == DetectionModelTypes.Dolphin ? ModelType.DETECTION_DOLPHIN : ModelType.DETECTION_DRAGON,                                                          
                                                            model_selection);
 
                 for (int i = 0; i < Class_Count; i++)
@@ -203,7 +203,7 @@ namespace CyteVel.ViewModels
                     detectionConfig = null;
                 }
 
-                NetSizeMode = NetworkSizeModes.Unknown;
+                NetSizeMode = NetworkSizeModes.None;
                 NetSizeString = string.Empty;
 
                 return null;
@@ -223,7 +223,7 @@ namespace CyteVel.ViewModels
         {
             AugmentationConfig      augmentConfig = null;
             SegmentationTrainConfig segmentationConfig = null;
-			NetSizeMode = NetworkSizeModes.Unknown;
+			NetSizeMode = NetworkSizeModes.None;
 			NetSizeString = string.Empty;
 
 			try
@@ -268,20 +268,20 @@ namespace CyteVel.ViewModels
                 int stride = 0;
                 int patchSize = 128;
                 int Epochs = 100;
-                ModelType modelType = ModelType.IxmevanKitDenseSeg;
+                ModelType modelType = ModelType.SEGMENTATION_SENSITIVE;
 
                 int ModelCapacity = 2;
-                InputDataType inputType = InputDataType.Img;
+                InputDataType inputType = InputDataType.SINGLE;
                 int imageCountByGroup = 1;
 
                 for (int i = 0; i < Class_Count; i++)
                 {
-                    class_weight.SetAt((ulong)i, Classes[i].Weight);
+                    class_weight.SetAt((ulong)i, Classes[i].TrainWizardClassWeight.GetValueOrDefault(1));
                 }
 
                 switch (PrjInfo.InputType)
                 {
-                    case ImageInputType.MultiData:
+                    case ImageInputType.Single:
                     {
 						SegmentationParamModel param = (SegmentationParamModel)Parameter;
 
@@ -303,7 +303,7 @@ namespace CyteVel.ViewModels
 
 						//--------
 						// BackgroundWeight
-						backgroundWeight = Classes[Classes.Count - 1].Weight;
+						backgroundWeight = Classes[Classes.Count - 1].TrainWizardClassWeight.GetValueOrDefault(1);
 
 						//--------
 						// Stride
@@ -311,14 +311,14 @@ namespace CyteVel.ViewModels
 
 						//---------------
 						// PatchSize
-						if (param.ModelType == SegmentationModelTypes.FCN)
+						if (param.ModelType == SegmentationModelTypes.Sensitive)
 						{
-							modelType = ModelType.IxmevanKitDenseSeg;
+							modelType = ModelType.SEGMENTATION_SENSITIVE;
 							patchSize = param.PatchSizeIndex == 0 ? 128 : 256;
 						}
 						else
 						{
-							modelType = ModelType.IxmevanKitUNetSeg;
+							modelType = ModelType.SEGMENTATION_CONTEXTUAL;
 							patchSize = param.PatchSizeIndex == 0 ? 256 : 512;
 						}
 
@@ -332,14 +332,14 @@ namespace CyteVel.ViewModels
 
 						//-------
 						// InputDataType
-						inputType = InputDataType.Img;
+						inputType = InputDataType.SINGLE;
 
 						//--------
 						// ImageDataCount
 						imageCountByGroup = PrjInfo.ImageCountByGroup;
 						break;
 					}
-                    case ImageInputType.ICData:
+                    case ImageInputType.Comparison:
                     {
                         SegmentationICParamModel param = (SegmentationICParamModel)Parameter;
 
@@ -361,7 +361,7 @@ namespace CyteVel.ViewModels
 
                         //--------
                         // BackgroundWeight
-                        backgroundWeight = Classes[Classes.Count - 1].Weight;
+                        backgroundWeight = Classes[Classes.Count - 1].TrainWizardClassWeight.GetValueOrDefault(1);
 
                         //--------
                         // Stride
@@ -369,14 +369,14 @@ namespace CyteVel.ViewModels
 
                         //----
                         // Model
-                        if (param.ModelType == SegmentationModelTypes.FCN)
+                        if (param.ModelType == SegmentationModelTypes.Sensitive)
                         {
-                            modelType = ModelType.IxmevanKitDenseSeg;
+                            modelType = ModelType.SEGMENTATION_SENSITIVE;
                             patchSize = param.PatchSizeIndex == 0 ? 128 : 256;
                         }
                         else
                         {
-                            modelType = ModelType.IxmevanKitUNetSeg;
+                            modelType = ModelType.SEGMENTATION_CONTEXTUAL;
                             patchSize = param.PatchSizeIndex == 0 ? 256 : 512;
                         }
 
@@ -390,14 +390,14 @@ namespace CyteVel.ViewModels
                     
                         //--------------
                         // InputDataType
-                        inputType = InputDataType.IC;
+                        inputType = InputDataType.COMPARISON;
                         
 						//--------
 						// ImageDataCount
 						imageCountByGroup = PrjInfo.ImageCountByGroup;
 						break;
 					}                    
-                    case ImageInputType.MFCData:
+                    case ImageInputType.Multi:
                     {
                         SegmentationMultiParamModel param = (SegmentationMultiParamModel)Parameter;
                         
@@ -419,7 +419,7 @@ namespace CyteVel.ViewModels
 
 						//--------
 						// BackgroundWeight
-						backgroundWeight = Classes[Classes.Count - 1].Weight;
+						backgroundWeight = Classes[Classes.Count - 1].TrainWizardClassWeight.GetValueOrDefault(1);
 
 						//--------
 						// Stride
@@ -427,14 +427,14 @@ namespace CyteVel.ViewModels
 
 						//----
 						// Model
-						if (param.ModelType == SegmentationModelTypes.FCN)
+						if (param.ModelType == SegmentationModelTypes.Sensitive)
 						{
-							modelType = ModelType.IxmevanKitDenseSeg;
+							modelType = ModelType.SEGMENTATION_SENSITIVE;
 							patchSize = param.PatchSizeIndex == 0 ? 128 : 256;
 						}
 						else
 						{
-							modelType = ModelType.IxmevanKitUNetSeg;
+							modelType = ModelType.SEGMENTATION_CONTEXTUAL;
 							patchSize = param.PatchSizeIndex == 0 ? 256 : 512;
 						}
 
@@ -448,7 +448,7 @@ namespace CyteVel.ViewModels
                         
                         //--------------
                         // InputDataType
-                        inputType = InputDataType.MFC;
+                        inputType = InputDataType.MULTIMG;
 
 						//--------
 						// ImageDataCount
@@ -457,7 +457,7 @@ namespace CyteVel.ViewModels
 					}                    
                 }
 
-				NetSizeMode = NetworkSizeModes.Patch;
+				NetSizeMode = NetworkSizeModes.PatchSize;
 				NetSizeString = string.Format("{0} X {0}", patchSize);
 
 				segmentationConfig = new SegmentationTrainConfig(Class_Count,                                                                 
@@ -498,7 +498,7 @@ namespace CyteVel.ViewModels
                     segmentationConfig = null;
                 }
 
-				NetSizeMode = NetworkSizeModes.Unknown;
+				NetSizeMode = NetworkSizeModes.None;
 				NetSizeString = string.Empty;
 				return null;
             }
@@ -519,9 +519,9 @@ namespace CyteVel.ViewModels
         {
             AugmentationConfig          augmentConfig = null;
             ClassificationTrainConfig   classificationConfig = null;
-			NetSizeMode = NetworkSizeModes.Unknown;
+			NetSizeMode = NetworkSizeModes.None;
 			NetSizeString = string.Empty;
-			ModelCapaTypes = ModelCapacityTypes.Medium;
+			ModelCapaTypes = ModelCapacityTypes.Normal;
 
 			try
             {
@@ -567,17 +567,17 @@ namespace CyteVel.ViewModels
 
                 int input_width = 512;
                 int input_height = 512;                
-                InputDataType inputType = InputDataType.Img;
+                InputDataType inputType = InputDataType.SINGLE;
                 int imageCountByGroup = 1;
 
                 for (int i = 0; i < Class_Count; i++)
                 {
-                    class_weight.SetAt((ulong)i, (int)Classes[i].Weight);                    
+                    class_weight.SetAt((ulong)i, Classes[i].TrainWizardClassWeight.GetValueOrDefault(1));                    
                 }
 
                 switch (PrjInfo.InputType)
                 {
-                    case ImageInputType.MultiData:
+                    case ImageInputType.Single:
                     {
                         ClassficationParamModel param = (ClassficationParamModel)Parameter;
 
@@ -603,16 +603,16 @@ namespace CyteVel.ViewModels
 
 						//---------------
 						// ModelCapacity
-						if (param.LearningMethod == LearningMethods.Continue_Training)
+						if (param.LearningMethod == LearningMethods.Continue)
 						{							
 							TrainedModelInfo modelInfo = new TrainedModelInfo();
-							if (UnitFunction.GetTrainedModelInfo(modelInfo, ContinueBaseModelpath) == Status.Success)
+							if (UnitFunction.GetTrainedModelInfo(modelInfo, ContinueBaseModelpath) == Status.SUCCESS)
 							{
 								ModelCapacity = (int)modelInfo.modelCapacity;
 							}
 							else
 							{
-								ModelCapacity = (int)ModelCapacityTypes.UNKNOWN;
+								ModelCapacity = (int)ModelCapacityTypes.Normal;
 							}
 						}		
 						else
@@ -640,14 +640,14 @@ namespace CyteVel.ViewModels
 
 						//-------
 						// InputDataType
-						inputType = InputDataType.Img;
+						inputType = InputDataType.SINGLE;
 
 						//--------
 						// ImageDataCount
 						imageCountByGroup = PrjInfo.ImageCountByGroup;
                         break;
                     }
-                    case ImageInputType.ICData:
+                    case ImageInputType.Comparison:
                     {
                         ClassficationICParamModel param = (ClassficationICParamModel)Parameter;
 
@@ -693,14 +693,14 @@ namespace CyteVel.ViewModels
 
 						//-------
 						// InputDataType
-						inputType = InputDataType.IC;
+						inputType = InputDataType.COMPARISON;
                         
 						//--------
 						// ImageDataCount
 						imageCountByGroup = PrjInfo.ImageCountByGroup;
 						break;
                     }                    
-                    case ImageInputType.MFCData:
+                    case ImageInputType.Multi:
                     {
                         ClassficationMultiParamModel param = (ClassficationMultiParamModel)Parameter;
 
@@ -746,7 +746,7 @@ namespace CyteVel.ViewModels
 
 						//-------
 						// InputDataType
-						inputType = InputDataType.MFC;
+						inputType = InputDataType.MULTIMG;
 
 						//--------
 						// ImageDataCount
@@ -755,7 +755,7 @@ namespace CyteVel.ViewModels
                     }                    
                 }
 				
-				NetSizeMode = NetworkSizeModes.WidthHeight;
+				NetSizeMode = NetworkSizeModes.NetworkSize;
 				NetSizeString = string.Format("{0} X {1}", input_width, input_height);
 
 				classificationConfig = new ClassificationTrainConfig(Class_Count,							
@@ -794,7 +794,7 @@ namespace CyteVel.ViewModels
                     classificationConfig = null;
                 }
 
-                NetSizeMode = NetworkSizeModes.Unknown;
+                NetSizeMode = NetworkSizeModes.None;
                 NetSizeString = string.Empty;
 
                 return null;

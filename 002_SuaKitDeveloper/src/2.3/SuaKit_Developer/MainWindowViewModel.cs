@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using TalmeVo.Localization;
-using SuaKit.LocalizedControls.Controls;
 using DalmeDor.Message;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.OldData;
@@ -12,7 +11,6 @@ using DalmeDor.Model.Train;
 using DalmeDor.Utility;
 using PelvoNia.DataBase;
 using PelvoNia.ImageService;
-using SuaKITService.Network;
 using CyteVel.CoreService;
 using System;
 using System.Collections.Generic;
@@ -33,7 +31,6 @@ using CyteVel.Views.OldViews.FeatureVisualizer;
 using CyteVel.Views.OldViews.VisualLabeler;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using DalmeDor.Service;
 using Task = System.Threading.Tasks.Task;
 
 namespace CyteVel
@@ -275,7 +272,7 @@ namespace CyteVel
             }
 
             if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Classification ||
-                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.ImageOnly)
+                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.Single)
             {
                 return;
             }
@@ -380,7 +377,7 @@ namespace CyteVel
             // 프로젝트 타입이 세그멘테이션 이고 이미지인풋인지 인풋 타입이다.
             if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Segmentation 
                 ||
-                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.ImageOnly)
+                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.Single)
             {
                 return;
             }
@@ -411,7 +408,7 @@ namespace CyteVel
                 return;
             }
 
-            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType == ProjectType.Guidance)
+            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
@@ -441,7 +438,7 @@ namespace CyteVel
             // 프로젝트 타입이 분류 이고 이미지인풋인지 인풋 타입이다.
             if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Classification 
                 ||
-                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.ImageOnly)
+                Project.SelectedProject.ViewModel.ProjectInfo.InputType != ImageInputType.Single)
             {
                 return;
             }
@@ -532,7 +529,7 @@ namespace CyteVel
 
             try
             {
-                UnitFunction.SuaKIT_ExtraFacilitiesInit();
+                UnitFunction.TalmeVo_ExtraFacilitiesInit();
 
                 // All GPU's Free Memory
                 ModelCenter.ListGPUFreeMemory = GetGPUFreeMemory();
@@ -849,7 +846,7 @@ namespace CyteVel
                                 return;
                             }
 
-                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Guidance)
+                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                             {
                                 key.Handled = true;
 
@@ -876,7 +873,7 @@ namespace CyteVel
                                 return;
                             }
 
-                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Guidance)
+                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                             {
                                 key.Handled = true;
 
@@ -902,7 +899,7 @@ namespace CyteVel
                                 return;
                             }
 
-                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Guidance)
+                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                             {
                                 key.Handled = true;
 
@@ -922,7 +919,7 @@ namespace CyteVel
                             break;
                         case Key.D4:
 
-                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Guidance)
+                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                             {
                                 if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType ==
                                     ProjectType.Classification)
@@ -946,7 +943,7 @@ namespace CyteVel
 
                         case Key.D5:
 
-                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.Guidance)
+                            if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                             {
                                 if (Project.SelectedProject.ViewModel.ProjectInfo.ProjectType ==
                                     ProjectType.Classification)
@@ -1053,7 +1050,7 @@ namespace CyteVel
                                     Project.SelectedProject.ViewModel.OnShowDataCommand();
                                     break;
 
-                                case ProjectType.Guidance:
+                                case ProjectType.OneClassLearning:
                                     // 보이기
                                     if (Project.SelectedProject.ViewModel.DataVisible.IsContainContours
                                         || Project.SelectedProject.ViewModel.DataVisible.IsContainGuides
@@ -1259,9 +1256,7 @@ namespace CyteVel
                             else
                             {
                                 if (Project.SelectedProject.ViewModel.ProjectInfo.InputType ==
-                                    ImageInputType.VolumeImage
-                                    || Project.SelectedProject.ViewModel.ProjectInfo.InputType ==
-                                    ImageInputType.BatchImage)
+                                    ImageInputType.Multi)
                                 {
                                     key.Handled = true;
 
@@ -1288,9 +1283,7 @@ namespace CyteVel
                             else
                             {
                                 if (Project.SelectedProject.ViewModel.ProjectInfo.InputType ==
-                                    ImageInputType.VolumeImage
-                                    || Project.SelectedProject.ViewModel.ProjectInfo.InputType ==
-                                    ImageInputType.BatchImage)
+                                    ImageInputType.Multi)
                                 {
                                     key.Handled = true;
 
@@ -2483,19 +2476,19 @@ namespace CyteVel
 
             switch (viewMsg.Order)
             {
-                case MsgType.Change_View:
+                case MsgType.View:
                     Logger.Info("MainWindowViewModel GetMessage Change View");
                     CheckViewChangeMessage(viewMsg);
                     break;
 
                 // Change Language
-                case MsgType.Change_Language:
+                case MsgType.Language:
                     Logger.Info("MainWindowViewModel GetMessage Change Language");
                     ChangeLanguage(viewMsg.Language);
                     break;
 
                 // Load from external message
-                case MsgType.Load_From_External_Message:
+                case MsgType.Load:
                     Logger.Info("MainWindowViewModel GetMessage LoadProject");
                     LoadProjectByExternal(viewMsg.Message);
                     break;
@@ -2979,7 +2972,7 @@ namespace CyteVel
                             // 구조 상 되돌아갈 방법이 이거밖에 없는 거 같음...
                             Messenger.Default.Send<ViewChangeMessage>(new ViewChangeMessage()
                             {
-                                Order = MsgType.Change_View,
+                                Order = MsgType.View,
                                 Index = (int)ViewMode.Project
                             });
 
@@ -2989,7 +2982,7 @@ namespace CyteVel
                         VisualLabeler = null;
                         Messenger.Default.Send<ViewChangeMessage>(new ViewChangeMessage()
                         {
-                            Order = MsgType.Change_View,
+                            Order = MsgType.View,
                             Index = (int)ViewMode.Project
                         });
                     };
@@ -3095,7 +3088,7 @@ namespace CyteVel
                             FeatureVisualizer = null;
                             Messenger.Default.Send<ViewChangeMessage>(new ViewChangeMessage()
                             {
-                                Order = MsgType.Change_View,
+                                Order = MsgType.View,
                                 Index = (int)ViewMode.Project
                             });
                             return;
@@ -3104,7 +3097,7 @@ namespace CyteVel
                         FeatureVisualizer = null;
                         Messenger.Default.Send<ViewChangeMessage>(new ViewChangeMessage()
                         {
-                            Order = MsgType.Change_View,
+                            Order = MsgType.View,
                             Index = (int)ViewMode.Project
                         });
                     };
@@ -3169,7 +3162,7 @@ namespace CyteVel
 
             foreach (GpuDeviceModel gpu in gpuList)
             {
-                DeviceDescriptor deviceDescriptor = new DeviceDescriptor(gpu.DeviceId, DeviceKind.CPU);
+                DeviceDescriptor deviceDescriptor = new DeviceDescriptor(gpu.DeviceId, DeviceKind.DeviceKind_GPU);
 
                 UnitFunction.GetGpuFreeMemorySize(deviceDescriptor, ref freeSize);
 

@@ -13,13 +13,13 @@ namespace CyteVel.ViewModels
 
             switch (SrcInputType)
             {
-                case ImageInputType.Image:
+                case ImageInputType.Single:
                     SrcParamModel = (ClassficationParamModel)SrcModel;
                     break;
-                case ImageInputType.Video:
+                case ImageInputType.Comparison:
                     SrcParamModel = (ClassficationICParamModel)SrcModel;
                     break;
-                case ImageInputType.Other:
+                case ImageInputType.Multi:
                     SrcParamModel = (ClassficationMultiParamModel)SrcModel;
                     break;
                 default:
@@ -30,14 +30,14 @@ namespace CyteVel.ViewModels
 
             switch (DistInputType)
             {
-                case ImageInputType.Image:
+                case ImageInputType.Single:
                     DistParamModel = (ClassficationParamModel)DistModel;
                     DistParamModel.LearningMethod = SrcParamModel.LearningMethod;
                     break;
-                case ImageInputType.Video:
+                case ImageInputType.Comparison:
                     DistParamModel = (ClassficationICParamModel)DistModel;
                     break;
-                case ImageInputType.Other:
+                case ImageInputType.Multi:
                     DistParamModel = (ClassficationMultiParamModel)DistModel;
                     break;
                 default:
@@ -58,11 +58,11 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            if (DistInputType != ImageInputType.Other)
+            if (DistInputType != ImageInputType.Multi)
             {
-                if (DistInputType == ImageInputType.Image)
+                if (DistInputType == ImageInputType.Single)
                 {
-                    if (DistParamModel.LearningMethod == LearningMethods.Fast)
+                    if (DistParamModel.LearningMethod == LearningMethods.New)
                     {
                         DistParamModel.ModelCapacity = SrcParamModel.ModelCapacity;
                     }

@@ -13,7 +13,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using TalmeVo.Localization;
 using TalmeVo;
-using SuaKIT.API;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views;
 using DalmeDor;
@@ -21,7 +20,6 @@ using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Utility;
-using CyteVel.Common;
 
 #endregion
 
@@ -52,13 +50,13 @@ namespace CyteVel.ViewModels
                                 if (rows.Count == 1)
                                 {
                                     var model = SelectedWaitingTask;
-                                    if (model?.Header?.State == TaskProcessStates.WAIT)
-                                        UpdateWaitingTaskList(model, CollectionItemActions.Delete, false, false);
+                                    if (model?.Header?.State == TaskProcessStates.Waiting)
+                                        UpdateWaitingTaskList(model, CollectionItemActions.Remove, false, false);
                                 }
                                 else
                                 {
                                     foreach (var row in rows)
-                                        if (row?.Header?.State == TaskProcessStates.WAIT)
+                                        if (row?.Header?.State == TaskProcessStates.Waiting)
                                             if (_WaitingTaskList.Remove(row))
                                             {
                                                 var msg = new RunMessageModel
@@ -69,7 +67,7 @@ namespace CyteVel.ViewModels
                                                 };
                                                 var _msg = new ProjectMessage
                                                 {
-                                                    Order = Order.ProcessCountDiffDown,
+                                                    Order = Order.DeleteWaitList,
                                                     Content = new RunMessageModel
                                                     {
                                                         IsNoise = row.Header.IsLNDForClassfication,
@@ -79,7 +77,7 @@ namespace CyteVel.ViewModels
                                                 };
                                                 _msg.Content = msg;
 
-                                                if (row.Header.ProcessType == TaskProcessingTypes.EVALUATION_TRAIN)
+                                                if (row.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                                                 {
                                                     msg.Mode = row.Header.GetRunMessageMode(true, true);
                                                     Messenger.Default.Send(_msg);
@@ -107,7 +105,7 @@ namespace CyteVel.ViewModels
                         },
                         param => SelectedWaitingTask != null && SelectedWaitingTask.Header != null &&
                                  SelectedWaitingTask.Header.State
-                                     .Equals(TaskProcessStates.WAIT)
+                                     .Equals(TaskProcessStates.Waiting)
                     );
                 }
 
@@ -166,22 +164,22 @@ namespace CyteVel.ViewModels
                         t =>
                         {
                             var jobId = -1;
-                            var rc = Status.ERROR;
+                            var rc = Status.ERR_UNKNOWN;
                             try
                             {
-                                if (t.CurrentJob.GetJobState() == JobState.START)
+                                if (t.CurrentJob.GetJobState() == JobState.ACTIVE)
                                 {
                                     jobId = (int)t.CurrentJob.GetJobID();
                                     if (jobId >= 0)
                                     {
                                         rc = JobManager.StopRequest(jobId);
-                                        if (rc == Status.OK) t.Header.State = TaskProcessStates.STOP;
+                                        if (rc == Status.SUCCESS) t.Header.State = TaskProcessStates.Stopping;
                                     }
                                 }
                             }
                             catch
                             {
-                                t.Header.State = TaskProcessStates.STOP;
+                                t.Header.State = TaskProcessStates.Stopping;
                                 t.ErrorMessage = $"Stop request error code : {rc}";
                                 Logger.Error(
                                     GetConsoleOrLogFormatMessage("TaskManager.CommandTaskStop",
@@ -195,12 +193,12 @@ namespace CyteVel.ViewModels
                             }
                         },
                         t => IsTaskStarting == true && t != null && t.CurrentJob != null &&
-                             !t.Header.State.Equals(TaskProcessStates.START) &&
-                             !t.Header.State.Equals(TaskProcessStates.PAUSE) &&
-                             !t.Header.State.Equals(TaskProcessStates.STOP) &&
-                             ((t.CurrentJob?.GetJobState()).Equals(JobState.START) ||
-                              (t.CurrentJob?.GetJobState()).Equals(JobState.PAUSE) ||
-                              (t.CurrentJob?.GetJobState()).Equals(JobState.RESTART))
+                             !t.Header.State.Equals(TaskProcessStates.Ready) &&
+                             !t.Header.State.Equals(TaskProcessStates.Done) &&
+                             !t.Header.State.Equals(TaskProcessStates.Stopping) &&
+                             ((t.CurrentJob?.GetJobState()).Equals(JobState.ACTIVE) ||
+                              (t.CurrentJob?.GetJobState()).Equals(JobState.PAUSED) ||
+                              (t.CurrentJob?.GetJobState()).Equals(JobState.WAITED))
                     );
                 }
 
@@ -227,11 +225,11 @@ namespace CyteVel.ViewModels
                                 IsTaskStarting = false;
                             }
 
-                            var rc = Status.ERROR;
+                            var rc = Status.ERR_UNKNOWN;
                             try
                             {
                                 rc = JobManager.StopAllJobsRequest();
-                                if (rc != Status.OK)
+                                if (rc != Status.SUCCESS)
                                 {
                                     Logger.Error(
                                         GetConsoleOrLogFormatMessage("TaskManager.CommandTaskAllStop",

@@ -20,60 +20,29 @@ using Path = System.IO.Path;
 using Point = System.Windows.Point;
 using Microsoft.WindowsAPICodePack.Shell;
 
-using TalmeVo.Core.Extensions;
-using CyteVel.Commons;
-using CyteVel.Dialogs.Providers;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.Dialogs.ViewModels.MoreMenu;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
-using CyteVel.DataTabViewData;
-using CyteVel.DataTabViewData.AttributeData;
-using CyteVel.DrawingTool.Configurations;
-using CyteVel.DrawingTool.Configurations.Colors;
-using CyteVel.InspectTabData;
-using CyteVel.ModelViewData;
 
 using DalmeDor;
-using DalmeDor.Localization;
-using DalmeDor.Model.Configuration.TalmeVoConfigData;
-using DalmeDor.Model.Configuration.ToolConfigData;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
 using DalmeDor.Platform.FileSystem;
 using DalmeDor.Utility;
-using DalmeDor.Pages;
-using DalmeDor.Pages.ProjectData.DataResolver;
-using DalmeDor.ResultModel;
-using DalmeDor.Utility.ApplicationEnvironment;
 
-using CyteVel.Providers;
 
-using TalmeVoRuntime.Interfaces;
-using TalmeVoRuntime.Service;
 using PelvoNia.DrawingService;
 using PelvoNia.DrawingService.Shape;
 using PelvoNia.ImageService;
 using PelvoNia.Interfaces;
-using PelvoNia.JobService;
-using PelvoNia.JobService.State.RunState;
-using PelvoNia.JobService.State.StopState;
-using PelvoNia.MapService;
 using PelvoNia.ProjectService;
 using PelvoNia.ProjectService.Detection;
 using PelvoNia.ProjectService.OneClassLearning;
 
-using TalmeVo.AssertChecker.AssertFunctions;
-using TalmeVo.AssertChecker.Interfaces;
 
 using CyteVel.Dialogs.ViewModels;
 using DalmeDor.Message;
-using DalmeDor.Message.Event;
-using DalmeDor.Resources;
-using TalmeVoRuntime;
-using TalmeVoRuntime.Abilities;
-using TalmeVoRuntime.JobController.Device;
-using TalmeVoRuntime.JobController.Graphics;
 using PelvoNia.ProjectService.Classification;
 using PelvoNia.ProjectService.Segmentation;
 
@@ -114,9 +83,9 @@ namespace CyteVel.ViewModels
         public async void SetImageDatas()
         {
             // 백그라운드에서 숫자 증가 진행되면서 이미지 리스트 갱신
-            ShowProcess(ProcessType.RUNNING);
+            ShowProcess(ProcessType.CHECK_FILE);
             var data = new List<List<ImagePathModel>>();
-            if (ProjectInfo.InputType == ImageInputType.MultiSelect)
+            if (ProjectInfo.InputType == ImageInputType.Multi)
             {
                 data = MultiLoad.ReturnData();
             }
@@ -292,11 +261,8 @@ namespace CyteVel.ViewModels
                     var result = default(bool?);
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        var overWriteDatas = new OverWriteDataViewModel($"{nameof(LocalizationResources.GeneralCorrectness)}",
-                            alreadyDatas,
-                            _projectMananger);
-                        overWriteDatas.ShowDialog(); // 덮어쓰기 팝업 활성화 
-                        result = overWriteDatas.Result;
+                        KeyInitialize();
+                        result = CyteVel.Dialogs.DialogHelper.Instance.ShowOkCancelDialog(CyteVel.Dialogs.DialogNum.ExistCheckOverWrite); // 덮어쓰기 팝업 활성화
                     }));
 
                     if (result == true)
@@ -330,10 +296,10 @@ namespace CyteVel.ViewModels
                                     {
                                         RunStatus.CopiedCount++;
                                         RunStatus.FlickingCheck();
-                                        tempData.Channel = ch;
-                                        tempData.Bit = bit;
-                                        tempData.Width = mat.Width;
-                                        tempData.Height = mat.Height;
+                                        tempData.ImageChannel = ch;
+                                        tempData.ImageBit = bit;
+                                        tempData.ImageWidth = mat.Width;
+                                        tempData.ImageHeight = mat.Height;
                                     }));
                                     datas.Remove(targetData);
                                 }
@@ -401,7 +367,7 @@ namespace CyteVel.ViewModels
 
                 ResultEntry<ImageModel> loadResult;
 
-                if (ProjectInfo.InputType != ImageInputType.Comparison)
+                if (ProjectInfo.InputType == ImageInputType.Single)
                 {
                     loadResult = SingleImageLoader.ImageDataLoad(ProjectInfo.LongProjectPath.FullDirectory, sets[0],
                         ProjectInfo.ImageCountByGroup > 1, true);
@@ -428,8 +394,8 @@ namespace CyteVel.ViewModels
 
 
                     // 이미지 리스트에 추가
-                    if (imageData.Width > 0 && imageData.Height > 0 && imageData.Channel > 0 && imageData.Bit > 0 &&
-                        imageData.Width * imageData.Height < OPEN_CV_SUPPORT_IMAGE_SIZE)
+                    if (imageData.ImageWidth > 0 && imageData.ImageHeight > 0 && imageData.ImageChannel > 0 && imageData.ImageBit > 0 &&
+                        imageData.ImageWidth * imageData.ImageHeight < OPEN_CV_SUPPORT_IMAGE_SIZE)
                     {
                         updatedList.Add(imageData);
                     }
@@ -453,12 +419,8 @@ namespace CyteVel.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    var popup = new RunStatus(
-                        $"{nameof(LocalizationResources.GeneralFail)} : {copyFailCount} "
-                        , nameof(DiscriminationResults.Error),
-                        Application.Current.TryFindResource("StatusError") as DrawingBrush);
-
-                    popup.ShowDialog();
+                    KeyInitialize();
+                    CyteVel.Dialogs.DialogHelper.Instance.ShowWarning(-1, string.Format(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String2265"), copyFailCount));
                 }));
             }
 
@@ -466,12 +428,8 @@ namespace CyteVel.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    var popup = new RunStatus(
-                        $"{nameof(LocalizationResources.GeneralExceededSuppotedImageSize)} : {invalidResolutionImageCount}"
-                        , nameof(DiscriminationResults.Error),
-                        Application.Current.TryFindResource("StatusError") as DrawingBrush);
-
-                    popup.ShowDialog();
+                    KeyInitialize();
+                    CyteVel.Dialogs.DialogHelper.Instance.ShowWarning(-1, string.Format(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String2041"), invalidResolutionImageCount));
                 }));
             }
 
@@ -507,12 +465,12 @@ namespace CyteVel.ViewModels
         {
             if (FilterCheck == null)
             {
-                return ImageSet.All;
+                return ImageSet.None;
             }
 
             if (FilterCheck.IsAllChecked)
             {
-                return ImageSet.All;
+                return ImageSet.None;
             }
 
             if (FilterCheck.IsTrainChecked)
@@ -525,7 +483,7 @@ namespace CyteVel.ViewModels
                 return ImageSet.Test;
             }
 
-            return ImageSet.All;
+            return ImageSet.None;
         }
 
         // 마우스 오른쪽 버튼 클릭 이벤트
@@ -848,11 +806,11 @@ namespace CyteVel.ViewModels
                         {
                             if (DataVisible.IsContainProbMap)
                             {
-                                SetMap(MapType.Prob);
+                                SetMap(MapType.Probability);
                             }
                             else if (DataVisible.IsContainUnMap)
                             {
-                                SetMap(MapType.Un);
+                                SetMap(MapType.Uncertainty);
                             }
                             else if (DataVisible.IsContainVisualDebug)
                             {

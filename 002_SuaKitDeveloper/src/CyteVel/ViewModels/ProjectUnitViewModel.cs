@@ -133,10 +133,10 @@ namespace CyteVel.ViewModels
             ResultInfo.Accuracy = ResultInfo.ConfusionMatrix.Accuracy;
             UpdateGraph(SelectedModel);
 
-            if(ProjectInfo.ProjectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.AnomalyDetection)
+            if(ProjectInfo.ProjectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 UpdateResultCount();
-                if(ProjectInfo.ProjectType == ProjectType.AnomalyDetection)
+                if(ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 {
                     switch(DefectScoreMode)
                     {
@@ -348,7 +348,7 @@ namespace CyteVel.ViewModels
 
             Logger.Info("Exporting ConfusionMatrix to a excel file...");
 
-            if (ProjectInfo.ProjectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.AnomalyDetection)
+            if (ProjectInfo.ProjectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 sb = ExportClassificationConfusionMatrixToCSV();
             }
@@ -403,14 +403,14 @@ namespace CyteVel.ViewModels
             {
                 writer.Write(sb.ToString());
 
-                errorBox = ErrorBox.Create(ErrorBox.Result.Success);
+                errorBox = ErrorBox.Create(ErrorBox.Result.OK, -1);
             },
             (_errorBox) =>
             {
                 errorBox = _errorBox;
             });
 
-            if (errorBox.Error != ErrorBox.Result.Success)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 KeyInitialize();
                 Logger.Warn("Failed to save ConfusionMatrix file: path=" + path);
@@ -450,10 +450,10 @@ namespace CyteVel.ViewModels
                     string selectedMatrixColmn = cellInfo.Column.Header as string;
 
                     if (ProjectInfo.ProjectType == ProjectType.Classification
-                        || ProjectInfo.ProjectType == ProjectType.AnomalyDetection)
+                        || ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                     {
-                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABEL, selectedMatrixRow, FilterOperatorTypes.OR));
-                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.PREDICTION, selectedMatrixColmn, FilterOperatorTypes.OR));
+                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABELED_CLASS, selectedMatrixRow, FilterOperatorTypes.OR));
+                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.DETECTED_CLASS, selectedMatrixColmn, FilterOperatorTypes.OR));
                     }
                     else
                     {
@@ -461,20 +461,20 @@ namespace CyteVel.ViewModels
                         {
                             if (selectedMatrixRow.ToLower().Equals("labeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.LabeledSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABELED, "", FilterOperatorTypes.OR));
                             }
                             else if (selectedMatrixRow.ToLower().Equals("unlabeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.UnLabeledSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.NOT_LABELED, "", FilterOperatorTypes.OR));
                             }
 
                             if (selectedMatrixColmn.ToLower().Equals("labeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.PredictedSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.DETECTED, "", FilterOperatorTypes.OR));
                             }
                             else if (selectedMatrixColmn.ToLower().Equals("unlabeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.UnPredictedSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.NOT_DETECTED, "", FilterOperatorTypes.OR));
                             }
                         }
                     }
@@ -515,30 +515,30 @@ namespace CyteVel.ViewModels
                     {
                         if (ResultInfo.SelectedTargetType == "Test")
                         {
-                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.Test, "", FilterOperatorTypes.OR));
+                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TEST, "", FilterOperatorTypes.OR));
                         }
                         else
                         {
-                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TrainValidation, "", FilterOperatorTypes.OR));
+                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TRAIN_VAL, "", FilterOperatorTypes.OR));
                         }
                     }
                     else
                     {
                         if (ResultInfo.SelectedTargetType == "Test")
                         {
-                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.Test, "", FilterOperatorTypes.AND));
+                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TEST, "", FilterOperatorTypes.AND));
                         }
                         else
                         {
-                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TrainValidation, "", FilterOperatorTypes.AND));
+                            filterResult.Add(new SearchFilterModel(SearchFilterTypes.TRAIN_VAL, "", FilterOperatorTypes.AND));
                         }
                     }
 
                     if (ProjectInfo.ProjectType == ProjectType.Classification
-                        || ProjectInfo.ProjectType == ProjectType.AnomalyDetection)
+                        || ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                     {
-                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABEL, selectedMatrixRow, FilterOperatorTypes.OR));
-                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.PREDICTION, selectedMatrixColmn, FilterOperatorTypes.OR));
+                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABELED_CLASS, selectedMatrixRow, FilterOperatorTypes.OR));
+                        filterResult.Add(new SearchFilterModel(SearchFilterTypes.DETECTED_CLASS, selectedMatrixColmn, FilterOperatorTypes.OR));
                     }
 
                     else
@@ -547,20 +547,20 @@ namespace CyteVel.ViewModels
                         {
                             if (selectedMatrixRow.ToLower().Equals("labeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.LabeledSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.LABELED, "", FilterOperatorTypes.OR));
                             }
                             else if (selectedMatrixRow.ToLower().Equals("unlabeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.UnLabeledSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.NOT_LABELED, "", FilterOperatorTypes.OR));
                             }
 
                             if (selectedMatrixColmn.ToLower().Equals("labeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.PredictedSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.DETECTED, "", FilterOperatorTypes.OR));
                             }
                             else if (selectedMatrixColmn.ToLower().Equals("unlabeled"))
                             {
-                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.UnPredictedSetting, "", FilterOperatorTypes.OR));
+                                filterResult.Add(new SearchFilterModel(SearchFilterTypes.NOT_DETECTED, "", FilterOperatorTypes.OR));
                             }
                         }
                     }
@@ -661,7 +661,7 @@ namespace CyteVel.ViewModels
 
                 if (DataVisible.IsContainScoreMap)
                 {
-                    SetMap(PelvoNia.DrawingService.Shape.MapType.SCORE);
+                    SetMap(PelvoNia.DrawingService.Shape.MapType.DefectScore);
                 }
                 else
                 {

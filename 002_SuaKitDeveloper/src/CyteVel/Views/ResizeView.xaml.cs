@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using OpenCvSharp;
-using CyteVel.Controls;
 
 namespace CyteVel.Views
 {

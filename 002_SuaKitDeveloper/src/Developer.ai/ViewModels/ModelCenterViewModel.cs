@@ -1,24 +1,15 @@
 using Microsoft.WindowsAPICodePack.Dialogs;
-using TalmeVo.Infrastructure.Annotations;
-using TalmeVo.API;
-using CyteVel.Services;
-using CyteVel.ContainerEvent;
-using CyteVel.ContainerMessage;
+using TalmeVo;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Model.DATA;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Tools;
 using System.Linq;
 using System.Windows;
 using System.Windows.Interop;
 using DalmeDor.Model.Train;
 using System.Windows.Controls;
-using DalmeDor.Model.Client;
 using System.Dynamic;
 using System.Collections.Concurrent;
-using DalmeDor.Metadata;
 using System.Security.Cryptography;
-using DalmeDor.Model.Message;
 using GalaSoft.MvvmLight.Command;
 namespace CyteVel.ViewModels
 {
@@ -57,10 +48,10 @@ namespace CyteVel.ViewModels
             dynamic Dist = null;
             switch (SrcInputType)
             {
-                case ImageInputType.Normal:
+                case ImageInputType.Single:
                     Source = (SegmentationParamModel)SrcModel;
                     break;
-                case ImageInputType.Isolated:
+                case ImageInputType.Comparison:
                     Source = (SegmentationICParamModel)SrcModel;
                     break;
                 case ImageInputType.Multi:
@@ -70,10 +61,10 @@ namespace CyteVel.ViewModels
             }
             switch (DistInputType)
             {
-                case ImageInputType.Normal:
+                case ImageInputType.Single:
                     Dist = (SegmentationParamModel)DistModel;
                     break;
-                case ImageInputType.Isolated:
+                case ImageInputType.Comparison:
                     Dist = (SegmentationICParamModel)DistModel;
                     break;
                 case ImageInputType.Multi:

@@ -11,17 +11,9 @@ using CyteVel.Dialogs;
 using TalmeVo.Localization;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views;
-using CyteVel.InfoViews;
 using DalmeDor;
-using DalmeDor.Base;
-using DalmeDor.Model.API;
-using DalmeDor.Model.Framework;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
-using DalmeDor.Service;
-using DalmeDor.Util;
-using Model = DalmeDor.Model.API;
-using CyteVel.Examples.Views;
 
 namespace CyteVel.ViewModels
 {
@@ -62,18 +54,18 @@ namespace CyteVel.ViewModels
 
             switch (EvaluateSet)
             {
-                case EvaluateSetTypes.TrainingAndValidationSet:
-                    cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation) || img.Set.Equals(ImageSet.Evaluate)));
+                case EvaluateSetTypes.ALL:
+                    cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation) || img.Set.Equals(ImageSet.Test)));
                     break;
-                case EvaluateSetTypes.TrainingSet:
+                case EvaluateSetTypes.Train:
                     cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.Train));
                     break;
 
-                case EvaluateSetTypes.EvaluateSet:
-                    cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.Evaluate));
+                case EvaluateSetTypes.Test:
+                    cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.Test));
                     break;
 
-                case EvaluateSetTypes.ValidationSet:
+                case EvaluateSetTypes.TrainWithValidation:
                     cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation)));
                     break;
             }
@@ -112,7 +104,7 @@ namespace CyteVel.ViewModels
                     AlreadySet = img.ROI.AlreadySet
                 },
 
-                Paths = !TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.Image) ?
+                Paths = !TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.Single) ?
                     img.ImageFiles.Select(g => g.FilePath).ToList() :
                         new List<string>() { img.ImageFiles[0].FilePath }
             };
@@ -123,21 +115,21 @@ namespace CyteVel.ViewModels
             switch (TrainWizardProjectUnit.AfterEvaluateFilter.AfterEvaluateSet)
             {
 
-                case EvaluateSetTypes.TrainingAndValidationSet:
-                    if (!(sm.Set != ImageSet.Train && sm.Set != ImageSet.Validation) || sm.Set == ImageSet.Evaluate)
+                case EvaluateSetTypes.ALL:
+                    if (!(sm.Set != ImageSet.Train && sm.Set != ImageSet.Validation) || sm.Set == ImageSet.Test)
                     {
                         return true;
                     }
                     break;
 
-                case EvaluateSetTypes.EvaluateSet:
-                    if (sm.Set == ImageSet.Evaluate)
+                case EvaluateSetTypes.Test:
+                    if (sm.Set == ImageSet.Test)
                     {
                         return true;
                     }
                     break;
 
-                case EvaluateSetTypes.ValidationSet:
+                case EvaluateSetTypes.TrainWithValidation:
                     if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation)
                     {
                         return true;

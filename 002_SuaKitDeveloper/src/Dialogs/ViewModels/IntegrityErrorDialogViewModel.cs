@@ -6,16 +6,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Data;
 using TalmeVo.Localization;
-using DalmeDor.Enum;
-using DalmeDor.Model.Config;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
-using CyteVel.Eventbus;
-using CyteVel.Eventbus.Events;
-using CyteVel.ViewModels.MainWindow;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Input;
-using CyteVel.CheckIntegrity;
 using CyteVel.Views.OldViews;
 using CyteVel.ViewModels.Base;
 using System.Windows;
@@ -171,7 +165,7 @@ namespace CyteVel.Dialogs.ViewModels
             }
 
             string projectTitle = string.Empty;
-            if (_projectInfo.ProjectType == ProjectType.OCLS) // OCLS와 segmentation의 img type이 다르므로, 지금은 직접 지정해서 불러옴
+            if (_projectInfo.ProjectType == ProjectType.OneClassLearning) // OCLS와 segmentation의 img type이 다르므로, 지금은 직접 지정해서 불러옴
             {
                 projectTitle = "OneClassLearningSegmentation";
             }

@@ -23,7 +23,7 @@ namespace CyteVel.ViewModels
                 return;
             else
             {
-                if (ProjectInfo.ProjectType != ProjectType.DefectRecognition)
+                if (ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                 {
                     ClassModel classInfo = (param) as ClassModel;
                     Logger.Info("Name is " + classInfo.Name + ". Color is " + classInfo.Color);
@@ -63,7 +63,7 @@ namespace CyteVel.ViewModels
                     }
                     _dataService.UpdateDataInfo(DataInfo, ImageList);
                     Drawing.SetClass(classInfo, ProjectInfo, ClassInfo.ClassList);
-                    if (ProjectInfo.ProjectType == ProjectType.DetectionSegmentation)
+                    if (ProjectInfo.ProjectType == ProjectType.Classification)
                     {
                         Drawing.AdornerClear();
                         if (_userLabelDataGrid.SelectedItems.Count > 0)
@@ -91,7 +91,7 @@ namespace CyteVel.ViewModels
                             }
                             foreach (ImageModel image in _beforeSelected)
                             {
-                                if (((image.Set == ImageSet.Train) || (image.Set == ImageSet.Val)) && classInfo.Num == 2)
+                                if (((image.Set == ImageSet.Train) || (image.Set == ImageSet.Validation)) && classInfo.Num == 2)
                                 {
                                     exceptionCount++;
                                     continue;
@@ -145,7 +145,7 @@ namespace CyteVel.ViewModels
                             }
                             foreach (ImageModel image in _allSelected)
                             {
-                                if ((image.Set == ImageSet.Train || image.Set == ImageSet.Val) && classInfo.Num == 2)
+                                if ((image.Set == ImageSet.Train || image.Set == ImageSet.Validation) && classInfo.Num == 2)
                                 {
                                     exceptionCount++;
                                     continue;
@@ -161,7 +161,7 @@ namespace CyteVel.ViewModels
                     }
                     _dataService.UpdateDataInfo(DataInfo, ImageList);
                     Drawing.SetClass(classInfo, ProjectInfo, ClassInfo.ClassList);
-                    if (ProjectInfo.ProjectType == ProjectType.DetectionSegmentation)
+                    if (ProjectInfo.ProjectType == ProjectType.Classification)
                     {
                         Drawing.DrawFromVisible(DataVisible);
                     }
@@ -229,7 +229,7 @@ namespace CyteVel.ViewModels
                 return;
             }
             ClassModel selected = ClassInfo.ClassList[index];
-            if (ProjectInfo.ProjectType != ProjectType.DefectRecognition)
+            if (ProjectInfo.ProjectType != ProjectType.OneClassLearning)
             {
                 if (!_isAllFlag && _beforeSelected.Count > 0)
                 {
@@ -282,7 +282,7 @@ namespace CyteVel.ViewModels
                         }
                         foreach (ImageModel image in _beforeSelected)
                         {
-                            if (((image.Set == ImageSet.Train) || (image.Set == ImageSet.Val)) && selected.Num == 2)
+                            if (((image.Set == ImageSet.Train) || (image.Set == ImageSet.Validation)) && selected.Num == 2)
                             {
                                 exceptionCount++;
                                 continue;
@@ -336,7 +336,7 @@ namespace CyteVel.ViewModels
                         }
                         foreach (ImageModel image in _allSelected)
                         {
-                            if ((image.Set == ImageSet.Train || image.Set == ImageSet.Val) && selected.Num == 2)
+                            if ((image.Set == ImageSet.Train || image.Set == ImageSet.Validation) && selected.Num == 2)
                             {
                                 exceptionCount++;
                                 continue;
@@ -355,7 +355,7 @@ namespace CyteVel.ViewModels
             {
                 _dataService.UpdateDataInfo(DataInfo, ImageList);
                 Drawing.SetClass(selected, ProjectInfo, ClassInfo.ClassList);
-                if (ProjectInfo.ProjectType == ProjectType.DetectionSegmentation)
+                if (ProjectInfo.ProjectType == ProjectType.Classification)
                 {
                     Drawing.DrawFromVisible(DataVisible);
                 }
@@ -510,7 +510,7 @@ namespace CyteVel.ViewModels
                             }
                         }
                         _dataService.ClearLabel(targetItems);
-                        if (!(ProjectInfo.ProjectType == ProjectType.DetectionSegmentation))
+                        if (!(ProjectInfo.ProjectType == ProjectType.Classification))
                         {
                             Drawing.LabelClear();
                         }
@@ -556,7 +556,7 @@ namespace CyteVel.ViewModels
                         Drawing.LabelClear();
                     }
                     break;
-                case MenuOrder.ClearImageSet:
+                case MenuOrder.ClearSet:
                     {
                         if (targetItems.Count == 1)
                         {
@@ -575,7 +575,7 @@ namespace CyteVel.ViewModels
                         _dataService.ClearSet(targetItems);
                     }
                     break;
-                case MenuOrder.ImageRemove:
+                case MenuOrder.DeleteImage:
                     {
                         if (targetItems.Count == 1)
                         {
@@ -591,14 +591,14 @@ namespace CyteVel.ViewModels
                         OnRemoveImageCommand();
                     }
                     break;
-                case MenuOrder.ExportCurrentImage:
+                case MenuOrder.ExportImage:
                     { 
                         if (ImageExport == null)
                         {
                             ImageExport = new Dialogs.ViewModels.MoreMenu.ImageExportDialogViewModel();
                             ImageExport.InitProjectInfo(ProjectInfo, targetItems, ClassInfo);
                         }
-                        VisibleManager.Instance.SetDialog(DialogVisible, PelvoNia.VisibleService.Dialog.PRINT_VISIBLE);
+                        VisibleManager.Instance.SetDialog(DialogVisible, PelvoNia.VisibleService.Dialog.ExportImage);
                         IsDialogVisible = true;
                     }
                     break;
@@ -764,16 +764,16 @@ namespace CyteVel.ViewModels
             {
                 foreach (var data in MoreItems)
                 {
-                    if (data.Menu == MoreMenuType.AutoLabel)
+                    if (data.Menu == MoreMenuType.VisualLabeler)
                     {
                         data.Enabled = false;
                     }
                 }
             }
             IsEnabledLabelNoise =
-                ProjectType.DetectionSegmentation == ProjectInfo.ProjectType ? true : false;
+                ProjectType.Classification == ProjectInfo.ProjectType ? true : false;
 
-            if (ProjectInfo.ProjectType == ProjectType.DetectionSegmentation)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 if (ProjectInfo.ImageCountByGroup == 1)
                 {
@@ -793,7 +793,7 @@ namespace CyteVel.ViewModels
                     IsEnabledVisualLabeler = true;
                 }
             }
-            if (ProjectInfo.ProjectType == ProjectType.DefectRecognition)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 ThresholdGraph = _graphService.InitThresholdGraph();
 
@@ -851,7 +851,7 @@ namespace CyteVel.ViewModels
             {
                 foreach (var data in MoreItems)
                 {
-                    if (data.Menu == MoreMenuType.AutoLabel)
+                    if (data.Menu == MoreMenuType.VisualLabeler)
                     {
                         data.Enabled = false;
                     }

@@ -4,25 +4,15 @@ using DalmeDor;
 using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DalmeDor.Model.Job;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Evaluate;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using DalmeDor.Utility;
-using SuaKITDevGUI;
-using CyteVel.UserControlItems.JobItems;
 using TalmeVo.Localization;
-using CyteVel.UserControlItems.Utility;
-using DalmeDor.Utility.Composition;
-using CyteVel.Views.Model;
-using CyteVel.Views.Utility;
-using CyteVel.DialogWindows;
 using System.Collections.Concurrent;
 using CyteVel.ViewModels.Base;
-using CyteVel.Views.Job;
-using DalmeDor.Model.Job.JobParameterSetting;
 using System.Windows;
 
 namespace CyteVel.ViewModels
@@ -63,7 +53,7 @@ namespace CyteVel.ViewModels
             List<string> TestWideLabelCH = ThisTestCM.CmWideLabelColumnHeaders;
             List<List<double>> TestWideLabelM = ThisTestCM.CmWideLabelMatrixValues;
 
-            foreach (ClassModel c in TaskItem.ClassList.Where(c => c.ClassType == ClassType.Tag))
+            foreach (ClassModel c in TaskItem.ClassList.Where(c => c.ClassType == ClassType.Normal))
             {
                 LabelRH.Add(c.Name);
                 WideLabelRH.Add(c.Name);
@@ -160,7 +150,7 @@ namespace CyteVel.ViewModels
             // 其中，陣列長度為 101
             foreach (ClassModel item in TaskItem.ClassList)
             {
-                if (item == null || item.ClassType == ClassType.Background)
+                if (item == null || item.ClassType == ClassType.Unlabeled)
                     continue;
 
                 // get class statistic data list from trained model: posRankList, negRankList, ...
@@ -211,7 +201,7 @@ namespace CyteVel.ViewModels
                 double[] classIOU = new double[ClassCount - 1];
                 double imgSumIOU = 0;
                 bool havePredictedLabel = false;
-                if (status == TalmeVo.Status.OK)
+                if (status == TalmeVo.Status.SUCCESS)
                 {
                     string fullPath = uncertmap_full_path.GetData();
                     string probofMapFullPath = probmap_full_path.GetData();
@@ -280,7 +270,7 @@ namespace CyteVel.ViewModels
                         }
                     }
 
-                    evaluateDataModel.EvaluatedSet = TaskItem.ImageInfoList.Count <= n ? ImageSet.NoSet : TaskItem.ImageInfoList[n].Set;
+                    evaluateDataModel.EvaluatedSet = TaskItem.ImageInfoList.Count <= n ? ImageSet.None : TaskItem.ImageInfoList[n].Set;
                     evaluateDataModel.ImageKey = _imgInfoList[n].ImageUniqueKey;
                     evaluateDataModel.PredictedLabelList = new ObservableCollection<LabelModel>();
                     evaluateDataModel.UncertaintyMapData = new MapModel()
@@ -342,7 +332,7 @@ namespace CyteVel.ViewModels
                     List<double> values = new List<double>();
                     int j3 = j * 3;
 
-                    if (status == TalmeVo.Status.OK)
+                    if (status == TalmeVo.Status.SUCCESS)
                     {
                         for (int k3 = j3; k3 < (j3 + 3); k3++)
                         {
@@ -357,7 +347,7 @@ namespace CyteVel.ViewModels
                         values.Add(0);
                     }
 
-                    if (status == TalmeVo.Status.OK)
+                    if (status == TalmeVo.Status.SUCCESS)
                     {
                         values.Add(classIOU[j]);
                     }
@@ -371,8 +361,8 @@ namespace CyteVel.ViewModels
                         double v = values[k];
                         List<double> _labelM;
                         // 包含 Train/Valid
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) &&
-                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Valid))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) &&
+                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Validation))
                         {
                             _labelM = ThisTrainValidCM.CmLabelMatrixValues[j];
                             _labelM[k + 1] += v;
@@ -389,8 +379,8 @@ namespace CyteVel.ViewModels
                 {
                     if (havePredictedLabel)
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) &&
-                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Valid))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) &&
+                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Validation))
                         {
                             ThisTrainValidCM.CmImageMatrixValues[0][0] += 1;
                             ThisTrainValidCM.CmImageMatrixValues[0][2] += imgSumIOU;
@@ -403,8 +393,8 @@ namespace CyteVel.ViewModels
                     }
                     else
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) &&
-                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Valid))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) &&
+                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Validation))
                         {
                             ThisTrainValidCM.CmImageMatrixValues[0][1] += 1;
                             ThisTrainValidCM.CmImageMatrixValues[0][2] += imgSumIOU;
@@ -420,8 +410,8 @@ namespace CyteVel.ViewModels
                 {
                     if (havePredictedLabel)
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) &&
-                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Valid))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) &&
+                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Validation))
                         {
                             ThisTrainValidCM.CmImageMatrixValues[1][0] += 1;
                             ThisTrainValidCM.CmImageMatrixValues[1][2] = 0;
@@ -434,8 +424,8 @@ namespace CyteVel.ViewModels
                     }
                     else
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) &&
-                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Valid))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) &&
+                            (TaskItem.ImageInfoList[n].Set == ImageSet.Train || TaskItem.ImageInfoList[n].Set == ImageSet.Validation))
                         {
                             ThisTrainValidCM.CmImageMatrixValues[1][1] += 1;
                             ThisTrainValidCM.CmImageMatrixValues[1][2] = 0;
@@ -457,7 +447,7 @@ namespace CyteVel.ViewModels
             TaskItem.TrainModels[0].EvaluateData = new ObservableCollection<EvaluateDataModel>(EvaluatedInfo);
 
             // 測試集的暫存 CM 也要轉換 (困難的地方是 wideCm 是在一次轉換中被完成，因此在 TrainValid 完成時，要先讓 Test 也轉換好)
-            if (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Test)
+            if (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Test)
             {
                 var imgThisSet = _imgInfoList.Where(image => image.Set == ImageSet.Test);
                 ThisTestCM.MakeConfusionMatrixOfSegmentation(imgThisSet, TaskItem.ClassList);
@@ -469,9 +459,9 @@ namespace CyteVel.ViewModels
             }
             
 
-            if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValid || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainTest) || (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainValidTest))
+            if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) || (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation))
             {
-                var imgThisSet = _imgInfoList.Where(image => image.Set == ImageSet.Train || image.Set == ImageSet.Valid);
+                var imgThisSet = _imgInfoList.Where(image => image.Set == ImageSet.Train || image.Set == ImageSet.Validation);
                 ThisTrainValidCM.MakeConfusionMatrixOfSegmentation(imgThisSet, TaskItem.ClassList);
                 TaskItem.TrainModels[0].ConfusionMatrixTrainValid = ThisTrainValidCM;
             }

@@ -14,7 +14,6 @@ namespace CyteVel.ViewModels
     using OpenCvSharp;
 
     using TalmeVo;
-    using PelvoNia.Services;
 
     using CyteVel.ViewModels.Base;
     using CyteVel.ViewModels.TestWizard;
@@ -35,21 +34,21 @@ namespace CyteVel.ViewModels
 
             switch (Input)
             {
-                case ImageInputType.GrayScale:
+                case ImageInputType.Single:
                 {
                     switch (ProjectUnit)
                     {
-                        case ProjectType.SegmentationLabel:
+                        case ProjectType.Segmentation:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -87,17 +86,17 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ClassificationLabel:
+                        case ProjectType.Classification:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -135,17 +134,17 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ObjectDetectionLabel:
+                        case ProjectType.Detection:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -183,17 +182,17 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.OneClassSegmentationLabel:
+                        case ProjectType.OneClassLearning:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegOclMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegOclMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -234,21 +233,21 @@ namespace CyteVel.ViewModels
                 }
                 break;
 
-                case ImageInputType.Color:
+                case ImageInputType.Comparison:
                 {
                     switch (ProjectUnit)
                     {
-                        case ProjectType.SegmentationLabel:
+                        case ProjectType.Segmentation:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -286,17 +285,17 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ClassificationLabel:
+                        case ProjectType.Classification:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -334,13 +333,13 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ObjectDetectionLabel:
+                        case ProjectType.Detection:
                         {
                             this.AfterEvaluateTrain = null;
                         }
                         break;
 
-                        case ProjectType.OneClassSegmentationLabel:
+                        case ProjectType.OneClassLearning:
                         {
                             this.AfterEvaluateTrain = null;
                         }
@@ -349,21 +348,21 @@ namespace CyteVel.ViewModels
                 }
                 break;
 
-                case ImageInputType.Combined:
+                case ImageInputType.Multi:
                 {
                     switch (ProjectUnit)
                     {
-                        case ProjectType.SegmentationLabel:
+                        case ProjectType.Segmentation:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.SegMinMaxRectangles;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -401,17 +400,17 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ClassificationLabel:
+                        case ProjectType.Classification:
                         {
                             var AddEvaluateFilterViewModel = new EvaluateFilterViewModel();
                             if (TrainWizardProjectUnit.EvaluateFilter == null)
                             {
                                 TrainWizardProjectUnit.EvaluateFilter = new EvaluateFilterModel();
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             else
                             {
-                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classification;
+                                TrainWizardProjectUnit.EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
                             }
                             if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                             {
@@ -449,13 +448,13 @@ namespace CyteVel.ViewModels
                         }
                         break;
 
-                        case ProjectType.ObjectDetectionLabel:
+                        case ProjectType.Detection:
                         {
                             this.AfterEvaluateTrain = null;
                         }
                         break;
 
-                        case ProjectType.OneClassSegmentationLabel:
+                        case ProjectType.OneClassLearning:
                         {
                             this.AfterEvaluateTrain = null;
                         }
@@ -472,20 +471,20 @@ namespace CyteVel.ViewModels
             {
                 switch (TrainWizardProjectUnit?.ProjectInfo?.ProjectType)
                 {
-                    case ProjectType.SegmentationLabel:
-                        this.EvaluateSet = EvaluateSetTypes.PreProcessedTestTargetList;
+                    case ProjectType.Segmentation:
+                        this.EvaluateSet = EvaluateSetTypes.Test;
                         break;
 
-                    case ProjectType.ClassificationLabel:
-                        this.EvaluateSet = EvaluateSetTypes.PreProcessedTestTargetList;
+                    case ProjectType.Classification:
+                        this.EvaluateSet = EvaluateSetTypes.Test;
                         break;
 
-                    case ProjectType.ObjectDetectionLabel:
-                        this.EvaluateSet = EvaluateSetTypes.PreProcessedTestTargetList;
+                    case ProjectType.Detection:
+                        this.EvaluateSet = EvaluateSetTypes.Test;
                         break;
 
-                    case ProjectType.OneClassSegmentationLabel:
-                        this.EvaluateSet = EvaluateSetTypes.TestImageList;
+                    case ProjectType.OneClassLearning:
+                        this.EvaluateSet = EvaluateSetTypes.Test;
                         break;
                 }
             }
@@ -534,7 +533,7 @@ namespace CyteVel.ViewModels
         private OneClassSegmentationTrainConfig _CreateTrainConfigForOneClassSegmentation(ProjectInfoModel PrjInfo, List<ImageModel> ImageList, BaseTrainParamModel Parameter, DepthType ImageDepth, out NetworkSizeModes NetSizeMode, out string NetSizeString)
         {
             OneClassSegmentationTrainConfig TrainConfig = null;
-            NetSizeMode = NetworkSizeModes.Unset;
+            NetSizeMode = NetworkSizeModes.None;
             NetSizeString = string.Empty;
             try
             {
@@ -557,7 +556,7 @@ namespace CyteVel.ViewModels
                 // 이미지 채널 수
                 int ImageChennel = ImageList[0].ImageChannel;
                 // 이미지 타입 : 현재 OCL은 GrayScale 만 지원합니다.
-                InputDataType ImageType = InputDataType.GrayScale;
+                InputDataType ImageType = InputDataType.SINGLE;
                 // 하나의 이미지에서 클래스 이미지 개수
                 int ImageCountByGroup = 1;
 
@@ -573,7 +572,7 @@ namespace CyteVel.ViewModels
                 ModelCapacity = (int)OclParam.ModelCapacity;
                 ImageCountByGroup = PrjInfo.ImageCountByGroup;
                 #endregion
-                NetSizeMode = NetworkSizeModes.Small;
+                NetSizeMode = NetworkSizeModes.PatchSize;
                 NetSizeString = string.Format("{0}X{0}", PatchSize);
                 TrainConfig = new OneClassSegmentationTrainConfig(ValidSetRatio,
                                                                  MaxEpochs,
@@ -597,7 +596,7 @@ namespace CyteVel.ViewModels
                     TrainConfig.Dispose();
                     TrainConfig = null;
                 }
-                NetSizeMode = NetworkSizeModes.Unset;
+                NetSizeMode = NetworkSizeModes.None;
                 NetSizeString = string.Empty;
 
                 return null;
@@ -610,7 +609,7 @@ namespace CyteVel.ViewModels
                     TrainConfig.Dispose();
                     TrainConfig = null;
                 }
-                NetSizeMode = NetworkSizeModes.Unset;
+                NetSizeMode = NetworkSizeModes.None;
                 NetSizeString = string.Empty;
 
                 return null;

@@ -10,7 +10,7 @@ using DalmeDor;
 using DalmeDor.Model.Evaluate;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
-using DalmeDor.Model.Task.TaskItemEvalModel;
+using static DalmeDor.Model.Task.TaskItemEvalModel;
 using DalmeDor.Utility;
 using Task = System.Threading.Tasks.Task;
 
@@ -24,11 +24,11 @@ namespace CyteVel.ViewModels
 
             while (true)
             {
-                if (processJob.GetJobState() == JobState.Completed)
+                if (processJob.GetJobState() == JobState.COMPLETED)
                     break;
-                if (processJob.GetJobState() == JobState.TaskChecksumFailed || processJob.GetJobState() == JobState.UnexpectedStop)
+                if (processJob.GetJobState() == JobState.ABORTED || processJob.GetJobState() == JobState.STOPPED)
                     return false;
-                if (processJob.GetJobState() == JobState.Waiting)
+                if (processJob.GetJobState() == JobState.ACTIVE)
                     return true;
 
                 Task.Delay(LoopDelayMilliseconds).Wait();
@@ -112,7 +112,7 @@ namespace CyteVel.ViewModels
             var trainedModelInfo = new TrainedModelInfo();
             var status = UnitFunction.GetTrainedModelInfo(trainedModelInfo, TargetModelPath);
 
-            if (status.Equals(Status.Ok).Equals(false))
+            if (status.Equals(Status.SUCCESS).Equals(false))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
@@ -180,13 +180,13 @@ namespace CyteVel.ViewModels
                 {
                     switch (_evalFilter.EvaluateSet)
                     {
-                        case EvaluateSetTypes.All:
-                            return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.TEST) || img.Set.Equals(ImageSet.Validation) ? true : false;
+                        case EvaluateSetTypes.ALL:
+                            return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation) ? true : false;
                         case EvaluateSetTypes.Train:
                             return img.Set.Equals(ImageSet.Train) ? true : false;
-                        case EvaluateSetTypes.Validataion:
-                            return img.Set.Equals(ImageSet.TEST) ? true : false;
                         case EvaluateSetTypes.Test:
+                            return img.Set.Equals(ImageSet.Test) ? true : false;
+                        case EvaluateSetTypes.TrainWithValidation:
                             return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation) ? true : false;
                         default:
                             return false;
@@ -243,7 +243,7 @@ namespace CyteVel.ViewModels
                     }
 
 
-                    if (appendStatus.Equals(Status.Ok).Equals(false))
+                    if (appendStatus.Equals(Status.SUCCESS).Equals(false))
                     {
                         string exMessage = UnitFunction.GetErrorMessage();
 
@@ -282,16 +282,16 @@ namespace CyteVel.ViewModels
                 InputDataType inputType = default(InputDataType);
                 switch (InputType)
                 {
-                    case ImageInputType.Grayscale:
+                    case ImageInputType.Comparison:
                         imgGroupCount = 2;
-                        inputType = InputDataType.TwoChannelImage;
+                        inputType = InputDataType.COMPARISON;
                         break;
-                    case ImageInputType.Group:
+                    case ImageInputType.Multi:
                         imgGroupCount = (ulong)ImageGroupCount;
-                        inputType = InputDataType.MultiChannelImage;
+                        inputType = InputDataType.MULTIMG;
                         break;
                     default:
-                        inputType = InputDataType.OneChannelImage;
+                        inputType = InputDataType.SINGLE;
                         imgGroupCount = 1;
                         break;
                 }
@@ -357,7 +357,7 @@ namespace CyteVel.ViewModels
             var trainedModelInfo = new TrainedModelInfo();
             var status = UnitFunction.GetTrainedModelInfo(trainedModelInfo, TargetModelPath);
 
-            if (status.Equals(Status.Ok).Equals(false))
+            if (status.Equals(Status.SUCCESS).Equals(false))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
@@ -407,13 +407,13 @@ namespace CyteVel.ViewModels
                 {
                     switch (_evalFilter.EvaluateSet)
                     {
-                        case EvaluateSetTypes.All:
-                            return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.TEST) || img.Set.Equals(ImageSet.Validation) ? true : false;
+                        case EvaluateSetTypes.ALL:
+                            return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation) ? true : false;
                         case EvaluateSetTypes.Train:
                             return img.Set.Equals(ImageSet.Train) ? true : false;
-                        case EvaluateSetTypes.Validataion:
-                            return img.Set.Equals(ImageSet.TEST) ? true : false;
                         case EvaluateSetTypes.Test:
+                            return img.Set.Equals(ImageSet.Test) ? true : false;
+                        case EvaluateSetTypes.TrainWithValidation:
                             return img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation) ? true : false;
                         default:
                             return false;
@@ -479,7 +479,7 @@ namespace CyteVel.ViewModels
                     }
 
 
-                    if (appendStatus.Equals(Status.Ok).Equals(false))
+                    if (appendStatus.Equals(Status.SUCCESS).Equals(false))
                     {
                         string exMessage = UnitFunction.GetErrorMessage();
 
@@ -518,16 +518,16 @@ namespace CyteVel.ViewModels
                 InputDataType inputType = default(InputDataType);
                 switch (InputType)
                 {
-                    case ImageInputType.Grayscale:
+                    case ImageInputType.Comparison:
                         imgGroupCount = 2;
-                        inputType = InputDataType.TwoChannelImage;
+                        inputType = InputDataType.COMPARISON;
                         break;
-                    case ImageInputType.Group:
+                    case ImageInputType.Multi:
                         imgGroupCount = (ulong)ImageGroupCount;
-                        inputType = InputDataType.MultiChannelImage;
+                        inputType = InputDataType.MULTIMG;
                         break;
                     default:
-                        inputType = InputDataType.OneChannelImage;
+                        inputType = InputDataType.SINGLE;
                         imgGroupCount = 1;
                         break;
                 }

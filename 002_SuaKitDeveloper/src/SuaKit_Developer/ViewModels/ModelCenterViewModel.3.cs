@@ -16,7 +16,6 @@ namespace CyteVel.ViewModels
     {
         #region Public
         #region UI
-        public ClassWeightViewModel TrainClassWeights { get; set; } = null;
         #endregion
         #endregion
 
@@ -25,7 +24,7 @@ namespace CyteVel.ViewModels
         {
             ShowErrorMessage = string.Empty;
             ErrorMessage = string.Empty;
-            NetSizeMode = NetworkSizeModes.Medium;
+            NetSizeMode = NetworkSizeModes.None;
             NetSizeString = string.Empty;
             ModelCapaTypes = ModelCapacityTypes.Large;
 
@@ -36,24 +35,24 @@ namespace CyteVel.ViewModels
                 return null;
             }
 
-            var DepthType = Prj.ImageList[0].ImageBit == 8 ? global::TalmeVo.DepthType.DEPTH8 : global::TalmeVo.DepthType.DEPTH16;
-            var InputType = global::TalmeVo.InputDataType.GRAYS;
+            var DepthType = Prj.ImageList[0].ImageBit == 8 ? global::TalmeVo.DepthType._8U : global::TalmeVo.DepthType._16U;
+            var InputType = global::TalmeVo.InputDataType.SINGLE;
             switch (Prj.ProjectInfo.InputType)
             {
-                case ImageInputType.Gray:
-                    InputType = global::TalmeVo.InputDataType.GRAYS;
+                case ImageInputType.Single:
+                    InputType = global::TalmeVo.InputDataType.SINGLE;
                     break;
-                case ImageInputType.IrBg3Ch:
-                    InputType = global::TalmeVo.InputDataType.BGR;
+                case ImageInputType.Comparison:
+                    InputType = global::TalmeVo.InputDataType.COMPARISON;
                     break;
-                case ImageInputType.MultiImages3Ch:
-                    InputType = global::TalmeVo.InputDataType.MULTI3CH;
+                case ImageInputType.Multi:
+                    InputType = global::TalmeVo.InputDataType.MULTIMG;
                     break;
             }
 
             switch (Prj.ProjectInfo.ProjectType)
             {
-                case ProjectType.SemanticSegmentation:
+                case ProjectType.Segmentation:
                     {
                         #region 최종 학습에 필요한 Config 파일 생성
                         var TrainConfig = _CreateTrainConfigForSegmentation(Prj.ProjectInfo, Prj.ImageList.ToList(), Prj.WizardAugDataModel, Prj.WizardParamDataModel, TrainClassWeights.Classes.ToList(), DepthType, out NetSizeMode, out NetSizeString);
@@ -70,8 +69,8 @@ namespace CyteVel.ViewModels
                         SegmentationTrainData ValidationData = null;
                         try
                         {
-                            TrainData = _CreateTrainDataForSegmentation(Prj, ImageSet.TRAIN, out string MaskType, out string MaskPixVal);
-                            ValidationData = _CreateTrainDataForSegmentation(Prj, ImageSet.VALIDATION, out MaskType, out MaskPixVal);
+                            TrainData = _CreateTrainDataForSegmentation(Prj, ImageSet.Train, out string MaskType, out string MaskPixVal);
+                            ValidationData = _CreateTrainDataForSegmentation(Prj, ImageSet.Validation, out MaskType, out MaskPixVal);
                         }
                         catch (System.Runtime.CompilerServices.RuntimeWrappedException ex)
                         {
@@ -121,25 +120,25 @@ namespace CyteVel.ViewModels
                         #endregion
 
                         #region 최종 학습에 필요한 파라메터들 준비
-                        var ModelCapacityType = TrainModelCapacities.LARGE;
+                        var ModelCapacityType = TrainModelCapacities.Large;
                         var TrainModelDir = Prj.GetTrainModelDirPath();
                         var BaseMoelPath = string.Empty;
                         switch (Prj.ProjectInfo.InputType)
                         {
-                            case ImageInputType.IrBg3Ch:
+                            case ImageInputType.Comparison:
                                 var _paramModel_IC = (SegmentationICParamModel)Prj.WizardParamDataModel;
-                                ModelCapacityType = _paramModel_IC.ModelCapacity;
+                                ModelCapacityType = (TrainModelCapacities)_paramModel_IC.ModelCapacity;
                                 break;
-                            case ImageInputType.MultiImages3Ch:
+                            case ImageInputType.Multi:
                                 var _paramModel_MI = (SegmentationMultiParamModel)Prj.WizardParamDataModel;
-                                ModelCapacityType = _paramModel_MI.ModelCapacity;
+                                ModelCapacityType = (TrainModelCapacities)_paramModel_MI.ModelCapacity;
                                 break;
                             default:
                                 var _paramModel = (SegmentationParamModel)Prj.WizardParamDataModel;
-                                ModelCapacityType = _paramModel.ModelCapacity;
+                                ModelCapacityType = (TrainModelCapacities)_paramModel.ModelCapacity;
                                 break;
                         }
-                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.SemanticSegmentation, ModelCapacityType, @"weights");
+                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.Segmentation, ModelCapacityType, @"weights");
                         #endregion
 
                         #region Job 만들기
@@ -185,13 +184,13 @@ namespace CyteVel.ViewModels
                         return NewJob;
                         #endregion
                     }
-                case ProjectType.ImageClassification:
+                case ProjectType.Classification:
                     {
                         var BaseModelPath = "";
-                        if (InputType == global::TalmeVo.InputDataType.GRAYS)
+                        if (InputType == global::TalmeVo.InputDataType.SINGLE)
                         {
                             var _cpm = (ClassficationParamModel)Prj.WizardParamDataModel;
-                            if (Prj.ProjectInfo.InputType.Equals(ImageInputType.Gray) && _cpm.LearningMethod.Equals(LearningMethods.Transfer_Learning))
+                            if (Prj.ProjectInfo.InputType.Equals(ImageInputType.Single) && _cpm.LearningMethod.Equals(LearningMethods.Continue))
                             {
                                 var mm = Prj.ModelList.FirstOrDefault(m => m.Guid == _cpm.ContinueModelGUID);
                                 if (mm != null)
@@ -216,8 +215,8 @@ namespace CyteVel.ViewModels
                         ClassificationTrainData ValidationData = null;
                         try
                         {
-                            TrainData = _CreateTrainDataForClassfication(Prj, ImageSet.TRAIN, out string LabelLo, out string LabelHi);
-                            ValidationData = _CreateTrainDataForClassfication(Prj, ImageSet.VALIDATION, out LabelLo, out LabelHi);
+                            TrainData = _CreateTrainDataForClassfication(Prj, ImageSet.Train, out string LabelLo, out string LabelHi);
+                            ValidationData = _CreateTrainDataForClassfication(Prj, ImageSet.Validation, out LabelLo, out LabelHi);
                         }
                         catch (System.Runtime.CompilerServices.RuntimeWrappedException ex)
                         {
@@ -267,18 +266,18 @@ namespace CyteVel.ViewModels
                         #endregion
 
                         #region 최종 학습에 필요한 파라메터들 준비
-                        var ModelCapacityType = TrainModelCapacities.LARGE;
+                        var ModelCapacityType = TrainModelCapacities.Large;
                         var TrainModelDir = Prj.GetTrainModelDirPath();
                         var BaseMoelPath = string.Empty;
 
-                        if (Prj.ProjectInfo.InputType.Equals(ImageInputType.Gray))
+                        if (Prj.ProjectInfo.InputType.Equals(ImageInputType.Single))
                         {
                             var _classficationParamModel = (ClassficationParamModel)Prj.WizardParamDataModel;
-                            ModelCapacityType = _classficationParamModel.ModelCapacity;
+                            ModelCapacityType = (TrainModelCapacities)_classficationParamModel.ModelCapacity;
 
-                            if (_classficationParamModel.LearningMethod.Equals(LearningMethods.Train_Learning))
+                            if (_classficationParamModel.LearningMethod.Equals(LearningMethods.New))
                             {
-                                BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.ImageClassification, ModelCapacityType, @"weights");
+                                BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.Classification, ModelCapacityType, @"weights");
                             }
                             else
                             {
@@ -295,7 +294,7 @@ namespace CyteVel.ViewModels
                         }
                         else
                         {
-                            BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.ImageClassification, ModelCapacityType, @"weights");
+                            BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.Classification, ModelCapacityType, @"weights");
                         }
                         #endregion
 
@@ -342,7 +341,7 @@ namespace CyteVel.ViewModels
                         return NewJob;
                         #endregion
                     }
-                case ProjectType.ObjectDetection:
+                case ProjectType.Detection:
                     {
                         #region 최종 학습에 필요한 Config 파일 생성
                         var TrainConfig = _CreateTrainConfigForDetection(Prj.ProjectInfo, Prj.ImageList.ToList(), Prj.WizardAugDataModel, Prj.WizardParamDataModel, Prj.ClassInfo.ClassList.ToList(), DepthType, out NetSizeMode, out NetSizeString);
@@ -359,8 +358,8 @@ namespace CyteVel.ViewModels
                         DetectionTrainData ValidationData = null;
                         try
                         {
-                            TrainData = _CreateTrainDataForDetection(Prj, ImageSet.TRAIN, out string MaskType, out string MaskPixVal);
-                            ValidationData = _CreateTrainDataForDetection(Prj, ImageSet.VALIDATION, out MaskType, out MaskPixVal);
+                            TrainData = _CreateTrainDataForDetection(Prj, ImageSet.Train, out string MaskType, out string MaskPixVal);
+                            ValidationData = _CreateTrainDataForDetection(Prj, ImageSet.Validation, out MaskType, out MaskPixVal);
                         }
                         catch (System.Runtime.CompilerServices.RuntimeWrappedException ex)
                         {
@@ -410,14 +409,14 @@ namespace CyteVel.ViewModels
                         #endregion
 
                         #region 최종 학습에 필요한 파라메터들 준비
-                        var ModelCapacityType = TrainModelCapacities.LARGE;
+                        var ModelCapacityType = TrainModelCapacities.Large;
                         var TrainModelDir = Prj.GetTrainModelDirPath();
                         var BaseMoelPath = string.Empty;
 
                         var _paramModel = (DetectionParamModel)Prj.WizardParamDataModel;
-                        ModelCapacityType = _paramModel.ModelCapacity;
+                        ModelCapacityType = (TrainModelCapacities)_paramModel.ModelCapacity;
 
-                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.ObjectDetection, ModelCapacityType, @"weights");
+                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.Detection, ModelCapacityType, @"weights");
                         #endregion
 
                         #region Job 만들기
@@ -464,7 +463,7 @@ namespace CyteVel.ViewModels
                     }
 
 
-                case ProjectType.OneClassSegmentation:
+                case ProjectType.OneClassLearning:
                     {
                         #region 최종 학습에 필요한 Config 파일 생성
                         var TrainConfig = _CreateTrainConfigForOneClassSegmentation(Prj.ProjectInfo, Prj.ImageList.ToList(), Prj.WizardParamDataModel, DepthType, out NetSizeMode, out NetSizeString);
@@ -481,8 +480,8 @@ namespace CyteVel.ViewModels
                         OneClassSegmentationTrainData ValidationData = null;
                         try
                         {
-                            TrainData = _CreateTrainDataForOneClassSegmentation(Prj, ImageSet.TRAIN, out string MaskType, out string MaskPixVal);
-                            ValidationData = _CreateTrainDataForOneClassSegmentation(Prj, ImageSet.VALIDATION, out MaskType, out MaskPixVal);
+                            TrainData = _CreateTrainDataForOneClassSegmentation(Prj, ImageSet.Train, out string MaskType, out string MaskPixVal);
+                            ValidationData = _CreateTrainDataForOneClassSegmentation(Prj, ImageSet.Validation, out MaskType, out MaskPixVal);
                         }
                         catch (System.Runtime.CompilerServices.RuntimeWrappedException ex)
                         {
@@ -532,14 +531,14 @@ namespace CyteVel.ViewModels
                         #endregion
 
                         #region 최종 학습에 필요한 파라메터들 준비
-                        var ModelCapacityType = TrainModelCapacities.SMALL;
+                        var ModelCapacityType = TrainModelCapacities.Small;
                         var TrainModelDir = Prj.GetTrainModelDirPath();
                         var BaseMoelPath = string.Empty;
 
                         var _paramModel = (SegmentationOclParamModel)Prj.WizardParamDataModel;
-                        ModelCapacityType = _paramModel.ModelCapacity;
+                        ModelCapacityType = (TrainModelCapacities)_paramModel.ModelCapacity;
 
-                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.OneClassSegmentation, ModelCapacityType, @"weights");
+                        BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.OneClassLearning, ModelCapacityType, @"weights");
                         #endregion
 
                         #region Job 만들기

@@ -3,13 +3,8 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 using TalmeVo;
-using CyteVel.DataSource;
-using CyteVel.Localization;
-using CyteVel.Services;
-using CyteVel.Utility;
 using CyteVel.ViewModels.Base;
 using CyteVel.ViewModels.TrainWizard;
-using CyteVel.Views.Project.Components;
 using DalmeDor;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
@@ -23,11 +18,8 @@ using System.Windows;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using MahApps.Metro.Controls.Dialogs;
-using CyteVel.Views.Project.Dialog;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.Version;
-using CyteVel.Views.Project;
-using DalmeDor.Model.Task.TaskItemEvalModel;
+using static DalmeDor.Model.Task.TaskItemEvalModel;
 
 namespace CyteVel.ViewModels
 {
@@ -88,13 +80,13 @@ namespace CyteVel.ViewModels
 
                         /* ClassificationModel 은 Augmentation 없음 */
                         if (TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.Classification)
-                            base.CopyAugmentation(
+                            CopyAugmentation(
                                 srcAugDataModel,
                                 TrainWizardProjectUnit.WizardAugDataModel
                             );
 
                         /* Train Parameter */
-                        base.CopyTrainParameter(
+                        CopyTrainParameter(
                             task.Header.ProjectType, task.Header.InputType,
                             srcAugDataModel, srcParamDataModel,
                             TrainWizardProjectUnit.ProjectInfo.ProjectType, TrainWizardProjectUnit.ProjectInfo.InputType,
@@ -102,12 +94,12 @@ namespace CyteVel.ViewModels
                         );
 
                         /* Class Weight */
-                        base.CopyTrainClassWeight(
+                        CopyTrainClassWeight(
                             srcClasses, TrainClassWeights.Classes
                         );
 
                         /* Auto Evalute */
-                        base.CopyAutoEvaluate(
+                        CopyAutoEvaluate(
                             TrainWizardProjectUnit.ProjectInfo.ProjectType,
                             srcAfterEvaluateFilter,
                             TrainWizardProjectUnit.AfterEvaluateFilter
@@ -293,14 +285,14 @@ namespace CyteVel.ViewModels
 
                             Messenger.Default.Send(new ProjectMessage
                             {
-                                Order = Order.PROJECT_COMMAND_EXECUTION_OF_SAME_TYPE_STOP_FOUND_REGISTRATION_DATA_CLOUDE_STOP,
+                                Order = Order.Done,
                                 Content = new RunMessageModel
                                 {
                                     IsNoise = TaskItem.Header.IsLNDForClassfication,
                                     DataSet = TaskItem.GetEvaluateDatasetType(),
                                     Mode = sendMsgMode,
                                     ProjectTitle = TaskItem.Header.ProjectName,
-                                    ModelKey = (sendMsgMode == ModeType.TRAIN_N_EVALUATE || sendMsgMode == ModeType.TRAIN) ? TaskItem.Header.EvaluateTargetTrainModelKey : string.Empty
+                                    ModelKey = (sendMsgMode == ModeType.TrainAndEval_Train || sendMsgMode == ModeType.Train) ? TaskItem.Header.EvaluateTargetTrainModelKey : string.Empty
                                 }
                             });
                         }
@@ -417,7 +409,7 @@ namespace CyteVel.ViewModels
                         {
                             Messenger.Default.Send(new ProjectMessage
                             {
-                                Order = Order.PROJECT_COMMAND_EXECUTION_START_FOUND_REGISTRATION_DATA_CLOUDE_START,
+                                Order = Order.Processing,
                                 Content = new RunMessageModel
                                 {
                                     IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -532,7 +524,7 @@ namespace CyteVel.ViewModels
                                             (w) => w != null
                                                 && w.Header != null
                                                 && w.Header.IsLNDForClassfication == false
-                                                && w.Header.State == TaskProcessStates.WAIT
+                                                && w.Header.State == TaskProcessStates.Waiting
                                         );
                                     if (trainTaskFirst == null)
                                     {
@@ -580,12 +572,12 @@ namespace CyteVel.ViewModels
 
                         if (_isActionSuccess == true)
                         {
-                            if (TaskItem.Header.ProcessType == TaskProcessingTypes.TRAIN_N_EVALUATE)
+                            if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                             {
                                 // Train ->
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_REGISTRATION_DATA_CLOUD_ADD,
+                                    Order = Order.AddWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -597,7 +589,7 @@ namespace CyteVel.ViewModels
                                 // Evaluate ->
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_REGISTRATION_DATA_CLOUD_ADD,
+                                    Order = Order.AddWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -612,7 +604,7 @@ namespace CyteVel.ViewModels
                                 ModeType sendMsgMode = TaskItem.Header.GetRunMessageMode(false, true);
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_REGISTRATION_DATA_CLOUD_ADD,
+                                    Order = Order.AddWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -670,12 +662,12 @@ namespace CyteVel.ViewModels
 
                         if (_isActionSuccess == true)
                         {
-                            if (TaskItem.Header.ProcessType == TaskProcessingTypes.TRAIN_N_EVALUATE)
+                            if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                             {
                                 // Train ->
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_DATA_CLOUD_REMOVE,
+                                    Order = Order.DeleteWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -687,7 +679,7 @@ namespace CyteVel.ViewModels
                                 // Evaluate ->
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_DATA_CLOUD_REMOVE,
+                                    Order = Order.DeleteWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,
@@ -701,7 +693,7 @@ namespace CyteVel.ViewModels
                             {
                                 Messenger.Default.Send(new ProjectMessage
                                 {
-                                    Order = Order.PROJECT_COMMAND_ADD_WATING_DATA_CLOUD_REMOVE,
+                                    Order = Order.DeleteWaitList,
                                     Content = new RunMessageModel
                                     {
                                         IsNoise = TaskItem.Header.IsLNDForClassfication,

@@ -9,10 +9,8 @@ using DalmeDor;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Train;
-using DalmeDor.Service.Service;
-using DalmeDor.SystemHelper;
 using DalmeDor.Utility;
-using _SuaKit;
+using TalmeVo;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -49,7 +47,7 @@ namespace CyteVel.ViewModels
                     SetClassWeightByReference(value.ProjectInfo.ProjectType, value.ClassInfo.ClassList);
 
                     // OCL 인경우
-                    if (value.ProjectInfo.ProjectType == ProjectType.Segmentation_OneClassLearning)
+                    if (value.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                     {
                         TrainClassWeights.IsEnabled = false;                        
                         IsOneClassLearningTrainingWithAllPatchSizeAndCapacity = value.IsOneClassLearningTrainingWithAllPatchSizeAndCapacity;
@@ -132,8 +130,8 @@ namespace CyteVel.ViewModels
             {
                 TrainClassWeights.Classes.Add(new ClassModel() {
                     Num = listProjectClass.Count+1, PrimaryKey = Guid.NewGuid(),
-                    ClassType = ClassType.Background, Color = Brushes.White.Color.ToString(),
-                    Name = ClassType.Background.ToString()
+                    ClassType = ClassType.Unlabeled, Color = Brushes.White.Color.ToString(),
+                    Name = ClassType.Unlabeled.ToString()
                 });
             }
         }
@@ -266,20 +264,20 @@ namespace CyteVel.ViewModels
 
             switch (TrainWizardProjectUnit.ProjectInfo.InputType)
             {
-                case ImageInputType.SingleImage:
+                case ImageInputType.Single:
                     switch (TrainWizardProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
                             SegmentationParamModel patchModel = (SegmentationParamModel)TrainWizardProjectUnit.WizardParamDataModel;
                             patchSizeString = patchModel.PatchSize;
                             break;
-                        case ProjectType.Segmentation_OneClassLearning:
+                        case ProjectType.OneClassLearning:
                             SegmentationOclParamModel oclPatchModel = (SegmentationOclParamModel)TrainWizardProjectUnit.WizardParamDataModel;
                             patchSizeString = oclPatchModel.PatchSize;
                             break;
                     }
                     break;
-                case ImageInputType.TwoImage_TwoHead:
+                case ImageInputType.Comparison:
                     switch (TrainWizardProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -288,7 +286,7 @@ namespace CyteVel.ViewModels
                             break;
                     }
                     break;
-                case ImageInputType.TwoImage_OneHead:
+                case ImageInputType.Multi:
                     switch (TrainWizardProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -345,7 +343,7 @@ namespace CyteVel.ViewModels
             out int networkHeight,
             out ModelCapacityTypes modelCapacity)
         {
-            modelType = TalmeVo.ModelType.ForClassification;
+            modelType = TalmeVo.ModelType.CLASSIFICATION;
             networkWidth = 0;
             networkHeight = 0;
             modelCapacity = ModelCapacityTypes.Normal;
@@ -358,23 +356,23 @@ namespace CyteVel.ViewModels
 
             if (ProjectType.Classification == projectType)
             {
-                modelType = TalmeVo.ModelType.ForClassification;
+                modelType = TalmeVo.ModelType.CLASSIFICATION;
                 networkWidth = maxImageWidth;
                 networkHeight = maxImageHeight;
 
-                if (inputModelType == ImageInputType.SingleImage)
+                if (inputModelType == ImageInputType.Single)
                 {
                     ClassficationParamModel tempModel = paramModel as ClassficationParamModel;
                     if (tempModel != null)
                         modelCapacity = tempModel.ModelCapacity;
                 }
-                else if (inputModelType == ImageInputType.TwoImage_TwoHead)
+                else if (inputModelType == ImageInputType.Comparison)
                 {
                     ClassficationICParamModel tempModel = paramModel as ClassficationICParamModel;
                     if (tempModel != null)
                         modelCapacity = tempModel.ModelCapacity;
                 }
-                else if (inputModelType == ImageInputType.TwoImage_OneHead)
+                else if (inputModelType == ImageInputType.Multi)
                 {
                     ClassficationMultiParamModel tempModel = paramModel as ClassficationMultiParamModel;
                     if (tempModel != null)
@@ -389,13 +387,13 @@ namespace CyteVel.ViewModels
                 DetectionParamModel tempModel = paramModel as DetectionParamModel;
                 if (tempModel != null)
                 {
-                    modelType = tempModel.ModelType == DetectionModelTypes.AreaDetection ? TalmeVo.ModelType.ForAreaDetection : TalmeVo.ModelType.ForObjectClassification;
+                    modelType = tempModel.ModelType == DetectionModelTypes.Dolphin ? TalmeVo.ModelType.DETECTION_DOLPHIN : TalmeVo.ModelType.DETECTION_DRAGON;
                     modelCapacity = tempModel.ModelCapacity;
                 }
             }
-            else if (ProjectType.Segmentation_OneClassLearning == projectType)
+            else if (ProjectType.OneClassLearning == projectType)
             {
-                modelType = TalmeVo.ModelType.ForOneClassLearning;
+                modelType = TalmeVo.ModelType.ONECLASS_SEGMENTATION;
 
                 SegmentationOclParamModel patchModel = paramModel as SegmentationOclParamModel;
                 if (patchModel != null)
@@ -420,7 +418,7 @@ namespace CyteVel.ViewModels
             }
             else if (projectType == ProjectType.Segmentation)
             {
-                SegmentationModelTypes segmentationModelType = SegmentationModelTypes.DeepLearning;
+                SegmentationModelTypes segmentationModelType = SegmentationModelTypes.Sensitive;
                 string patchSize = "";
                 if (CurrentWizardType == TaskWizardTypes.Train)
                 {
@@ -445,7 +443,7 @@ namespace CyteVel.ViewModels
                         modelCapacity = (ModelCapacityTypes)modelClassInfo.GetValue(SelectedEvaluated.TrainParameter);
                 }
 
-                modelType = segmentationModelType == SegmentationModelTypes.DeepLearning ? TalmeVo.ModelType.ForSegmentationDeep : TalmeVo.ModelType.ForSegmentationWnD;
+                modelType = segmentationModelType == SegmentationModelTypes.Sensitive ? TalmeVo.ModelType.SEGMENTATION_SENSITIVE : TalmeVo.ModelType.SEGMENTATION_CONTEXTUAL;
                 ParsePatchSize(patchSize, out networkWidth, out networkHeight);
             }
         }
@@ -456,15 +454,15 @@ namespace CyteVel.ViewModels
             out int networkHeight,
             out ModelCapacityTypes modelCapacity)
         {
-            modelType = TalmeVo.ModelType.ForClassification;
+            modelType = TalmeVo.ModelType.CLASSIFICATION;
             networkWidth = 0;
             networkHeight = 0;
             modelCapacity = ModelCapacityTypes.Normal;
 
             switch(TrainWizardProjectUnit.ProjectInfo.ProjectType)
             {
-                case ProjectType.Segmentation_OneClassLearning:
-                    modelType = TalmeVo.ModelType.ForOneClassLearning;
+                case ProjectType.OneClassLearning:
+                    modelType = TalmeVo.ModelType.ONECLASS_SEGMENTATION;
                     PropertyInfo capacityModelClassInfo = trainDataModel.TrainParameter.GetType().GetProperty("ModelCapacity");
                     if (capacityModelClassInfo != null)
                         modelCapacity = (ModelCapacityTypes)capacityModelClassInfo.GetValue(trainDataModel.TrainParameter);
@@ -472,7 +470,7 @@ namespace CyteVel.ViewModels
 
 
                 case ProjectType.Segmentation:
-                    SegmentationModelTypes segmentationModelType = SegmentationModelTypes.DeepLearning;
+                    SegmentationModelTypes segmentationModelType = SegmentationModelTypes.Sensitive;
 
                     PropertyInfo segModelClassInfo = trainDataModel.TrainParameter.GetType().GetProperty("ModelType");
                     if (segModelClassInfo != null)
@@ -481,7 +479,7 @@ namespace CyteVel.ViewModels
                     if (segCapacityModelClassInfo != null)
                         modelCapacity = (ModelCapacityTypes)segCapacityModelClassInfo.GetValue(trainDataModel.TrainParameter);
 
-                    modelType = segmentationModelType == SegmentationModelTypes.DeepLearning ? TalmeVo.ModelType.ForSegmentationDeep : TalmeVo.ModelType.ForSegmentationWnD;                        
+                    modelType = segmentationModelType == SegmentationModelTypes.Sensitive ? TalmeVo.ModelType.SEGMENTATION_SENSITIVE : TalmeVo.ModelType.SEGMENTATION_CONTEXTUAL;                        
                     break;
             }
             
@@ -516,17 +514,17 @@ namespace CyteVel.ViewModels
             TalmeVo.InputDataType ret;
             switch (TrainWizardProjectUnit.ProjectInfo.InputType)
             {
-                case ImageInputType.SingleImage:
-                    ret = TalmeVo.InputDataType.ANY1_1;
+                case ImageInputType.Single:
+                    ret = TalmeVo.InputDataType.SINGLE;
                     break;
-                case ImageInputType.TwoImage_TwoHead:
-                    ret = TalmeVo.InputDataType.ANY2_2;
+                case ImageInputType.Comparison:
+                    ret = TalmeVo.InputDataType.COMPARISON;
                     break;
-                case ImageInputType.TwoImage_OneHead:
-                    ret = TalmeVo.InputDataType.ANY2_1;
+                case ImageInputType.Multi:
+                    ret = TalmeVo.InputDataType.MULTIMG;
                     break;
                 default:
-                    ret = TalmeVo.InputDataType.ANY1_1;
+                    ret = TalmeVo.InputDataType.SINGLE;
                     break;
             }
             return ret;
@@ -536,7 +534,7 @@ namespace CyteVel.ViewModels
         {
             float curPatchRatio = 1.0f;
 
-            if (TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.Segmentation_OneClassLearning 
+            if (TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.OneClassLearning 
                 && TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.Segmentation)
                 curPatchRatio = GetWidthHeightRatio(TrainWizardProjectUnit.ImageList, imgMaxWidth, imgMaxHeight);
             return curPatchRatio;
@@ -561,11 +559,11 @@ namespace CyteVel.ViewModels
             int networkWidth = 0;
             int networkHeight = 0;
             float curPatchRatio = 1.0f;
-            TalmeVo.ModelType modelType = TalmeVo.ModelType.ForClassification;
+            TalmeVo.ModelType modelType = TalmeVo.ModelType.CLASSIFICATION;
             TalmeVo.InputDataType inputDataType = default(TalmeVo.InputDataType);
-            ModelCapacityTypes modelCapacity = ModelCapacityTypes.Narrow;
+            ModelCapacityTypes modelCapacity = ModelCapacityTypes.Small;
 
-            TalmeVo.Status retStatus = TalmeVo.Status.OK;
+            TalmeVo.Status retStatus = TalmeVo.Status.SUCCESS;
             long widthWeight = 0;
             long heightWeight = 0;
 
@@ -583,13 +581,13 @@ namespace CyteVel.ViewModels
             inputDataType = GetInputDataType();
             curPatchRatio = GetWidthHeightRatio(imgMaxWidth, imgMaxHeight);
             if ((CurrentWizardType == TaskWizardTypes.Train) ||
-                (CurrentWizardType == TaskWizardTypes.Evaluate && TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.Segmentation_OneClassLearning
+                (CurrentWizardType == TaskWizardTypes.Evaluate && TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.OneClassLearning
                 && CurrentWizardType == TaskWizardTypes.Evaluate && TrainWizardProjectUnit.ProjectInfo.ProjectType != ProjectType.Segmentation))
             {   
                 GetSelectedTrainParameters(imgMaxWidth, imgMaxHeight, out modelType, out networkWidth, out networkHeight, out modelCapacity);
                 retStatus = TalmeVo.UnitFunction.GetMaxNetworkSize(GPUFreeMemoryMax, modelType, inputDataType, TrainWizardProjectUnit.ProjectInfo.ImageCountByGroup,
                     TrainWizardProjectUnit.ClassInfo.ClassList.Count, (int)modelCapacity, curPatchRatio, ref widthWeight, ref heightWeight);
-                if (retStatus != TalmeVo.Status.OK)
+                if (retStatus != TalmeVo.Status.SUCCESS)
                 {
                     DialogHelper.Instance.ShowOkDialog(retStatus.ToString());
                     return ret;
@@ -605,7 +603,7 @@ namespace CyteVel.ViewModels
                     GetEvaluateModelParameter(listInfo, out modelType, out networkWidth, out networkHeight, out modelCapacity);
                     retStatus = TalmeVo.UnitFunction.GetMaxNetworkSize(GPUFreeMemoryMax, modelType, inputDataType, TrainWizardProjectUnit.ProjectInfo.ImageCountByGroup,
                         TrainWizardProjectUnit.ClassInfo.ClassList.Count, (int)modelCapacity, curPatchRatio, ref widthWeight, ref heightWeight);
-                    if (retStatus != TalmeVo.Status.OK)
+                    if (retStatus != TalmeVo.Status.SUCCESS)
                     {
                         DialogHelper.Instance.ShowOkDialog(retStatus.ToString());
                         return ret;
@@ -633,12 +631,12 @@ namespace CyteVel.ViewModels
             {
                 // Segmentation인 경우 일 때는 Performance를 권장하는 Message를 띄우도록 함
                 if (this.TrainWizardProjectUnit.ProjectInfo.ProjectType == ProjectType.Segmentation && 
-                    (this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.TwoImage_TwoHead ||
-                     this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.TwoImage_OneHead ||
-                     this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.SingleImage ))                
-                    DialogHelper.Instance.ShowWarning((int)String_ID.String2261);
+                    (this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.Comparison ||
+                     this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.Multi ||
+                     this.TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.Single ))                
+                    DialogHelper.Instance.ShowWarning(2261);
                 else
-                    DialogHelper.Instance.ShowWarning((int)String_ID.String2262);
+                    DialogHelper.Instance.ShowWarning(2262);
             }
             return ret;
         }
@@ -650,10 +648,10 @@ namespace CyteVel.ViewModels
                 switch (CurrentWizardType)
                 {
                     case TaskWizardTypes.Train:
-                        TrainWizardConditionInitialize(isOTrain: false, isSETest: true, isSETrain: true, isSPStart: true, isSProcess: true, isSPFinish: true);
+                        TrainWizardConditionInitialize(InitModelMemo: false, InitAugmentation: true, InitTrainParameter: true, InitClassWeight: true, InitAftertraining: true, InitOCLParameter: true);
                         break;
                     case TaskWizardTypes.Evaluate:
-                        EvaluateWizardConditionInitialize(isSETest: true, isSPFinish: true, isEFPSet: true);
+                        EvaluateWizardConditionInitialize(InitEvaluateTarget: true, InitSelectModel: true, InitEvaluateFilter: true);
                         break;
                     default:
                         break;
@@ -668,7 +666,7 @@ namespace CyteVel.ViewModels
                         string comment;
                         if (!CheckAddTrainWaiting(TrainWizardProjectUnit, out comment))
                         {
-                            DialogHelper.Instance.ShowWarning((int)String_ID.String0,(string)comment);
+                            DialogHelper.Instance.ShowWarning(0,(string)comment);
                             break;
                         }
 
@@ -676,7 +674,7 @@ namespace CyteVel.ViewModels
                             break;
 
 
-                        TaskManagerMessage = string.Format($"{LocalizationLib.GetLocalizaionString($"String{(int)String_ID.String1001}")}");
+                        TaskManagerMessage = string.Format($"{LocalizationLib.GetLocalizaionString($"String{1001}")}");
 
                         IsLoading = true;
 
@@ -687,7 +685,7 @@ namespace CyteVel.ViewModels
                             {
                                 bool bTemp = false;
                                 // All Cases Run
-                                if (TrainWizardProjectUnit.ProjectInfo.ProjectType == ProjectType.Segmentation_OneClassLearning && IsOneClassLearningTrainingWithAllPatchSizeAndCapacity
+                                if (TrainWizardProjectUnit.ProjectInfo.ProjectType == ProjectType.OneClassLearning && IsOneClassLearningTrainingWithAllPatchSizeAndCapacity
                                     && TrainWizardProjectUnit.WizardParamDataModel is SegmentationOclParamModel)
                                 {
                                     SegmentationOclParamModel oclModel = (SegmentationOclParamModel)TrainWizardProjectUnit.WizardParamDataModel;
@@ -700,17 +698,17 @@ namespace CyteVel.ViewModels
                                     bTemp = AddTrainWaiting(out comment, false);
 
                                 // Restore Condition & initialization
-                                if (TaskProcessMode != TaskProcessModes.NotUse)
+                                if (TaskProcessMode != TaskProcessModes.Processing)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
-                                        TaskProcessMode = TaskProcessModes.NotUse;
+                                        TaskProcessMode = TaskProcessModes.Processing;
                                     });
                                 }
                             }
                             catch (Exception)
                             {
-                                DialogHelper.Instance.ShowWarning((int)String_ID.String0, "Error");
+                                DialogHelper.Instance.ShowWarning(0, "Error");
                                 return;
                             }
                             finally
@@ -725,14 +723,14 @@ namespace CyteVel.ViewModels
                         string comment2;
                         if (!CheckAddEvaluateWaiting(TrainWizardProjectUnit, out comment2))
                         {
-                            DialogHelper.Instance.ShowWarning((int)String_ID.String0, (string)comment2);
+                            DialogHelper.Instance.ShowWarning(0, (string)comment2);
                             break;
                         }
                         
                         if (!CheckGPUFreeMemoryMsg())
                             break;
 
-                        TaskManagerMessage = string.Format($"{LocalizationLib.GetLocalizaionString($"String{(int)String_ID.String1001}")}");
+                        TaskManagerMessage = string.Format($"{LocalizationLib.GetLocalizaionString($"String{1001}")}");
 
                         IsLoading = true;
 
@@ -745,17 +743,17 @@ namespace CyteVel.ViewModels
                             }
 
                             // Restore Condition & initialization
-                            if (TaskProcessMode != TaskProcessModes.NotUse)
+                            if (TaskProcessMode != TaskProcessModes.Processing)
                             {
                                 Application.Current.Dispatcher.Invoke(delegate
                                 {
-                                    TaskProcessMode = TaskProcessModes.NotUse;
+                                    TaskProcessMode = TaskProcessModes.Processing;
                                 });
                             }
                         }
                         catch (Exception)
                         {
-                            DialogHelper.Instance.ShowWarning((int)String_ID.String0, "Error");
+                            DialogHelper.Instance.ShowWarning(0, "Error");
                            break;
                         }
                         finally

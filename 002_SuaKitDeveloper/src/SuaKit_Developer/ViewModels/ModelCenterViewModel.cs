@@ -16,19 +16,13 @@ using System.Windows.Media;
 using CyteVel.ViewModels.Base;
 using GalaSoft.MvvmLight.Command;
 using DalmeDor.Model.Task;
-using DalmeDor.Model.Eula;
 using DalmeDor;
 using System.Collections.ObjectModel;
 using DalmeDor.Model.ProjectData;
 using Size = System.Windows.Size;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.LogModel;
-using LogLevel = DalmeDor.Model.LogModel.LogLevel;
-using SuaKit.SuaKITUtil;
 using DalmeDor.Model.Train;
 using TalmeVo;
-using DalmeDor.Model.Log;
-using DalmeDor.Model.Project;
 
 namespace CyteVel.ViewModels
 {
@@ -116,7 +110,7 @@ namespace CyteVel.ViewModels
                                 {
                                     for (int i = 0; i < _WaitingTaskList.Count; i++)
                                     {
-                                        if (_WaitingTaskList[i].Header != null && _WaitingTaskList[i].Header.State == TaskProcessStates.WAITTING &&
+                                        if (_WaitingTaskList[i].Header != null && _WaitingTaskList[i].Header.State == TaskProcessStates.Waiting &&
                                             selectedItemList.Any(t => t == _WaitingTaskList[i]) && i != 0)
                                         {
                                             _WaitingTaskList.Move(i, i - 1);
@@ -129,7 +123,7 @@ namespace CyteVel.ViewModels
                                 {
                                     for (int i = _WaitingTaskList.Count - 1; i >= 0; i--)
                                     {
-                                        if (_WaitingTaskList[i].Header != null && _WaitingTaskList[i].Header.State == TaskProcessStates.WAITTING &&
+                                        if (_WaitingTaskList[i].Header != null && _WaitingTaskList[i].Header.State == TaskProcessStates.Waiting &&
                                             selectedItemList.Any(t => t == _WaitingTaskList[i]) && i != _WaitingTaskList.Count - 1)
                                         {
                                             _WaitingTaskList.Move(i, i + 1);
@@ -158,12 +152,12 @@ namespace CyteVel.ViewModels
                         {
                             case "UP":
                                 return _WaitingTaskList != null && _WaitingTaskList.Count > 0 && selectedItemList != null && selectedItemList.Count > 0 &&
-                                    selectedItemList.Any(t => t.Header.State == TaskProcessStates.WAITTING) &&
+                                    selectedItemList.Any(t => t.Header.State == TaskProcessStates.Waiting) &&
                                     !selectedItemList.Contains(_WaitingTaskList.FirstOrDefault());
 
                             case "DOWN":
                                 return _WaitingTaskList != null && _WaitingTaskList.Count > 0 && selectedItemList != null && selectedItemList.Count > 0 &&
-                                    selectedItemList.Any(t => t.Header.State == TaskProcessStates.WAITTING) &&
+                                    selectedItemList.Any(t => t.Header.State == TaskProcessStates.Waiting) &&
                                     !selectedItemList.Contains(_WaitingTaskList.LastOrDefault());
 
                             default:
@@ -243,7 +237,7 @@ namespace CyteVel.ViewModels
 
             int s = -1;
             double oneClassthreshold = 0.0;
-            if (TaskItem.Header.ProcessType == TaskProcessingTypes.CL_ONECLASS_EVALUATE)
+            if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
             {
                 oneClassthreshold = TaskItem.AfterEvaluateFilterSetting.Threshold;
             }
@@ -257,7 +251,7 @@ namespace CyteVel.ViewModels
             {
                 EvaluateDataModel eval = new EvaluateDataModel();
 
-                eval.EvaluatedSet = TaskItem.ImageInfoList.Count <= i ? ImageSet.NOT_DEFINED : TaskItem.ImageInfoList[i].Set;
+                eval.EvaluatedSet = TaskItem.ImageInfoList.Count <= i ? ImageSet.None : TaskItem.ImageInfoList[i].Set;
                 if (TaskItem.ImageInfoList[i].SelectedClass != null && TaskItem.ImageInfoList[i].SelectedClass.PrimaryKey != Guid.Empty)
                 {
                     var find_cls = TaskItem.ClassList.FirstOrDefault(c => c.PrimaryKey == TaskItem.ImageInfoList[i].SelectedClass.PrimaryKey);
@@ -282,7 +276,7 @@ namespace CyteVel.ViewModels
                 FloatArray buf = new FloatArray();
                 Status status = pResults.GetOneClassSegResult(i, strBuf, ref evale, buf);
 
-                if (eval.EvaluatedSet == ImageSet.VAL || eval.EvaluatedSet == ImageSet.TEST)
+                if (eval.EvaluatedSet == ImageSet.Validation || eval.EvaluatedSet == ImageSet.Test)
                     oclmaxscoreList.Add(evale);
 
                 if (status != Status.SUCCESS)

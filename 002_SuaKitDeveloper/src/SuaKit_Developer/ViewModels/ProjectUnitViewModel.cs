@@ -48,7 +48,7 @@ namespace CyteVel.ViewModels
                 KeyInitialize();
                 if (DialogHelper.Instance.ShowOkCancelDialog(-1, string.Format(LocalizationLib.GetLocalizaionString("String2030"), Math.Round(DefectScoreThreshold, 3), OCLMinWidth, OCLMinHeight)) == true)
                 {
-                    ShowProcess(ProcessType.OCLThresholdApply);
+                    ShowProcess(ProcessType.ONE_CLASS_MODEL);
                     await Task.Run(() =>
                     {
                         Application.Current.Dispatcher.Invoke(() =>
@@ -128,7 +128,7 @@ namespace CyteVel.ViewModels
         /// </summary>
         private void OnDetectLabelSelectionChangedCommand()
         {
-            if (ProjectInfo.ProjectType == ProjectType.DL_OCL)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 var selectedItems = _detectLabelDataGrid.SelectedItems;
                 var selectedResults = new List<LabelModel>();
@@ -175,7 +175,7 @@ namespace CyteVel.ViewModels
             UndoEnabled = true;
             RedoEnabled = false;
 
-            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.AE))
+            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.OneClassLearning))
             {
                 _dataService.UpdateClassCount(ImageList, ClassInfo);
             }
@@ -213,7 +213,7 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.AE))
+            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.OneClassLearning))
             {
                 _dataService.UpdateClassCount(ImageList, ClassInfo);
             }
@@ -232,7 +232,7 @@ namespace CyteVel.ViewModels
                     return true;
                 }
 
-                if (IsAddedTrain && (SelectedImage.Set == ImageSet.Train || SelectedImage.Set == ImageSet.Valid))
+                if (IsAddedTrain && (SelectedImage.Set == ImageSet.Train || SelectedImage.Set == ImageSet.Validation))
                 {
                     return true;
                 }
@@ -271,7 +271,7 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.AE))
+            if ((ProjectInfo.ProjectType == ProjectType.Classification) || (ProjectInfo.ProjectType == ProjectType.OneClassLearning))
             {
                 _dataService.UpdateClassCount(ImageList, ClassInfo);
             }
@@ -391,7 +391,7 @@ namespace CyteVel.ViewModels
 
                 if (DataVisible.IsContainScoreMap)
                 {
-                    SetMap(MapType.Score);
+                    SetMap(MapType.DefectScore);
                 }
                 else
                 {
@@ -501,7 +501,7 @@ namespace CyteVel.ViewModels
                 case "Prob":
                     if (DataVisible.IsContainProbMap)
                     {
-                        type = MapType.Uncertainty;
+                        type = MapType.Probability;
                         DataVisible.IsContainUnMap = false;
                     }
                     else
@@ -512,7 +512,7 @@ namespace CyteVel.ViewModels
                 case "Uncer":
                     if (DataVisible.IsContainUnMap)
                     {
-                        type = MapType.Predicited;
+                        type = MapType.Uncertainty;
                         DataVisible.IsContainProbMap = false;
                     }
                     else
@@ -523,7 +523,7 @@ namespace CyteVel.ViewModels
                 case "Debug":
                     if (DataVisible.IsContainVisualDebug)
                     {
-                        type = MapType.Debug;
+                        type = MapType.VisualDebug;
                     }
                     else
                     {

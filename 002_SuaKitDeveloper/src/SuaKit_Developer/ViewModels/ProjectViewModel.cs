@@ -11,15 +11,13 @@ using CyteVel.CoreService;
 using CyteVel.Dialogs;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views;
-using CyteVel.Views.OldViews.Export;
 using CyteVel.Views.OldViews.Report;
 using CyteVel.Views.PopupWindows.ViewModels;
-using DalmeDor.Enum;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.Enable;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.TreeView;
-using DalmeDor.Model.Vision;
+using DalmeDor.Platform.Error;
+using DalmeDor.Platform.FileSystem;
 using DalmeDor.Utility;
 using PelvoNia.DataBase;
 using PelvoNia.ProjectService;
@@ -69,7 +67,7 @@ namespace CyteVel.ViewModels
 
                 UserControl view = new UserControl();
                 
-                if (projectContentModel.ProjectInfo.ProjectType == ProjectType.ONECLASSLEARNING)
+                if (projectContentModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 {
                     view = new OneClassLearningView();
                 }
@@ -91,6 +89,117 @@ namespace CyteVel.ViewModels
                 DialogHelper.Instance.ShowWarning(548);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Opens a saved project (the .sua file at path): info and data from ProjectManager, integrity check, history, tab content.
+        /// </summary>
+        private ErrorBox Open(string path, out ProjectContentModel data)
+        {
+            data = null;
+            LongPathUri longPath = new LongPathUri(path, LongPathUri.Type.File);
+            var info = _manager.LoadProjectInfo(longPath);
+            if (info.Item1 == null)
+            {
+                Application.Current.Dispatcher.Invoke(() => DialogHelper.Instance.ShowWarning(info.Item2));
+                return ErrorBox.Create(ErrorBox.Result.ERROR, info.Item2);
+            }
+
+            var projectData = _manager.LoadProjectData(longPath.FullDirectory, path, info.Item1.ProjectType, info.Item1.InputType);
+            if (projectData.Error)
+            {
+                Application.Current.Dispatcher.Invoke(() => DialogHelper.Instance.ShowWarning(projectData.ErrorDialogCode));
+                return ErrorBox.Create(ErrorBox.Result.ERROR, projectData.ErrorDialogCode);
+            }
+
+            var invalid = new ProjectIntegrityService(info.Item1, projectData.ImageModels, projectData.TrainModelList).CheckUp();
+            if (!invalid.IsValid && Application.Current.Dispatcher.Invoke(() => DialogHelper.Instance.ShowInvalidProblemDialog(info.Item1.ProjectType, info.Item1.InputType, invalid)))
+            {
+                return ErrorBox.Create(ErrorBox.Result.ERROR, -1);
+            }
+
+            try
+            {
+                if (HistoryService.Instance.CheckData(info.Item1))
+                    HistoryService.Instance.UpdateData(info.Item1);
+                else
+                    HistoryService.Instance.InsertProjectData(info.Item1);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"Failed to update history data: message={ex.Message}");
+            }
+
+            ProjectUnitViewModel viewModel = MappingProejctViewModel(projectData, info.Item1);
+            data = Application.Current.Dispatcher.Invoke(() => CreateProjectContent(viewModel));
+            return ErrorBox.Create(ErrorBox.Result.OK, -1);
+        }
+
+        private ProjectUnitViewModel MappingProejctViewModel(ProjectManager.ProjectData projectData, ProjectInfoModel info)
+        {
+            ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
+            viewModel.ProjectInfo = info;
+            viewModel.ImageList = new List<ImageModel>(projectData.ImageModels);
+            viewModel.ClassInfo = projectData.ClassModel;
+            viewModel.TagInfo = projectData.TagInfoModel;
+            viewModel.VisualLabelerTrainList = projectData.VisualLabelerData;
+            viewModel.FeatureVisualizerTrainList = projectData.FeatureVisualizerData;
+            viewModel.WizardAugDataModel = projectData.AugDataModel;
+            viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
+            viewModel.CurrentImages.Source = viewModel.ImageList;
+            viewModel.ModelList = new System.Collections.ObjectModel.ObservableCollection<TrainDataModel>(projectData.TrainModelList);
+            viewModel.InitService(info, true);
+            return viewModel;
+        }
+
+        private ProjectContentModel CreateProjectContent(ProjectUnitViewModel viewModel)
+        {
+            UserControl view;
+            if (viewModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
+                view = new OneClassLearningView();
+            else
+                view = new ProjectUnitView();
+            view.DataContext = viewModel;
+            return new ProjectContentModel { ProjectInfo = viewModel.ProjectInfo, ViewModel = viewModel, View = view };
+        }
+
+        /// <summary>
+        /// Adds a loaded (or migrated) project as a new tab.
+        /// </summary>
+        private void OpenProject(ProjectUnitViewModel viewModel)
+        {
+            ProjectContentModel data = CreateProjectContent(viewModel);
+            ProjectList.Add(data);
+            SelectedProject = data;
+            Home.IsEnableSession = false;
+            HideProgressAsync();
+        }
+
+        private void SaveProject(ProjectUnitViewModel viewModel)
+        {
+            viewModel.Save();
+            HideProgressAsync();
+        }
+
+        private void ShowProgressAsync(string message)
+        {
+            ProcessMessage = message;
+            ProjectProcess = true;
+        }
+
+        private void HideProgressAsync()
+        {
+            ProjectProcess = false;
+        }
+
+        private void CloseProgressAsync()
+        {
+            HideProgressAsync();
+        }
+
+        private void KillProgress()
+        {
+            HideProgressAsync();
         }
 
         public void ImageFileSynchronize(ProjectInfoModel info, bool flag)
@@ -528,7 +637,7 @@ namespace CyteVel.ViewModels
                 SelectGPUsViewModel popUpViewModel = new SelectGPUsViewModel(AllGPUList);
 
                 Status status = popUpViewModel.SetEnableGPUListToCore(enableGPUStringArr);
-                if (status == Status.OK) Logger.Info($"SetEnableGPUListToCore Success : {enableGPUList}");
+                if (status == Status.SUCCESS) Logger.Info($"SetEnableGPUListToCore Success : {enableGPUList}");
                 else Logger.Error($"SetEnableGPUListToCore Error : {status}");
             }
             else

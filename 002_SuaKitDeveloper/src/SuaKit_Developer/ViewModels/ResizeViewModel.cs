@@ -11,6 +11,8 @@ using CyteVel.ViewModels.Base;
 using CyteVel.Views.PopupWindows.Views;
 using DalmeDor.Message;
 using DalmeDor.Model.Core;
+using DeviceType = DalmeDor.Model.OldData.TrainModels.DeviceType;
+using GpuDeviceModel = DalmeDor.Model.OldData.TrainModels.GpuDeviceModel;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
 using PelvoNia.ProjectService;
@@ -272,11 +274,11 @@ namespace CyteVel.ViewModels
         }
 
         public bool IsLabelVisibility => ProjectInfo.ProjectType == ProjectType.OneClassLearning || ProjectInfo.ProjectType == ProjectType.Classification;
-        public bool IsPixelLabeledVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution;
-        public bool IsPixelNotLabeledVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution;
+        public bool IsPixelLabeledVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single;
+        public bool IsPixelNotLabeledVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single;
         public bool IsLabeledNumVisibility => ProjectInfo.ProjectType == ProjectType.Segmentation || ProjectInfo.ProjectType == ProjectType.Detection;
-        public bool IsNoiseHigherVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution;
-        public bool IsNoiseLowerVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution;
+        public bool IsNoiseHigherVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single;
+        public bool IsNoiseLowerVisibility => ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single;
 
 
 
@@ -1461,7 +1463,7 @@ namespace CyteVel.ViewModels
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(
                 new List<SearchFilterModel>()
                 {
-                    new SearchFilterModel(SearchFilterTypes.None,"",FilterOperatorTypes.And),
+                    new SearchFilterModel(SearchFilterTypes.ALL,"",FilterOperatorTypes.AND),
                 });
 
             GpuItems = new List<GpuDeviceModel>();
@@ -1556,7 +1558,7 @@ namespace CyteVel.ViewModels
             HideRunDialog();
             Messenger.Default.Send(new ViewChangeMessage
             {
-                Order = MsgType.Return,
+                Order = MsgType.View,
                 Index = 0,
                 Message = "Apply"
             });
@@ -1627,7 +1629,7 @@ namespace CyteVel.ViewModels
                         var result = UnitFunction.ResizeImage(originData, resizeData, (ulong)resizeWidth, (ulong)resizeHeight);
 
 
-                        if (result == Status.NoError && resizeData.GetWidth() == (ulong)resizeWidth && resizeData.GetHeight() == (ulong)resizeHeight)
+                        if (result == Status.SUCCESS && resizeData.GetWidth() == (ulong)resizeWidth && resizeData.GetHeight() == (ulong)resizeHeight)
                         {
                             string resizeFilePath = Path.Combine(tempDataPath, origianlFileName);
                             if (resizeData.Save(resizeFilePath))
@@ -2156,7 +2158,7 @@ namespace CyteVel.ViewModels
 
             MaxPixelCount = ProjectInfo.MaxPixelCount;
 
-            if (images != null && images.Count > 0 && ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution)
+            if (images != null && images.Count > 0 && ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single)
             {
                 ModelCapacityItems.Clear();
                 if (IsEnableRatio)
@@ -2257,6 +2259,7 @@ namespace CyteVel.ViewModels
                     AfterImages.Add(_imageService.CopyImageData(item));
                 }
                 CurrentDatas.Source = ImageData;
+                HightResolutionImages = null;
             }
 
             _drawService = new PelvoNia.DrawingService.DrawingService();
@@ -2279,7 +2282,7 @@ namespace CyteVel.ViewModels
             SetResizeStatus(ImageData, gpus, gpuCons);
 
             Logger.Info($"ResizeViewModel Info__IsEnableRatio = {IsEnableRatio}___IsUsingRatio = {IsUsingRatio}___ImageRatio = {_imageRatio}");
-            if (ProjectInfo.ProjectType != ProjectType.Classification || ProjectInfo.InputType != ImageInputType.FullResolution)
+            if (ProjectInfo.ProjectType != ProjectType.Classification || ProjectInfo.InputType != ImageInputType.Single)
             {
                 MaxWidth = (int)Math.Sqrt(ProjectInfo.MaxPixelCount);
                 MaxHeight = (int)Math.Sqrt(ProjectInfo.MaxPixelCount);
@@ -2299,7 +2302,7 @@ namespace CyteVel.ViewModels
             {
                 IsContainLabel = true;
             }
-            else if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.FullResolution)
+            else if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single)
             {
                 IsContainLabel = true;
             }
@@ -2368,13 +2371,13 @@ namespace CyteVel.ViewModels
             switch (obj)
             {
                 case "Invalid":
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Invalid, "", FilterOperatorTypes.And));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.INVALID, "", FilterOperatorTypes.AND));
                     break;
                 case "NotResized":
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.NotResized, "", FilterOperatorTypes.And));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.NOT_RESIZED, "", FilterOperatorTypes.AND));
                     break;
                 case "All":
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.None, "", FilterOperatorTypes.And));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, "", FilterOperatorTypes.AND));
                     break;
             }
             OnRefreshFilter();
@@ -2539,7 +2542,7 @@ namespace CyteVel.ViewModels
 
         public void SetGPUs(List<GpuDeviceModel> deviceModels)
         {
-            if (ProjectInfo == null || (ProjectInfo.ProjectType != ProjectType.Classification && ProjectInfo.InputType != ImageInputType.FullResolution))
+            if (ProjectInfo == null || (ProjectInfo.ProjectType != ProjectType.Classification && ProjectInfo.InputType != ImageInputType.Single))
                 return;
 
             if (GpuItems != null)
@@ -2555,7 +2558,7 @@ namespace CyteVel.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    GpuItems = new List<GpuDeviceModel>(deviceModels.TakeWhile(g => g.DeviceType.Equals(DeviceType.GPU)).ToList());
+                    GpuItems = new List<GpuDeviceModel>(deviceModels.TakeWhile(g => g.DeviceType.Equals(DeviceType.DeviceKind_GPU)).ToList());
                 });
 
                 if (GpuItems != null && GpuItems.Count > 0)
@@ -3185,7 +3188,7 @@ namespace CyteVel.ViewModels
 
             double minScale = 0;
             double maxScale = 0;
-            _dataService.UpdateResizeRatio(ProjectInfo, SelectedImage.ImageWidth, SelectedImage.ImageHeight, ref minScale, ref maxScale);
+            _dataService.UpdateResizeRatio(ProjectInfo, SelectedImage.ImageWidth, SelectedImage.ImageHeight, out minScale, out maxScale);
 
             MinScale = minScale;
             MaxScale = maxScale;
@@ -3372,11 +3375,11 @@ namespace CyteVel.ViewModels
             {
                 bool isResizeCol = false;
 
-                if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Patch)
+                if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Comparison)
                 {
                     isResizeCol = true;
                 }
-                else if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Mosaic)
+                else if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Multi)
                 {
                     isResizeCol = true;
                 }
@@ -3443,7 +3446,7 @@ namespace CyteVel.ViewModels
         {
             if (SearchFilterCollection.Count < 6)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.None, string.Empty, FilterOperatorTypes.And));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
             }
         }
 
@@ -3453,7 +3456,7 @@ namespace CyteVel.ViewModels
             SearchFilterCollection.Remove(fliterModel);
             if (SearchFilterCollection.Count <= 0)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.None, string.Empty, FilterOperatorTypes.And));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
             }
             OnRefreshFilter();
         }
@@ -3492,26 +3495,8 @@ namespace CyteVel.ViewModels
         {
             var selectedFilter = param as SearchFilterModel;
 
-            if (!(selectedFilter.FilterType != SearchFilterTypes.None &&
-                selectedFilter.FilterType != SearchFilterTypes.LabelName &&
-                selectedFilter.FilterType != SearchFilterTypes.ClassName &&
-                selectedFilter.FilterType != SearchFilterTypes.ClassPixelRate &&
-                selectedFilter.FilterType != SearchFilterTypes.ClassPixelCount &&
-                selectedFilter.FilterType != SearchFilterTypes.MeanPixelValue &&
-                selectedFilter.FilterType != SearchFilterTypes.PixelOutliers &&
-                selectedFilter.FilterType != SearchFilterTypes.XTransMask &&
-                selectedFilter.FilterType != SearchFilterTypes.YTransMask &&
-                selectedFilter.FilterType != SearchFilterTypes.InputCrop &&
-                selectedFilter.FilterType != SearchFilterTypes.Brightness &&
-                selectedFilter.FilterType != SearchFilterTypes.Contrast &&
-                selectedFilter.FilterType != SearchFilterTypes.Noise &&
-                selectedFilter.FilterType != SearchFilterTypes.Rotation &&
-                selectedFilter.FilterType != SearchFilterTypes.FlipLeftRight &&
-                selectedFilter.FilterType != SearchFilterTypes.FlipUpDown &&
-                selectedFilter.FilterType != SearchFilterTypes.MinWidth &&
-                selectedFilter.FilterType != SearchFilterTypes.MaxWidth &&
-                selectedFilter.FilterType != SearchFilterTypes.MinHeight) ||
-                selectedFilter.FilterType == SearchFilterTypes.Invalid
+            if (!(selectedFilter.FilterType != SearchFilterTypes.ALL) ||
+                selectedFilter.FilterType == SearchFilterTypes.INVALID
                 )
             {
                 selectedFilter.SearchText = string.Empty;
@@ -3631,7 +3616,7 @@ namespace CyteVel.ViewModels
                     ClearHighResolutionImages();
                     Messenger.Default.Send(new ViewChangeMessage
                     {
-                        Order = MsgType.Return,
+                        Order = MsgType.View,
                         Index = 0,
                         Message = "NoResize"
                     });
@@ -3722,7 +3707,7 @@ namespace CyteVel.ViewModels
 
                                     var result = UnitFunction.ResizeImage(sourceData, resizeData, (ulong)afterImg.ImageWidth, (ulong)afterImg.ImageHeight);
 
-                                    if (result == Status.NoError && resizeData.GetWidth() == (ulong)afterImg.ImageWidth && resizeData.GetHeight() == (ulong)afterImg.ImageHeight)
+                                    if (result == Status.SUCCESS && resizeData.GetWidth() == (ulong)afterImg.ImageWidth && resizeData.GetHeight() == (ulong)afterImg.ImageHeight)
                                     {
                                         string newFileName = CheckForResizeFileNameReturnNewName(itemPath.FileName);
 
@@ -3843,7 +3828,7 @@ namespace CyteVel.ViewModels
 
                 Messenger.Default.Send(new ViewChangeMessage
                 {
-                    Order = MsgType.Return,
+                    Order = MsgType.View,
                     Index = 0,
                     Message = "Cancel"
                 });

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
-using SuaKitLocalization;
+using TalmeVo.Localization;
 using System.Windows.Controls;
 using System.Windows;
 using DalmeDor.Message;
@@ -14,6 +14,11 @@ namespace CyteVel.Views
         public HomeView()
         {
             InitializeComponent();
+        }
+
+        private void OnHomeViewLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as ViewModels.HomeViewModel)?.HomeViewLoadedCommand.Execute(null);
         }
     }
 }

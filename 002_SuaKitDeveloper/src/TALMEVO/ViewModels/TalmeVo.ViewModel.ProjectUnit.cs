@@ -16,30 +16,14 @@ namespace CyteVel.ViewModels
     using OpenCvSharp;
     using OxyPlot.Axes;
     using OxyPlot.Series;
-    using TalmeVo.Api.Exception;
-    using TalmeVo.Api.Json;
-    using CyteVel.CustomControl;
     using CyteVel.Dialogs;
     using CyteVel.DrawingTool;
-    using CyteVel.FlowControl;
-    using CyteVel.Helper;
     using CyteVel.Properties;
     using CyteVel.ViewModels.Base;
-    using CyteVel.Visiblity;
     using DalmeDor;
-    using DalmeDor.CustomEventArgs;
     using DalmeDor.Message;
-    using DalmeDor.Model.API;
-    using DalmeDor.Model.CustomControl;
-    using DalmeDor.Model.Diagnosis;
-    using DalmeDor.Model.DrawingTool;
     using DalmeDor.Model.ProjectData;
-    using DalmeDor.Model.ProjectUnit;
     using PelvoNia.DrawingService.Shape;
-    using PelvoNia.GraphService;
-    using PelvoNia.ImageData;
-    using PelvoNia.MapData;
-    using PelvoNia.Models;
     using PelvoNia.VisibleService;
 
     using LocalizationLib = TalmeVo.Localization.LocalizationLib;
@@ -61,19 +45,19 @@ namespace CyteVel.ViewModels
             {
                 if (FilterCheck.IsAllChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.All, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
                 }
                 else if (FilterCheck.IsTrainChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.SetType, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TRAIN_VAL, string.Empty, FilterOperatorTypes.AND));
                 }
                 else if (FilterCheck.IsTestChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Testable, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TEST, string.Empty, FilterOperatorTypes.AND));
                 }
                 else
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.All, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
                 }
             }
         }
@@ -93,19 +77,19 @@ namespace CyteVel.ViewModels
             {
                 if (FilterCheck.IsAllChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.All, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
                 }
                 else if (FilterCheck.IsTrainChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.SetType, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TRAIN_VAL, string.Empty, FilterOperatorTypes.AND));
                 }
                 else if (FilterCheck.IsTestChecked)
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Testable, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TEST, string.Empty, FilterOperatorTypes.AND));
                 }
                 else
                 {
-                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.All, string.Empty, FilterOperatorTypes.LikeEnd));
+                    SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
                 }
             }
 
@@ -181,7 +165,7 @@ namespace CyteVel.ViewModels
             // Filtering to make all data selectable.
             if (FilterCheck.IsAllChecked)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.All, string.Empty, FilterOperatorTypes.LikeEnd));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.ALL, string.Empty, FilterOperatorTypes.AND));
                 _imageService.RefreshSearchFilter();
 
                 // I added it just to refresh the data. So, delete the filter.
@@ -192,7 +176,7 @@ namespace CyteVel.ViewModels
             }
             else if (FilterCheck.IsTrainChecked)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.SetType, string.Empty, FilterOperatorTypes.LikeEnd));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TRAIN_VAL, string.Empty, FilterOperatorTypes.AND));
                 _imageService.RefreshSearchFilter();
 
                 // I added it just to refresh the data. So, delete the filter.
@@ -203,7 +187,7 @@ namespace CyteVel.ViewModels
             }
             else if (FilterCheck.IsTestChecked)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Testable, string.Empty, FilterOperatorTypes.LikeEnd));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.TEST, string.Empty, FilterOperatorTypes.AND));
                 _imageService.RefreshSearchFilter();
 
                 if (SearchFilterCollection.Count != 1)
@@ -231,27 +215,30 @@ namespace CyteVel.ViewModels
         {
             // Filter types that take no search text.
             var selectedFilter = param as SearchFilterModel;
-            if (selectedFilter.FilterType == SearchFilterTypes.All
-                || selectedFilter.FilterType == SearchFilterTypes.Grade
-                || selectedFilter.FilterType == SearchFilterTypes.Machine
-                || selectedFilter.FilterType == SearchFilterTypes.Position
-                || selectedFilter.FilterType == SearchFilterTypes.DefectName
-                || selectedFilter.FilterType == SearchFilterTypes.DefectType
-                || selectedFilter.FilterType == SearchFilterTypes.ClassList
-                || selectedFilter.FilterType == SearchFilterTypes.Key
-                || selectedFilter.FilterType == SearchFilterTypes.Tag
-                || selectedFilter.FilterType == SearchFilterTypes.Width
-                || selectedFilter.FilterType == SearchFilterTypes.Height
-                || selectedFilter.FilterType == SearchFilterTypes.ToolVersion
-                || selectedFilter.FilterType == SearchFilterTypes.ConnectModel
-                || selectedFilter.FilterType == SearchFilterTypes.Testable
-                || selectedFilter.FilterType == SearchFilterTypes.Integer
-                || selectedFilter.FilterType == SearchFilterTypes.Double
-                || selectedFilter.FilterType == SearchFilterTypes.IsChecked
-                || selectedFilter.FilterType == SearchFilterTypes.AllChecked
-                || selectedFilter.FilterType == SearchFilterTypes.TrainChecked
-                || selectedFilter.FilterType == SearchFilterTypes.TestChecked
-                || selectedFilter.FilterType == SearchFilterTypes.SetType)
+            if (selectedFilter.FilterType == SearchFilterTypes.ALL
+                || selectedFilter.FilterType == SearchFilterTypes.LABELED
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_LABELED
+                || selectedFilter.FilterType == SearchFilterTypes.TRAINED
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_TRAINED
+                || selectedFilter.FilterType == SearchFilterTypes.DETECTED
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_DETECTED
+                || selectedFilter.FilterType == SearchFilterTypes.TESTED
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_TESTED
+                || selectedFilter.FilterType == SearchFilterTypes.MATCH
+                || selectedFilter.FilterType == SearchFilterTypes.MISMATCH
+                || selectedFilter.FilterType == SearchFilterTypes.PIXEL_LABELED
+                || selectedFilter.FilterType == SearchFilterTypes.PIXEL_NOT_LABELED
+                || selectedFilter.FilterType == SearchFilterTypes.TRAIN
+                || selectedFilter.FilterType == SearchFilterTypes.VALIDATION
+                || selectedFilter.FilterType == SearchFilterTypes.TEST
+                || selectedFilter.FilterType == SearchFilterTypes.SET
+                || selectedFilter.FilterType == SearchFilterTypes.NONE
+                || selectedFilter.FilterType == SearchFilterTypes.NEED_RESIZE
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_NEED_RESIZE
+                || selectedFilter.FilterType == SearchFilterTypes.NOT_RESIZED
+                || selectedFilter.FilterType == SearchFilterTypes.TRAIN_VAL
+                || selectedFilter.FilterType == SearchFilterTypes.VALID
+                || selectedFilter.FilterType == SearchFilterTypes.INVALID)
             {
                 selectedFilter.SearchText = string.Empty;
                 selectedFilter.IsEnabledSearchText = false;
@@ -346,7 +333,7 @@ namespace CyteVel.ViewModels
             {
                 RunStatus.CancelVisible = false;
 
-                ShowProcess(ProcessType.Drop);
+                ShowProcess(ProcessType.CHECK_FILE);
             });
 
             await Task.Run(() => DropImage(obj as DragEventArgs));
@@ -368,11 +355,11 @@ namespace CyteVel.ViewModels
                 RunStatus.CopiedCount = 0;
                 RunStatus.TotalCount = 0;
 
-                VisibleManager.Instance.SetDialog(DialogVisible, Dialog.RunStatus);
+                VisibleManager.Instance.SetDialog(DialogVisible, Dialog.Run);
 
                 switch (mode)
                 {
-                    case ProcessType.Drop:
+                    case ProcessType.CHECK_FILE:
                         RunStatus.ProcessMessage = CHECK_FILE_MESSAGE;
 
                         RunStatus.BarVisible = false;
@@ -381,13 +368,13 @@ namespace CyteVel.ViewModels
 
                         break;
 
-                    case ProcessType.Crop:
+                    case ProcessType.CROP_RUN:
                         RunStatus.ProcessMessage = CROP_RUN_MESSAGE;
 
                         RunStatus.CancelVisible = false;
                         break;
 
-                    case ProcessType.ExportCsv:
+                    case ProcessType.EXPORT_CSV:
                         RunStatus.ProcessMessage = EXPORT_CSV_MESSAGE;
 
                         RunStatus.BarVisible = false;
@@ -395,7 +382,7 @@ namespace CyteVel.ViewModels
 
                         break;
 
-                    case ProcessType.ImportModel:
+                    case ProcessType.IMPORT_MODEL:
                         RunStatus.ProcessMessage = IMPORT_MODEL_MESSAGE;
 
                         RunStatus.BarVisible = false;
@@ -403,14 +390,14 @@ namespace CyteVel.ViewModels
 
                         break;
 
-                    case ProcessType.OneClass:
+                    case ProcessType.ONE_CLASS_MODEL:
                         RunStatus.ProcessMessage = ONECLASS_MODEL;
 
                         RunStatus.BarVisible = false;
                         RunStatus.CancelVisible = false;
 
                         break;
-                    case ProcessType.Remove:
+                    case ProcessType.REMOVE_IMAGES:
                         RunStatus.ProcessMessage = REMOVE_IMAGE;
 
                         RunStatus.BarVisible = false;
@@ -458,7 +445,7 @@ namespace CyteVel.ViewModels
 
             CapaList.Clear();
 
-            if (ProjectInfo.ProjectType == ProjectType.Detection && ProjectInfo.InputType == ImageInputType.Image)
+            if (ProjectInfo.ProjectType == ProjectType.Detection && ProjectInfo.InputType == ImageInputType.Single)
             {
                 int imageMaxWidth = ImageList.Max(element => element.ROI.Width);
                 int imageMaxHeight = ImageList.Max(element => element.ROI.Height);
@@ -505,7 +492,7 @@ namespace CyteVel.ViewModels
 
                 Messenger.Default.Send(new ViewChangeMessage()
                 {
-                    Order = MsgType.Changed,
+                    Order = MsgType.View,
                     Index = (int)CyteVel.MainWindow.TabIndex.ModelCenter,
                     Message = goal
                 });
@@ -759,7 +746,7 @@ namespace CyteVel.ViewModels
                 UndoEnabled = false;
                 RedoEnabled = false;
 
-                if (ProjectInfo.ProjectType != ProjectType.Mark)
+                if (ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                 {
                     Drawing.DrawFromVisible(DataVisible, false);
 
@@ -771,11 +758,11 @@ namespace CyteVel.ViewModels
                         {
                             if (DataVisible.IsContainProbMap)
                             {
-                                SetMap(MapType.Prob);
+                                SetMap(MapType.Probability);
                             }
                             else if (DataVisible.IsContainUnMap)
                             {
-                                SetMap(MapType.UnMap);
+                                SetMap(MapType.Uncertainty);
                             }
                             else if (DataVisible.IsContainVisualDebug)
                             {
@@ -848,7 +835,7 @@ namespace CyteVel.ViewModels
                         // At the beginning of the project
                         SetGraphThreshold();
 
-                        if (SelectedImage != null && DefectScoreMode == (int)DefectScoreType.SearchScore)
+                        if (SelectedImage != null && DefectScoreMode == 0)
                         {
                             _graphService.DrawOclByCurrentImage(ThresholdGraph, SelectedImage.OclMapDatas);
                         }
@@ -946,7 +933,7 @@ namespace CyteVel.ViewModels
             {
                 Messenger.Default.Send(new ViewChangeMessage()
                 {
-                    Order = MsgType.Changed,
+                    Order = MsgType.View,
                     Index = (int)CyteVel.MainWindow.TabIndex.Resize
                 });
             }
@@ -964,7 +951,7 @@ namespace CyteVel.ViewModels
         {
             Messenger.Default.Send(new ViewChangeMessage
             {
-                Order = MsgType.Changed,
+                Order = MsgType.View,
                 Index = (int)CyteVel.MainWindow.TabIndex.VisualLabeler
             });
         }
@@ -976,7 +963,7 @@ namespace CyteVel.ViewModels
         {
             Messenger.Default.Send(new ViewChangeMessage
             {
-                Order = MsgType.Changed,
+                Order = MsgType.View,
                 Index = (int)CyteVel.MainWindow.TabIndex.FeatureVisualizer
             });
         }

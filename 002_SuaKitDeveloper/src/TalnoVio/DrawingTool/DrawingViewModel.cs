@@ -28,7 +28,7 @@ using DalmeDor.Model.Visibility;
 using PelvoNia.VisibleService;
 
 using ModelProjectTypeEnum = DalmeDor.Model.ProjectData.ProjectType;
-using ExceptionType = DalmeDor.Exception.TalmeVoExceptionType;
+using ExceptionType = DalmeDor.Platform.Error.TalmeVoExceptionType;
 
 namespace CyteVel.DrawingTool
 {
@@ -62,7 +62,7 @@ namespace CyteVel.DrawingTool
 
     private bool _areaChangeFromText = false;
     private StrokeCollection _imageMarks;
-    private DrawData.Type _drawMenu = DrawData.Type.NONE;
+    private DrawData.Type _drawMenu = DrawData.Type.None;
 
     private DrawingViewVisibleModel _viewMode;
     private GroupIndexModel _groupSet;
@@ -75,7 +75,7 @@ namespace CyteVel.DrawingTool
     public ClassModel _selectedClass = null;
     private DrawingService _drawingService = null;
     private int _penThickness = 5;
-    private DrawData.DrawMode _drawType = DrawData.DrawMode.NONE;
+    private DrawData.DrawMode _drawType = DrawData.DrawMode.None;
     private double _zoomScale;
     private bool _displayFlag = false;
     private bool _drawActivated = false;
@@ -492,7 +492,7 @@ namespace CyteVel.DrawingTool
       Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
       {
         Flag = GroupSet.IsShowGroup,
-        Order = Order.ImageGroupChanged
+        Order = Order.ShowMultiView
       });
     }
     private void OnReleaseMouse()
@@ -542,7 +542,7 @@ namespace CyteVel.DrawingTool
       {
         return;
       }
-      if (_drawMenu != DrawData.Type.CROP && _drawMenu != DrawData.Type.ROI)
+      if (_drawMenu != DrawData.Type.Crop && _drawMenu != DrawData.Type.ROI)
       {
         return;
       }
@@ -565,7 +565,7 @@ namespace CyteVel.DrawingTool
       AdornerClear();
       switch (_drawMenu)
       {
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           CurrentImage.CROP.PosY = CurrentImage.CROP.PosX = 0;
           CurrentImage.CROP.Width = CurrentImage.ImageWidth;
           CurrentImage.CROP.Height = CurrentImage.ImageHeight;
@@ -599,7 +599,7 @@ namespace CyteVel.DrawingTool
           if (value.GetType() == typeof(DrawData))
           {
             DrawData data = value as DrawData;
-            if (data._dataType != DrawData.Type.SYMBOL && data._dataType != DrawData.Type.MASK)
+            if (data._dataType != DrawData.Type.Label && data._dataType != DrawData.Type.Mask)
             {
               flag = false;
             }
@@ -630,7 +630,7 @@ namespace CyteVel.DrawingTool
       ZoomScale += 0.1;
       Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
       {
-        Order = DalmeDor.Message.Order.ZoomboxSelectComboboxChanged,
+        Order = DalmeDor.Message.Order.Display,
         Content = "Custom"
       });
     }
@@ -648,7 +648,7 @@ namespace CyteVel.DrawingTool
       ZoomScale -= 0.1;
       Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
       {
-        Order = DalmeDor.Message.Order.ZoomboxSelectComboboxChanged,
+        Order = DalmeDor.Message.Order.Display,
         Content = "Custom"
       });
     }
@@ -677,14 +677,14 @@ namespace CyteVel.DrawingTool
 
       if (CurrentImage != null)
       {
-        if (IsAddedTest && CurrentImage.Set == ImageSet.TEST)
+        if (IsAddedTest && CurrentImage.Set == ImageSet.Test)
         {
-          DialogHelper.Instance.ShowWarning(ExceptionType.TaskManagerExistedError, null, null, null);
+          DialogHelper.Instance.ShowWarning((int)ExceptionType.TaskManagerExistedError, null, null, null);
           return;
         }
-        if (IsAddedTrain && (CurrentImage.Set == ImageSet.TRAIN || CurrentImage.Set == ImageSet.VALIDATION))
+        if (IsAddedTrain && (CurrentImage.Set == ImageSet.Train || CurrentImage.Set == ImageSet.Validation))
         {
-          DialogHelper.Instance.ShowWarning(ExceptionType.TaskManagerExistedError, null, null, null);
+          DialogHelper.Instance.ShowWarning((int)ExceptionType.TaskManagerExistedError, null, null, null);
           return;
         }
       }
@@ -699,7 +699,7 @@ namespace CyteVel.DrawingTool
 
         pasteList.Add(data.Clone() as DrawData);
         DrawDataInfo info = data.GetInfo();
-        if (data._dataType == DrawData.Type.SYMBOL)
+        if (data._dataType == DrawData.Type.Label)
         {
           ClassModel labelClass = data.GetClass();
           bool checkClass = _projectClassList.Any(c => c.PrimaryKey.Equals(labelClass.PrimaryKey));
@@ -727,7 +727,7 @@ namespace CyteVel.DrawingTool
             pasteData.Add(addLabel);
           }
         }
-        else if (data._dataType == DrawData.Type.MASK)
+        else if (data._dataType == DrawData.Type.Mask)
         {
           int addNum = CurrentImage.Masks.Count;
           //Data 갱신
@@ -763,7 +763,7 @@ namespace CyteVel.DrawingTool
         DrawData newStroke = s.Clone() as DrawData;
         switch (newStroke._dataType)
         {
-          case DrawData.Type.MASK:
+          case DrawData.Type.Mask:
             if (CurrentImage != null)
             {
               LabelModel currentMask = CurrentImage.Masks.FirstOrDefault(element => element.PrimaryKey == newStroke.PrimaryKey);
@@ -772,7 +772,7 @@ namespace CyteVel.DrawingTool
             }
             break;
 
-          case DrawData.Type.SYMBOL:
+          case DrawData.Type.Label:
             if (CurrentImage != null)
             {
               LabelModel currentLabel = CurrentImage.UserLabels.FirstOrDefault(element => element.PrimaryKey == newStroke.PrimaryKey);
@@ -850,15 +850,15 @@ namespace CyteVel.DrawingTool
       bool isAddedTaskManager = false;
       if (CurrentImage != null)
       {
-        if (CurrentImage.Set == ImageSet.TEST && IsAddedTest)
+        if (CurrentImage.Set == ImageSet.Test && IsAddedTest)
         {
           isAddedTaskManager = true;
         }
-        if (CurrentImage.Set == ImageSet.VALIDATION && IsAddedTrain)
+        if (CurrentImage.Set == ImageSet.Validation && IsAddedTrain)
         {
           isAddedTaskManager = true;
         }
-        if (CurrentImage.Set == ImageSet.TRAIN && IsAddedTrain)
+        if (CurrentImage.Set == ImageSet.Train && IsAddedTrain)
         {
           isAddedTaskManager = true;
         }
@@ -884,15 +884,15 @@ namespace CyteVel.DrawingTool
       bool isAddedTaskManager = false;
       if (CurrentImage != null)
       {
-        if (CurrentImage.Set == ImageSet.TEST && IsAddedTest)
+        if (CurrentImage.Set == ImageSet.Test && IsAddedTest)
         {
           isAddedTaskManager = true;
         }
-        if (CurrentImage.Set == ImageSet.VALIDATION && IsAddedTrain)
+        if (CurrentImage.Set == ImageSet.Validation && IsAddedTrain)
         {
           isAddedTaskManager = true;
         }
-        if (CurrentImage.Set == ImageSet.TRAIN && IsAddedTrain)
+        if (CurrentImage.Set == ImageSet.Train && IsAddedTrain)
         {
           isAddedTaskManager = true;
         }
@@ -922,7 +922,7 @@ namespace CyteVel.DrawingTool
         case ActionType.Select:
           switch (_drawMenu)
           {
-            case DrawData.Type.SYMBOL:
+            case DrawData.Type.Label:
               StrokeCollection selectSymbol = _drawingService.SelectLabelsInSelectRange(ImageMarks);
               if (selectSymbol == null)
               {
@@ -931,7 +931,7 @@ namespace CyteVel.DrawingTool
               SelectStrokes(selectSymbol);
               break;
 
-            case DrawData.Type.MASK:
+            case DrawData.Type.Mask:
               StrokeCollection selectMask = _drawingService.SelectMasksInSelectRange(ImageMarks);
               if (selectMask == null)
               {
@@ -940,7 +940,7 @@ namespace CyteVel.DrawingTool
               SelectStrokes(selectMask);
               break;
 
-            case DrawData.Type.NONE:
+            case DrawData.Type.None:
               StrokeCollection selectAll = _drawingService.SelectDataInSelectRange(ImageMarks);
               if (selectAll == null)
               {
@@ -952,14 +952,14 @@ namespace CyteVel.DrawingTool
           break;
 
         case ActionType.Draw:
-          if (_drawType != DrawData.DrawMode.MAGIC)
+          if (_drawType != DrawData.DrawMode.Magic)
           {
             Point pt = Mouse.GetPosition(_canvas);
             pt.X = (int)(pt.X + 0.5);
             pt.Y = (int)(pt.Y + 0.5);
             if(!_isLeftCtrlAdded)
               _drawActivated = _drawingService.DrawEnd(_selectedClass, _drawMenu, ImageMarks, true);
-            if (_drawActivated && _drawType == DrawData.DrawMode.BRUSH)
+            if (_drawActivated && _drawType == DrawData.DrawMode.Polygon)
             {
               _drawingService.Drawing(pt);
             }
@@ -984,14 +984,14 @@ namespace CyteVel.DrawingTool
       switch (_drawAction)
       {
         case ActionType.Select:
-          if (_drawMenu == DrawData.Type.SYMBOL || _drawMenu == DrawData.Type.MASK || _drawMenu == DrawData.Type.NONE)
+          if (_drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.Mask || _drawMenu == DrawData.Type.None)
           {
             _drawingService.DrawingSelectRange(curPoint);
           }
           break;
 
         case ActionType.Draw:
-          if (_drawType == DrawData.DrawMode.MAGIC)
+          if (_drawType == DrawData.DrawMode.Magic)
           {
             if (_drawActivated)
             {
@@ -1030,7 +1030,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public void UpdateMagicDraw(int rangeThreshold = -1, int colorThreshold = -1)
     {
-      if (_drawType != DrawData.DrawMode.MAGIC || _magicRect == null)
+      if (_drawType != DrawData.DrawMode.Magic || _magicRect == null)
         return;
 
       Point curPoint = Mouse.GetPosition(_canvas);
@@ -1055,7 +1055,7 @@ namespace CyteVel.DrawingTool
     {
       if (IsAddedTaskManager)
       {
-        DialogHelper.Instance.ShowWarning(ExceptionType.TaskManagerExistedError, null, null, null);
+        DialogHelper.Instance.ShowWarning((int)ExceptionType.TaskManagerExistedError, null, null, null);
         return true;
       }
       return false;
@@ -1071,7 +1071,7 @@ namespace CyteVel.DrawingTool
         AdornerClear();
         return;
       }
-      _viewFinderToggle.IsChecked = false;
+      if (_viewFinderToggle != null) _viewFinderToggle.IsChecked = false;
       Point startPoint = Mouse.GetPosition(_canvas);
       startPoint.X = (int)(startPoint.X + 0.5);
       startPoint.Y = (int)(startPoint.Y + 0.5);
@@ -1081,9 +1081,9 @@ namespace CyteVel.DrawingTool
         case ActionType.LookResult:
           if (ShowResult(startPoint))
           {
-            if (ProjectInfo.ProjectType == ModelProjectTypeEnum.Classification || ProjectInfo.ProjectType == ModelProjectTypeEnum.Detection || ProjectInfo.ProjectType == ModelProjectTypeEnum.Anomaly)
+            if (ProjectInfo.ProjectType == ModelProjectTypeEnum.Classification || ProjectInfo.ProjectType == ModelProjectTypeEnum.Detection || ProjectInfo.ProjectType == ModelProjectTypeEnum.OneClassLearning)
             {
-              if (ProjectInfo.ProjectType == ModelProjectTypeEnum.Anomaly)
+              if (ProjectInfo.ProjectType == ModelProjectTypeEnum.OneClassLearning)
               {
                 ResultTitle = "Max Defect Score";
               }
@@ -1096,19 +1096,19 @@ namespace CyteVel.DrawingTool
           }
           break;
         case ActionType.Select:
-          if (_drawMenu == DrawData.Type.MASK || _drawMenu == DrawData.Type.SYMBOL || _drawMenu == DrawData.Type.NONE)
+          if (_drawMenu == DrawData.Type.Mask || _drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.None)
           {
             if (CurrentImage != null)
             {
-              if (CurrentImage.Set == ImageSet.TEST && IsAddedTest)
+              if (CurrentImage.Set == ImageSet.Test && IsAddedTest)
               {
                 return;
               }
-              else if (CurrentImage.Set == ImageSet.TRAIN && IsAddedTrain)
+              else if (CurrentImage.Set == ImageSet.Train && IsAddedTrain)
               {
                 return;
               }
-              else if (CurrentImage.Set == ImageSet.VALIDATION && IsAddedTrain)
+              else if (CurrentImage.Set == ImageSet.Validation && IsAddedTrain)
               {
                 return;
               }
@@ -1120,7 +1120,7 @@ namespace CyteVel.DrawingTool
 
           if (!SelectStroke(startPoint, false))
           {
-            if (_drawMenu == DrawData.Type.MASK || _drawMenu == DrawData.Type.SYMBOL || _drawMenu == DrawData.Type.NONE)
+            if (_drawMenu == DrawData.Type.Mask || _drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.None)
             {
               SelectRect rect = _drawingService.DrawSelectRange(startPoint);
               if (!ImageMarks.Contains(rect))
@@ -1137,33 +1137,33 @@ namespace CyteVel.DrawingTool
         case ActionType.Draw:
           if (CurrentImage != null)
           {
-            if (CurrentImage.Set == ImageSet.TEST && IsAddedTest)
+            if (CurrentImage.Set == ImageSet.Test && IsAddedTest)
             {
               return;
             }
-            else if (CurrentImage.Set == ImageSet.TRAIN && IsAddedTrain)
+            else if (CurrentImage.Set == ImageSet.Train && IsAddedTrain)
             {
               return;
             }
-            else if (CurrentImage.Set == ImageSet.VALIDATION && IsAddedTrain)
+            else if (CurrentImage.Set == ImageSet.Validation && IsAddedTrain)
             {
               return;
             }
           }
           AdornerClear();
-          if (_drawType == DrawData.DrawMode.MAGIC)
+          if (_drawType == DrawData.DrawMode.Magic)
           {
             if (CurrentImage == null)
             {
-              DialogHelper.Instance.ShowWarning(ExceptionType.UIImageNullError, null, null, null);
+              DialogHelper.Instance.ShowWarning((int)ExceptionType.UIImageNullError, null, null, null);
               return;
             }
-            else if (_selectedClass == null && _drawMenu == DrawData.Type.SYMBOL)
+            else if (_selectedClass == null && _drawMenu == DrawData.Type.Label)
             {
-              DialogHelper.Instance.ShowWarning(ExceptionType.ClassNullError, null, null, null);
+              DialogHelper.Instance.ShowWarning((int)ExceptionType.ClassNullError, null, null, null);
               return;
             }
-            if (_drawMenu == DrawData.Type.SYMBOL)
+            if (_drawMenu == DrawData.Type.Label)
             {
               if (_selectedClass == null)
               {
@@ -1180,7 +1180,7 @@ namespace CyteVel.DrawingTool
               {
                 Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
                 {
-                  Order = Order.DrawMagicMode,
+                  Order = Order.DrawStart,
                   Content = _drawMenu
                 });
                 ImageMarks.Add(_magicRect);
@@ -1269,7 +1269,7 @@ namespace CyteVel.DrawingTool
 
     private bool ShowResult(Point startPoint)
     {
-      if (ProjectInfo.ProjectType == ModelProjectTypeEnum.Anomaly)
+      if (ProjectInfo.ProjectType == ModelProjectTypeEnum.OneClassLearning)
       {
         OclData detected = _drawingService.GetOclDetect(startPoint, ImageMarks);
         if (detected == null || CurrentImage == null || CurrentImage.OclContours == null || CurrentImage.OclContours.Count == 0)
@@ -1312,7 +1312,7 @@ namespace CyteVel.DrawingTool
 
       switch (_drawMenu)
       {
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           DrawData resultCrop = _drawingService.GetCROP(startPoint, ImageMarks);
           if (resultCrop == null)
           {
@@ -1328,8 +1328,8 @@ namespace CyteVel.DrawingTool
           _adorner.Add(_ador);
           break;
 
-        case DrawData.Type.SYMBOL:
-          StrokeCollection symbols = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.SYMBOL);
+        case DrawData.Type.Label:
+          StrokeCollection symbols = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Label);
           if (symbols == null)
           {
             return false;
@@ -1345,8 +1345,8 @@ namespace CyteVel.DrawingTool
           }
           break;
 
-        case DrawData.Type.MASK:
-          StrokeCollection masks = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.MASK);
+        case DrawData.Type.Mask:
+          StrokeCollection masks = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Mask);
           if (masks == null)
           {
             return false;
@@ -1362,7 +1362,7 @@ namespace CyteVel.DrawingTool
           }
           break;
 
-        case DrawData.Type.RESULT:
+        case DrawData.Type.Result:
           break;
 
         case DrawData.Type.ROI:
@@ -1381,9 +1381,9 @@ namespace CyteVel.DrawingTool
           _adorner.Add(_ador);
           break;
 
-        case DrawData.Type.NONE:
-          StrokeCollection symbols1 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.SYMBOL);
-          StrokeCollection masks1 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.MASK);
+        case DrawData.Type.None:
+          StrokeCollection symbols1 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Label);
+          StrokeCollection masks1 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Mask);
           StrokeCollection resultStroke = new StrokeCollection();
           if (symbols1 != null)
           {
@@ -1498,7 +1498,7 @@ namespace CyteVel.DrawingTool
           DrawROI();
           break;
 
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           if (CurrentImage.CROP == null)
           {
             return;
@@ -1536,7 +1536,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public bool CheckDrawing()
     {
-      if (_drawActivated && (_drawType == DrawData.DrawMode.ELLIPSE || _drawType == DrawData.DrawMode.RECT))
+      if (_drawActivated && (_drawType == DrawData.DrawMode.Ellipse || _drawType == DrawData.DrawMode.Rectangle))
       {
         return true;
       }
@@ -1551,10 +1551,10 @@ namespace CyteVel.DrawingTool
     {
       if (ProjectInfo == null || CurrentImage == null)
       {
-        DialogHelper.Instance.ShowWarning(ExceptionType.UIImageNullError, null, null, null);
+        DialogHelper.Instance.ShowWarning((int)ExceptionType.UIImageNullError, null, null, null);
         return;
       }
-      if (_selectedClass == null && _drawMenu == DrawData.Type.SYMBOL)
+      if (_selectedClass == null && _drawMenu == DrawData.Type.Label)
       {
         if (ProjectInfo.ProjectType == ModelProjectTypeEnum.Classification || ProjectInfo.ProjectType == ModelProjectTypeEnum.Detection)
         {
@@ -1562,7 +1562,7 @@ namespace CyteVel.DrawingTool
         }
         else
         {
-          DialogHelper.Instance.ShowWarning(ExceptionType.ClassNullError, null, null, null);
+          DialogHelper.Instance.ShowWarning((int)ExceptionType.ClassNullError, null, null, null);
           return;
         }
       }
@@ -1571,7 +1571,7 @@ namespace CyteVel.DrawingTool
       {
         Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
         {
-          Order = Order.DrawMagicMode,
+          Order = Order.DrawStart,
           Content = _drawMenu
         });
 
@@ -1587,7 +1587,7 @@ namespace CyteVel.DrawingTool
       }
       else
       {
-        if (_drawType == DrawData.DrawMode.BRUSH)
+        if (_drawType == DrawData.DrawMode.Polygon)
         {
           _drawingService.PolygonSection();
           _drawingService.Drawing(startPoint);
@@ -1741,7 +1741,7 @@ namespace CyteVel.DrawingTool
           {
             Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
             {
-              Order = Order.ZoomboxSelectComboboxChanged,
+              Order = Order.Display,
               Content = "Original (1:1)"
             });
           }
@@ -1750,7 +1750,7 @@ namespace CyteVel.DrawingTool
         case ZoomboxViewKind.Fit:
           Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
           {
-            Order = Order.ZoomboxSelectComboboxChanged,
+            Order = Order.Display,
             Content = "Fit"
           });
           break;
@@ -1758,7 +1758,7 @@ namespace CyteVel.DrawingTool
         case ZoomboxViewKind.Fill:
           Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
           {
-            Order = Order.ZoomboxSelectComboboxChanged,
+            Order = Order.Display,
             Content = "Fill"
           });
           break;
@@ -1804,7 +1804,7 @@ namespace CyteVel.DrawingTool
     public void CommonInitialize()
     {
       AdornerClear();
-      if (_drawMenu == DrawData.Type.ROI || _drawMenu == DrawData.Type.CROP)
+      if (_drawMenu == DrawData.Type.ROI || _drawMenu == DrawData.Type.Crop)
       {
         return;
       }
@@ -1884,7 +1884,7 @@ namespace CyteVel.DrawingTool
           DrawROI();
           break;
 
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           AdornerClear();
           CurrentImage = model;
           _drawingService.CurrentImage = model;
@@ -1922,7 +1922,7 @@ namespace CyteVel.DrawingTool
           }
           break;
 
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           DrawData currentCROP = _drawingService.GetCurrentCROP(ImageMarks);
           if (currentCROP != null)
           {
@@ -1967,9 +1967,9 @@ namespace CyteVel.DrawingTool
         int imageCount = imageGropuCount;
         List<int> ColCountList = new List<int>() { 2, 3, 4 };
         if ((ProjectInfo.ProjectType == ModelProjectTypeEnum.SMD
-          && ProjectInfo.InputType == DalmeDor.Model.ProjectData.ImageInputType._3DAOI_BOT
+          && ProjectInfo.InputType == DalmeDor.Model.ProjectData.ImageInputType.Multi
           && imageGropuCount > 2) || (ProjectInfo.ProjectType == ModelProjectTypeEnum.Classification
-          && ProjectInfo.InputType == DalmeDor.Model.ProjectData.ImageInputType._3DAOI_BOT
+          && ProjectInfo.InputType == DalmeDor.Model.ProjectData.ImageInputType.Multi
           && imageGropuCount > 2))
         {
           ColCountList.ForEach(element =>
@@ -2038,7 +2038,7 @@ namespace CyteVel.DrawingTool
       if (ImageMarks == null || CurrentImage == null) { return; }
       if (flag)
       {
-        _drawMenu = DrawData.Type.NONE;
+        _drawMenu = DrawData.Type.None;
       }
       ImageMarks = _drawingService.GetStrokesFromDataVisible(model);
 
@@ -2047,7 +2047,7 @@ namespace CyteVel.DrawingTool
         DrawROI();
       }
 
-      if (_drawMenu == DrawData.Type.CROP)
+      if (_drawMenu == DrawData.Type.Crop)
       {
         DrawCROP();
       }
@@ -2075,7 +2075,7 @@ namespace CyteVel.DrawingTool
         });
       }
 
-      if (_drawType == DrawData.DrawMode.MAGIC)
+      if (_drawType == DrawData.DrawMode.Magic)
       {
         if (_magicRect != null && ImageMarks != null && ImageMarks.Count > 0 && ImageMarks.Contains(_magicRect))
         {
@@ -2187,7 +2187,7 @@ namespace CyteVel.DrawingTool
           DrawROI();
           break;
 
-        case DrawData.Type.CROP:
+        case DrawData.Type.Crop:
           if (CurrentImage.CROP == null)
           {
             CurrentImage.CROP = new AreaModel(0, 0, CurrentImage.ImageWidth, CurrentImage.ImageHeight);
@@ -2235,7 +2235,7 @@ namespace CyteVel.DrawingTool
               ImageMarks.Remove(target);
           }
 
-          if (label.Stroke._dataType == DrawData.Type.SYMBOL)
+          if (label.Stroke._dataType == DrawData.Type.Label)
           {
             if (CurrentImage != null && CurrentImage.UserLabels != null && CurrentImage.UserLabels.Count > 0)
             {
@@ -2246,7 +2246,7 @@ namespace CyteVel.DrawingTool
               }
             }
           }
-          else if (label.Stroke._dataType == DrawData.Type.MASK)
+          else if (label.Stroke._dataType == DrawData.Type.Mask)
           {
             if (CurrentImage != null && CurrentImage.Masks != null && CurrentImage.Masks.Any(element => element.PrimaryKey == label.Data.PrimaryKey))
             {
@@ -2276,14 +2276,14 @@ namespace CyteVel.DrawingTool
             ImageMarks.Add(label.Stroke);
           }
 
-          if (label.Stroke._dataType == DrawData.Type.SYMBOL)
+          if (label.Stroke._dataType == DrawData.Type.Label)
           {
             if (CurrentImage != null && CurrentImage.UserLabels != null && !CurrentImage.UserLabels.Any(element => element.PrimaryKey == label.Data.PrimaryKey))
             {
               CurrentImage.UserLabels.Add(label.Data);
             }
           }
-          else if (label.Stroke._dataType == DrawData.Type.MASK)
+          else if (label.Stroke._dataType == DrawData.Type.Mask)
           {
             if (CurrentImage != null && CurrentImage.Masks != null && !CurrentImage.Masks.Any(element => element.PrimaryKey == label.Data.PrimaryKey))
             {
@@ -2382,7 +2382,7 @@ namespace CyteVel.DrawingTool
         if (stroke.GetType() == typeof(DrawData))
         {
           DrawData data = stroke as DrawData;
-          if (data._dataType == DrawData.Type.MASK)
+          if (data._dataType == DrawData.Type.Mask)
           {
             result = true;
             break;
@@ -2404,7 +2404,7 @@ namespace CyteVel.DrawingTool
         if (stroke.GetType() == typeof(DrawData))
         {
           DrawData data = stroke as DrawData;
-          if (data._dataType == DrawData.Type.SYMBOL)
+          if (data._dataType == DrawData.Type.Label)
           {
             result = true;
             break;
@@ -2426,7 +2426,7 @@ namespace CyteVel.DrawingTool
         if (stroke.GetType() == typeof(DrawData))
         {
           DrawData data = stroke as DrawData;
-          if (data._dataType == DrawData.Type.RESULT)
+          if (data._dataType == DrawData.Type.Result)
           {
             result = true;
             break;
@@ -2444,7 +2444,7 @@ namespace CyteVel.DrawingTool
     /// <returns></returns>
     public bool IsSelectedStrokesExisted()
     {
-      if (_drawMenu == DrawData.Type.MASK || _drawMenu == DrawData.Type.SYMBOL)
+      if (_drawMenu == DrawData.Type.Mask || _drawMenu == DrawData.Type.Label)
       {
         if (_inkPresenter != null && _inkPresenter.Strokes.Count > 0)
         {
@@ -2455,7 +2455,7 @@ namespace CyteVel.DrawingTool
           return false;
         }
       }
-      else if (_drawMenu == DrawData.Type.ROI || _drawMenu == DrawData.Type.CROP)
+      else if (_drawMenu == DrawData.Type.ROI || _drawMenu == DrawData.Type.Crop)
       {
         if (_inkPresenter != null && _inkPresenter.Strokes.Count == 1)
         {
@@ -2476,7 +2476,7 @@ namespace CyteVel.DrawingTool
             if (stroke.GetType() == typeof(DrawData))
             {
               DrawData temp = (DrawData)stroke;
-              if (temp._dataType == DrawData.Type.RESULT)
+              if (temp._dataType == DrawData.Type.Result)
               {
                 result = false;
               }
@@ -2696,7 +2696,7 @@ namespace CyteVel.DrawingTool
         if (stroke.GetType() == typeof(DrawData))
         {
           DrawData temp = (DrawData)stroke;
-          if (temp._dataType == DrawData.Type.CROP)
+          if (temp._dataType == DrawData.Type.Crop)
           {
             cropAreaStroke = stroke;
             break;
@@ -2714,7 +2714,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public void DrawCROP()
     {
-      _drawMenu = DrawData.Type.CROP;
+      _drawMenu = DrawData.Type.Crop;
       CommonInitialize();
       if (CurrentImage != null && CurrentImage.CROP != null)
       {
@@ -2725,7 +2725,7 @@ namespace CyteVel.DrawingTool
           if (stroke.GetType() == typeof(DrawData))
           {
             DrawData data = (DrawData)stroke;
-            if (data._dataType == DrawData.Type.CROP)
+            if (data._dataType == DrawData.Type.Crop)
             {
               existedData = data;
               isExisted = true;
@@ -2810,7 +2810,7 @@ namespace CyteVel.DrawingTool
     {
       switch (_drawMenu)
       {
-        case DrawData.Type.SYMBOL:
+        case DrawData.Type.Label:
           DrawLabels();
           break;
 
@@ -2835,7 +2835,7 @@ namespace CyteVel.DrawingTool
         if (target.GetType() == typeof(DrawData))
         {
           DrawData type = target as DrawData;
-          if (type._dataType == DrawData.Type.SYMBOL)
+          if (type._dataType == DrawData.Type.Label)
           {
             remove.Add(target);
           }
@@ -2864,7 +2864,7 @@ namespace CyteVel.DrawingTool
         if (target.GetType() == typeof(DrawData))
         {
           DrawData type = target as DrawData;
-          if (type._dataType == DrawData.Type.MASK)
+          if (type._dataType == DrawData.Type.Mask)
           {
             remove.Add(target);
           }
@@ -2893,7 +2893,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public void DrawLabels()
     {
-      _drawMenu = DrawData.Type.SYMBOL;
+      _drawMenu = DrawData.Type.Label;
       CommonInitialize();
       if (CurrentImage != null && CurrentImage.UserLabels != null && CurrentImage.UserLabels.Count > 0)
       {
@@ -2906,7 +2906,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public void DrawMasks()
     {
-      _drawMenu = DrawData.Type.MASK;
+      _drawMenu = DrawData.Type.Mask;
       CommonInitialize();
       if (CurrentImage != null && CurrentImage.Masks != null && CurrentImage.Masks.Count > 0)
       {
@@ -2919,7 +2919,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     public void DrawResult()
     {
-      _drawMenu = DrawData.Type.RESULT;
+      _drawMenu = DrawData.Type.Result;
       CommonInitialize();
       if (CurrentImage != null && CurrentImage.DetectedLabels != null && CurrentImage.DetectedLabels.Count > 0)
       {
@@ -2935,9 +2935,9 @@ namespace CyteVel.DrawingTool
     {
       if (_drawAction == ActionType.Draw)
       {
-        if (_drawMenu == DrawData.Type.SYMBOL || _drawMenu == DrawData.Type.MASK)
+        if (_drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.Mask)
         {
-          if (_drawType == DrawData.DrawMode.ELLIPSE || _drawType == DrawData.DrawMode.RECT)
+          if (_drawType == DrawData.DrawMode.Ellipse || _drawType == DrawData.DrawMode.Rectangle)
           {
             _drawingService.IsSquareMode = flag;
           }

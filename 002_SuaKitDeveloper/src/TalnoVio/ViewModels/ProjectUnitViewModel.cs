@@ -15,26 +15,14 @@ using System.Windows.Input;
 using System.Windows.Media;
 using TalmeVoDialog = CyteVel.Dialogs.DialogHelper;
 using MessageBox = System.Windows.MessageBox;
-using CyteVel.Common;
 using CyteVel.Dialogs;
-using CyteVel.Processing;
 using CyteVel.Properties;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Data;
-using DalmeDor.Lib.Extentions;
-using DalmeDor.Lib.ProjectData;
-using DalmeDor.Logger;
-using DalmeDor.Model.Parameter;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Utilities;
-using static CyteVel.Processing.Drawing;
 using Cursors = System.Windows.Input.Cursors;
-using TalmeVoLibrary.Localization;
+using TalmeVo.Localization;
 using PelvoNia;
 using PelvoNia.ProjectService;
-using CyteVel.Services;
-using CyteVel.Dialogs.Edit;
-using CyteVel.ModelViews;
 using AxisPosition = OxyPlot.Axes.AxisPosition;
 using Color = System.Windows.Media.Color;
 using Colors = System.Windows.Media.Colors;
@@ -45,8 +33,6 @@ using Size = System.Windows.Size;
 using System.Linq.Expressions;
 using OxyPlot.Series;
 using TreeViewItem = System.Windows.Controls.TreeViewItem;
-using DalmeDor.Model.ProcessData;
-using DalmeDor.Lib.Parameter;
 
 namespace CyteVel.ViewModels
 {
@@ -159,7 +145,7 @@ namespace CyteVel.ViewModels
 
         private void OnUserMaskSelectionChangedCommand()
         {
-            if (!IsExistedCurrentMask())
+            if (!Drawing.IsExistedCurrentMask())
             {
                 return;
             }
@@ -174,7 +160,7 @@ namespace CyteVel.ViewModels
 
             if (labels.Count != 0)
             {
-                SelectMasks(labels);
+                Drawing.SelectMasks(labels);
             }
         }
 

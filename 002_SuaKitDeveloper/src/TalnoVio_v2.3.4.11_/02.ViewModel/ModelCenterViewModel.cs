@@ -1,4 +1,3 @@
-using CyteVel.Commons;
 using CyteVel.ViewModels.Base;
 using System;
 using System.Collections.Generic;
@@ -7,19 +6,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using DalmeDor;
-using CyteVel.Commands;
 using System.Windows.Controls;
-using CyteVel.ViewModels.AlgorithmWizard;
-using CyteVel.ViewModels.WizardCommon;
-using CyteVel.ViewModels.Training;
-using CyteVel.ViewModels.PopUp;
 using System.Windows.Input;
 using DalmeDor.Model;
 using CyteVel.Dialogs;
-using DalmeDor.IO;
 using static DalmeDor.Model.ProjectData.ProjectInfoModel;
 using CyteVel.ViewModels.TrainWizard;
-using IxmevanKit.Localization;
+using TalmeVo.Localization;
 using GalaSoft.MvvmLight.Command;
 using DalmeDor.Message;
 using CyteVel.Views;
@@ -30,11 +23,7 @@ using DalmeDor.Model.Task;
 using DalmeDor.Utility;
 using System.Windows.Media.Animation;
 using OpenCvSharp.Flann;
-using CyteVel.Views.CustomViews.TrainModelParams;
 using OpenCvSharp;
-using CyteVel.Views.CustomViews;
-using static DalmeDor.Constants.RcBaseTerm.LabelNoiseAlgorithm;
-using IxmevanKit.DatasetTools;
 using CyteVel.Views.PopupWindows.ViewModels;
 using CyteVel.Views.PopupWindows.Views;
 using CyteVel.Views.PopupWindows;
@@ -80,7 +69,7 @@ namespace CyteVel.ViewModels
         #region Model Training 
 
         #region Common
-        private TaskProcessModes _TaskProcessMode = TaskProcessModes.Developer;
+        private TaskProcessModes _TaskProcessMode = TaskProcessModes.Processing;
         public TaskProcessModes TaskProcessMode
         {
             get => _TaskProcessMode;
@@ -96,7 +85,7 @@ namespace CyteVel.ViewModels
                 {
                     _CommandDoneDelete = new RelayCommand(() =>
                     {
-                        UpdateDoneTaskList(SelectedDoneTask, CollectionItemActions.Delete, true);
+                        UpdateDoneTaskList(SelectedDoneTask, CollectionItemActions.Remove, true);
                     },
                     () =>
                     {
@@ -227,7 +216,7 @@ namespace CyteVel.ViewModels
             }
         }
 
-        private EvaluateSetTypes _EvaluateSet = EvaluateSetTypes.Test1;
+        private EvaluateSetTypes _EvaluateSet = EvaluateSetTypes.Test;
         public EvaluateSetTypes EvaluateSet
         {
             get => _EvaluateSet;
@@ -363,15 +352,15 @@ namespace CyteVel.ViewModels
             {
                 var ChangeViewMsg = new ViewChangeMessage
                 {
-                    Order = MsgType.DetailProject,
-                    Index = (int)MenuIndex.MAIN
+                    Order = MsgType.View,
+                    Index = (int)CyteVel.MainWindow.TabIndex.Project
                 };
                 Messenger.Default.Send(ChangeViewMsg);
             });
 
             GoBackToTargetProject = new GalaSoft.MvvmLight.CommandWpf.RelayCommand<Guid>((id) =>
             {
-                var result = DialogHelper.Instance.ShowOkCancelDialog((int)IxmevanKit.Localization.Message.String806, null);
+                var result = DialogHelper.Instance.ShowOkCancelDialog(806, null);
                 if (result == true)
                 {
                     ProjectUnitViewModel projectTem = ProjectUnits.FirstOrDefault(p => p != null && p.ProjectInfo != null && p.ProjectInfo.PrimaryKey.Equals(id));
@@ -379,21 +368,21 @@ namespace CyteVel.ViewModels
                     {
                         var ChangeViewMsg = new ViewChangeMessage
                         {
-                            Order = MsgType.DetailProject,
-                            Index = (int)MenuIndex.MAIN,
+                            Order = MsgType.View,
+                            Index = (int)CyteVel.MainWindow.TabIndex.Project,
                             ProjectPrimaryKey = id
                         };
                         Messenger.Default.Send(ChangeViewMsg);
                     }
                     else
                     {
-                        result = DialogHelper.Instance.ShowOkCancelDialog((int)IxmevanKit.Localization.Message.String807, null);
+                        result = DialogHelper.Instance.ShowOkCancelDialog(807, null);
                         if (result == true)
                         {
                             var ChangeViewMsg = new ViewChangeMessage
                             {
-                                Order = MsgType.DetailProject,
-                                Index = (int)MenuIndex.MAIN
+                                Order = MsgType.View,
+                                Index = (int)CyteVel.MainWindow.TabIndex.Project
                             };
                             Messenger.Default.Send(ChangeViewMsg);
                         }
@@ -455,7 +444,7 @@ namespace CyteVel.ViewModels
                 var ctemp = ProcessingTaskList;
                 try
                 {
-                    _isResult = ctemp.Count(w => w.Header != null && w.Header.ProcessType.Equals(TaskProcessingTypes.LabelNoise)) > 0;
+                    _isResult = ctemp.Count(w => w.Header != null && w.Header.ProcessType.Equals(TaskProcessingTypes.LabelNoiseDetection)) > 0;
                 }
                 catch (Exception e)
                 {
@@ -486,7 +475,7 @@ namespace CyteVel.ViewModels
                 var ctemp = _WaitingTaskList;
                 try
                 {
-                    _isResult = ctemp.Count(w => w.Header != null && w.Header.ProcessType.Equals(TaskProcessingTypes.LabelNoise)) > 0;
+                    _isResult = ctemp.Count(w => w.Header != null && w.Header.ProcessType.Equals(TaskProcessingTypes.LabelNoiseDetection)) > 0;
                 }
                 catch(Exception e)
                 {
@@ -559,22 +548,20 @@ namespace CyteVel.ViewModels
             {
                 case LabelNoiseDetectionModel.TargetSet.All:
                     checkClass = false;
+                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.Validation || img.Set == ImageSet.Train || img.Set == ImageSet.Test).ToList();
                     break;
-                case LabelNoiseDetectionModel.TargetSet.TrainSet:
-                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.ValidSet || img.Set == ImageSet.TrainSet || img.Set == ImageSet.TestSet).ToList();
+                case LabelNoiseDetectionModel.TargetSet.TrainVal:
+                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.Train || img.Set == ImageSet.Validation).ToList();
                     break;
-                case LabelNoiseDetectionModel.TargetSet.TestSet:
-                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.TrainSet || img.Set == ImageSet.TestSet).ToList();
-                    break;
-                case LabelNoiseDetectionModel.TargetSet.ValidSet:
-                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.ValidSet).ToList();
+                case LabelNoiseDetectionModel.TargetSet.Test:
+                    imgList = targetProjectViewModel.ImageList.Where(img => img.Set == ImageSet.Test).ToList();
                     break;
             }
 
             foreach (Guid _key in _classList)
             {
                 int count = imgList.Where(img => img.SelectedClass != null && img.SelectedClass.PrimaryKey.Equals(_key)).Count();
-                if (model.Capacity == LabelNoiseDetectionModel.ModelCapacity.Capacity2)
+                if (model.Capacity == LabelNoiseDetectionModel.ModelCapacity.Large)
                 {
                     checkClass = count >= 200;
                 }
@@ -589,7 +576,7 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            TrainModelCapacities _capacityLevel = (model.Capacity == LabelNoiseDetectionModel.ModelCapacity.Capacity2)
+            TrainModelCapacities _capacityLevel = (model.Capacity == LabelNoiseDetectionModel.ModelCapacity.Large)
                 ? TrainModelCapacities.Large
                 : TrainModelCapacities.Small;
             if ((GetIsLabelNoiseTaskWaitingList().HasValue.Equals(true) & GetIsLabelNoiseTaskWaitingList().Equals(false))
@@ -626,6 +613,11 @@ namespace CyteVel.ViewModels
         /// </summary>
         private BaseTaskItemModel _SelectedTask = null;
         private BaseTaskItemModel _SelectedProcessingTask = null;
+
+        /// <summary>
+        /// 현재 학습 결과를 처리 중인 Train Task (ProcessTrainTaskItem).
+        /// </summary>
+        private TaskItemTrainModel TaskItem { get; set; }
 
 
         private ObservableCollection<BaseTaskItemModel> _WaitingTaskList = new ObservableCollection<BaseTaskItemModel>();

@@ -1,8 +1,4 @@
-using TalmeVo.OpenCVUtility.Helper;
-using CyteVel.Commands;
-using CyteVel.Helper;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Enums;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Train;
@@ -50,7 +46,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
             DataModel.ModelSelection = 1;
             DataModel.MinEpochs = 0;
             DataModel.Patience = 0;
-            DataModel.ModelCapacity = ModelCapacityTypes.Standard;
+            DataModel.ModelCapacity = ModelCapacityTypes.Normal;
         }
         #endregion Init
     }

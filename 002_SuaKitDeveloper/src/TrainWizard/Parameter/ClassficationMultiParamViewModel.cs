@@ -44,7 +44,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
             DataModel.ModelSelection = 1;
             DataModel.MinEpochs = 0;
             DataModel.Patience = 0;
-            DataModel.ModelCapacity = DalmeDor.Model.Core.ModelCapacityTypes.Standard;
+            DataModel.ModelCapacity = DalmeDor.Model.Core.ModelCapacityTypes.Normal;
         }
 
         #endregion Init

@@ -8,7 +8,7 @@ namespace DalmeDor.Utility
         /// <summary>
         /// First element of type T with the given name below parent in the visual tree, or null.
         /// </summary>
-        public static T FindVisualChildByName<T>(DependencyObject parent, string name) where T : FrameworkElement
+        public static T FindVisualChildByName<T>(this DependencyObject parent, string name) where T : FrameworkElement
         {
             if (parent == null)
                 return null;

@@ -287,5 +287,16 @@ namespace PelvoNia.ProjectService
         {
             _service.SetEvaluateData(selectedImage, evaluatedData, flag);
         }
+
+        /// <summary>
+        /// Score distribution bounds of a one-class model (ScoreMin/ScoreAvg/ScoreMax, written into the model file after training).
+        /// </summary>
+        public void GetOclGraphBaseDataFromLine(string modelPath, out float min, out float avg, out float max)
+        {
+            min = 0; avg = 0; max = 0;
+            TalmeVo.UnitFunction.GetCustomPropertyFromModelFile_float(modelPath, "ScoreMin", ref min);
+            TalmeVo.UnitFunction.GetCustomPropertyFromModelFile_float(modelPath, "ScoreAvg", ref avg);
+            TalmeVo.UnitFunction.GetCustomPropertyFromModelFile_float(modelPath, "ScoreMax", ref max);
+        }
     }
 }

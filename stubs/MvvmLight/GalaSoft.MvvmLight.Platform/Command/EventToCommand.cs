@@ -1,6 +1,7 @@
 // Stands in for GalaSoft MvvmLight's Command.EventToCommand (written from the XAML that uses it): runs Command when its
-// event trigger fires, passing the event args if PassEventArgsToCommand.
+// event trigger fires, passing its CommandParameter if set, else the event args if PassEventArgsToCommand.
 using System.Windows;
+using System.Windows.Interactivity;
 using System.Windows.Input;
 using System.Windows.Markup;
 
@@ -8,7 +9,7 @@ using System.Windows.Markup;
 
 namespace GalaSoft.MvvmLight.Command
 {
-    public class EventToCommand : DependencyObject
+    public class EventToCommand : TriggerAction<DependencyObject>
     {
         public static readonly DependencyProperty CommandProperty =
             DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(EventToCommand));
@@ -19,11 +20,20 @@ namespace GalaSoft.MvvmLight.Command
             set => SetValue(CommandProperty, value);
         }
 
+        public static readonly DependencyProperty CommandParameterProperty =
+            DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(EventToCommand));
+
+        public object CommandParameter
+        {
+            get => GetValue(CommandParameterProperty);
+            set => SetValue(CommandParameterProperty, value);
+        }
+
         public bool PassEventArgsToCommand { get; set; }
 
-        public void Invoke(object parameter)
+        protected override void Invoke(object parameter)
         {
-            var arg = PassEventArgsToCommand ? parameter : null;
+            var arg = CommandParameter ?? (PassEventArgsToCommand ? parameter : null);
             if (Command != null && Command.CanExecute(arg))
                 Command.Execute(arg);
         }

@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Newtonsoft.Json.Linq;
 using OpenCvSharp;
-using SuaKit.CustomControl;
 using TalmeVo.Localization;
 using TalmeVo;
 using CyteVel.Dialogs;
@@ -35,7 +34,7 @@ namespace CyteVel.ViewModels
 
             var otype = EnumHelper.GetCoreTypeFromImageInputType(Prj.ProjectInfo.InputType);
             var type = Convert.ToInt32(otype);
-            if (otype.Equals(InputDataType.NONE) || type.Equals(0))
+            if (otype.Equals(InputDataType.NON) || type.Equals(0))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String20");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String21");
@@ -47,7 +46,7 @@ namespace CyteVel.ViewModels
 
             switch (otype)
             {
-                case InputDataType.IMAGE:
+                case InputDataType.SINGLE:
                     var filteredSet = Prj.ImageList.Where(img => img.Set.Equals(SetType));
                     foreach (var item in filteredSet)
                     {
@@ -73,13 +72,13 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
-                case InputDataType.VIDEO:
+                case InputDataType.COMPARISON:
                     return null;
 
-                case InputDataType.REALTIME:
+                case InputDataType.MULTIMG:
                     return null;
 
-                case InputDataType.NONE:
+                case InputDataType.NON:
                     Console.WriteLine("error! This part should not be reached.");
                     throw new Exception("error! This part should not be reached.");
             }
@@ -112,7 +111,7 @@ namespace CyteVel.ViewModels
 
                     var job = TaskItem.CurrentJob;
                     var jobId = TaskItem.CurrentJob.GetJobID();
-                    TaskItem.Header.State = TaskProcessStates.PROCESSING;
+                    TaskItem.Header.State = TaskProcessStates.Running;
                     TaskItem.Header.StartTime = DateTime.Now;
                     
                     Console.WriteLine("Eval Loop 시작전");
@@ -122,13 +121,13 @@ namespace CyteVel.ViewModels
                     while (true)
                     {
                         var jobState = job.GetJobState();
-                        if (jobState == JobState.ERROR)
+                        if (jobState == JobState.ABORTED)
                         {
                             break;
                         }
 
                         var message = JobManager.GetJobMessage((int)jobId);
-                        if (message.isEmpty() && (jobState == JobState.DONE || jobState == JobState.UNKNOWN))
+                        if (message.isEmpty() && (jobState == JobState.COMPLETED || jobState == JobState.STOPPED))
                         {
                             break;
                         }
@@ -158,7 +157,7 @@ namespace CyteVel.ViewModels
                                 }
 
                                 var abortStatus = JobManager.StopRequest((int)jobId);
-                                if (abortStatus.Equals(Status.Done))
+                                if (abortStatus.Equals(Status.SUCCESS))
                                 {
                                     Logger.Error($"Max error count('{maxErrorCount}') has been exceeded and the '{projectName}' job(ID = '{jobId}') aborted success!", null);
                                 }
@@ -172,35 +171,35 @@ namespace CyteVel.ViewModels
                             
                             switch (statusType)
                             {
-                                case EvaluateStateTypes.RESULT:
+                                case EvaluateStateTypes.COMPLETE:
                                 {
                                     try
                                     {
                                         switch (TaskItem.Header.ProjectType)
                                         {
-                                            case ProjectType.SEGMENTATION:
+                                            case ProjectType.Segmentation:
                                             {
                                                 _SegmentationConfusionMatrix(TaskItem, job);
                                             }
                                                 break;
 
-                                            case ProjectType.CLASSIFICATION:
+                                            case ProjectType.Classification:
                                             {
                                                 _ClassficationConfusionMatrix(TaskItem, job);
                                             }
                                                 break;
 
-                                            case ProjectType.DETECTION:
+                                            case ProjectType.Detection:
                                             {
                                                 _DetectionConfusionMatrix(TaskItem, job);
                                             }
                                                 break;
 
-                                            case ProjectType.ONE_CLASS_LEARNING:
+                                            case ProjectType.OneClassLearning:
                                             {
                                                 _OneClasslearningConfusionMatrix(TaskItem, job);
                                                 
-                                                if (TaskItem.Header.ProcessType == TaskProcessingTypes.RETRAIN_AFTER_EVALUATE)
+                                                if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                                                 {
                                                     ProjectUnitViewModel _currentPrj = ProjectUnits.FirstOrDefault(item => ((item.ProjectInfo != null)
                                                                                                                             && (item.ProjectInfo.PrimaryKey.Equals(TaskItem.Header.ProjectKey))));
@@ -219,12 +218,12 @@ namespace CyteVel.ViewModels
                                                             }
                                                             
                                                             
-                                                            foreach (ImageModel image in _currentPrj.ImageList.Where(img => img.Set.Equals(ImageSet.TEST)))
+                                                            foreach (ImageModel image in _currentPrj.ImageList.Where(img => img.Set.Equals(ImageSet.Test)))
                                                             {
                                                                 image.IsTested = true;
                                                             }
                                                             
-                                                            foreach (ImageModel image in _currentPrj.ImageList.Where(img => img.Set.Equals(ImageSet.TRAIN) || img.Set.Equals(ImageSet.VALIDATION)))
+                                                            foreach (ImageModel image in _currentPrj.ImageList.Where(img => img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation)))
                                                             {
                                                                 foreach (string saveModelListitem in saveModelList)
                                                                 {
@@ -260,7 +259,7 @@ namespace CyteVel.ViewModels
                                 }
                                 break;
 
-                                case EvaluateStateTypes.PROGRESS:
+                                case EvaluateStateTypes.RUN:
                                 {
                                     Console.WriteLine(jsonObj.ToString());
                                     var strCurrentProgress = jsonObj.Value<string>("completedNum");
@@ -356,7 +355,7 @@ namespace CyteVel.ViewModels
                     }
                     
                     var finalState = job.GetJobState();
-                    if (finalState == JobState.ERROR)
+                    if (finalState == JobState.ABORTED)
                     {
                         var message = job.GetAbortMessage();
                         if (message.isEmpty().Equals(false))
@@ -392,9 +391,9 @@ namespace CyteVel.ViewModels
                             TaskItem.ErrorMessage = "Unknown error!";
                         }
 
-                        TaskItem.Header.State = TaskProcessStates.ERROR;
+                        TaskItem.Header.State = TaskProcessStates.Fail;
 
-                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.RETRAIN_AFTER_EVALUATE)
+                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                         {
                             BaseTaskItemModel _AfterTrainingTaskItem = ProcessingTaskList.FirstOrDefault(t => t.TaskItemID == TaskItem.Header.ConnectedAfterEvalTaskItemID);
                             UpdateProcessingTaskList(_AfterTrainingTaskItem, CollectionItemActions.Remove);
@@ -409,19 +408,19 @@ namespace CyteVel.ViewModels
                             UpdateDoneTaskList(TaskItem, CollectionItemActions.Add, false);
                         }
                     }
-                    else if (finalState == JobState.DONE || !IsTaskStarting)
+                    else if (finalState == JobState.COMPLETED || !IsTaskStarting)
                     {
-                        if (TaskItem.Header.ProjectType != ProjectType.ONE_CLASS_LEARNING)
+                        if (TaskItem.Header.ProjectType != ProjectType.OneClassLearning)
                         {
-                            TaskItem.Header.State = TaskProcessStates.DONE;
+                            TaskItem.Header.State = TaskProcessStates.Done;
                         }
-                        else if (TaskItem.Header.ProcessType == TaskProcessingTypes.RETRAIN_AFTER_EVALUATE)
+                        else if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                         {
-                            TaskItem.Header.State = TaskProcessStates.ERROR;
+                            TaskItem.Header.State = TaskProcessStates.Fail;
                             TaskItem.ErrorMessage = "termination during evaluation task.";
                         }
 
-                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.RETRAIN_AFTER_EVALUATE)
+                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                         {
                             BaseTaskItemModel _AfterTrainingTaskItem = ProcessingTaskList.FirstOrDefault(t => t.TaskItemID == TaskItem.Header.ConnectedAfterEvalTaskItemID);
                             if (_AfterTrainingTaskItem != null)
@@ -441,11 +440,11 @@ namespace CyteVel.ViewModels
                     }
 
                     Task.Delay(300).Wait();
-                    if (finalState == JobState.UNKNOWN)
+                    if (finalState == JobState.STOPPED)
                     {
-                        TaskItem.Header.State = TaskProcessStates.DONE;
+                        TaskItem.Header.State = TaskProcessStates.Done;
                         
-                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.RETRAIN_AFTER_EVALUATE)
+                        if (TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                         {
                             BaseTaskItemModel _AfterTrainingTaskItem = ProcessingTaskList.FirstOrDefault(t => t.TaskItemID == TaskItem.Header.ConnectedAfterEvalTaskItemID);
                             if (_AfterTrainingTaskItem != null)

@@ -11,8 +11,6 @@ using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
-using SuaKit.CustomControl.CustomControls;
-
 using CyteVel.DrawingTool;
 using CyteVel.Views.PopupWindows.ViewModels;
 using CyteVel.Views.PopupWindows.Views;
@@ -187,10 +185,7 @@ namespace CyteVel.Dialogs
                 case ProjectType.Classification:
                     tagCount = 200;
                     break;
-                case ProjectType.Multi_Classification:
-                    tagCount = 200;
-                    break;
-                case ProjectType.Object_Detection:
+                case ProjectType.Detection:
                     tagCount = 2;
                     break;
                 case ProjectType.Segmentation:
@@ -754,7 +749,7 @@ namespace CyteVel.Dialogs
             {
                 LongPathUri file = new LongPathUri(str, LongPathUri.Type.File);
                 ErrorBox error = file.ValidatePath();
-                if ((error.Error) != ErrorBox.ErrorType.SUCCESS)
+                if ((error.Error) != ErrorBox.Result.OK)
                 {
                     Instance.ShowWarning(-1, string.Format(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String817"), TalmeVo.Localization.LocalizationLib.GetLocalizaionString($"String{error.DialogCode}")));
                     return null;
@@ -800,7 +795,7 @@ namespace CyteVel.Dialogs
             {
                 LongPathUri dir = new LongPathUri(str, LongPathUri.Type.Directory);
                 ErrorBox error = dir.ValidatePath();
-                if ((error.Error) != ErrorBox.ErrorType.SUCCESS)
+                if ((error.Error) != ErrorBox.Result.OK)
                 {
                     Instance.ShowWarning(-1, string.Format(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String817"), TalmeVo.Localization.LocalizationLib.GetLocalizaionString($"String{error.DialogCode}")));
                     return null;
@@ -981,6 +976,123 @@ namespace CyteVel.Dialogs
                 }
             }
             return path;
+        }
+
+        /// <summary>
+        /// 파일 선택 Dialog 종류 (종류마다 마지막 폴더를 기억)
+        /// </summary>
+        public enum Preferences
+        {
+            Project
+        }
+
+        private readonly Dictionary<Preferences, string> _lastDirectories = new Dictionary<Preferences, string>();
+
+        /// <summary>
+        /// 파일 하나를 선택하여 경로 반환 (취소 시 null)
+        /// </summary>
+        public string ShowOpenFile(string title, string filter, Preferences preference)
+        {
+            OpenFileDialog dialog = new OpenFileDialog
+            {
+                Title = title,
+                Filter = filter,
+                Multiselect = false,
+                CheckFileExists = true
+            };
+
+            if (_lastDirectories.TryGetValue(preference, out string lastDirectory))
+                dialog.InitialDirectory = lastDirectory;
+
+            if (dialog.ShowDialog(Application.Current.MainWindow) != true)
+                return null;
+
+            _lastDirectories[preference] = Path.GetDirectoryName(dialog.FileName);
+            return dialog.FileName;
+        }
+
+        public void ShowWarning(ErrorBox errorBox)
+        {
+            ShowWarning(errorBox.DialogCode);
+        }
+
+        public void ShowWarning(string message)
+        {
+            ShowWarning(-1, message);
+        }
+
+        public bool? ShowProjectSaveAsDialog(string projectName, string defaultPath, out string path, out string name, out bool? open, out string memo)
+        {
+            ProjectInfoModel info = new ProjectInfoModel() { ProjectName = projectName };
+            bool? result = ShowProjectSaveAsDialog(info, defaultPath, out path, out name, out memo);
+            open = true;
+            return result;
+        }
+
+        /// <summary>
+        /// 이전 버전 프로젝트: 마이그레이션 진행 여부 확인
+        /// </summary>
+        public bool? ShowMigrationProjectDialog(string message)
+        {
+            string content = TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String2049");
+            if (!string.IsNullOrEmpty(message))
+                content += "\n\n" + message;
+
+            return ShowOkCancelDialog(content);
+        }
+
+        /// <summary>
+        /// 마이그레이션된 프로젝트를 저장할 위치, 이름, 메모 입력
+        /// </summary>
+        public bool? ShowRelocationProjectDialog(string origin, string defaultPath, out string path, out string name, out string memo, out bool? open)
+        {
+            return ShowProjectMigrationDialog(origin, defaultPath, out path, out name, out open, out memo);
+        }
+
+        /// <summary>
+        /// 없는 이미지/모델 파일 목록 표시. 취소하면 true(프로젝트 열기 중단), 정리하면 false.
+        /// </summary>
+        public bool ShowInvalidProblemDialog(ProjectType projectType, ImageInputType inputType, InvalidIntegrityModel result)
+        {
+            ProjectInfoModel info = new ProjectInfoModel() { ProjectType = projectType, InputType = inputType };
+            IntegrityErrorDialogView view = new IntegrityErrorDialogView();
+            view.Owner = Application.Current.MainWindow;
+            view.DataContext = new IntegrityErrorDialogViewModel(info, new List<ImageModel>(), new List<TrainDataModel>(),
+                                                                 result.InvalidImages, result.InvalidModels);
+
+            return view.ShowDialog() != true;
+        }
+
+        /// <summary>
+        /// 지난 작업 중 저장되지 않은 이미지 추가/삭제 기록(Temp\temp.txt)이 있으면 동기화 여부 확인
+        /// </summary>
+        public bool? ShowProjectNeedImageSync(ProjectContentModel data)
+        {
+            ProjectInfoModel info = data.ProjectInfo;
+            FileInfo temp = new FileInfo(Path.Combine(info.ProjectPath, info.ProjectName, "Temp", "temp.txt"));
+
+            if (!temp.Exists || temp.Length == 0)
+                return false;
+
+            return ShowYesNoDialog(2406, false);
+        }
+
+        /// <summary>
+        /// 프로젝트에 없는 모델 파일이 Model 폴더에 남아 있으면 동기화 여부 확인
+        /// </summary>
+        public bool? ShowProjectNeedModelSync(ProjectContentModel data)
+        {
+            ProjectInfoModel info = data.ProjectInfo;
+            DirectoryInfo dir = new DirectoryInfo(Path.Combine(info.ProjectPath, info.ProjectName, "Model"));
+
+            if (!dir.Exists || data.ViewModel == null)
+                return false;
+
+            var names = new HashSet<string>(data.ViewModel.ModelList.Select(model => model.ModelName));
+            if (dir.GetFiles().All(file => file.Extension == ".tmp" || names.Contains(file.Name)))
+                return false;
+
+            return ShowYesNoDialog(2407, false);
         }
     }
 }

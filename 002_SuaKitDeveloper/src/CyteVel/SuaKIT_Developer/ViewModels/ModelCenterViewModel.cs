@@ -11,16 +11,8 @@ using TalmeVo;
 using CyteVel.ViewModels.Base;
 using DalmeDor;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.Evaluate.Detection;
-using DalmeDor.Model.Evaluate.Enum;
 using DalmeDor.Model.Task;
-using DalmeDor.Util;
-using SuaKitLocalization.DataContainers;
-using CyteVel.Debug;
-using LogProvider = DalmeDor.Debug.LogProvider;
 using System.Diagnostics.CodeAnalysis;
-using DalmeDor.Util.Progress;
-using CyteVel.Dialog;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
 using DalmeDor.Model.ProjectData;
@@ -95,17 +87,17 @@ namespace CyteVel.ViewModels
                 Console.WriteLine(string.Format("Current Count Index : {0}", Count));
                 Console.WriteLine("----------------------------------------------------------------------\r\n");
 
-                if (status != Status.E_OK)
+                if (status != Status.SUCCESS)
                 {
                     resultClass = -1;
                     Console.WriteLine(GetConsoleOrLogFormatMessage("Evaluate Result", status.ToString()));
                 }
 
-                if (status == Status.E_OK)
+                if (status == Status.SUCCESS)
                 {
                     dataModel.ImageKey = TaskItem.ImageInfoList[Count].ImageUniqueKey;
                     dataModel.EvalFilterSet = TaskItem.EvaluateFilterSetting.EvaluateSet;
-                    dataModel.EvaluatedSet = TaskItem.ImageInfoList.Count <= Count ? ImageSet.Unknown : TaskItem.ImageInfoList[Count].Set;
+                    dataModel.EvaluatedSet = TaskItem.ImageInfoList.Count <= Count ? ImageSet.None : TaskItem.ImageInfoList[Count].Set;
                     dataModel.LabeledClass = TaskItem.ImageInfoList.Count <= Count ? null
                         : (TaskItem.ImageInfoList[Count] != null) ? TaskItem.ImageInfoList[Count].SelectedClass?.Clone() as ClassModel : null;
                     if (resultClass != -1)
@@ -150,10 +142,10 @@ namespace CyteVel.ViewModels
                 {
                     if (resultClass == -1)
                     {
-                        if ((EvaluateSetTypes.TrainingValidationTestSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                            || EvaluateSetTypes.TrainingValidationSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                            || EvaluateSetTypes.TrainingSetOnly == TaskItem.EvaluateFilterSetting.EvaluateSet)
-                            && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Valid))
+                        if ((EvaluateSetTypes.ALL == TaskItem.EvaluateFilterSetting.EvaluateSet
+                            || EvaluateSetTypes.TrainWithValidation == TaskItem.EvaluateFilterSetting.EvaluateSet
+                            || EvaluateSetTypes.Train == TaskItem.EvaluateFilterSetting.EvaluateSet)
+                            && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Validation))
                         {
                             confusionMatrixModel.ConfusionMatrixValues[ValidClassIdx][Unknown] += 1;
                         }
@@ -162,10 +154,10 @@ namespace CyteVel.ViewModels
                     }
                     else
                     {
-                        if ((EvaluateSetTypes.TrainingValidationTestSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                            || EvaluateSetTypes.TrainingValidationSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                            || EvaluateSetTypes.TrainingSetOnly == TaskItem.EvaluateFilterSetting.EvaluateSet)
-                            && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Valid))
+                        if ((EvaluateSetTypes.ALL == TaskItem.EvaluateFilterSetting.EvaluateSet
+                            || EvaluateSetTypes.TrainWithValidation == TaskItem.EvaluateFilterSetting.EvaluateSet
+                            || EvaluateSetTypes.Train == TaskItem.EvaluateFilterSetting.EvaluateSet)
+                            && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Validation))
                         {
                             confusionMatrixModel.ConfusionMatrixValues[ValidClassIdx][(int)resultClass] += 1;
                             confusionMatrixModel.PrecisionRecalls[ValidClassIdx].ClassifiedAndLabeledCount += 1;
@@ -186,10 +178,10 @@ namespace CyteVel.ViewModels
                             }
                         }
                     }
-                    if ((EvaluateSetTypes.TrainingValidationTestSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                        || EvaluateSetTypes.TrainingValidationSet == TaskItem.EvaluateFilterSetting.EvaluateSet
-                        || EvaluateSetTypes.TrainingSetOnly == TaskItem.EvaluateFilterSetting.EvaluateSet)
-                        && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Valid))
+                    if ((EvaluateSetTypes.ALL == TaskItem.EvaluateFilterSetting.EvaluateSet
+                        || EvaluateSetTypes.TrainWithValidation == TaskItem.EvaluateFilterSetting.EvaluateSet
+                        || EvaluateSetTypes.Train == TaskItem.EvaluateFilterSetting.EvaluateSet)
+                        && (TaskItem.ImageInfoList[Count].Set == ImageSet.Train || TaskItem.ImageInfoList[Count].Set == ImageSet.Validation))
                     {
                         confusionMatrixModel.PrecisionRecalls[ValidClassIdx].ActualClassCount += 1;
                         confusionMatrixModel.ActualClassTotalCount += 1;
@@ -206,8 +198,8 @@ namespace CyteVel.ViewModels
             }
             TaskItem.TrainModels[0].EvaluateData.Clear();
             TaskItem.TrainModels[0].EvaluateData = new ObservableCollection<EvaluateDataModel>(evalList);
-            if (EvaluateSetTypes.TestSetOnly == TaskItem.EvaluateFilterSetting.EvaluateSet
-                || EvaluateSetTypes.TrainingValidationTestSet == TaskItem.EvaluateFilterSetting.EvaluateSet)
+            if (EvaluateSetTypes.Test == TaskItem.EvaluateFilterSetting.EvaluateSet
+                || EvaluateSetTypes.ALL == TaskItem.EvaluateFilterSetting.EvaluateSet)
             {
                 dataGridConfusionMatrixModel.MakeConfusionMatrixOfClassification(TaskItem.ClassList);
                 TaskItem.TrainModels[0].ConfusionMatrixTest = dataGridConfusionMatrixModel;
@@ -217,9 +209,9 @@ namespace CyteVel.ViewModels
                 TaskItem.TrainModels[0].ConfusionMatrixTest = new ConfusionMatrixModel();
             }
 
-            if (!(EvaluateSetTypes.TrainingValidationTestSet != TaskItem.EvaluateFilterSetting.EvaluateSet
-                && EvaluateSetTypes.TrainingValidationSet != TaskItem.EvaluateFilterSetting.EvaluateSet)
-                || EvaluateSetTypes.TrainingSetOnly == TaskItem.EvaluateFilterSetting.EvaluateSet)
+            if (!(EvaluateSetTypes.ALL != TaskItem.EvaluateFilterSetting.EvaluateSet
+                && EvaluateSetTypes.TrainWithValidation != TaskItem.EvaluateFilterSetting.EvaluateSet)
+                || EvaluateSetTypes.Train == TaskItem.EvaluateFilterSetting.EvaluateSet)
             {
                 confusionMatrixModel.MakeConfusionMatrixOfClassification(TaskItem.ClassList);
                 TaskItem.TrainModels[0].ConfusionMatrixTrainValid = confusionMatrixModel;

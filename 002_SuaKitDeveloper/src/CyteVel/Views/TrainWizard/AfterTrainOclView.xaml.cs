@@ -1,5 +1,4 @@
 using TalmeVo.Localization;
-using CyteVel.FLocalizationManager;
 using System.Windows;
 
 namespace CyteVel.Views.TrainWizard

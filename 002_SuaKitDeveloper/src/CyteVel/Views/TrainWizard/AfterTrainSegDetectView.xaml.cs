@@ -1,6 +1,4 @@
-using TalmeVo.API.Util;
 using System.Windows;
-using visLog;
 
 namespace CyteVel.Views.TrainWizard
 {

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using CyteVel.ViewModels;
-using CyteVel.ViewModels.CustomControls.AugmentationControl;
 using TalmeVo.Localization;
-using TalmeVo.API.Util;
-using static TalmeVo.Localization.LocalizationManager;
 
 namespace CyteVel.Views.TrainWizard
 {

@@ -17,11 +17,9 @@ using OxyPlot.Series;
 using TalmeVo;
 using TalmeVo.Localization;
 using CyteVel;
-using CyteVel.Common;
 using CyteVel.Dialogs;
 using CyteVel.Properties;
 using CyteVel.Dialogs;
-using CyteVel.Infrastructure.Common;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views;
 using DalmeDor;
@@ -29,7 +27,6 @@ using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.Train;
 using DalmeDor.Utility;
-using PelvoNia.Common;
 
 namespace CyteVel.ViewModels
 {
@@ -50,7 +47,7 @@ namespace CyteVel.ViewModels
 			long _currentProgress = 0;
 			long _maxProgress = 100;
 			string processMessage = string.Empty;
-			string mode = this.TaskItem.Header.TrainNetSizeMode;
+			NetworkSizeModes mode = this.TaskItem.Header.TrainNetSizeMode;
 			string modeString = this.TaskItem.Header.TrainNetSizeString;
 			List<TrainDataModel> _trainModels = this.TaskItem.TrainModels;
 			_trainModels[0].TrainAugmentation =
@@ -72,10 +69,10 @@ namespace CyteVel.ViewModels
 			while (true)
 			{
 				JobState state = currentTrainJob.GetJobState();
-				if (state == JobState.CANCELED) { break; }
+				if (state == JobState.ABORTED) { break; }
 
 				Message message = JobManager.GetJobMessage((int) jobId);
-				if (message.isEmpty() && (state == JobState.FINISHED || state == JobState.STOPPED)) { break; }
+				if (message.isEmpty() && (state == JobState.COMPLETED || state == JobState.STOPPED)) { break; }
 				if (message.isEmpty()) { continue; }
 				string json = message.GetData();
 				if (string.IsNullOrEmpty(json).Equals(false))
@@ -95,7 +92,7 @@ namespace CyteVel.ViewModels
 						if (_currentErrCount >= _maxErrCount)
 						{
 							Status retStopTrain = JobManager.StopRequest((int) jobId);
-							if (retStopTrain.Equals(Status.OK))
+							if (retStopTrain.Equals(Status.SUCCESS))
 							{
 								Logger.Error(
 									$"Max error count('{_maxErrCount}') has been exceeded and the '{prjName}' job(ID = '{jobId}') aborted success!");
@@ -114,7 +111,7 @@ namespace CyteVel.ViewModels
 					switch (trainState)
 					{
 						case TrainStateTypes.START:
-							this.TaskItem.Header.State = TaskProcessStates.RUN;
+							this.TaskItem.Header.State = TaskProcessStates.Running;
 							this.TaskItem.Header.StartTime = DateTime.Now;
 							string startMessage = "TRAIN MESSAGE: START";
 							Logger.Info(startMessage);
@@ -213,7 +210,7 @@ namespace CyteVel.ViewModels
 
 							break;
 						case TrainStateTypes.MODELSAVE:
-							if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.AfterEvaluate)
+							if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
 							{
 								Object thisLock = _IsReservedProcessingAfterEvaluateSyncObj;
 								lock (thisLock)
@@ -228,9 +225,8 @@ namespace CyteVel.ViewModels
 								}
 							}
 
-							if (this.TaskItem.Header.ProjectType == Constant.PROJECT_TYPE_FPIX_INTERGRATE_AI
-							    && this.TaskItem.Header.ProcessType == TaskProcessingTypes.AfterEvaluate
-							    && this.TaskItem.Header.State == TaskProcessStates.ERROR)
+							if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate
+							    && this.TaskItem.Header.State == TaskProcessStates.Fail)
 							{
 								isValideTrainModel = false;
 							}
@@ -352,7 +348,7 @@ namespace CyteVel.ViewModels
 								Console.WriteLine(
 									$"{Environment.NewLine}ModelPath={modelPath}, ModelName={modelName}, BestEpoch={modelBestEpoch}, BestLoss={modelBestLoss}, CreationDate={saveTime}, TrainTimeString={trainTimeString}");
 
-								Application.Current.Dispatcher.Invoke(SaveExpModelTreeViewItemsLocationRelative);
+
 
 								isValideTrainModel = true;
 
@@ -402,7 +398,7 @@ namespace CyteVel.ViewModels
 						case TrainStateTypes.INFO:
 							Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "INFO"));
 							break;
-						case TrainStateTypes.RUN_TSEN:
+						case TrainStateTypes.RUN_TSNE:
 							Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "RUN_TSNE"));
 							break;
 						case TrainStateTypes.TRAIN_IMAGELOAD:
@@ -487,7 +483,7 @@ namespace CyteVel.ViewModels
 			*********************************************************************************/
 
 			JobState finalState = currentTrainJob.GetJobState();
-			if (finalState == JobState.CANCELED) // Job aborted success
+			if (finalState == JobState.ABORTED) // Job aborted success
 			{
 				Message abortMessage = currentTrainJob.GetAbortMessage();
 				if (!abortMessage.isEmpty())
@@ -527,15 +523,15 @@ namespace CyteVel.ViewModels
 					this.TaskItem.ErrorMessage = "Unknown error!";
 				}
 					
-				this.TaskItem.Header.State = TaskProcessStates.ERROR; // If job aborted, set 'ERROR' to task state to check on UI
+				this.TaskItem.Header.State = TaskProcessStates.Fail; // If job aborted, set 'ERROR' to task state to check on UI
 
-				if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.AfterEvaluate)
+				if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
 				{
 					var afterEvalItem = ProcessingTaskList.FirstOrDefault(
 						t => t.TaskItemID == this.TaskItem.Header.ConnectedAfterEvalTaskItemID);
 					if (afterEvalItem != null)
 					{
-						afterEvalItem.Header.State = TaskProcessStates.ERROR;
+						afterEvalItem.Header.State = TaskProcessStates.Fail;
 						afterEvalItem.ErrorMessage = "Train aborted!";
 					}
 					
@@ -545,12 +541,12 @@ namespace CyteVel.ViewModels
 					// 3. 장비 프로세스 Done 리스트에 Task리스트가 없으면 추가
 					
 					UpdateProcessingTaskList(this.TaskItem, CollectionItemActions.Remove, true);
-					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Replace, true); 
+					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Add, true); 
 					
 					if (afterEvalItem != null)
 					{
 						UpdateProcessingTaskList(afterEvalItem, CollectionItemActions.Remove, true);
-						UpdateDoneTaskList(afterEvalItem, CollectionItemActions.Replace, true);		
+						UpdateDoneTaskList(afterEvalItem, CollectionItemActions.Add, true);		
 					}
 					// [END] ********** InProcessed Task Item List **********
 				}
@@ -562,29 +558,24 @@ namespace CyteVel.ViewModels
 					// 3. 장비 프로세스 Done 리스트에 Task리스트가 없으면 추가
 					
 					UpdateProcessingTaskList(this.TaskItem, CollectionItemActions.Remove, true);
-					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Replace, false); 
+					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Add, false); 
 					// [END] ********** InProcessed Task Item List **********
 				}
 			}
-			else if (finalState == JobState.STOPPED || finalState == JobState.FINISHED)
+			else if (finalState == JobState.STOPPED || finalState == JobState.COMPLETED)
 			{
 				Application.Current.Dispatcher.Invoke(() =>
 				{
 					this.TaskItem.Header.ProcessMaxValue = 100;
 					this.TaskItem.Header.ProcessValue = 100;
 					this.TaskItem.Header.ProcessPercent = 100;
-					this.TaskItem.Header.State = TaskProcessStates.END;
+					this.TaskItem.Header.State = TaskProcessStates.Done;
 					ProjectUnitViewModel currentPrj = ProjectUnits.FirstOrDefault(item =>
 						item.ProjectInfo != null &&
 						item.ProjectInfo.PrimaryKey.Equals(this.TaskItem.Header.ProjectKey));
 
 					if (currentPrj != null)
 					{
-						if (this.TaskItem.Header.ProjectType == Constant.PROJECT_TYPE_FPIX_INTERGRATE_AI)
-						{
-
-						}
-						else
 						{
 							// Add learning result and modeling to project
 							Object thisLock = _IsModelSavingSyncObj;
@@ -605,13 +596,13 @@ namespace CyteVel.ViewModels
 					}
 				});
 
-				if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.AfterEvaluate)
+				if (this.TaskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
 				{
 					// If not all stopped and either the job has not finished while tasks are starting or a valid model has been saved,
 					//      add task to '_ReadyProcessingAfterEvaluateList' to move to processed after process.
 					// Don't move to processed after process yet.
 					if (_IsAllStop == false &&
-					    ((finalState != JobState.FINISHED && IsTaskStarting) ||
+					    ((finalState != JobState.COMPLETED && IsTaskStarting) ||
 					     isValideTrainModel))
 					{
 						_ReadyProcessingAfterEvaluateList.Add(
@@ -625,10 +616,10 @@ namespace CyteVel.ViewModels
 
 						if (afterEvalItem != null)
 						{
-							afterEvalItem.Header.State = (_IsAllStop == true || finalState == JobState.FINISHED)
-								? TaskProcessStates.END
-								: TaskProcessStates.ERROR;
-							if (afterEvalItem.Header.State == TaskProcessStates.ERROR && afterEvalItem.ErrorMessage == "") {
+							afterEvalItem.Header.State = (_IsAllStop == true || finalState == JobState.COMPLETED)
+								? TaskProcessStates.Done
+								: TaskProcessStates.Fail;
+							if (afterEvalItem.Header.State == TaskProcessStates.Fail && afterEvalItem.ErrorMessage == "") {
 								afterEvalItem.ErrorMessage = "Unknown error!";
 							}
 						}
@@ -638,12 +629,12 @@ namespace CyteVel.ViewModels
 						// 2. 수행된 After-Evaluation 작업들을 모은 Task리스트를 장비 프로세스 Done리스트에 있는 동일한 Task리스트를 갱신
 						// 3. 장비 프로세스 Done 리스트에 Task리스트가 없으면 추가
 						UpdateProcessingTaskList(this.TaskItem, CollectionItemActions.Remove, true);
-						UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Replace, true);
+						UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Add, true);
 
 						if (afterEvalItem != null)
 						{
 							UpdateProcessingTaskList(afterEvalItem, CollectionItemActions.Remove, true);
-							UpdateDoneTaskList(afterEvalItem, CollectionItemActions.Replace, true);
+							UpdateDoneTaskList(afterEvalItem, CollectionItemActions.Add, true);
 						}
 						// [END] ********** InProcessed Task Item List **********
 					}
@@ -655,7 +646,7 @@ namespace CyteVel.ViewModels
 					// 2. 수행된 Train 작업을 담은 Task리스트를 장비 프로세스 Done리스트에 있는 동일한 Task리스트를 갱신
 					// 3. 장비 프로세스 Done 리스트에 Task리스트가 없으면 추가
 					UpdateProcessingTaskList(this.TaskItem, CollectionItemActions.Remove, true);
-					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Replace, false);
+					UpdateDoneTaskList(this.TaskItem, CollectionItemActions.Add, false);
 					// [END] ********** InProcessed Task Item List **********
 				}
 			}

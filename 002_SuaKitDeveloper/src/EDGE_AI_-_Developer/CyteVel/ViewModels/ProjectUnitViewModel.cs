@@ -10,13 +10,10 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using DalmeDor;
-using DalmeDor.API;
-using DalmeDor.API.ExceptionCode;
 using DalmeDor.Message;
 using DalmeDor.Model;
 using DalmeDor.Model.Evaluate;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.ProjectData.AutoSet;
 using DalmeDor.Model.Train;
 using DalmeDor.Platform.Error;
 using DalmeDor.Platform.FileSystem;
@@ -27,7 +24,6 @@ using PelvoNia.VisibleService;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels;
 using CyteVel.DrawingTool;
-using CyteVel.Localization;
 using CyteVel.Properties;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views;
@@ -77,7 +73,7 @@ namespace CyteVel.ViewModels
                 case "ROI":
                     SelectToolInfo.IsSelectMode = true;
                     Drawing.SetAction(ActionType.Select);
-                    if (ProjectInfo.ProjectType != ProjectType.OCL) //OCL이 아니라면 이미지를 그린다
+                    if (ProjectInfo.ProjectType != ProjectType.OneClassLearning) //OCL이 아니라면 이미지를 그린다
                         Drawing.DrawFromVisible(DataVisible);
                     else
                         ShowOCLData();
@@ -100,7 +96,7 @@ namespace CyteVel.ViewModels
                 case "Crop":
                     SelectToolInfo.IsSelectMode = true;
                     Drawing.SetAction(ActionType.Select);
-                    if (ProjectInfo.ProjectType != ProjectType.OCL) //OCL이 아니라면 이미지를 그린다
+                    if (ProjectInfo.ProjectType != ProjectType.OneClassLearning) //OCL이 아니라면 이미지를 그린다
                         Drawing.DrawFromVisible(DataVisible);
                     else
                         ShowOCLData();
@@ -118,12 +114,12 @@ namespace CyteVel.ViewModels
             switch (ProjectInfo.InputType)
             {
                 #region 각각 InputType에 알맞게 처리 AddCommand
-                case ImageInputType.Original:
+                case ImageInputType.Single:
                     KeyInitialize();
                     List<string> files = DialogHelper.Instance.LoadImageFiles();
                     if (files != null && files.Count > 0)
                     {
-                        ShowProcess(ProcessType.ImageCopying);
+                        ShowProcess(ProcessType.CHECK_FILE);
                         _successFlag = true;
                         Task countTask = new Task(async () =>
                         {
@@ -138,18 +134,18 @@ namespace CyteVel.ViewModels
                     }
 
                     break;
-                case ImageInputType.IC:
+                case ImageInputType.Comparison:
                     if (ComparisonLoad != null)
                     {
                         ComparisonLoad.Clear();
                     }
 
                     ComparisonLoad.SetService(_imageService);
-                    VisibleManager.Instance.SetDialog(DialogVisible, Dialog.ComparisonLoad);
+                    VisibleManager.Instance.SetDialog(DialogVisible, Dialog.Comparison);
                     IsDialogVisible = true;
                     break;
 
-                case ImageInputType.MultiChannel:
+                case ImageInputType.Multi:
                     if (MultiLoad != null)
                     {
                         MultiLoad.Clear();
@@ -157,7 +153,7 @@ namespace CyteVel.ViewModels
 
                     MultiLoad.SetChannelList(ProjectInfo.ImageCountByGroup, _imageService);
                     MultiLoad.InitAsyncImageLoader();
-                    VisibleManager.Instance.SetDialog(DialogVisible, Dialog.MultiChannelLoad);
+                    VisibleManager.Instance.SetDialog(DialogVisible, Dialog.Multi);
                     IsDialogVisible = true;
                     break;
                 #endregion
@@ -174,7 +170,7 @@ namespace CyteVel.ViewModels
             List<string> files = DialogHelper.Instance.LoadImageFilesFromFolders();
             if (files != null && files.Count > 0)
             {
-                ShowProcess(ProcessType.ImageCopying);
+                ShowProcess(ProcessType.CHECK_FILE);
                 _successFlag = true;
                 Task countTask = new Task(async () =>
                 {
@@ -260,7 +256,7 @@ namespace CyteVel.ViewModels
             Logger.Info("ViewLoadedCommand Called. ProjectUnitViewModel is Loaded");
             Drawing.Init(ProjectInfo, IsAddedTaskManager);
 
-            if (ProjectInfo.ProjectType == ProjectType.OCL)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 _mainView = e.OriginalSource as OneClassLearningView;
                 SetGraphThreshold();
@@ -274,7 +270,7 @@ namespace CyteVel.ViewModels
 
             //Classification 데이터 + ONE_BY_ONE 경우에만 Auto Classification 가능
             if (ProjectInfo.ProjectType == ProjectType.Classification &&
-                ProjectInfo.InputType == ImageInputType.Original)
+                ProjectInfo.InputType == ImageInputType.Single)
             {
                 Messenger.Default.Send(new ProjectMessage
                 {
@@ -349,7 +345,7 @@ namespace CyteVel.ViewModels
                 {
                     //다른 이름으로 저장을 사용하지 않는다면 기존 경로에 있는 프로젝트에서 저장한다.
                     ErrorBox error = _projectMananger.Save(ProjectInfo,ImageList, ClassInfo, TagInfo, VisualLabelerTrainList, FeatureVisualizerTrainList, WizardAugDataModel, WizardParamDataModel, ModelList);
-                    if(error.Error != Error.None)
+                    if(error.Error != ErrorBox.Result.OK)
                     {
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
@@ -364,7 +360,7 @@ namespace CyteVel.ViewModels
                 {
                     //다른 이름으로 저장을 사용한다면 다른 이름으로 저장
                     ErrorBox error = _projectMananger.SaveAs(anotherPath, newName, newMemo, ProjectInfo, ImageList, ClassInfo, TagInfo, VisualLabelerTrainList, FeatureVisualizerTrainList, WizardAugDataModel, WizardParamDataModel);
-                    if (error.Error != Error.None)
+                    if (error.Error != ErrorBox.Result.OK)
                     {
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
@@ -394,7 +390,7 @@ namespace CyteVel.ViewModels
                     ProjectInfo = projectInfoTuple.Item1;
                     Messenger.Default.Send(new ProjectMessage
                     {
-                        Order = Order.RefreshProjectTabItem,
+                        Order = Order.RefreshProject,
                         Content = oldkey,
                         Info = ProjectInfo
                     });
@@ -519,7 +515,7 @@ namespace CyteVel.ViewModels
             // 생성
             switch (InputType)
             {
-                case ImageInputType.Original:
+                case ImageInputType.Single:
                     switch (PrjType)
                     {
                         case ProjectType.Segmentation:
@@ -531,12 +527,12 @@ namespace CyteVel.ViewModels
                         case ProjectType.Detection:
                             WizardParamDataModel = new DetectionParamModel();
                             break;
-                        case ProjectType.OCL:
+                        case ProjectType.OneClassLearning:
                             WizardParamDataModel = new SegmentationOclParamModel();
                             break;
                     }
                     break;
-                case ImageInputType.IC:
+                case ImageInputType.Comparison:
                     switch (PrjType)
                     {
                         case ProjectType.Segmentation:
@@ -547,7 +543,7 @@ namespace CyteVel.ViewModels
                             break;
                     }
                     break;
-                case ImageInputType.MultiChannel:
+                case ImageInputType.Multi:
                     switch (PrjType)
                     {
                         case ProjectType.Segmentation:

@@ -68,7 +68,7 @@ namespace CyteVel.ViewModels
 
                         foreach (var tempData in alreadyDatas)
                         {
-                            if (ProjectInfo.ProjectType == ProjectType.OCL)
+                            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                             {
                                 var targetData = datas.FirstOrDefault(element => element.Any(item =>
                                     tempData.ImageFiles.Any(unit => Path.GetFileNameWithoutExtension(item.FileName) == Path.GetFileNameWithoutExtension(unit.FileName))));
@@ -91,15 +91,15 @@ namespace CyteVel.ViewModels
                                         tempData.DetectedLabels?.Clear();
                                         if (FilterCheck.IsAllChecked)
                                         {
-                                            tempData.Set = ImageSet.ALL;
+                                            tempData.Set = ImageSet.None;
                                         }
                                         else if (FilterCheck.IsTrainChecked)
                                         {
-                                            tempData.Set = ImageSet.TRAIN;
+                                            tempData.Set = ImageSet.Train;
                                         }
                                         else if (FilterCheck.IsTestChecked)
                                         {
-                                            tempData.Set = ImageSet.TEST;
+                                            tempData.Set = ImageSet.Test;
                                         }
 
                                         int width = mat.Width;
@@ -157,15 +157,15 @@ namespace CyteVel.ViewModels
                                     tempData.DetectedLabels?.Clear();
                                     if (FilterCheck.IsAllChecked)
                                     {
-                                        tempData.Set = ImageSet.ALL;
+                                        tempData.Set = ImageSet.None;
                                     }
                                     else if (FilterCheck.IsTrainChecked)
                                     {
-                                        tempData.Set = ImageSet.TRAIN;
+                                        tempData.Set = ImageSet.Train;
                                     }
                                     else if (FilterCheck.IsTestChecked)
                                     {
-                                        tempData.Set = ImageSet.TEST;
+                                        tempData.Set = ImageSet.Test;
                                     }
                                     tempData.ROI = new AreaModel(0, 0, tempData.ImageWidth, tempData.ImageHeight);
                                     tempData.CROP = new AreaModel(0, 0, tempData.ImageWidth, tempData.ImageHeight);
@@ -340,7 +340,7 @@ namespace CyteVel.ViewModels
 
                                 if (updatedList.Last() != null)
                                 {
-                                    if (updatedList.Last().Set == ImageSet.TRAIN &&
+                                    if (updatedList.Last().Set == ImageSet.Train &&
                                         ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                                     {
                                         if (ClassInfo != null && ClassInfo.ClassList != null && ClassInfo.ClassList.Count == 2)

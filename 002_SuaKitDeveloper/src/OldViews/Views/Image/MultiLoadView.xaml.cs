@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.MvvmBase;
-using CyteVel.ViewModels.Image;
+using CyteVel.Dialogs.ViewModels.Image;
 
 
 namespace CyteVel.Dialogs.Views.Image

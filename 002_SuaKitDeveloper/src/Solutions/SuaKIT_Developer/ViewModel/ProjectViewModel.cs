@@ -1,3 +1,4 @@
+using ModelCapacityTypes = DalmeDor.Model.Core.ModelCapacityTypes;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,27 +8,20 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TalmeVo;
-using SuaKITModels;
 using Path = System.IO.Path;
 using DalmeDor.Platform.FileSystem;
 using System.Collections.ObjectModel;
-using CyteVel.Utilities;
 using DalmeDor;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using DalmeDor.Platform.CommandLineInterface;
 using CyteVel.Dialogs;
-using CyteVel.Views.Projects;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.Exceptions;
-using CyteVel.Views.Dialogs;
 using CyteVel.ViewModels;
 using PelvoNia.ProjectService.ProjectLoader;
 using PelvoNia.ProjectService;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using CyteVel.ViewModels.Base;
-using CyteVel.ViewModels.Models;
 using DalmeDor.Utility;
 using System.Windows;
 using PelvoNia.ProjectService.ProjectLoader.OldModels;
@@ -36,10 +30,6 @@ using System.Linq;
 using DalmeDor.Model.Evaluate;
 using DalmeDor.Model.Train;
 using DalmeDor.Model.Core;
-using DalmeDor.Interfaces;
-using DalmeDor.Model.Exceptions;
-using CyteVel.ViewModels.DataViewModels;
-using CyteVel.Views.DataViews;
 using DalmeDor.Model.ProjectData;
 using PelvoNia.DrawingService.Shape;
 using OldProjectType = PelvoNia.ProjectService.ProjectLoader.OldModels.ProjectModels.ProjectType;
@@ -87,7 +77,7 @@ namespace CyteVel.ViewModels
             //validate path
             fileUri = new LongPathUri(target, LongPathUri.Type.File);
             var errorBox = fileUri.ValidatePath();
-            if (errorBox.Error != ErrorBox.Result.None)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Error($"Failed to load project due to the path rules: path={fileUri.FullPath}");
                 Application.Current.Dispatcher.Invoke(() => { DialogHelper.Instance.ShowWarning(errorBox); });
@@ -208,10 +198,10 @@ namespace CyteVel.ViewModels
                 switch (oldProjectData.InputImageType)
                 {
                     case InputImageType.RGB:
-                        info.InputType = ImageInputType.RGB;
+                        info.InputType = ImageInputType.Single;
                         break;
                     case InputImageType.T1C1:
-                        info.InputType = ImageInputType.Gray;
+                        info.InputType = ImageInputType.Single;
                         break;
                     case InputImageType.T8C3:
                         info.InputType = ImageInputType.Multi;
@@ -246,7 +236,7 @@ namespace CyteVel.ViewModels
 
                 
 
-                if (oldProjectData.ProjectType == OldProjectType.Classfication)
+                if (oldProjectData.ProjectType == OldProjectType.Classification)
                 {
 
                     info.MaxWidth = oldProjectData.ImageMaxWidth;
@@ -263,14 +253,14 @@ namespace CyteVel.ViewModels
 
                 switch (oldProjectData.ProjectType)
                 {
-                    case OldProjectType.Classfication:
-                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classfication;
+                    case OldProjectType.Classification:
+                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
                     case OldProjectType.ObjectDetectionBoundingBox:
-                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classfication;
+                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
                     case OldProjectType.ObjectDetectionRegression:
-                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation_AIW;
+                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
                         break;
                     case OldProjectType.Detection:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Detection;
@@ -278,7 +268,7 @@ namespace CyteVel.ViewModels
                     case OldProjectType.Regression:
                         break;
                     case OldProjectType.SEMANTIC_OCL_AIW:
-                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classfication;
+                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
                     case OldProjectType.SemanticSegmentationUNet2022:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
@@ -293,7 +283,7 @@ namespace CyteVel.ViewModels
 
 
 
-                var unitVersion = TalmeVo.UnitFunction.SuaKIT_GetVersion();
+                var unitVersion = TalmeVo.UnitFunction.TalmeVo_GetVersion();
                 info.Version = String.Format(" {0}.{1}.{2}.{3}", unitVersion.majorVersion, unitVersion.minorVersion, unitVersion.patchVersion, unitVersion.buildNumber);
 
                 ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
@@ -363,7 +353,7 @@ namespace CyteVel.ViewModels
                             imgData.Set = ImageSet.Test;
                             break;
                         case ImageUseType.Val:
-                            imgData.Set = ImageSet.Val;
+                            imgData.Set = ImageSet.Validation;
                             break;
                     }
 
@@ -469,19 +459,19 @@ namespace CyteVel.ViewModels
                             switch (label.Shape.Shape)
                             {
                                 case "line":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Line, DrawData.Type.USER_LABEL, (int)label.Shape.StrokeThickness, false, labelModel.Class);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Line, DrawData.Type.Label, (int)label.Shape.StrokeThickness, false, labelModel.Class);
                                     break;
                                 case "polyLine":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.PolyLine, DrawData.Type.USER_LABEL, (int)label.Shape.StrokeThickness, false, labelModel.Class);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.PolyLine, DrawData.Type.Label, (int)label.Shape.StrokeThickness, false, labelModel.Class);
                                     break;
                                 case "rectangle":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Rectangle, DrawData.Type.USER_LABEL, (int)label.Shape.StrokeThickness, false, labelModel.Class);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Rectangle, DrawData.Type.Label, (int)label.Shape.StrokeThickness, false, labelModel.Class);
                                     break;
                                 case "ellipse":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Ellipse, DrawData.Type.USER_LABEL, (int)label.Shape.StrokeThickness, false, labelModel.Class);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Ellipse, DrawData.Type.Label, (int)label.Shape.StrokeThickness, false, labelModel.Class);
                                     break;
                                 case "polygon":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Polygon, DrawData.Type.USER_LABEL, (int)label.Shape.StrokeThickness, false, labelModel.Class);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Polygon, DrawData.Type.Label, (int)label.Shape.StrokeThickness, false, labelModel.Class);
                                     break;
                             }
                             var shapeData = drawData.GetInfo();
@@ -508,7 +498,7 @@ namespace CyteVel.ViewModels
                     }
 
 
-                    if (info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Classfication || info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Segmentation_AIW)
+                    if (info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Classification || info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Segmentation)
                     {
 
                         var classIndex = oldProjectData.ImageList[i].SelectedClass;
@@ -653,10 +643,10 @@ namespace CyteVel.ViewModels
                     data.ConfusionMatrixTest = new ConfusionMatrixModel();
                     switch (info.ProjectType)
                     {
-                        case DalmeDor.Model.ProjectData.ProjectType.Classfication:
+                        case DalmeDor.Model.ProjectData.ProjectType.Classification:
                             switch (info.InputType)
                             {
-                                case ImageInputType.RGB:
+                                case ImageInputType.Single:
                                     DalmeDor.Model.Train.ClassficationParamModel cParamData = new DalmeDor.Model.Train.ClassficationParamModel();
                                     cParamData.ModelCapacity = (ModelCapacityTypes)dataItem.TrainParameter.SelectedNetworkCapacityIndex;
                                     cParamData.Patience = dataItem.TrainParameter.Patience;
@@ -667,7 +657,7 @@ namespace CyteVel.ViewModels
                                     cParamData.LearningMethod = dataItem.TrainParameter.LearningType;
                                     data.TrainParameter = cParamData;
                                     break;
-                                case ImageInputType.Gray:
+                                case ImageInputType.Single:
                                     DalmeDor.Model.Train.ClassficationICParamModel cICParamData = new DalmeDor.Model.Train.ClassficationICParamModel();
                                     cICParamData.ModelCapacity = (ModelCapacityTypes)dataItem.TrainParameter.SelectedNetworkCapacityIndex;
                                     cICParamData.Patience = dataItem.TrainParameter.Patience;
@@ -711,7 +701,7 @@ namespace CyteVel.ViewModels
 
                             data.TrainParameter = dParamData;
                             break;
-                        case DalmeDor.Model.ProjectData.ProjectType.Segmentation_AIW:
+                        case DalmeDor.Model.ProjectData.ProjectType.Segmentation:
                             SegmentationOclParamModel oclParamData = new SegmentationOclParamModel();
 
                             oclParamData.Epochs = dataItem.TrainParameter.Epoch;
@@ -728,15 +718,15 @@ namespace CyteVel.ViewModels
                         case DalmeDor.Model.ProjectData.ProjectType.Segmentation:
                             switch (info.InputType)
                             {
-                                case ImageInputType.RGB:
+                                case ImageInputType.Single:
                                     SegmentationParamModel paramData = new SegmentationParamModel();
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
-                                            paramData.ModelType = SegmentationModelTypes.UNet;
+                                            paramData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
-                                            paramData.ModelType = SegmentationModelTypes.UNetAIW;
+                                            paramData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
                                     paramData.PatchSizeIndex = dataItem.TrainParameter.SelectedPatchSizeIndex;
@@ -751,15 +741,15 @@ namespace CyteVel.ViewModels
 
                                     data.TrainParameter = paramData;
                                     break;
-                                case ImageInputType.Gray:
+                                case ImageInputType.Single:
                                     SegmentationICParamModel icParamData = new SegmentationICParamModel();
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
-                                            icParamData.ModelType = SegmentationModelTypes.UNet;
+                                            icParamData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
-                                            icParamData.ModelType = SegmentationModelTypes.UNetAIW;
+                                            icParamData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
                                     icParamData.PatchSizeIndex = dataItem.TrainParameter.SelectedPatchSizeIndex;
@@ -778,10 +768,10 @@ namespace CyteVel.ViewModels
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
-                                            multiParamData.ModelType = SegmentationModelTypes.UNet;
+                                            multiParamData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
                                         case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
-                                            multiParamData.ModelType = SegmentationModelTypes.UNetAIW;
+                                            multiParamData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
                                     multiParamData.PatchSizeIndex = dataItem.TrainParameter.SelectedPatchSizeIndex;
@@ -803,7 +793,7 @@ namespace CyteVel.ViewModels
                 }
 
                 var migrationResult = _manager.Migration(oldProjectData.ProjectFolder, newPath, info, viewModel.ImageList, viewModel.ClassInfo, new TagInfoModel(), viewModel.ModelList, null, null, null, null);
-                if(migrationResult.Error != DalmeDor.Platform.Error.ErrorBox.Result.None)
+                if(migrationResult.Error != DalmeDor.Platform.Error.ErrorBox.Result.OK)
                 {
                     Application.Current.Dispatcher.Invoke(() => HideProgressAsync());
                     return;

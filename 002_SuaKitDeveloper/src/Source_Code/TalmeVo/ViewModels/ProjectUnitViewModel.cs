@@ -11,7 +11,6 @@ using OpenCvSharp;
 using OpenCvSharp.Extensions;
 
 using PelvoNia.ProjectService;
-using CustomControl.Helpers;
 using System.Windows;
 using CyteVel.ViewModels.Base;
 using CyteVel.DrawingTool;
@@ -30,25 +29,18 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.Win32;
-using CyteVel.Helpers;
 using DalmeDor.Message;
-using PelvoNia.DataManager;
 using System.Windows.Media;
-using CyteVel.CustomControl;
 using DalmeDor;
 using DalmeDor.Model;
 using DalmeDor.Utility;
 using DalmeDor.Extensions;
 using MahApps.Metro;
 using System.Windows.Media.Effects;
-using PelvoNia.AIService;
-using PelvoNia.AIService.API;
 using System.Windows.Threading;
 using Newtonsoft.Json;
 using DalmeDor.Platform;
-using PelvoNia.DataManager._ProjectService;
-using PelvoNia.CSVManager;
-using TalmeVo.API;
+using TalmeVo;
 using Dragablz.Dockablz;
 
 namespace CyteVel.ViewModels
@@ -136,7 +128,7 @@ namespace CyteVel.ViewModels
                     #endregion
 
                     #region VisualDebug
-                    case MapType.VisualDubug:
+                    case MapType.VisualDebug:
                         {
                             try
                             {
@@ -167,7 +159,7 @@ namespace CyteVel.ViewModels
                     #endregion
 
                     #region ColorMap
-                    case MapType.ColorMap:
+                    case MapType.DefectScore:
                         {
                             if (ColorMapBrush != null)
                             {
@@ -373,7 +365,7 @@ namespace CyteVel.ViewModels
 
                 case MoreMenuType.AdvancedSettings:
                     {
-                        GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new ViewChangeMessage { Order = MsgType.Set, Index = 2 });
+                        GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new ViewChangeMessage { Order = MsgType.View, Index = 2 });
                         break;
                     }
 
@@ -388,7 +380,7 @@ namespace CyteVel.ViewModels
                             }
 
                             Logger.Info($"OnMoreMenuCommand Called __ ExportAll");
-                            VisibleManager.Instance.SetDialog(DialogVisible, Dialog.ExportAll);
+                            VisibleManager.Instance.SetDialog(DialogVisible, Dialog.ExportImage);
                             IsDialogVisible = true;
                         }
                         else
@@ -430,7 +422,7 @@ namespace CyteVel.ViewModels
                             ImageSetByFileName = new ImageSetByNameDialogViewModel();
                         }
 
-                        VisibleManager.Instance.SetDialog(DialogVisible, Dialog.ImageSetByName);
+                        VisibleManager.Instance.SetDialog(DialogVisible, Dialog.SetByFileName);
                         ImageSetByFileName.ImageList = ImageList;
                         ImageSetByFileName.DataInfo = DataInfo;
                         ImageSetByFileName.ClassInfo = ClassInfo;
@@ -452,7 +444,7 @@ namespace CyteVel.ViewModels
                         }
 
                         VisibleManager.Instance.SetDialog(DialogVisible, Dialog.ImportLabel);
-                        ImportData.InitData(ImportType.Label, ProjectInfo.ProjectType == ProjectType.BinaryClassification);
+                        ImportData.InitData(ImportType.Label, ProjectInfo.ProjectType == ProjectType.Classification);
                         ImportData.ImageList = ImageList;
                         ImportData.ClassInfo = ClassInfo;
                         IsDialogVisible = true;
@@ -501,9 +493,9 @@ namespace CyteVel.ViewModels
                         break;
                     }
 
-                case MoreMenuType.ExportResult:
+                case MoreMenuType.ExportCsv:
                     {
-                        ShowProcess(ProcessType.Export);
+                        ShowProcess(ProcessType.EXPORT_CSV);
                         ExportCSV();
                         HideDialog();
                         break;
@@ -614,7 +606,7 @@ namespace CyteVel.ViewModels
                                 row[columnIndex++] = item.UserLabels?.Count;
                                 break;
                             case 7:
-                                if (ProjectInfo.ProjectType == ProjectType.OCL)
+                                if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                                     row[columnIndex++] = item.OclContours?.Count;
                                 else
                                     row[columnIndex++] = item.DetectedLabels?.Count;
@@ -623,19 +615,19 @@ namespace CyteVel.ViewModels
                                 row[columnIndex++] = item.UserLabels?.Count;
                                 break;
                             case 9:
-                                if (ProjectInfo.ProjectType == ProjectType.OCL)
+                                if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                                     row[columnIndex++] = item.MaxScore;
                                 else
                                     row[columnIndex++] = item.Noise;
                                 break;
                             case 10:
-                                if (ProjectInfo.ProjectType == ProjectType.OCL)
+                                if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                                     row[columnIndex++] = item.OclThreshold;
                                 else
                                     row[columnIndex++] = item.Probability;
                                 break;
                             case 11:
-                                if (ProjectInfo.ProjectType == ProjectType.OCL)
+                                if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                                     if (item.OclFiltering?.Condition == 0)
                                         row[columnIndex++] = $"{item.OclFiltering?.MinWidth} and {item.OclFiltering?.MinHeight}";
                                     else
@@ -653,7 +645,7 @@ namespace CyteVel.ViewModels
                 return;
 
             string projectTitle = string.Empty;
-            if (ProjectInfo.ProjectType == ProjectType.OCL)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 projectTitle = $"OneClassLearningSegmentation";
             }

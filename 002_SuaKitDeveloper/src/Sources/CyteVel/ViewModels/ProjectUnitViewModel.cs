@@ -1,31 +1,19 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using TalmeVo.Localization;
-using TalmeVo.TaskManager;
-using TalmeVoControl.NControl.TaskManagerPoolControl.NControl.TaskManagerPoolControl.Pool;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views.PopupWindows.ViewModels;
 using CyteVel.Views.PopupWindows.Views;
-using CyteVel.DashBoardPages.Project;
-using CyteVel.Setting.ViewModels.AutoMatedTest;
 using DalmeDor;
-using DalmeDor.Classification;
-using DalmeDor.Detect;
-using DalmeDor.Base;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
-using DalmeDor.Model.VisionData.Ground;
 using DalmeDor.Utility;
 using PelvoNia.DrawingService;
-using PelvoNia.DrawingService.Drawing;
 using PelvoNia.DrawingService.Shape;
-using PelvoNia.ImageCopyService;
 using PelvoNia.ProjectService;
-using PelvoNia.ProjectService.Models;
-using PelvoNia.Utility;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,13 +24,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using CyteVel.Dialogs.ViewModels.Visualization;
-using CyteVel.Views.PopupWindows.Views.Visualization;
-using PelvoNia.VisualizationService;
 using PelvoNia.ImageService;
-using CyteVel.Views.Analysis;
-using CyteVel.ViewModels.Project;
-using PelvoNia.AnalysisService;
 
 namespace CyteVel.ViewModels
 {
@@ -69,15 +51,15 @@ namespace CyteVel.ViewModels
                 List<SearchFilterModel> tempDatas = new List<SearchFilterModel>();
                 foreach (SearchFilterModel data in SearchFilterCollection)
                 {
-                    if (data.FilterType == SearchFilterTypes.Taken_ON)
+                    if (data.FilterType == SearchFilterTypes.TRAIN)
                         tempDatas.Add(data);
-                    if (data.FilterType == SearchFilterTypes.Added_On)
+                    if (data.FilterType == SearchFilterTypes.VALIDATION)
                         tempDatas.Add(data);
-                    if (data.FilterType == SearchFilterTypes.Taken_On_ReadOnly)
+                    if (data.FilterType == SearchFilterTypes.TEST)
                         tempDatas.Add(data);
-                    if (data.FilterType == SearchFilterTypes.Batch)
+                    if (data.FilterType == SearchFilterTypes.SET)
                         tempDatas.Add(data);
-                    if (data.FilterType == SearchFilterTypes.Filename)
+                    if (data.FilterType == SearchFilterTypes.NONE)
                         tempDatas.Add(data);
                 }
                 tempDatas.ForEach(element => SearchFilterCollection.Remove(element));
@@ -139,16 +121,16 @@ namespace CyteVel.ViewModels
             {
                 if (DataVisible.IsContainProbMap)
                 {
-                    SetMap(MapType.ProbMap);
+                    SetMap(MapType.Probability);
                 }
                 else if (DataVisible.IsContainUnMap)
                 {
-                    SetMap(MapType.UNMap);
+                    SetMap(MapType.Uncertainty);
                 }
             }
 
             // Visual Debug Visible
-            if (ProjectInfo.ProjectType == ProjectType.Observability)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 if (DataVisible.IsContainVisualDebug)
                 {
@@ -209,7 +191,7 @@ namespace CyteVel.ViewModels
                     return;
             }
 
-            ShowProcess(ProcessType.Deleting);
+            ShowProcess(ProcessType.REMOVE_IMAGES);
 
             KeyInitialize();
             var result = DialogHelper.Instance.ShowOkCancelDialog(DialogNum.DeleteImage, targetDatas.Count.ToString());
@@ -359,15 +341,15 @@ namespace CyteVel.ViewModels
         /// </summary>
         private void OnUsingPixelWiseCommand()
         {
-            if (ProjectInfo.ProjectType == ProjectType.Observability)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 // Remove Current SelectTool
-                OnSelectToolCommand(nameof(DrawingModeType.Arrow));
+                OnSelectToolCommand("Arrow");
 
                 // MoreTask… _> Setting Post-Processesing
                 foreach (MoreMenuItemModel m in MoreItems)
                 {
-                    if (m.Menu == MoreMenuType.PostProcess)
+                    if (m.Menu == MoreMenuType.ImportMask)
                     {
                         m.Enabled = PixelWiseChecked;
                     }
@@ -790,7 +772,7 @@ namespace CyteVel.ViewModels
                             return;
                         }
                         RunStatus.CancelVisible = false;
-                        ShowProcess(ProcessType.Cropping);
+                        ShowProcess(ProcessType.CROP_RUN);
                         RunStatus.TotalCount = tempDatas.Count;
                         RunStatus.CopiedCount = 0;
 

@@ -49,14 +49,14 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.IsShowGroup: {
-        			if (selectedView.ProjectInfo.InputType == ImageInputType.Multi_Only3 || selectedView.ProjectInfo.InputType == ImageInputType.Multi_WithAuto) {
+        		case Order.ShowMultiView: {
+        			if (selectedView.ProjectInfo.InputType == ImageInputType.Multi || selectedView.ProjectInfo.InputType == ImageInputType.Multi) {
         				selectedView.IsShowGroup = msg.Flag;
         			}
         		}
         		break;
         
-        		case Order.Save: {
+        		case Order.SaveFromTaskManager: {
         			if (msg.Content == null) return;
         			string savePath = msg.Content.ToString();
         
@@ -88,30 +88,30 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.MoveStop: {
+        		case Order.StrokeMoveEnd: {
         			selectedView.Drawing.SetMoveFlag(true);
         		}
         		break;
         
-        		case Order.MouseMove: {
+        		case Order.StrokeMoveStart: {
         			selectedView.Drawing.SetMoveFlag(false);
         		}
         		break;
         
-        		case Order.MoveDraw: {
+        		case Order.DrawStart: {
         			DrawData.Type drawMode = (DrawData.Type)msg.Content;
-        			if (drawMode == DrawData.Type.UserLabel) {
+        			if (drawMode == DrawData.Type.Label) {
         				selectedView.DataVisible.IsContainLabel = true;
         				selectedView.Drawing.DrawFromVisible(selectedView.DataVisible);
         			}
-        			else if (drawMode == DrawData.Type.UserMask) {
+        			else if (drawMode == DrawData.Type.Mask) {
         				selectedView.DataVisible.IsContainMask = true;
         				selectedView.Drawing.DrawFromVisible(selectedView.DataVisible);
         			}
         		}
         		break;
         
-        		case Order.MemoryLobby: {
+        		case Order.SetGPU: {
         			GpuConditions.ForEach(element => {
         				if (AvailableGPUList.IndexOf(element.TargetGPU) == selectedView.SelectedGpuIndex) {
         					selectedView._capaInfoList.Add(element.MaxPixelCount);
@@ -123,7 +123,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.ClassChange: {
+        		case Order.ChangeClassStroke: {
         			StrokeCollection classStrokes = msg.Content as StrokeCollection;
         			if (selectedView.IsAddedTest && selectedView.SelectedImage.Set == ImageSet.Test) {
         				DialogHelper.Instance.ShowWarning(2039);
@@ -152,7 +152,7 @@ namespace CyteVel.ViewModels
         					foreach (var stroke in classStrokes) {
         						DrawData userLabel = stroke as DrawData;
         
-        						if (userLabel._dataType == DrawData.Type.UserLabel) {
+        						if (userLabel._dataType == DrawData.Type.Label) {
         							var model = selectedView.SelectedImage.UserLabels.FirstOrDefault(element => element.PrimaryKey == userLabel.PrimaryKey);
         							if (model == null) {
         								Logger.Error($"PrimaryKey is null : {userLabel.PrimaryKey}");
@@ -171,7 +171,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.DeleteAllMask: {
+        		case Order.ApplyCancel: {
         			StrokeCollection cancelStrokes = msg.Content as StrokeCollection;
         
         			if (selectedView.TaskManagerException()) {
@@ -194,7 +194,7 @@ namespace CyteVel.ViewModels
         					foreach (var stroke in cancelStrokes) {
         						DrawData data = stroke as DrawData;
         
-        						if (data.IsAllApplied && data._dataType == DrawData.Type.UserMask) {
+        						if (data.IsAllApplied && data._dataType == DrawData.Type.Mask) {
         							var removedTarget = image.Masks.FirstOrDefault(element => element.PrimaryKey == data.PrimaryKey);
         							if (removedTarget == null) {
         								Logger.Error($"PrimaryKey is null : {data.PrimaryKey}");
@@ -211,7 +211,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.ApplyAll: {
+        		case Order.ApplyAllMask: {
         			StrokeCollection masks = msg.Content as StrokeCollection;
         			List<LabelModel> maskList = new List<LabelModel>();
         
@@ -225,7 +225,7 @@ namespace CyteVel.ViewModels
         				DrawData drawData = stroke as DrawData;
         
         				if (!drawData.IsAllApplied) {
-        					if (drawData._dataType == DrawData.Type.UserMask) {
+        					if (drawData._dataType == DrawData.Type.Mask) {
         						var data = selectedView.SelectedImage.Masks.FirstOrDefault(element => element.PrimaryKey == drawData.PrimaryKey);
         						if (data == null) {
         							Logger.Error($"PrimaryKey is null : {drawData.PrimaryKey}");
@@ -264,7 +264,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.UndoRedoCheck: {
+        		case Order.UndoRedo: {
         			selectedView.SetUndoRedo();
         		}
         		break;
@@ -274,13 +274,13 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.SaveCopyStrokes: {
+        		case Order.CopyStrokes: {
         			StrokeCollection strokes = msg.Content as StrokeCollection;
         			selectedView.SaveCopyStrokes(strokes);
         		}
         		break;
         
-        		case Order.Create: {
+        		case Order.New: {
         			CreateProjectData();
         			Home.SetRecentProjectList();
         		}
@@ -297,7 +297,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.Restore: {
+        		case Order.Session: {
         			if (Home.Session != null && ProjectList != null && ProjectList.Count == 0) {
         				SessionOpenView sessionView = new SessionOpenView();
         				sessionView.Owner = Application.Current.MainWindow;
@@ -344,7 +344,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.Copy: {
+        		case Order.CopyCheck: {
         			if (selectedView == null) {
         				return;
         			}
@@ -352,7 +352,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.CancelCopy: {
+        		case Order.CopyCancel: {
         			if (selectedView == null) {
         				return;
         			}
@@ -360,14 +360,14 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.SelectClass: {
+        		case Order.Display: {
         			if (selectedView == null) return;
         			string display = msg.Content.ToString();
         			selectedView.SelectedDisplayMode = display;
         		}
         		break;
         
-        		case Order.ImageRelatedCompulsion: {
+        		case Order.MultiLoad: {
         			if (selectedView == null) {
         				return;
         			}
@@ -391,7 +391,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.ConfirmActivator: {
+        		case Order.AutoSet: {
         			if (selectedView == null) return;
         			if (msg.Flag) {
         				selectedView.RunAutoSet();
@@ -452,11 +452,11 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.AddProject: //콘솔로부터 모드 시작
+        		case Order.AddWaitList: //콘솔로부터 모드 시작
         		{
         			if (msg != null && msg.Content.GetType() == typeof(RunMessageModel)) {
         				var target = (RunMessageModel)msg.Content;
-        				target.RunMode = RunType.WaitingRun;
+        				target.RunMode = RunType.Wait;
         				RunStatus.Add(target);
         
         				foreach (ProjectContentModel project in ProjectList) {
@@ -486,7 +486,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
         
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -498,7 +498,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.ReTrain: {
+        								case ModeType.TrainAndEval_Train: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
@@ -506,7 +506,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
         
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -518,13 +518,13 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.TrainStop: {
+        								case ModeType.LabelNoise: {
         									project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화                                       
         									project.ViewModel.Drawing.IsAddedTrain = true;
         								}
         								break;
         
-        								case ModeType.Evaluate: {
+        								case ModeType.Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
@@ -532,7 +532,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTest = true;
         									}
         
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -546,7 +546,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.Evaluation: {
+        								case ModeType.TrainAndEval_Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
@@ -554,7 +554,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
         
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -568,7 +568,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.None: break;
+        								case ModeType.Unknown: break;
         
         								default: break;
         							}
@@ -584,7 +584,7 @@ namespace CyteVel.ViewModels
         					}
         				}
         
-        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.WaitingRun)) {
+        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.Wait)) {
         					IsExistedRunProject = true;
         				}
         				else {
@@ -594,19 +594,19 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.RunProject:
+        		case Order.Start:
         			IsExistedRunProject = true;
         			break;
         
-        		case Order.RemoveProject: //프로세스 종료
+        		case Order.DeleteWaitList: //프로세스 종료
         		{
         			if (msg != null && msg.Content.GetType() == typeof(RunMessageModel)) {
         				var target = (RunMessageModel)msg.Content;
         
         				if (RunStatus.Any(element => element.ProjectTitle == target.ProjectTitle &&
-        											 element.RunMode == RunType.WaitingRun)) {
+        											 element.RunMode == RunType.Wait)) {
         					var waitData = RunStatus.FirstOrDefault(element => element.ProjectTitle == target.ProjectTitle &&
-        																	   element.RunMode == RunType.WaitingRun);
+        																	   element.RunMode == RunType.Wait);
         					if (waitData == null) {
         						Logger.Error($"ProjectTitle is null : {target.ProjectTitle}");
         						return;
@@ -637,7 +637,7 @@ namespace CyteVel.ViewModels
         								targetProject.ViewModel.Drawing.IsAddedTest = false; //test image draw를 막음, draw는 업데이트.
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
-        							if (waitData.DataSet == DataSetType.Train) {
+        							if (waitData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -648,14 +648,14 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.ReTrain: {
+        						case ModeType.TrainAndEval_Train: {
         							if (waitData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTest = false; //test image draw를 막음, draw는 업데이트.
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
-        							if (waitData.DataSet == DataSetType.Train) {
+        							if (waitData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -666,20 +666,20 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.TrainStop: {
+        						case ModeType.LabelNoise: {
         							targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         							targetProject.ViewModel.Drawing.IsAddedTrain = false;
         						}
         						break;
         
-        						case ModeType.Evaluate: {
+        						case ModeType.Eval: {
         							if (waitData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         								targetProject.ViewModel.Drawing.IsAddedTest = false;
         							}
-        							if (waitData.DataSet == DataSetType.Train) {
+        							if (waitData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -692,14 +692,14 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.Evaluation: {
+        						case ModeType.TrainAndEval_Eval: {
         							if (waitData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         								targetProject.ViewModel.Drawing.IsAddedTest = false;
         							}
-        							if (waitData.DataSet == DataSetType.Train) {
+        							if (waitData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -712,7 +712,7 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.None: break;
+        						case ModeType.Unknown: break;
         
         						default: break;
         					}
@@ -735,7 +735,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -746,14 +746,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.ReTrain: {
+        								case ModeType.TrainAndEval_Train: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -764,20 +764,20 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.TrainStop: {
+        								case ModeType.LabelNoise: {
         									project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         									project.ViewModel.Drawing.IsAddedTrain = true;
         								}
         								break;
         
-        								case ModeType.Evaluate: {
+        								case ModeType.Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         										project.ViewModel.Drawing.IsAddedTest = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -790,14 +790,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.Evaluation: {
+        								case ModeType.TrainAndEval_Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true;
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -810,7 +810,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.None: break;
+        								case ModeType.Unknown: break;
         
         								default: break;
         							}
@@ -826,7 +826,7 @@ namespace CyteVel.ViewModels
         					}
         				}
         
-        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.WaitingRun)) {
+        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.Wait)) {
         					IsExistedRunProject = true;
         				}
         				else {
@@ -836,7 +836,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.AddToConsole: //콘솔 시작
+        		case Order.Processing: //콘솔 시작
         		{
         			if (msg != null && msg.Content.GetType() == typeof(RunMessageModel)) {
         				var target = (RunMessageModel)msg.Content;
@@ -848,7 +848,7 @@ namespace CyteVel.ViewModels
         				foreach (ProjectContentModel project in ProjectList) {
         					if (target.ProjectKey != project.ProjectInfo.PrimaryKey) continue;
         					ProjectUnitViewModel data = project.ViewModel;
-        					if (target.Mode == ModeType.Train || target.Mode == ModeType.Evaluate || target.Mode == ModeType.Evaluation) {
+        					if (target.Mode == ModeType.Train || target.Mode == ModeType.Eval || target.Mode == ModeType.TrainAndEval_Eval) {
         						//model not evaluate
         						if (data.ModelList.Any(element => element.Guid == target.ModelKey)) {
         							var model = data.ModelList.FirstOrDefault(element => element.Guid == target.ModelKey);
@@ -886,7 +886,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -897,14 +897,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.ReTrain: {
+        								case ModeType.TrainAndEval_Train: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -915,20 +915,20 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.TrainStop: {
+        								case ModeType.LabelNoise: {
         									project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         									project.ViewModel.Drawing.IsAddedTrain = true;
         								}
         								break;
         
-        								case ModeType.Evaluate: {
+        								case ModeType.Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         										project.ViewModel.Drawing.IsAddedTest = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -941,14 +941,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.Evaluation: {
+        								case ModeType.TrainAndEval_Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true;
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -961,7 +961,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.None: break;
+        								case ModeType.Unknown: break;
         
         								default: break;
         							}
@@ -989,7 +989,7 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.RemoveToConsole: //콘솔에서 완료작업을 제거,완료알림띄우기
+        		case Order.Done: //콘솔에서 완료작업을 제거,완료알림띄우기
         		{
         			if (msg != null && msg.Content.GetType() == typeof(RunMessageModel)) {
         				var target = (RunMessageModel)msg.Content;
@@ -1016,12 +1016,12 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.ReTrain: {
+        						case ModeType.TrainAndEval_Train: {
         							AlertMessage = string.Format(LocalizationLib.GetLocalizaionString("String2055"), doneData.ProjectTitle);
         						}
         						break;
         
-        						case ModeType.TrainStop: {
+        						case ModeType.LabelNoise: {
         							AlertMessage = string.Format(LocalizationLib.GetLocalizaionString("String2056"), doneData.ProjectTitle);
         							if (SelectedProject != null) {
         								Messenger.Default.Send(new ModelAlertMessage() {
@@ -1031,7 +1031,7 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.Evaluate: {
+        						case ModeType.Eval: {
         							AlertMessage = string.Format(LocalizationLib.GetLocalizaionString("String2057"), doneData.ProjectTitle);
         							if (SelectedProject != null) {
         								ProjectUnitViewModel viewModel = SelectedProject.ViewModel;
@@ -1042,7 +1042,7 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.Evaluation: {
+        						case ModeType.TrainAndEval_Eval: {
         							AlertMessage = string.Format(LocalizationLib.GetLocalizaionString("String2058"), doneData.ProjectTitle);
         							if (SelectedProject != null) {
         								Messenger.Default.Send(new ModelAlertMessage() {
@@ -1052,7 +1052,7 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.None: break;
+        						case ModeType.Unknown: break;
         
         						default: break;
         					}
@@ -1086,7 +1086,7 @@ namespace CyteVel.ViewModels
         								targetProject.ViewModel.Drawing.IsAddedTest = false; //test image draw를 막음, draw는 업데이트.
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
-        							if (doneData.DataSet == DataSetType.Train) {
+        							if (doneData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -1097,14 +1097,14 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.ReTrain: {
+        						case ModeType.TrainAndEval_Train: {
         							if (doneData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTest = false; //test image draw를 막음, draw는 업데이트.
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
-        							if (doneData.DataSet == DataSetType.Train) {
+        							if (doneData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -1115,20 +1115,20 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.TrainStop: {
+        						case ModeType.LabelNoise: {
         							targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         							targetProject.ViewModel.Drawing.IsAddedTrain = false;
         						}
         						break;
         
-        						case ModeType.Evaluate: {
+        						case ModeType.Eval: {
         							if (doneData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         								targetProject.ViewModel.Drawing.IsAddedTest = false;
         							}
-        							if (doneData.DataSet == DataSetType.Train) {
+        							if (doneData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -1141,14 +1141,14 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.Evaluation: {
+        						case ModeType.TrainAndEval_Eval: {
         							if (doneData.DataSet == DataSetType.All) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.IsAddedTest = false; //추론기능 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         								targetProject.ViewModel.Drawing.IsAddedTest = false;
         							}
-        							if (doneData.DataSet == DataSetType.Train) {
+        							if (doneData.DataSet == DataSetType.TrainVal) {
         								targetProject.ViewModel.IsAddedTrain = false; //다른 모델 학습 비활성화
         								targetProject.ViewModel.Drawing.IsAddedTrain = false;
         							}
@@ -1161,7 +1161,7 @@ namespace CyteVel.ViewModels
         						}
         						break;
         
-        						case ModeType.None: break;
+        						case ModeType.Unknown: break;
         
         						default: break;
         					}
@@ -1194,7 +1194,7 @@ namespace CyteVel.ViewModels
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -1205,14 +1205,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.ReTrain: {
+        								case ModeType.TrainAndEval_Train: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true; //test image draw를 막음, draw는 업데이트.
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -1223,20 +1223,20 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.TrainStop: {
+        								case ModeType.LabelNoise: {
         									project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         									project.ViewModel.Drawing.IsAddedTrain = true;
         								}
         								break;
         
-        								case ModeType.Evaluate: {
+        								case ModeType.Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         										project.ViewModel.Drawing.IsAddedTest = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -1249,14 +1249,14 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.Evaluation: {
+        								case ModeType.TrainAndEval_Eval: {
         									if (run.DataSet == DataSetType.All) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.IsAddedTest = true; //추론기능 비활성화
         										project.ViewModel.Drawing.IsAddedTest = true;
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
-        									if (run.DataSet == DataSetType.Train) {
+        									if (run.DataSet == DataSetType.TrainVal) {
         										project.ViewModel.IsAddedTrain = true; //다른 모델 학습 비활성화
         										project.ViewModel.Drawing.IsAddedTrain = true;
         									}
@@ -1269,7 +1269,7 @@ namespace CyteVel.ViewModels
         								}
         								break;
         
-        								case ModeType.None: break;
+        								case ModeType.Unknown: break;
         
         								default: break;
         							}
@@ -1285,7 +1285,7 @@ namespace CyteVel.ViewModels
         					}
         				}
         
-        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.WaitingRun)) {
+        				if (RunStatus.Count > 0 && RunStatus.Any(element => element.RunMode != RunType.Wait)) {
         					IsExistedRunProject = true;
         				}
         				else {

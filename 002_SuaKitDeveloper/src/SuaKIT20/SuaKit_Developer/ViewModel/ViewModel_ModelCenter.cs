@@ -23,7 +23,7 @@ namespace CyteVel.ViewModels
     {
         // 학습 대기 목록에 넣기
         public bool AddTrainWaiting(out string FailMessage, bool IsOneClassLearningAllPatchCapaManual = false, int OneClassLearningPatchSizeIndexManual = 0
-                                    , ModelCapacityTypes OneClassLearningModelCapacityManual = ModelCapacityTypes.Base)
+                                    , ModelCapacityTypes OneClassLearningModelCapacityManual = ModelCapacityTypes.Normal)
         {
             FailMessage = string.Empty;
             bool IsSuccess = false;
@@ -72,13 +72,13 @@ namespace CyteVel.ViewModels
             // 학습과 동적 평가 쌍인지 여부
             if (TrainWizardProjectUnit.AfterEvaluateFilter?.IsAfterEvaluate.Equals(true) ?? false)
             {
-                taskHeader.ProcessType = TaskProcessingTypes.Combination;       // 학습 & 학습 후 평가
+                taskHeader.ProcessType = TaskProcessingTypes.TrainAndAfterEvaluate;       // 학습 & 학습 후 평가
 
-                taskHeader.CurrentAfterProcessingType = (TrainWizardProjectUnit.AfterEvaluateFilter.IsAfterEvaluate) ? TaskAfterEvaluateProcessingTypes.CreateModelAndEvaluate : TaskAfterEvaluateProcessingTypes.None;
+                taskHeader.CurrentAfterProcessingType = (TrainWizardProjectUnit.AfterEvaluateFilter.IsAfterEvaluate) ? TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate : TaskAfterEvaluateProcessingTypes.None;
             }
             else
             {
-                taskHeader.ProcessType = TaskProcessingTypes.NormalTrain;
+                taskHeader.ProcessType = TaskProcessingTypes.Train;
             }
 
 
@@ -175,7 +175,7 @@ namespace CyteVel.ViewModels
             TaskJob = null;
 
             // 일반 학습 유형 태스크
-            if (taskHeader.ProcessType.Equals(TaskProcessingTypes.NormalTrain))
+            if (taskHeader.ProcessType.Equals(TaskProcessingTypes.Train))
             {
                 TalmeVo.Job CoreCLIJob = null;
 
@@ -199,7 +199,7 @@ namespace CyteVel.ViewModels
                     taskHeader.TrainNetSizeMode = tNeworkSizeMode;
                     taskHeader.TrainNetSizeString = tNetworkSizeString;
 
-                    if(taskHeader.InputType == Model.ProjectData.ImageInputType.SingleImage && taskHeader.ProjectType == Model.ProjectData.ProjectType.Classification)
+                    if(taskHeader.InputType == Model.ProjectData.ImageInputType.Single && taskHeader.ProjectType == Model.ProjectData.ProjectType.Classification)
                     {
                         Train.ClassficationParamModel classParam = NewTrainParamData as Train.ClassficationParamModel;
                         classParam.ModelCapacity = TrainModelCapacity;
@@ -289,25 +289,25 @@ namespace CyteVel.ViewModels
                                             new AreaModel((int)img.ROI.Data.X, (int)img.ROI.Data.Y, (int)img.ROI.Data.Width, (int)img.ROI.Data.Height)
                                             { AlreadySet = img.ROI.AlreadySet }
                                             : new AreaModel(0, 0, img.ImageWidth, img.ImageHeight),
-                        Paths = TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.SingleImage) ? new List<string>() { img.ImageFiles[0].FilePath } :
+                        Paths = TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.Single) ? new List<string>() { img.ImageFiles[0].FilePath } :
                         img.ImageFiles.Select(g => g.FilePath).ToList()
                     })
                     .Where(sm => {
                         switch (TrainWizardProjectUnit.AfterEvaluateFilter.AfterEvaluateSet)
                         {
-                            case EvaluateSetTypes.Augmentation:
+                            case EvaluateSetTypes.ALL:
                                 {
-                                    if (sm.Set == ImageSet.Training || sm.Set == ImageSet.Validation || sm.Set == ImageSet.Augmentation) return true;
+                                    if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation || sm.Set == ImageSet.Test) return true;
                                     else break;
                                 }
-                            case EvaluateSetTypes.TrainOnly:
+                            case EvaluateSetTypes.Train:
                                 {
-                                    if (sm.Set == ImageSet.Training) return true;
+                                    if (sm.Set == ImageSet.Train) return true;
                                     else break;
                                 }
-                            case EvaluateSetTypes.AugAndVal:
+                            case EvaluateSetTypes.Test:
                                 {
-                                    if (sm.Set == ImageSet.Validation || sm.Set == ImageSet.Augmentation)
+                                    if (sm.Set == ImageSet.Validation || sm.Set == ImageSet.Test)
                                     {
                                         return true;
                                     }
@@ -329,7 +329,7 @@ namespace CyteVel.ViewModels
 
 
                     // Instant Evaluate 학습 모드에서 Classification Single Image일 경우에만 ModelCapacityType을 직접 선정할 수 있기 때문이다.
-                    if (taskHeader.InputType == Model.ProjectData.ImageInputType.SingleImage && taskHeader.ProjectType == Model.ProjectData.ProjectType.Classification)
+                    if (taskHeader.InputType == Model.ProjectData.ImageInputType.Single && taskHeader.ProjectType == Model.ProjectData.ProjectType.Classification)
                     {
                         Train.ClassficationParamModel classParam = NewTrainParamData as Train.ClassficationParamModel;
                         classParam.ModelCapacity = TrainModelCapacity;

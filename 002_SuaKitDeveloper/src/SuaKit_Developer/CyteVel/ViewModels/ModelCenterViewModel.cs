@@ -17,33 +17,20 @@ using TalmeVo;
 
 using TalmeVo.Localization;
 
-using CyteVel.Communication;
-using CyteVel.Command;
-using CyteVel.Controls;
 using CyteVel.Dialogs;
 using CyteVel.ViewModels.Base;
-using CyteVel.Pages;
 
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 
 using DalmeDor;
-using DalmeDor.Model.DashBoard;
-using DalmeDor.Model.File;
-using DalmeDor.Model.LabelNoiseDetectionModel;
-using DalmeDor.Model.Logger;
+using static DalmeDor.Model.LabelNoiseDetectionModel;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.Res;
-using DalmeDor.Model.Setting;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.Train;
-using DalmeDor.SuaKitDefine;
 using DalmeDor.Utility;
-using SuaKIT_ToolSetModule.ViewModel;
-using SuaKIT_ToolSetModule.Model;
 
-using Mapper;
 
 namespace CyteVel.ViewModels
 {
@@ -74,13 +61,13 @@ namespace CyteVel.ViewModels
             while (true)
             {
                 var state = _currentJob.GetJobState();
-                if (state == JobState.JOBSTATE_ABORTED)
+                if (state == JobState.ABORTED)
                 {
                     break;
                 }
 
                 var m = JobManager.GetJobMessage((int)jobId);
-                if (m.isEmpty() && (state == JobState.JOBSTATE_COMPLETED || state == JobState.JOBSTATE_CLOSED))
+                if (m.isEmpty() && (state == JobState.STOPPED || state == JobState.COMPLETED))
                 {
                     break;
                 }
@@ -110,7 +97,7 @@ namespace CyteVel.ViewModels
                         }
 
                         var retCode = JobManager.StopRequest((int)jobId);
-                        if (retCode.Equals(Status.OK))
+                        if (retCode.Equals(Status.SUCCESS))
                         {
                             Logger.Error($"Max error count('{MaxErrorCount}') has been exceeded and the '{ProjectName}' job(ID = '{jobId}') aborted success!");
                         }
@@ -124,22 +111,22 @@ namespace CyteVel.ViewModels
 
                     switch (ResultOfParse)
                     {
-                        case TrainStateTypes.TRAIN_LOAD_START:
+                        case TrainStateTypes.START:
                             LogMessage = $"TRAIN MESSAGE: START";
                             Logger.Info(LogMessage);
                             Console.WriteLine(LogMessage);
                             break;
-                        case TrainStateTypes.TRAIN_LOAD_COMPLETE:
+                        case TrainStateTypes.END:
                             LogMessage = $"TRAIN MESSAGE: END";
                             Logger.Info(LogMessage);
                             Console.WriteLine(LogMessage);
                             _maxProgress = 100;
                             _currentProgress = 100;
                             break;
-                        case TrainStateTypes.TRAIN_RUN:
+                        case TrainStateTypes.RUN:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "RUN"));
                             break;
-                        case TrainStateTypes.TRAIN_CHECKPOINT:
+                        case TrainStateTypes.CHECKPOINT:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "CHECKPOINT"));
                             string ssssssss = obj.Value<string>("currentEpoch");
                             Console.WriteLine("프로그래스 : " + ssssssss);
@@ -150,10 +137,10 @@ namespace CyteVel.ViewModels
                                 _isLabelNoiseRealProgress = _currentProgress;
                             }
                             break;
-                        case TrainStateTypes.TRAIN_MODELSAVE:
+                        case TrainStateTypes.MODELSAVE:
                             Logger.Info($"TRAIN MESSAGE: MODELSAVE Count : {kkk}");
                             break;
-                        case TrainStateTypes.TRAIN_ERROR:
+                        case TrainStateTypes.ERROR:
                             Logger.Info("TRAIN MESSAGE: ERROR");
                             Console.WriteLine("TRAIN MESSAGE: ERROR");
                             string errorType = obj.Value<string>("ERROR_TYPE");
@@ -171,19 +158,19 @@ namespace CyteVel.ViewModels
                                 });
                             }
                             break;
-                        case TrainStateTypes.TRAIN_COMPLETE:
+                        case TrainStateTypes.COMPLETED:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "COMPLETED"));
                             break;
-                        case TrainStateTypes.TRAIN_INFO:
+                        case TrainStateTypes.INFO:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "INFO"));
                             break;
-                        case TrainStateTypes.TRAIN_TSNE:
+                        case TrainStateTypes.RUN_TSNE:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "RUN_TSNE"));
                             break;
-                        case TrainStateTypes.TRAIN_LOAD_IMAGE:
+                        case TrainStateTypes.TRAIN_IMAGELOAD:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "TRAIN_IMAGELOAD"));
                             break;
-                        case TrainStateTypes.VALIDATION_LOAD_IMAGE:
+                        case TrainStateTypes.VALIDATION_IMAGELOAD:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "VALIDATION_IMAGELOAD"));
                             break;
                         default:
@@ -245,7 +232,7 @@ namespace CyteVel.ViewModels
             }
 
             var jobState = _currentJob.GetJobState();
-            if (jobState == JobState.JOBSTATE_ABORTED)
+            if (jobState == JobState.ABORTED)
             {
                 var errMsg = _currentJob.GetAbortMessage();
                 if (errMsg.isEmpty() == false)
@@ -282,11 +269,11 @@ namespace CyteVel.ViewModels
                     TaskItem.ErrorMessage = "Unknown error!";
                 }
 
-                TaskItem.Header.State = TaskProcessStates.ERROR;
-                UpdateProcessingTaskList(TaskItem, CollectionItemActions.REMOVE, true);
-                UpdateDoneTaskList(TaskItem, CollectionItemActions.ADD, false);
+                TaskItem.Header.State = TaskProcessStates.Fail;
+                UpdateProcessingTaskList(TaskItem, CollectionItemActions.Remove, true);
+                UpdateDoneTaskList(TaskItem, CollectionItemActions.Add, false);
             }
-            else if(jobState == JobState.JOBSTATE_CLOSED || jobState == JobState.JOBSTATE_COMPLETED)
+            else if(jobState == JobState.COMPLETED || jobState == JobState.STOPPED)
             {
                 Func<bool> funcLabelNoise = () =>
                 {
@@ -298,7 +285,7 @@ namespace CyteVel.ViewModels
                     FloatArray floatArray = new FloatArray();
                     var sts = _currentJob.GetReults().GetClassificationLabelNoiseDetectionResult(floatArray);
                     Console.WriteLine($"Noise result : {sts}");
-                    if (sts.Equals(Status.OK) && _isLabelNoiseRealProgress >= 0)
+                    if (sts.Equals(Status.SUCCESS) && _isLabelNoiseRealProgress >= 0)
                     {
                         var currentProject = (System.Windows.Application.Current.MainWindow.DataContext as MainWindowViewModel).Project.ProjectList
                                                                                                             .FirstOrDefault(p => p.ProjectInfo.PrimaryKey.Equals(TaskItem.Header.ProjectKey));
@@ -313,17 +300,17 @@ namespace CyteVel.ViewModels
                         }
 
                         var trainItem = (ClassficationParamModel)TaskItem.ParameterSetting;
-                        var _convertedSets = TargetSet.LabelClean;
+                        var _convertedSets = TargetSet.All;
                         switch (trainItem.LabelNoisySet)
                         {
-                            case LabelNoisySetTypes.LabelClean:
-                                _convertedSets = TargetSet.LabelClean;
+                            case LabelNoisySetTypes.All:
+                                _convertedSets = TargetSet.All;
                                 break;
-                            case LabelNoisySetTypes.LabelMedium:
-                                _convertedSets = TargetSet.LabelMedium;
+                            case LabelNoisySetTypes.TrainVal:
+                                _convertedSets = TargetSet.TrainVal;
                                 break;
-                            case LabelNoisySetTypes.LabelHigh:
-                                _convertedSets = TargetSet.LabelHigh;
+                            case LabelNoisySetTypes.Test:
+                                _convertedSets = TargetSet.Test;
                                 break;
                         }
                         List<ImageModel> imgs = currentProject.ViewModel.ImageList.Where(img => GetImageSetFromNoisySetMatch(_convertedSets, img.Set)).ToList();
@@ -341,14 +328,14 @@ namespace CyteVel.ViewModels
                     return false;
                 };
 
-                if (jobState == JobState.JOBSTATE_CLOSED)
+                if (jobState == JobState.COMPLETED)
                 {
                     Application.Current.Dispatcher.Invoke(funcLabelNoise);
                 }
 
-                TaskItem.Header.State = TaskProcessStates.DONE;
-                UpdateProcessingTaskList(TaskItem, CollectionItemActions.REMOVE, true);
-                UpdateDoneTaskList(TaskItem, CollectionItemActions.ADD, false);
+                TaskItem.Header.State = TaskProcessStates.Done;
+                UpdateProcessingTaskList(TaskItem, CollectionItemActions.Remove, true);
+                UpdateDoneTaskList(TaskItem, CollectionItemActions.Add, false);
             }
 
             TaskItem.CurrentJob?.Dispose();

@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 
 using GalaSoft.MvvmLight.Messaging;
-using GalaSoft.MvvmLight.Threading;
 
 using Microsoft.WindowsAPICodePack.Dialogs;
 
@@ -29,31 +28,15 @@ using OxyPlot.Axes;
 using OxyPlot.Annotations;
 
 using TalmeVo;
-using SuaKIT.Service;
 
 using CyteVel.ViewModels.Base;
 using CyteVel.Dialogs;
-using CyteVel.Dialogs.ViewModels.Common;
-using CyteVel.Dialogs.ViewModels.Project;
-using CyteVel.Dialogs.ViewModels.Project.TrainTest;
-using CyteVel.Dialogs.ViewModels.Option;
-using CyteVel.Dialogs.ViewModels.Collector;
 using CyteVel.Views;
-using CyteVel.Views.Common;
-using CyteVel.Views.Project;
-using CyteVel.Views.Project.TrainTest;
-using CyteVel.Views.Project.TrainTest.Menu;
-using CyteVel.Views.Option;
-using CyteVel.Common;
-using CyteVel.Utility;
 using DalmeDor.Model.ProjectData;
-using CyteVel.Utility.Report;
-using CyteVel.ViewModels.Report;
 using DalmeDor.Message;
 using TalmeVo.Localization;
 using Xceed.Wpf.Toolkit;
 using DalmeDor.Platform.FileSystem;
-using DalmeDor.ENUM;
 using DalmeDor.Platform.Error;
 using CyteVel.Dialogs.ViewModels.Image;
 using ImageModel = DalmeDor.Model.ProjectData.ImageModel;
@@ -113,7 +96,7 @@ namespace CyteVel.ViewModels
             this.RunStatus.ProcessMessage = "";
             Messenger.Default.Send(new ViewChangeMessage()
             {
-                Order = MsgType.HIGH_RESOLUTION_WARNING,
+                Order = MsgType.View,
                 Index = 1,
                 Param = availableImages.Where(img => img.IsHighResolution)
             });
@@ -138,7 +121,7 @@ namespace CyteVel.ViewModels
             this._successFlag = false;
             this.ImageList = new List<ImageModel>(data);
             this.CurrentImages.Source = this.ImageList;
-            bool isDefect = this.ProjectInfo.ProjectType == ProjectType.SEGMENTATION;
+            bool isDefect = this.ProjectInfo.ProjectType == ProjectType.Segmentation;
             int classCount = this.ClassInfo.ClassList.Count;
             bool isInvalidMaxCountWithClassCount = this.InvalidMaxImageWithClassCount(isDefect, classCount, models);
             if (isInvalidMaxCountWithClassCount)
@@ -216,7 +199,7 @@ namespace CyteVel.ViewModels
                 this.Drawing.CommonInitialize();
                 this.Drawing.SetClass(this.SelectedImage.SelectedClass, this.ProjectInfo, this.ClassInfo.ClassList);
                 this.OnUnCheckedCommand();
-                if (this.ProjectInfo.ProjectType != ProjectType.ONE_CLASS_LEARNING)
+                if (this.ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                 {
                     this.Drawing.DrawFromVisible(this.DataVisible, false);
                 }

@@ -11,11 +11,9 @@ using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
 using System;
 using System.Collections.ObjectModel;
-using CyteVel.UserControlPages.ViewModels;
 using Dragablz.Dockablz;
 using System.Windows.Threading;
 using System.Windows;
-using CyteVel.UserControlPages.Views;
 using System.Windows.Controls;
 using System.Windows.Input;
 

@@ -30,7 +30,7 @@ namespace CyteVel.Dialogs.ViewModels
             set
             {
                 if (value)
-                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.SET_ALL);
+                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.All);
 
                 _isCheckedAll = value;
                 RaisePropertyChanged(nameof(IsCheckedAll));
@@ -45,7 +45,7 @@ namespace CyteVel.Dialogs.ViewModels
             set
             {
                 if (value)
-                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.SET_TRAIN_VAL);
+                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.TrainVal);
 
                 _isCheckedTrainVal = value;
                 RaisePropertyChanged(nameof(IsCheckedTrainVal));
@@ -60,7 +60,7 @@ namespace CyteVel.Dialogs.ViewModels
             set
             {
                 if (value)
-                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.SET_TEST);
+                    UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.Test);
 
                 _isCheckedTest = value;
                 RaisePropertyChanged(nameof(IsCheckedTest));
@@ -138,7 +138,7 @@ namespace CyteVel.Dialogs.ViewModels
 
         public bool IsThereRunnableTargetSet
         {
-            get => LabelNoiseDetectionModel.ModelCapacity.CAP_NONE != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.SET_ALL);
+            get => LabelNoiseDetectionModel.ModelCapacity.None != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.All);
         }
 
 
@@ -155,7 +155,7 @@ namespace CyteVel.Dialogs.ViewModels
 
         private void OnCancel()
         {
-            Messenger.Default.Send(new ProjectMessage() { Flag = false, Order = Order.CHANGE_BASIC_TO_VIEW });
+            Messenger.Default.Send(new ProjectMessage() { Flag = false, Order = Order.WorkSpaceCompulsion });
         }
 
 
@@ -196,24 +196,24 @@ namespace CyteVel.Dialogs.ViewModels
                 isHigherPriority = result ?? false;
             }
 
-            var targetDataSet = LabelNoiseDetectionModel.TargetSet.SET_NONE;
+            var targetDataSet = LabelNoiseDetectionModel.TargetSet.None;
             if (IsCheckedAll)
-                targetDataSet = LabelNoiseDetectionModel.TargetSet.SET_ALL;
+                targetDataSet = LabelNoiseDetectionModel.TargetSet.All;
             else if (IsCheckedTrainVal)
-                targetDataSet = LabelNoiseDetectionModel.TargetSet.SET_TRAIN_VAL;
+                targetDataSet = LabelNoiseDetectionModel.TargetSet.TrainVal;
             else if (IsCheckedTest)
-                targetDataSet = LabelNoiseDetectionModel.TargetSet.SET_TEST;
+                targetDataSet = LabelNoiseDetectionModel.TargetSet.Test;
 
             string dllPath;
             modelCenter.AddLabelNoiseDetectionJob(new LabelNoiseDetectionModel()
             {
                 ProjectKey = ProjectKey,
                 TargetDataSet = targetDataSet,
-                Capacity = IsCheckedNormal ? LabelNoiseDetectionModel.ModelCapacity.CAP_NORMAL : (IsCheckedLarge ? LabelNoiseDetectionModel.ModelCapacity.CAP_LARGE : LabelNoiseDetectionModel.ModelCapacity.CAP_NONE),
+                Capacity = IsCheckedNormal ? LabelNoiseDetectionModel.ModelCapacity.Normal : (IsCheckedLarge ? LabelNoiseDetectionModel.ModelCapacity.Large : LabelNoiseDetectionModel.ModelCapacity.None),
                 IsHigherPriority = isHigherPriority
             }, out dllPath);
 
-            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.CHANGE_BASIC_TO_VIEW });
+            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.WorkSpaceCompulsion });
         }
 
 
@@ -241,21 +241,21 @@ namespace CyteVel.Dialogs.ViewModels
             };
             foreach (var element in _classCountList)
             {
-                if (LabelNoiseDetectionModel.TargetSet.SET_ALL == targetSet)
+                if (LabelNoiseDetectionModel.TargetSet.All == targetSet)
                 {
                     if (UpdateIsRunnable(element.AllCount))
                     {
                         break;
                     }
                 }
-                else if (LabelNoiseDetectionModel.TargetSet.SET_TRAIN_VAL == targetSet)
+                else if (LabelNoiseDetectionModel.TargetSet.TrainVal == targetSet)
                 {
                     if (UpdateIsRunnable(element.TrainValCount))
                     {
                         break;
                     }
                 }
-                else if (LabelNoiseDetectionModel.TargetSet.SET_TEST == targetSet)
+                else if (LabelNoiseDetectionModel.TargetSet.Test == targetSet)
                 {
                     if (UpdateIsRunnable(element.TestCount))
                     {
@@ -265,11 +265,11 @@ namespace CyteVel.Dialogs.ViewModels
             }
 
             if (isLargeRunnable)
-                return LabelNoiseDetectionModel.ModelCapacity.CAP_LARGE;
+                return LabelNoiseDetectionModel.ModelCapacity.Large;
             else if (isNormalRunnable)
-                return LabelNoiseDetectionModel.ModelCapacity.CAP_NORMAL;
+                return LabelNoiseDetectionModel.ModelCapacity.Normal;
 
-            return LabelNoiseDetectionModel.ModelCapacity.CAP_NONE;
+            return LabelNoiseDetectionModel.ModelCapacity.None;
         }
 
 
@@ -297,12 +297,12 @@ namespace CyteVel.Dialogs.ViewModels
                 if (image != null && image.SelectedClass != null && image.SelectedClass.PrimaryKey != null &&
                     imageCountPerClass.TryGetValue(image.SelectedClass.PrimaryKey, out var classCountInfo))
                 {
-                    if (ImageSet.SET_TRAIN == image.Set || ImageSet.SET_VAL == image.Set)
+                    if (ImageSet.Train == image.Set || ImageSet.Validation == image.Set)
                     {
                         classCountInfo.TrainValCount++;
                         classCountInfo_Total.TrainValCount++;
                     }
-                    else if (ImageSet.SET_TEST == image.Set)
+                    else if (ImageSet.Test == image.Set)
                     {
                         classCountInfo.TestCount++;
                         classCountInfo_Total.TestCount++;
@@ -310,13 +310,13 @@ namespace CyteVel.Dialogs.ViewModels
                 }
             }
 
-            IsEnabledTrainVal = LabelNoiseDetectionModel.ModelCapacity.CAP_NONE != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.SET_TRAIN_VAL);
-            IsEnabledTest = LabelNoiseDetectionModel.ModelCapacity.CAP_NONE != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.SET_TEST);
+            IsEnabledTrainVal = LabelNoiseDetectionModel.ModelCapacity.None != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.TrainVal);
+            IsEnabledTest = LabelNoiseDetectionModel.ModelCapacity.None != GetMaxRunnableCapacityForTargetSet(LabelNoiseDetectionModel.TargetSet.Test);
 
             VisibilityNoTrainValData = IsEnabledTrainVal ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Visible;
             VisibilityNoTestData = IsEnabledTest ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Visible;
 
-            UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.SET_ALL);
+            UpdateClassCountCapacity(LabelNoiseDetectionModel.TargetSet.All);
         }
 
 
@@ -355,30 +355,30 @@ namespace CyteVel.Dialogs.ViewModels
             var maxRunnableCapacity = GetMaxRunnableCapacityForTargetSet(targetSet);
             switch (maxRunnableCapacity)
             {
-                case LabelNoiseDetectionModel.ModelCapacity.CAP_NORMAL:
+                case LabelNoiseDetectionModel.ModelCapacity.Normal:
                     IsEnabledLarge = false;
                     IsCheckedNormal = true;
                     break;
-                case LabelNoiseDetectionModel.ModelCapacity.CAP_LARGE:
+                case LabelNoiseDetectionModel.ModelCapacity.Large:
                     IsEnabledLarge = true;
                     break;
             }
 
-            if (LabelNoiseDetectionModel.TargetSet.SET_ALL == targetSet)
+            if (LabelNoiseDetectionModel.TargetSet.All == targetSet)
             {
                 foreach (var classCountInfo in _classCountList)
                 {
                     classCountInfo.Count4Display = classCountInfo.AllCount;
                 }
             }
-            else if (LabelNoiseDetectionModel.TargetSet.SET_TRAIN_VAL == targetSet)
+            else if (LabelNoiseDetectionModel.TargetSet.TrainVal == targetSet)
             {
                 foreach (var classCountInfo in _classCountList)
                 {
                     classCountInfo.Count4Display = classCountInfo.TrainValCount;
                 }
             }
-            else if (LabelNoiseDetectionModel.TargetSet.SET_TEST == targetSet)
+            else if (LabelNoiseDetectionModel.TargetSet.Test == targetSet)
             {
                 foreach (var classCountInfo in _classCountList)
                 {

@@ -198,7 +198,7 @@ namespace CyteVel.ViewModels
                 return;
             }
 
-            var message = new ProjectMessage() { Order = Order.Load, Content = $"{projFileInfo.FullName}" };
+            var message = new ProjectMessage() { Order = Order.Open, Content = $"{projFileInfo.FullName}" };
             Messenger.Default.Send<ProjectMessage>(message);
         }
 
@@ -250,7 +250,7 @@ namespace CyteVel.ViewModels
                     Messenger.Default.Send<ProjectMessage>(message);
                     break;
                 case "Open":
-                    message.Order = Order.Load;
+                    message.Order = Order.Open;
                     message.Content = null;
                     Messenger.Default.Send<ProjectMessage>(message);
                     break;

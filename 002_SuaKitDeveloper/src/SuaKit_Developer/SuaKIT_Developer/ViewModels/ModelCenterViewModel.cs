@@ -85,7 +85,7 @@ namespace CyteVel.ViewModels
                 dstClassFilterModel.Uncertainty = foundClassFilterModel.Uncertainty;
             }
 
-            if (projectType == ProjectType.OCL)
+            if (projectType == ProjectType.OneClassLearning)
             {
                 dstAEFM.WindowSizeIndex = srcAEFM.WindowSizeIndex;
             }
@@ -104,7 +104,7 @@ namespace CyteVel.ViewModels
                 case ProjectType.Detection:
                     _SetDetectionToCopyTrainCondition(SrcInputType, SrcModel, DistPrjType, DistInputType, DistModel);
                     break;
-                case ProjectType.OCL:
+                case ProjectType.OneClassLearning:
                     _SetOclToCopyTrainCondition(SrcInputType, SrcModel, DistPrjType, DistInputType, DistModel);
                     break;
             }

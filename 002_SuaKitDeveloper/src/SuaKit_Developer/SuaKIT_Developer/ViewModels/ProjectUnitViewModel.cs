@@ -14,17 +14,9 @@ using OxyPlot.Series;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
-using DalmeDor.CInterop;
-using DalmeDor.Log.Base;
-using DalmeDor.Model.Control;
-using DalmeDor.Model.Draw;
-using DalmeDor.Model.DrawTool;
-using DalmeDor.Model.ModelInfo;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.Run;
 using DalmeDor.Model.Visibility;
-using DalmeDor.ViewModel.Base;
-using SuaKitLocalization;
+using TalmeVo.Localization;
 using PelvoNia.ImageService;
 using PelvoNia.ProjectService;
 using Rectangle = System.Windows.Shapes.Rectangle;
@@ -593,7 +585,7 @@ namespace CyteVel.ViewModels
 
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(new List<SearchFilterModel>
             {
-                new SearchFilterModel(SearchFilterTypes.ImageLabel, "", FilterOperatorTypes.Equal)
+                new SearchFilterModel(SearchFilterTypes.ALL, "", FilterOperatorTypes.AND)
             });
 
             Drawing = new DrawingViewModel();

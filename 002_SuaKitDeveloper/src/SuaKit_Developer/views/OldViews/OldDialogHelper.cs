@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows;
-using SuaKit.Infrastructure.Controls;
 using TalmeVo.Localization;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Media;

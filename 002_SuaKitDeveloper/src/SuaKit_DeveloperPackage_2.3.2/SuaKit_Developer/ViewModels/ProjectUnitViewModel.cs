@@ -3,11 +3,9 @@ using Microsoft.Win32;
 using OpenCvSharp;
 using TalmeVo.Localization;
 using CyteVel.Dialogs.ViewModels.Image;
-using CyteVel.DisplayChart;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Message;
-using DalmeDor.Model.Data;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
 using DalmeDor.Platform.Error;
@@ -25,7 +23,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using CustomControl;
 using System.Drawing.Imaging;
 using CyteVel.Dialogs;
 using OxyPlot;
@@ -177,7 +174,7 @@ namespace CyteVel.ViewModels
 
                             if (SelectedImage != null && DataVisible.IsContainScoreMap)
                             {
-                                SetMap(MapType.Threshold);
+                                SetMap(MapType.DefectScore);
                             }
                             else
                             {
@@ -560,7 +557,7 @@ namespace CyteVel.ViewModels
                 imageFilePathListTemp = _imageService.GetSingleImagePathData(imagePathModels);
             }
             else
-            { imageFilePathListTemp = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, ref invalidCount); }
+            { imageFilePathListTemp = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, out invalidCount); }
             if (invalidCount > 0)
             {
                 Application.Current.Dispatcher.Invoke(() =>
@@ -621,7 +618,7 @@ namespace CyteVel.ViewModels
                         RunStatus.ProcessMessage = "";
                         Messenger.Default.Send(new ViewChangeMessage()
                         {
-                            Order = MsgType.Popup,
+                            Order = MsgType.View,
                             Index = 1,
                             Param = imageList.Where(img => img.IsHighResolution == true)
                         });

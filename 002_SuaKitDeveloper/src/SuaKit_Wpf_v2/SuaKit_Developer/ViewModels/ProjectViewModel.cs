@@ -13,21 +13,14 @@ using Newtonsoft.Json;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
-using SuaKit.API;
-using CyteVel.Enums;
+using TalmeVo;
 using CyteVel.Views;
-using CyteVel.Models;
 using CyteVel.Dialogs;
-using CyteVel.Helpers;
-using CyteVel.Dispatcher;
 using CyteVel.Dialogs.Views;
 using CyteVel.Dialogs.ViewModels;
 using CyteVel.ViewModels.Base;
 using Logger = DalmeDor.Utility.Logger;
-using PelvoNia.ExceptionService;
-using PelvoNia.DataBase.Migration;
 using SuaKitLocalization = TalmeVo.Localization;
-using CyteVelIslandModel = DalmeDor.Model.GUI.IslandModel;
 using DalmeDor.Platform.Error;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.ProjectData;
@@ -96,210 +89,6 @@ namespace CyteVel.ViewModels
             var target = DialogHelper.Instance.OpenProject();
         }
 
-        private async void LoadProjectData(string projectPath)
-        {
-            ErrorBox errorBox = ProjectDatabaseMigrator.PreCheck();
-            if (errorBox.DialogCode != -1)
-            {
-                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String819"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
-                return;
-            }
-
-            ProjectProcess = false;
-
-            var projectData = new PelvoNia.ProjectService.ProjectManager.ProjectData(projectPath);
-
-            string target = Utility.DecoderPath(projectPath);
-            string[] tempArr = target.Split('*');
-
-            if (projectData.ErrorDialogCode == ErrorDialogCode.DialogCode663)
-            {
-                MessageBoxResult quesResult = DialogHelper.Instance.ConfirmProjectMigration(tempArr[tempArr.Length - 1], Path.GetDirectoryName(target));
-                if (quesResult == MessageBoxResult.Yes)
-                {
-                    string path = string.Empty;
-                    string name = string.Empty;
-                    bool? open = null;
-                    string memo = string.Empty;
-
-                    Nullable<bool> result = DialogHelper.Instance.ShowProjectMigrationDialog(tempArr[tempArr.Length - 1], Path.GetDirectoryName(target), out path, out name, out open, out memo);
-                    if (result != null)
-                    {
-                        if (result == true)
-                        {
-                            string sourcePath = target.Split(new[] { "sua" }, StringSplitOptions.None)[0].Replace(@"\", "/");
-
-                            ProjectUnitViewModel tempSaveAs = new ProjectUnitViewModel();
-                            tempSaveAs.Save(path, name, memo);
-
-                            bool successCopy = await Task.Run(() => Utility.CopyProject(sourcePath, (path + "/" + name)));
-                            if (successCopy)
-                            {
-                                tempSaveAs.Copy(path, name, memo);
-                                LoadProjectData(path + "\\" + name + "\\" + name + ".sua");
-                            }
-                        }
-                    }
-                }
-                return;
-            }
-
-            if (projectData.IsDataValid == null)
-            {
-                await PelvoNia.ProjectService.ProjectManager.CreateDataIntegrityFileAsync(projectData);
-                projectData.IsDataValid = true;
-            }
-            else
-            {
-                if (projectData.IsDataValid == false)
-                {
-                    PelvoNia.ProjectService.IProjectIntegrityService service = PelvoNia.ServiceFactory.GetService<PelvoNia.ProjectService.IProjectIntegrityService>(PelvoNia.ProjectService.IProjectIntegrityService.InstanceName);
-                    PelvoNia.ProjectService.InvalidIntegrityModel tempResultMig = await service.ProjectInvalidCheckTask(projectData);
-                    if (tempResultMig.CheckSum)
-                    {
-                        bool? quesResult = DialogHelper.Instance.ShowOkCancelDialog((int)ErrorDialogCode.DialogCode2049);
-                        if(quesResult != true)
-                        {
-                            return;
-                        }
-                        else
-                        {
-                            ProjectProcess = true;
-                            ProcessMessage = $"Migration {projectData.ProjectInfo.ProjectName}....";
-                        }
-
-                        string path = string.Empty;
-                        string name = string.Empty;
-                        bool? open = null;
-                        string memo = string.Empty;
-
-                        var dResult = DialogHelper.Instance.ShowProjectMigrationDialog(projectData.ProjectInfo.ProjectName, projectData.ProjectInfo.ProjectPath, out path, out name, out open, out memo);
-                        if (dResult != null)
-                        {
-                            if (dResult == true)
-                            {
-                                projectData.ProjectInfo.ProjectPath = path + @"\" + name;
-                                projectData.ProjectInfo.ProjectName = name;
-                                projectData.ProjectInfo.Memo = memo;
-
-                                projectData.UpdateProjectPath(projectData.ProjectInfo.ProjectPath);
-                                projectData.UpdateProjectName(projectData.ProjectInfo.ProjectName);
-                                projectData.UpdateMemo(projectData.ProjectInfo.Memo);
-                                service.ProjectJsonFilePathModify(projectData);
-                            }
-                        }
-
-                        PelvoNia.ProjectService.InvalidIntegrityModel invalidResultMig = await service.ProjectInvalidCheckTask(projectData);
-                        if (invalidResultMig.IsValidationCheck)
-                        {
-                            if (invalidResultMig.InvalidModels.Count != 0)
-                            {
-                                IntegrityErrorDialogView dialog = new IntegrityErrorDialogView();
-                                dialog.Owner = Application.Current.MainWindow;
-                                IntegrityErrorDialogViewModel vm = new IntegrityErrorDialogViewModel(
-                                    projectData.ProjectInfo,
-                                    projectData.ImageModels,
-                                    projectData.TrainModelList,
-                                    invalidResultMig.InvalidImages,
-                                    invalidResultMig.InvalidModels);
-
-                                dialog.DataContext = vm;
-                                dialog.ShowDialog();
-                                if (dialog.DialogResult == false)
-                                {
-                                    return;
-                                }
-                                else
-                                {
-                                    projectData.ImageModels = new List<ImageModel>(vm.OriginalImages);
-                                    projectData.TrainModelList = new ObservableCollection<TrainDataModel>(vm.OriginalModels);
-                                }
-                            }
-                        }
-                        else
-                        {
-                            DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
-                            ProjectProcess = false;
-                            return;
-                        }
-                    }
-                    else
-                    {
-                        DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
-                        ProjectProcess = false;
-                        return;
-                    }
-                }
-            }
-
-            if (projectData.IsValidImagesDirectory == false)
-            {
-                DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String819"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{(int)projectData.ErrorDialogCode}")));
-                return;
-            }
-
-            try
-            {
-                if (HistoryService.Instance.CheckData(projectData.ProjectInfo))
-                {
-                    HistoryService.Instance.UpdateData(projectData.ProjectInfo);
-                }
-                else
-                {
-                    HistoryService.Instance.InsertProjectData(projectData.ProjectInfo);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Error($"Failed to update history data: message={ex.Message}");
-            }
-            ProjectProcess = true;
-            ProcessMessage = $"Loading {projectData.ProjectInfo.ProjectName}....";
-
-            ProjectContentModel model = new ProjectContentModel();
-            ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
-            model.ProjectInfo = projectData.ProjectInfo;
-            viewModel.ImageList = new List<ImageModel>(projectData.ImageModels);
-            viewModel.ClassInfo = projectData.ClassModel;
-            viewModel.TagInfo = projectData.TagInfoModel;
-            viewModel.VisualLabelerTrainList = projectData.VisualLabelerData;
-            viewModel.FeatureVisualizerTrainList = projectData.FeatureVisualizerData;
-            viewModel.WizardAugDataModel = projectData.AugDataModel;
-            viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
-            viewModel.CurrentImages.Source = viewModel.ImageList;
-            viewModel.ModelList = new ObservableCollection<TrainDataModel>(projectData.TrainModelList);
-            viewModel.InitService(model.ProjectInfo, true);
-
-            if (model.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
-            {
-                OneClassLearningView view = new OneClassLearningView();
-                view.DataContext = viewModel;
-                model.ViewModel = viewModel;
-                model.View = view;
-            }
-            else
-            {
-                ProjectUnitView view = new ProjectUnitView();
-                view.DataContext = viewModel;
-
-                model.ViewModel = viewModel;
-                model.View = view;
-
-            }
-            ProjectList.Add(model);
-            SelectedProject = model;
-            Home.IsEnableSession = false;
-
-            DeleteHighResolutionDirectory(viewModel);
-
-            bool isDetection = model.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
-            int classCount = viewModel.ClassInfo.ClassList.Count;
-            bool isMaxImageDialogOn = InvalidMaxImageWithClassCount(isDetection, classCount, viewModel.ImageList);
-            if (isMaxImageDialogOn)
-            {
-                DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2254);
-            }
-        }
         #endregion
 
         #region Project Save
@@ -515,7 +304,7 @@ namespace CyteVel.ViewModels
                             Logger.Error($"Failed to update history: message={ex.Message}");
                         }
 
-                        bool isDetectionMig = projectUnitViewModel.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
+                        bool isDetectionMig = projectUnitViewModel.ProjectInfo.ProjectType == ProjectType.Detection;
                         int classCountMig = projectUnitViewModel.ClassInfo.ClassList.Count;
                         bool isMaxImageDialogOnMig = InvalidMaxImageWithClassCount(isDetectionMig, classCountMig, projectUnitViewModel.ImageList);
                         if (isMaxImageDialogOnMig)
@@ -573,7 +362,7 @@ namespace CyteVel.ViewModels
                 Logger.Error($"Failed to update history: message={ex.Message}");
             }
 
-            bool isDetection = model2.ProjectInfo.ProjectType == ProjectType.ObjectDetection;
+            bool isDetection = model2.ProjectInfo.ProjectType == ProjectType.Detection;
             int classCount = viewModel.ClassInfo.ClassList.Count;
             bool isMaxImageDialogOn = InvalidMaxImageWithClassCount(isDetection, classCount, viewModel.ImageList);
             if (isMaxImageDialogOn)

@@ -5,33 +5,17 @@ namespace CyteVel.ViewModels
     #region 기본
 
     using MahApps.Metro.Controls;
-    using TalmeVo.CustomControl;
-    using TalmeVo.CustomControl.ChartModel;
     using TalmeVo.Localization;
-    using CyteVel.Command;
-    using CyteVel.Controls;
     using CyteVel.Dialogs.ViewModels;
     using CyteVel.Dialogs.ViewModels.Image;
     using CyteVel.Dialogs.ViewModels.MoreMenu;
     using CyteVel.Dialogs.Views;
-    using CyteVel.Dialogs.Views.Help.UserManual;
     using CyteVel.Dialogs.Views.MoreMenu;
     using CyteVel.DrawingTool;
-    using CyteVel.Helper;
     using CyteVel.ViewModels;
     using CyteVel.ViewModels.Base;
-    using CyteVel.ViewModels.ContextMenu;
-    using CyteVel.ViewModels.DrawingTool;
-    using CyteVel.ViewModels.Graph;
-    using CyteVel.Views.LearningSetting.CommonSetting;
-    using CyteVel.Views.Main.Base;
-    using CyteVel.Views.Main.DataGrid;
     using OpenCvSharp;
     using OxyPlot;
-    using CyteVel.Dialogs.ViewModels.ProjectDel;
-    using CyteVel.Dialogs.Views.ProjectDel;
-    using CyteVel.Dialogs.Views.ProjectMemo;
-    using CyteVel.Views.Main.Base.DataGrid;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Drawing;
@@ -112,9 +96,6 @@ namespace CyteVel.ViewModels
         private int _defectScoreMode;
         private bool _isFocusTextBox;
 
-        private float _scoreMin;
-        private float _scoreAvg;
-        private float _scoreMax;
 
         private DataService _dataService;
         public ProjectManager _projectMananger;
@@ -336,12 +317,12 @@ namespace CyteVel.ViewModels
 
         public bool IsPixelLabeledVisibility
         {
-            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Color; }
+            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single; }
         }
 
         public bool IsPixelNotLabeledVisibility
         {
-            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Color; }
+            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single; }
         }
 
         public bool IsLabeledNumVisibility
@@ -401,11 +382,11 @@ namespace CyteVel.ViewModels
 
         public bool IsNoiseHigherVisibility
         {
-            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Color; }
+            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single; }
         }
         public bool IsNoiseLowerVisibility
         {
-            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Color; }
+            get { return ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single; }
         }
 
         public bool IsMaxScoreHigherVisibility

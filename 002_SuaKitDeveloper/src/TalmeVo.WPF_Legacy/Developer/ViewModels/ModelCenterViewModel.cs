@@ -11,94 +11,31 @@ namespace CyteVel.ViewModels
     using Microsoft.WindowsAPICodePack.Dialogs;
 
     using TalmeVo.Localization;
-    using CyteVel.Commons;
     using CyteVel.Dialogs;
-    using CyteVel.Dialogs.Sub;
-    using CyteVel.Dialogs.Own;
     using CyteVel.ViewModels.Base;
-    using CyteVel.ViewModels.DataVM;
-    using CyteVel.ViewModels.GraphItem;
-    using CyteVel.ViewModels.Notice;
-    using CyteVel.ViewModels.Support;
-    using CyteVel.ViewModels.Wizard;
     using CyteVel.ViewModels.TrainWizard;
     using CyteVel.ViewModels.TrainWizard.Parameter;
-    using CyteVel.ViewModels.TrainWizard.AfterEvaluateFilter;
     using CyteVel.ViewModels.TestWizard;
 
     using DalmeDor;
-    using DalmeDor.Mails;
-    using DalmeDor.Infra.Devices;
-    using DalmeDor.Infra.Hardware;
     using DalmeDor.Model.Core;
-    using DalmeDor.Model.Physical;
-    using DalmeDor.Repositories.Mails;
 
     using CyteVel.Views.TrainWizard.Parameter;
 
-    using static CyteVel.Commons.Configuration;
-    using static CyteVel.Commons.Configuration.Directories;
-    using static CyteVel.Commons.Configuration.ProjectWizard;
-    using static DalmeDor.Configuration;
-    using static DalmeDor.Configuration.Directories;
-    using static DalmeDor.Configuration.ProjectWizard;
-    using DalmeDor.Model.PCA;
-    using DalmeDor.Model.Coco;
     using DalmeDor.Model.Evaluate;
-    using DalmeDor.Model.Store.Core;
-    using DalmeDor.Repositories.DataSet;
     using DalmeDor.Model.ProjectData;
-    using DalmeDor.Model.EvaluateData;
-    using DalmeDor.Model.Store.Project;
-    using DalmeDor.Model.Store.Project.Deployment;
-    using DalmeDor.Model.Store.Project.Evaluation;
-    using DalmeDor.Model.Store.Project.Train.Parameter;
-    using DalmeDor.Repositories.DataSet.Train;
-    using TalmeVo.API.Mails.Formats;
     using DalmeDor.Utility;
 
-    using TalmeVo.API.Utils.Common;
-    using TalmeVo.Services.API.WSL2;
-    using TalmeVo.Services.API.Mails;
-    using TalmeVo.Services.API.Internet;
-    using TalmeVo.Services.API.Project.Coco;
-    using TalmeVo.Services.API.TensorCrowd;
-    using TalmeVo.Services.API.Project.Wizard;
-    using TalmeVo.Services.API.Data.Memories;
-    using TalmeVo.Services.API.Project.Test.Evaluate;
-    using TalmeVo.Services.API.Project.Test.Deployment;
-    using TalmeVo.Services.API.Project.Train.Parameter;
-    using TalmeVo.Services.API.Project.Train.Parameter.Core;
 
     using ViewModels.Base;
 
-    using CyteVel.Services.Common.Memories;
-    using CyteVel.Controls.Chartings;
     using System.Windows.Controls.Primitives;
     
     /// <summary>
     /// ModelCenter.xaml에 대한 상호 작용 논리
     /// </summary>
-    public class ModelCenterViewModel : BaseViewModel
+    public partial class ModelCenterViewModel : BaseViewModel
     {
-        public FrameworkElement EvaluateFilterView
-        {
-            get; set;
-        }
-
-        public ProjectUnitViewModel TrainWizardProjectUnit
-        {
-            get; set;
-        }
-        public FrameworkElement TrainParameter
-        {
-            get; set;
-        }
-
-        public ClassWeightViewModel TrainClassWeights
-        {
-            get; set;
-        }
 
         /// <summary>
         /// Train Setting 항목에 Numeric Updon 컨트롤에 대한 Validataion Check
@@ -140,7 +77,7 @@ namespace CyteVel.ViewModels
 
                 if (Prj.ProjectInfo.ProjectType == ProjectType.Classification)
                 {
-                    if (Prj.ProjectInfo.InputType == ImageInputType.COLOR)
+                    if (Prj.ProjectInfo.InputType == ImageInputType.Single)
                     {
                         var param = TrainParameter as Views.TrainWizard.Parameter.ClassificationParamView;
                         if (param == null) return false;
@@ -156,7 +93,7 @@ namespace CyteVel.ViewModels
                             throw new Exception("EmptyException");
                         }
                     }
-                    else if (Prj.ProjectInfo.InputType == ImageInputType.COLORandMONO_MULTIPLE)
+                    else if (Prj.ProjectInfo.InputType == ImageInputType.Multi)
                     {
                         var param = TrainParameter as Views.TrainWizard.Parameter.ClassificationMultiParamView;
                         if (param == null) return false;
@@ -175,7 +112,7 @@ namespace CyteVel.ViewModels
                 }
                 else if (Prj.ProjectInfo.ProjectType == ProjectType.Segmentation)
                 {
-                    if (Prj.ProjectInfo.InputType == ImageInputType.COLOR)
+                    if (Prj.ProjectInfo.InputType == ImageInputType.Single)
                     {
                         var param = TrainParameter as Views.TrainWizard.Parameter.SegmentationParamView; ;
                         if (param == null) return false;
@@ -192,7 +129,7 @@ namespace CyteVel.ViewModels
                             throw new Exception("EmptyException");
                         }
                     }
-                    else if (Prj.ProjectInfo.InputType == ImageInputType.COLORandMONO_MULTIPLE)
+                    else if (Prj.ProjectInfo.InputType == ImageInputType.Multi)
                     {
                         var param = TrainParameter as Views.TrainWizard.Parameter.SegmentationMultiParamView;
                         if (param == null) return false;
@@ -226,7 +163,7 @@ namespace CyteVel.ViewModels
                         throw new Exception("EmptyException");
                     }
                 }
-                else if (Prj.ProjectInfo.ProjectType == ProjectType.Instance)
+                else if (Prj.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 {
                     var param = TrainParameter as SegmentationOclParamView; ;
                     if (param == null) return false;
@@ -325,7 +262,7 @@ namespace CyteVel.ViewModels
             }
 
             if (Prj.ProjectInfo.ProjectType == ProjectType.Classification &&
-                Prj.ProjectInfo.InputType == ImageInputType.COLOR)
+                Prj.ProjectInfo.InputType == ImageInputType.Single)
             {
                 var param = TrainParameter as Views.TrainWizard.Parameter.ClassificationParamView;
                 if (param == null)
@@ -386,10 +323,10 @@ namespace CyteVel.ViewModels
                 int img_cnt = 0;
                 switch (TrainWizardProjectUnit.AfterEvaluateFilter.AfterEvaluateSet)
                 {
-                    case EvaluateSetTypes.VALID_AND_TEST: img_cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.TRAIN) || img.Set.Equals(ImageSet.VALID) || img.Set.Equals(ImageSet.TEST))); break;
-                    case EvaluateSetTypes.VALID: img_cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.TRAIN)); break;
-                    case EvaluateSetTypes.TEST: img_cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.TEST)); break;
-                    case EvaluateSetTypes.TRAIN_AND_VALID_CROSS_VALIDATE: img_cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.TRAIN) || img.Set.Equals(ImageSet.VALID))); break;
+                    case EvaluateSetTypes.ALL: img_cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation) || img.Set.Equals(ImageSet.Test))); break;
+                    case EvaluateSetTypes.Train: img_cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.Train)); break;
+                    case EvaluateSetTypes.Test: img_cnt = Prj.ImageList.Count(img => img != null && img.Set.Equals(ImageSet.Test)); break;
+                    case EvaluateSetTypes.TrainWithValidation: img_cnt = Prj.ImageList.Count(img => img != null && (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation))); break;
                 }
 
                 if (img_cnt <= 0)
@@ -441,7 +378,7 @@ namespace CyteVel.ViewModels
                     TargetValid = 2;
                     TargetClasses = 1;
                     break;
-                case ProjectType.Instance:
+                case ProjectType.OneClassLearning:
                     TargetTotal = 4;
                     TargetTrain = 2;
                     TargetValid = 2;
@@ -461,7 +398,7 @@ namespace CyteVel.ViewModels
             }
 
             if (Prj.ProjectInfo.ProjectType == ProjectType.Classification ||
-                Prj.ProjectInfo.ProjectType == ProjectType.Instance)
+                Prj.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 int vld_Train = 0, vld_Valid = 0;
 
@@ -485,21 +422,21 @@ namespace CyteVel.ViewModels
                             // 정상 이미지수...
                             TrainCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.TRAIN
+                                        img != null && img.Set == ImageSet.Train
                                         && img.SelectedClass != null && img.SelectedClass.PrimaryKey == _class.PrimaryKey);
                             ValidCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.VALID
+                                        img != null && img.Set == ImageSet.Validation
                                         && img.SelectedClass != null && img.SelectedClass.PrimaryKey == _class.PrimaryKey);
 
                             // 선택하지 않은 이미지 수...
                             addCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.TRAIN
+                                        img != null && img.Set == ImageSet.Train
                                         && img.SelectedClass == null);
                             allCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.VALID
+                                        img != null && img.Set == ImageSet.Validation
                                         && img.SelectedClass == null);
                         }
                     }
@@ -510,21 +447,21 @@ namespace CyteVel.ViewModels
                             // 정상 이미지수...
                             TrainCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.TRAIN
+                                        img != null && img.Set == ImageSet.Train
                                         && img.SelectedClass != null && img.SelectedClass.PrimaryKey == _class.PrimaryKey);
                             ValidCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.VALID
+                                        img != null && img.Set == ImageSet.Validation
                                         && img.SelectedClass != null && img.SelectedClass.PrimaryKey == _class.PrimaryKey);
 
                             // 선택하지 않은 이미지 수...
                             addCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.TRAIN
+                                        img != null && img.Set == ImageSet.Train
                                         && img.SelectedClass == null);
                             allCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.VALID
+                                        img != null && img.Set == ImageSet.Validation
                                         && img.SelectedClass == null);
                         }
                         else
@@ -580,11 +517,11 @@ namespace CyteVel.ViewModels
 
                             addCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.TRAIN
+                                        img != null && img.Set == ImageSet.Train
                                         && (img.UserLabels == null || img.UserLabels.Count.Equals(0)));
                             allCnt = Prj.ImageList.
                                         Count(img =>
-                                        img != null && img.Set == ImageSet.VALID
+                                        img != null && img.Set == ImageSet.Validation
                                         && (img.UserLabels == null || img.UserLabels.Count.Equals(0)));
 
                             if ((addCnt > 0) || (allCnt > 0))
@@ -598,12 +535,12 @@ namespace CyteVel.ViewModels
                         // 정상 이미지수...
                         TrainCnt = Prj.ImageList.
                                     Count(img =>
-                                    img != null && img.Set == ImageSet.TRAIN
+                                    img != null && img.Set == ImageSet.Train
                                     && img.UserLabels != null && img.UserLabels.Count > 0);
 
                         ValidCnt = Prj.ImageList.
                                     Count(img =>
-                                    img != null && img.Set == ImageSet.VALID
+                                    img != null && img.Set == ImageSet.Validation
                                     && img.UserLabels != null && img.UserLabels.Count > 0);
                     }
                     if (ValidCnt == 1)
@@ -639,13 +576,13 @@ namespace CyteVel.ViewModels
                     return false;
                 }
 
-                if (_vm.DataModel.ModelType == DetectionModelTypes.YOLOv2 && _vm.DataModel.Anchors == null)
+                if (_vm.DataModel.ModelType == DetectionModelTypes.Dolphin && _vm.DataModel.Anchors == null)
                 {
                     FailMessage = string.Format("{0}", LocalizationLib.GetLocalizaionString($"String{1017}"));
                     return false;
                 }
 
-                if (_vm.DataModel.ModelType == DetectionModelTypes.YOLOv2 && (_vm.DataModel.Anchors.Count < 1 || _vm.DataModel.Anchors.Count > 5))
+                if (_vm.DataModel.ModelType == DetectionModelTypes.Dolphin && (_vm.DataModel.Anchors.Count < 1 || _vm.DataModel.Anchors.Count > 5))
                 {
                     FailMessage = string.Format("{0}", LocalizationLib.GetLocalizaionString($"String{1017}"));
                     return false;

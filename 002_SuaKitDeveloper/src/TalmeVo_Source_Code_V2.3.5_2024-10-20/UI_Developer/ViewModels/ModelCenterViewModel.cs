@@ -8,35 +8,19 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OpenCvSharp;
 using OxyPlot;
-using TalmeVo.Core.ImageProcess;
-using PelvoNia.Services;
 
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.Circuit.Geometry;
 using DalmeDor.Model.Train;
-using DalmeDor.Model.Train.Evaluation;
-using DalmeDor.Model.Log;
-using DalmeDor.Model.Train.Optimization;
 
-using DalmeDor.Tools.Controllers.Classfication;
-using DalmeDor.Tools.Controllers.Segmentation;
-using DalmeDor.Tools.Controllers.Detection;
-using DalmeDor.Tools.Controller.SegOcl;
 
-using DalmeDor.Tools.FileProcess;
-using DalmeDor.Tools.ImageSystem;
-using DalmeDor.Tools.ProcessSystem;
 
 using CyteVel.ViewModels.Base;
-using CyteVel.ViewModels.Base.Interface;
-using CyteVel.Tools.OxyAdapter;
 
 using CyteVel.Views;
 using CyteVel.Views.TrainWizard;
 using CyteVel.Views.TrainWizard.Parameter;
 using CyteVel.ViewModels.TrainWizard;
 using CyteVel.ViewModels.TrainWizard.Parameter;
-using CyteVel.ViewModels.AldTabEx;
 
 namespace CyteVel.ViewModels
 {
@@ -55,7 +39,7 @@ namespace CyteVel.ViewModels
             TrainAugmentation.DataModel = TrainWizardProjectUnit.WizardAugDataModel;
             switch (ProjectUnit.ProjectInfo.InputType)
             {
-                case ImageInputType.C1:
+                case ImageInputType.Single:
                     switch (ProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -113,7 +97,7 @@ namespace CyteVel.ViewModels
                             TrainAugmentation.DataModel.IsEnableOcclusion = false;
                             break;
                         }
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                         {
                             TrainAugmentation.DataModel.IsEnableAugmentation = false;
 
@@ -125,7 +109,7 @@ namespace CyteVel.ViewModels
                     }
 
                     break;
-                case ImageInputType.C3:
+                case ImageInputType.Comparison:
 
 
                     switch (ProjectUnit.ProjectInfo.ProjectType)
@@ -147,14 +131,14 @@ namespace CyteVel.ViewModels
                                 break;
                             }
                         case ProjectType.Detection:
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                             TrainAugmentation.DataModel.IsEnableAugmentation = false;
                             break;
                     }
 
                     break;
 
-                case ImageInputType.C1C3:
+                case ImageInputType.Multi:
 
 
                     switch (ProjectUnit.ProjectInfo.ProjectType)
@@ -176,7 +160,7 @@ namespace CyteVel.ViewModels
                             break;
                         }
                         case ProjectType.Detection:
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                             TrainAugmentation.DataModel.IsEnableAugmentation = false;
                             break;
                     }
@@ -193,7 +177,7 @@ namespace CyteVel.ViewModels
             if (TrainWizardProjectUnit == null) return;
             switch (ProjectUnit.ProjectInfo.InputType)
             {
-                case ImageInputType.C1:
+                case ImageInputType.Single:
                     switch (ProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -295,7 +279,7 @@ namespace CyteVel.ViewModels
 
                             break;
                         }
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                         {
                             FrameworkElement TrainParamUI = null;
 
@@ -319,7 +303,7 @@ namespace CyteVel.ViewModels
                     }
 
                     break;
-                case ImageInputType.C3:
+                case ImageInputType.Comparison:
                     switch (ProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -371,7 +355,7 @@ namespace CyteVel.ViewModels
                             TrainParameter = null;
                             break;
                         }
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                         {
                             TrainParameter = null;
                             break;
@@ -379,7 +363,7 @@ namespace CyteVel.ViewModels
                     }
 
                     break;
-                case ImageInputType.C1C3:
+                case ImageInputType.Multi:
                     switch (ProjectUnit.ProjectInfo.ProjectType)
                     {
                         case ProjectType.Segmentation:
@@ -444,7 +428,7 @@ namespace CyteVel.ViewModels
                             break;
 
                         }
-                        case ProjectType.AdvanceOperation:
+                        case ProjectType.OneClassLearning:
                         {
                             TrainParameter = null;
                             break;

@@ -1,4 +1,3 @@
-using TalmeVo.Core;
 using TalmeVo.Localization;
 using System.Windows;
 using System.Windows.Controls;

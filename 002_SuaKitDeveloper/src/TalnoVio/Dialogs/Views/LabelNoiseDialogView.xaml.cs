@@ -1,8 +1,6 @@
-using TalmeVo.Core;
 using TalmeVo.Localization;
 using System.Windows;
 using System.Windows.Controls;
-using CyteVel.Common;
 
 namespace CyteVel.Dialogs.Views
 {

@@ -1,9 +1,7 @@
-using TalmeVo.Core;
 using TalmeVo.Localization;
 using System.Windows;
 using System.Windows.Controls;
 using System.IO;
-using CyteVel.Common;
 
 namespace CyteVel.Dialogs.Views
 {

@@ -97,16 +97,16 @@ namespace CyteVel.ViewModels.TrainWizard
 
             switch(Project.ProjectInfo.InputType)
             {
-                case ImageInputType.Only_Image:
+                case ImageInputType.Single:
                     //Image Model
                     switch(Project.ProjectInfo.ProjectType)
                     {
-                        case ProjectType.Classification_IC:
+                        case ProjectType.Classification:
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
@@ -117,8 +117,8 @@ namespace CyteVel.ViewModels.TrainWizard
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class_Region;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
@@ -129,20 +129,20 @@ namespace CyteVel.ViewModels.TrainWizard
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
                             Project.AfterEvaluateFilter.ClassFilters.Clear();
                             break;
 
-                        case ProjectType.Segmentation_Defect:
+                        case ProjectType.OneClassLearning:
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = true;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class_BOX;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.WindowSize;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.WindowSizeIndex = 1;
 
                             EvaluateFilter.MinWidth = 0;
@@ -154,16 +154,16 @@ namespace CyteVel.ViewModels.TrainWizard
                     break;
 
 
-                case ImageInputType.Image_and_Property:
+                case ImageInputType.Comparison:
                     //PT + Image Model
                     switch(Project.ProjectInfo.ProjectType)
                     {
-                        case ProjectType.Classification_IC:
+                        case ProjectType.Classification:
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
@@ -174,8 +174,8 @@ namespace CyteVel.ViewModels.TrainWizard
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class_Region;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
@@ -185,16 +185,16 @@ namespace CyteVel.ViewModels.TrainWizard
                     }
                     break;
 
-                case ImageInputType.Mixed_Property:
+                case ImageInputType.Multi:
                     //PT + WF Model
                     switch (Project.ProjectInfo.ProjectType)
                     {
-                        case ProjectType.Classification_IC:
+                        case ProjectType.Classification:
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.Classes;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;
@@ -205,8 +205,8 @@ namespace CyteVel.ViewModels.TrainWizard
                             //Evaluate Init
                             EvaluateFilter.IsAfterEvaluate = false;
 
-                            EvaluateFilter.FilterMode = EvaluateFilterModes.Class_Region;
-                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.Valid;
+                            EvaluateFilter.FilterMode = EvaluateFilterModes.ClassesMinWH;
+                            EvaluateFilter.AfterEvaluateSet = EvaluateSetTypes.TrainWithValidation;
                             EvaluateFilter.MinWidth = 0;
                             EvaluateFilter.MinHeight = 0;
                             EvaluateFilter.Threshold = 0.01;

@@ -3,13 +3,9 @@ using Newtonsoft.Json;
 using OxyPlot;
 using TalmeVo;
 using TalmeVo.Localization;
-using CyteVel.CustomControllers;
 using CyteVel.Dialogs;
-using CyteVel.Helpers;
 using CyteVel.Properties;
 using CyteVel.ViewModels.Base;
-using CyteVel.Views.PopupViews;
-using DalmeDor.Manager;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Platform.FileSystem;
@@ -26,7 +22,6 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Data;
 using OxyPlot.Axes;
-using DalmeDor.Model.ProjectData.Property;
 
 namespace CyteVel.Views.OldViews
 {
@@ -434,12 +429,13 @@ namespace CyteVel.Views.OldViews
             PlotModel plotModel = new PlotModel()
             {
                 IsLegendVisible = false,
+                Legends = { new OxyPlot.Legends.Legend {
                 LegendSymbolLength = 15,
-                LegendOrientation = OxyPlot.LegendOrientation.Horizontal,
-                LegendPlacement = OxyPlot.LegendPlacement.Outside,
-                LegendPosition = OxyPlot.LegendPosition.TopRight,
+                LegendOrientation = OxyPlot.Legends.LegendOrientation.Horizontal,
+                LegendPlacement = OxyPlot.Legends.LegendPlacement.Outside,
+                LegendPosition = OxyPlot.Legends.LegendPosition.TopRight,
                 LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
-                LegendBorder = OxyColors.Black,
+                LegendBorder = OxyColors.Black } },
                 PlotAreaBorderColor = OxyColors.Gray,
             };
 
@@ -528,7 +524,7 @@ namespace CyteVel.Views.OldViews
         {
             var originalModelPath = new LongPathUri(
                 ProjectInfo.ProjectPath + "\\" + ProjectInfo.ProjectName + "\\Model",
-                LongPathUri.Type.isDirectory);
+                LongPathUri.Type.Directory);
             originalModelPath.SetFileName(Path.GetFileName(SelectedModel.ModelName));
             Logger.Info($"Exporting model: path={originalModelPath.FullPath}");
 
@@ -550,7 +546,7 @@ namespace CyteVel.Views.OldViews
             else if (string.IsNullOrEmpty(sfd.FileName))
             {
                 Logger.Warn($"Failed to save ImageList file: path={originalModelPath.FullPath}");
-                DialogHelper.Instance.ShowWarning(DialogCode.P2101);
+                DialogHelper.Instance.ShowWarning((int)DialogCode.String2101);
                 return;
             }
 
@@ -561,8 +557,8 @@ namespace CyteVel.Views.OldViews
                 true,
                 (targetPath) =>
                 {
-                    errorBox = DalmeDor.Platform.Error.ErrorBox.Create(DalmeDor.Platform.Error.ErrorBox.Result.SUCCESS,
-                        (int)DalmeDor.Platform.Error.ErrorBox.Result.SUCCESS);
+                    errorBox = DalmeDor.Platform.Error.ErrorBox.Create(DalmeDor.Platform.Error.ErrorBox.Result.OK,
+                        (int)DalmeDor.Platform.Error.ErrorBox.Result.OK);
                 },
                 (_errorBox) =>
                 {
@@ -571,7 +567,7 @@ namespace CyteVel.Views.OldViews
                 }
                 );
 
-            if (errorBox.Error == DalmeDor.Platform.Error.ErrorBox.Result.SUCCESS)
+            if (errorBox.Error == DalmeDor.Platform.Error.ErrorBox.Result.OK)
             {
                 OldDialogHelper.Alert(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String420"));
             }

@@ -1,15 +1,10 @@
 using CyteVel.ViewModels.Base;
 using DalmeDor.Model.Train;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Core;
 using DalmeDor.Model.Core;
 using System;
 using System.Collections.ObjectModel;
 using DalmeDor;
-using TalmeVo.OpenCVUtility.Helper;
-using CyteVel.Helper;
-using CyteVel.Commands;
-using DalmeDor.Enums;
 
 namespace CyteVel.ViewModels.TrainWizard.Parameter
 {
@@ -92,9 +87,9 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
             DataModel.ModelSelection = 1;
             DataModel.MinEpochs = 0;
             DataModel.Patience = 0;
-            DataModel.LearningMethod = LearningMethods.Transfer;
-            DataModel.ModelCapacity = ModelCapacityTypes.Standard;
-            DataModel.LearningMethod = LearningMethods.Transfer;
+            DataModel.LearningMethod = LearningMethods.New;
+            DataModel.ModelCapacity = ModelCapacityTypes.Normal;
+            DataModel.LearningMethod = LearningMethods.New;
 
             if (TrainedList != null && TrainedList.Count > 0)
             {

@@ -6,13 +6,9 @@ using OxyPlot;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
-using CyteVel.Views.Infos;
-using CyteVel.Views.Windows;
 using DalmeDor;
-using DalmeDor.Json;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
-using DalmeDor.Util;
 using PelvoNia;
 using PelvoNia.ProjectService;
 using System;
@@ -21,9 +17,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using static CyteVel.ViewModels.AppMainViewModel;
-using static CyteVel.ViewModels.TrainViewModel;
-using static PelvoNia.DrawingService.Shape;
+using PelvoNia.DrawingService.Shape;
 
 namespace CyteVel.ViewModels
 {
@@ -49,7 +43,7 @@ namespace CyteVel.ViewModels
                     Drawing.SetClass(SelectedImage.SelectedClass, ProjectInfo, ClassInfo.ClassList);
                     OnUnCheckedCommand();
 
-                    if(ProjectInfo.ProjectType != ProjectType.Anomaly)
+                    if(ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                     { 
                         Drawing.DrawFromVisible(DataVisible);
                     }
@@ -72,12 +66,12 @@ namespace CyteVel.ViewModels
             if(SelectedModel.IsEvaluated == true)
             {
                 // Segmentation InferenceData Set
-                if (ProjectInfo.ProjectType != ProjectType.Anomaly)
+                if (ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                 { 
                     // InferenceData Set
                     foreach (var model in ImageList)
                     { 
-                        var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.File0 == model.File0);
+                        var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.ImageKey == model.UniqueKey);
 
                         if(evaluatedData != null)
                         {
@@ -94,7 +88,7 @@ namespace CyteVel.ViewModels
                 {
                     foreach (var model in ImageList)
                     {
-                        var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.File0 == model.File0);
+                        var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.ImageKey == model.UniqueKey);
 
                         if(evaluatedData != null)
                         {
@@ -185,7 +179,7 @@ namespace CyteVel.ViewModels
                     }
                 }
                 // Detection
-                else if (ProjectInfo.ProjectType != ProjectType.Anomaly)
+                else if (ProjectInfo.ProjectType != ProjectType.OneClassLearning)
                 {
                     if (ResultInfo.SelectedTargetType == "Test")
                     {
@@ -193,14 +187,14 @@ namespace CyteVel.ViewModels
                         var cm = ResultInfo.ConfusionMatrix;
 
                         // Image Level
-                        if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.Image)
+                        if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.IMAGE)
                         {
                             cm.ConfusionMatrixRowHeaders = cm.CmImageRowHeaders;
                             cm.ConfusionMatrixColumnHeaders = cm.CmImageColumnHeaders;
                             cm.ConfusionMatrixValues = cm.CmImageMatrixValues;
                         }
                         // Pixel Level
-                        else if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.Pixel)
+                        else if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.LABEL)
                         {
                             cm.ConfusionMatrixRowHeaders = cm.CmLabelRowHeaders;
                             cm.ConfusionMatrixColumnHeaders = cm.CmLabelColumnHeaders;
@@ -213,14 +207,14 @@ namespace CyteVel.ViewModels
                         var cm = ResultInfo.ConfusionMatrix;
 
                         // Image Level
-                        if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.Image)
+                        if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.IMAGE)
                         {
                             cm.ConfusionMatrixRowHeaders = cm.CmImageRowHeaders;
                             cm.ConfusionMatrixColumnHeaders = cm.CmImageColumnHeaders;
                             cm.ConfusionMatrixValues = cm.CmImageMatrixValues;
                         }
                         // Pixel Level
-                        else if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.Pixel)
+                        else if (ResultInfo.SelectedMatrixType == ConfusionMatrixType.LABEL)
                         {
                             cm.ConfusionMatrixRowHeaders = cm.CmLabelRowHeaders;
                             cm.ConfusionMatrixColumnHeaders = cm.CmLabelColumnHeaders;
@@ -260,12 +254,12 @@ namespace CyteVel.ViewModels
 
                         if(DataVisible.IsContainUnMap)
                         {
-                            SetMap(MapType.UnFilter);
+                            SetMap(MapType.Uncertainty);
                         }
                     }
                 }
                 // Anomaly
-                else if (ProjectInfo.ProjectType == ProjectType.Anomaly)
+                else if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 {
                     IsFocusTextBox = true;
                     IsModelGridEnabled = false;
@@ -350,7 +344,7 @@ namespace CyteVel.ViewModels
 
                     HideDialog();
                     IsZoomMode = false;
-                    _graphService.ZoomOclGraph(ThresholdGraph, 0, 0, 0, 1);
+                    _graphService.ZoomOclGraph(ThresholdGraph, 0, 0, 0, 1, false);
                     if (!SelectedModel.IsApplied)
                     {
                         _graphService.InsertDataToThresholdGraph(min, max, avg, ThresholdGraph, 0);
@@ -366,7 +360,7 @@ namespace CyteVel.ViewModels
                     // Source Images that has no drawing shape (Setting Map)
                     if (DataVisible.IsContainScoreMap)
                     {
-                        SetMap(MapType.ScoreMap);
+                        SetMap(MapType.DefectScore);
                     }
 
                     IsFocusTextBox = false;
@@ -385,7 +379,7 @@ namespace CyteVel.ViewModels
             { 
                 foreach(var model in ImageList)
                 {
-                    var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.File0 == model.File0);
+                    var evaluatedData = SelectedModel.EvaluateData.FirstOrDefault(t => t.ImageKey == model.UniqueKey);
                     _dataService.SetEvaluateData(model, evaluatedData, false);
                 }
 
@@ -397,11 +391,11 @@ namespace CyteVel.ViewModels
                     Drawing.DrawFromVisible(DataVisible);
                 }
 
-                if(ProjectInfo.ProjectType == ProjectType.Anomaly)
+                if(ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 {
                     _graphService.DrawOclByCurrentImage(ThresholdGraph, null);
                     IsZoomMode = false;
-                    _graphService.ZoomOclGraph(ThresholdGraph, 0, 0, 0, 1);
+                    _graphService.ZoomOclGraph(ThresholdGraph, 0, 0, 0, 1, false);
                     _graphService.InsertDataToThresholdGraph(0, 0, 0, ThresholdGraph, 0);
                     ThresholdGraph.InvalidatePlot(true);
                 }

@@ -1,4 +1,3 @@
-using CyteVel.Utility;
 using CyteVel.ViewModels.Base;
 using GalaSoft.MvvmLight.Command;
 using DalmeDor.Model.OldData.TrainModels;
@@ -206,7 +205,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         {
             if (TrainReserveList.Count == 0)
             {
-                OldDialogHelper.Alert((int)DialogMessageEnum.NO_TRAIN_START);
+                OldDialogHelper.Alert(447);
                 return;
             }
             
@@ -214,7 +213,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             bool isNullGPU = TrainReserveList.Any(t => t.TrainInfo.TrainParameter.SelectedGpuDevice == null);
             if (isNullGPU)
             {
-                OldDialogHelper.Alert((int)DialogMessageEnum.NULL_GPU_DEVICE);
+                OldDialogHelper.Alert(332);
                 OnGetGPU(null);
                 TrainReserveList.Clear();
                 return;
@@ -223,7 +222,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             isNullGPU = TrainReserveList.Any(t => !GPUHelper.IsAvailableGPU(t.TrainInfo.TrainParameter.SelectedGpuDevice.DeviceId));
             if (isNullGPU)
             {
-                OldDialogHelper.Alert((int)DialogMessageEnum.NULL_GPU_DEVICE_NEW);
+                OldDialogHelper.Alert(2043);
                 OnGetGPU(null);
                 TrainReserveList.Clear();
                 return;
@@ -291,7 +290,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         private void OnGetGPU(RoutedEventArgs param)
         {
             List<GpuDeviceModel> gpus = new List<GpuDeviceModel>();
-            foreach (DalmeDor.Model.Core.GpuDeviceModel device in GpuService.Instance.ListEnableGPU)
+            foreach (GpuDeviceModel device in GpuService.Instance.ListEnableGPU)
             {
                 gpus.Add(new GpuDeviceModel() {
                     DeviceId = device.DeviceId,

@@ -5,6 +5,6 @@ namespace DalmeDor.Model.ProjectData
     /// </summary>
     public enum ProjectType
     {
-        Segmentation, Classification, Detection, OneClassLearning
+        Segmentation, Classification, Detection, OneClassLearning, SMD
     }
 }

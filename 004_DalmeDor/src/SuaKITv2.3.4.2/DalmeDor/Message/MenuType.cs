@@ -4,5 +4,6 @@ namespace DalmeDor.Message
     {
         CopyProject,
         SaveAll,
+        CloseProject,
     }
 }

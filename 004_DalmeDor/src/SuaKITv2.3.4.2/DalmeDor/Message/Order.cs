@@ -48,5 +48,6 @@ namespace DalmeDor.Message
         ParamsCompulsion,
         WorkSpaceCompulsion,
         OpenFromTaskManager,
+        UpdatedActivate,
     }
 }

@@ -43,7 +43,8 @@ namespace PelvoNia.DrawingService.Shape
             Ellipse,
             [Description("polygon")]
             Polygon,
-            Magic
+            Magic,
+            None
         }
 
         private string GetDescription(Enum value)

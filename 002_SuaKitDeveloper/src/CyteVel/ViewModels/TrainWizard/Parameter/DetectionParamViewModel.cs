@@ -1,9 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using TalmeVo;
-using TalmeVo.OpenCVUtility.Helper;
 using CyteVel.ViewModels.Base;
 using DalmeDor;
-using DalmeDor.Enums;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.Train;
 using DalmeDor.Model.ProjectData;
@@ -73,9 +71,9 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
                 if (DataModel.Anchors.Count < 5)
                 {
                     int anchorCnt = DataModel.Anchors.Count+1;
-                    List<ImageModel> imageList = parentVm.TrainWizardProjectUnit.ImageList?.ToList();
+                    List<ImageModel> images = parentVm.TrainWizardProjectUnit.ImageList?.ToList();
                     
-                    ResetAnchorList(anchorCnt, imageList);
+                    ResetAnchorList(anchorCnt, images);
                 }                
             }, false);
 
@@ -87,14 +85,14 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
                 }
 
                 int anchorCnt = DataModel.Anchors.Count - 1;
-                List<ImageModel> imageList = parentVm.TrainWizardProjectUnit.ImageList?.ToList();
+                List<ImageModel> images = parentVm.TrainWizardProjectUnit.ImageList?.ToList();
 
-                ResetAnchorList(anchorCnt, imageList);
+                ResetAnchorList(anchorCnt, images);
 
             }, false);
 
             _CommandChangeModelType = new RelayCommand(() => {
-                if(DataModel.ModelType == DetectionModelTypes.FPN_Regression)
+                if(DataModel.ModelType == DetectionModelTypes.Dolphin)
                 {
                     DataModel.IsEnableAnchorButton = true;
                 }
@@ -142,7 +140,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
         public void Init()
         {
             //Image Classfitcation
-            DataModel.ModelType = DetectionModelTypes.FPN_Regression;
+            DataModel.ModelType = DetectionModelTypes.Dolphin;
             List<ImageModel> imageList;
             if(_AnchorReference != null && _AnchorReference.TryGetTarget(out imageList))
             {
@@ -165,7 +163,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
             DataModel.ModelSelection = 1;
             DataModel.MinEpochs = 0;
             DataModel.Patience = 0;
-            DataModel.ModelCapacity = ModelCapacityTypes.Standard;
+            DataModel.ModelCapacity = ModelCapacityTypes.Normal;
             DataModel.IsEnableAnchorButton = true;
         }
 

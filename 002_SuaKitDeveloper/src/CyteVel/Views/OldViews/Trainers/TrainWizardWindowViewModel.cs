@@ -10,15 +10,13 @@ using System.Windows.Media;
 using GalaSoft.MvvmLight.Command;
 using MahApps.Metro.Controls;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Model.Enums;
-using DalmeDor.Model.Identifiers;
 using DalmeDor.Model.OldData;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
 using CyteVel.CoreService;
+using TalmeVo.Localization;
 using Size = OpenCvSharp.Size;
-using DalmeDor.Model.Project.Utils;
 
 namespace CyteVel.Views.OldViews.Trainers
 {
@@ -401,7 +399,7 @@ namespace CyteVel.Views.OldViews.Trainers
 
             if (projectType == ProjectType.Segmentation)
             {
-                SelectedTrainInfo.TrainParameter.ModelType = ModelType.UNet;
+                SelectedTrainInfo.TrainParameter.ModelType = ModelType.Sensitive;
                 SegmentationParamVisibility = Visibility.Visible;
                 PatchSizeList = GetPatchSizeList();
                 // Patch size must be 128x128 first.
@@ -439,12 +437,12 @@ namespace CyteVel.Views.OldViews.Trainers
         private List<string> GetPatchSizeList()
         {
             var list = new List<string>();
-            if(SelectedTrainInfo.TrainParameter.ModelType == ModelType.UNet)
+            if(SelectedTrainInfo.TrainParameter.ModelType == ModelType.Sensitive)
             {
                 list.Add("128x128");
                 list.Add("256x256");
             }
-            else if(SelectedTrainInfo.TrainParameter.ModelType == ModelType.DeepLabv3Plus)
+            else if(SelectedTrainInfo.TrainParameter.ModelType == ModelType.Contextual)
             {
                 list.Add("256x256");
                 list.Add("512x512");
@@ -517,14 +515,14 @@ namespace CyteVel.Views.OldViews.Trainers
         {
             if (TrainReserveList.Count == 0)
             {
-                OldDialogHelper.Alert(StringResources.Instance.trainToolWindowViewModel_NoDoc);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String447"));
                 return;
             }
 
             var hasNoGpu = TrainReserveList.Any(t => t.TrainInfo.TrainParameter.SelectedGpuDevice == null);
             if (hasNoGpu)
             {
-                OldDialogHelper.Alert(StringResources.Instance.trainToolWindowViewModel_NoGPU);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String332"));
                 OnGetGPU(null);
                 TrainReserveList.Clear();
                 return;
@@ -532,7 +530,7 @@ namespace CyteVel.Views.OldViews.Trainers
             hasNoGpu = TrainReserveList.Any(t => GPUHelper.IsAvailableGPU(t.TrainInfo.TrainParameter.SelectedGpuDevice.DeviceId) == false);
             if (hasNoGpu)
             {
-                OldDialogHelper.Alert(StringResources.Instance.trainToolWindowViewModel_NoGPU2);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String2043"));
                 OnGetGPU(null);
                 TrainReserveList.Clear();
                 return;
@@ -657,7 +655,7 @@ namespace CyteVel.Views.OldViews.Trainers
            
             if (SelectedTrainInfo.TrainParameter.LearningType == LearningType.Continuous && SelectedContinuousModel == null)
             {
-                OldDialogHelper.Alert(StringResources.Instance.trainToolWindowViewModel_NoContinuousTarget);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String315"));
                 return;
             }
 
@@ -665,7 +663,7 @@ namespace CyteVel.Views.OldViews.Trainers
 
             if (SelectedTrainInfo.TrainParameter.GpuDeviceList.Count == 0)
             {
-                OldDialogHelper.Alert(StringResources.Instance.trainToolWindowViewModel_NoResource);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String332"));
                 return;
             }
 

@@ -11,7 +11,6 @@ using TalmeVo;
 using TalmeVo.Localization;
 using CyteVel.Properties;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Base;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
@@ -252,7 +251,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             var parameter = new TrainerDataModel
             {
-                InputDataType = InputDataType.Image,
+                InputDataType = InputDataType.SINGLE,
                 ImageCount = 1,
                 TrainInfo = selectedModel,
                 ImageList = imageList,
@@ -348,7 +347,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             await Task.Run(() =>
             {
-                if((imageItem.SelectedClass != null) && (imageItem.SelectedClass.ClassType == ClassType.NG)) return;
+                if((imageItem.SelectedClass != null) && (imageItem.SelectedClass.ClassType == ClassType.Unlabeled)) return;
                 evaluatorWrapper.Evaluate(imageItem, currentImageNum);
             });
 

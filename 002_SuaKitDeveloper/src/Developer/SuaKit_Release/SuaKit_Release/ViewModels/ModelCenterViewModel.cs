@@ -1,16 +1,7 @@
 using Microsoft.WindowsAPICodePack.Dialogs;
 using TalmeVo;
-using SuaKit.CustomControl.Common;
-using SuaKit.CustomControl.CustomDialog;
-using SuaKit.CustomControl.ModelCenter;
-using SuaKit.CustomControl.Model;
-using SuaKIT_InferenceTester.DataModel;
-using SuaKIT_InferenceTester.Json;
-using CyteVel.ControlHelper.ViewHelper;
 using DalmeDor;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.ModelCenter;
-using CyteVel.Models;
 using CyteVel.ViewModels.Base;
 using System;
 using System.Collections.Generic;
@@ -22,14 +13,9 @@ using System.Windows.Input;
 using System.Runtime.InteropServices;
 
 using DalmeDor.Utility;
-using SuaKIT_InferenceTester.DataModel;
-using SuaKIT_InferenceTester.Json;
-using CyteVel.ControlHelper.ViewHelper;
-using CyteVel.Models;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.ModelCenter;
-using DalmeDor.Model.Task.TaskItemEvalModel;
+using static DalmeDor.Model.Task.TaskItemEvalModel;
 using OpenCvSharp;
 using System.Text;
 using OxyPlot;
@@ -38,13 +24,9 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Media;
 using DalmeDor.Model.ProjectData;
-using PelvoNia.SuaKitAPI;
 using System.Windows.Threading;
 
-using SuaKit.CustomControl.Segmentation;
-using SuaKit.CustomControl.SegmentationV3;
 using TalmeVo.Localization;
-using SuaKITLearningTab.Json;
 
 namespace CyteVel.ViewModels
 {
@@ -98,7 +80,7 @@ namespace CyteVel.ViewModels
 
             TrainedModelInfo trainedModelInfo = new TrainedModelInfo();
             Status status = UnitFunction.GetTrainedModelInfo(trainedModelInfo, TargetModelPath);
-            if (status.Equals(Status.Success).Equals(false))
+            if (status.Equals(Status.SUCCESS).Equals(false))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
@@ -141,8 +123,8 @@ namespace CyteVel.ViewModels
             {
                 switch (targetEvalFilter.EvaluateSet)
                 {
-                    case EvaluateSetTypes.All:
-                        if (img.Set.Equals(ImageSet.Training) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation))
+                    case EvaluateSetTypes.ALL:
+                        if (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation))
                         {
                             return true;
                         }
@@ -151,8 +133,8 @@ namespace CyteVel.ViewModels
                             return false;
                         }
 
-                    case EvaluateSetTypes.Training:
-                        if (img.Set.Equals(ImageSet.Training))
+                    case EvaluateSetTypes.Train:
+                        if (img.Set.Equals(ImageSet.Train))
                         {
                             return true;
                         }
@@ -161,7 +143,7 @@ namespace CyteVel.ViewModels
                             return false;
                         }
 
-                    case EvaluateSetTypes.Validation:
+                    case EvaluateSetTypes.Test:
                         if (img.Set.Equals(ImageSet.Test))
                         {
                             return true;
@@ -170,8 +152,8 @@ namespace CyteVel.ViewModels
                         {
                             return false;
                         }
-                    case EvaluateSetTypes.Test:
-                        if (img.Set.Equals(ImageSet.Training) || img.Set.Equals(ImageSet.Validation))
+                    case EvaluateSetTypes.TrainWithValidation:
+                        if (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation))
                         {
                             return true;
                         }
@@ -212,7 +194,7 @@ namespace CyteVel.ViewModels
                     Console.WriteLine($"ImagePath : {item.Paths[0]},  x = {rect.x}, y = {rect.y}, w = {rect.width}, h = {rect.height},");
                     Console.WriteLine("----------------------------------------------------------------------\r\n");
 
-                    Status result = Status.Unknown;
+                    Status result = Status.ERR_UNKNOWN;
 
                     // Masking Information 값 Json String 구하기
                     string jsonMasking = GetJsonStringFromMasking(item.Masks);
@@ -222,7 +204,7 @@ namespace CyteVel.ViewModels
                     string jsonLabel = GetJsonStringFromLabels(nClassLabels, item.UserLabels);
 
                     result = evalList.AppendEx(item.Paths[0], rect, jsonMasking, jsonLabel);
-                    if (result.Equals(Status.Success).Equals(false))
+                    if (result.Equals(Status.SUCCESS).Equals(false))
                     {
                         string errorMsg = UnitFunction.GetErrorMessage();
                         ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2275");
@@ -292,7 +274,7 @@ namespace CyteVel.ViewModels
             // Segmentation의 Negative 역할을 하는 임의의 Class 정보 생성
             ClassList.Add(new ClassModel
             {
-                ClassType = ClassType.Negative,
+                ClassType = ClassType.Unlabeled,
                 PrimaryKey = Guid.NewGuid(),
                 Color = "#FFFFFF"
             });
@@ -322,7 +304,7 @@ namespace CyteVel.ViewModels
 
             TrainedModelInfo trainedModelInfo = new TrainedModelInfo();
             Status status = UnitFunction.GetTrainedModelInfo(trainedModelInfo, TargetModelPath);
-            if (status.Equals(Status.Success).Equals(false))
+            if (status.Equals(Status.SUCCESS).Equals(false))
             {
                 ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
                 ErrorMessage = LocalizationLib.GetLocalizaionString("String2272");
@@ -372,8 +354,8 @@ namespace CyteVel.ViewModels
             {
                 switch (targetEvalFilter.EvaluateSet)
                 {
-                    case EvaluateSetTypes.All:
-                        if (img.Set.Equals(ImageSet.Training) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation))
+                    case EvaluateSetTypes.ALL:
+                        if (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Test) || img.Set.Equals(ImageSet.Validation))
                         {
                             return true;
                         }
@@ -382,8 +364,8 @@ namespace CyteVel.ViewModels
                             return false;
                         }
 
-                    case EvaluateSetTypes.Training:
-                        if (img.Set.Equals(ImageSet.Training))
+                    case EvaluateSetTypes.Train:
+                        if (img.Set.Equals(ImageSet.Train))
                         {
                             return true;
                         }
@@ -392,7 +374,7 @@ namespace CyteVel.ViewModels
                             return false;
                         }
 
-                    case EvaluateSetTypes.Validation:
+                    case EvaluateSetTypes.Test:
                         if (img.Set.Equals(ImageSet.Test))
                         {
                             return true;
@@ -401,8 +383,8 @@ namespace CyteVel.ViewModels
                         {
                             return false;
                         }
-                    case EvaluateSetTypes.Test:
-                        if (img.Set.Equals(ImageSet.Training) || img.Set.Equals(ImageSet.Validation))
+                    case EvaluateSetTypes.TrainWithValidation:
+                        if (img.Set.Equals(ImageSet.Train) || img.Set.Equals(ImageSet.Validation))
                         {
                             return true;
                         }
@@ -443,9 +425,9 @@ namespace CyteVel.ViewModels
                     Console.WriteLine($"ImagePath : {item.Paths[0]},  x = {rect.x}, y = {rect.y}, w = {rect.width}, h = {rect.height},");
                     Console.WriteLine("----------------------------------------------------------------------\r\n");
 
-                    Status result = Status.Unknown;
+                    Status result = Status.ERR_UNKNOWN;
 
-                    if (InputType == ImageInputType.Normal)
+                    if (InputType == ImageInputType.Single)
                     {
                         //단일 이미지의 경우!!
                         // Masking Information 값 Json String 구하기
@@ -476,7 +458,7 @@ namespace CyteVel.ViewModels
                         result = evalList.AppendEx(builder.ToString().TrimEnd('\n'), rect, jsonMasking, jsonLabel);
                     }
 
-                    if (result.Equals(Status.Success).Equals(false))
+                    if (result.Equals(Status.SUCCESS).Equals(false))
                     {
                         string errorMsg = UnitFunction.GetErrorMessage();
                         ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2275");
@@ -509,26 +491,26 @@ namespace CyteVel.ViewModels
                 Console.WriteLine($"Segmentation Evaluate Job Create Start!");
 
                 ulong imageCount = 1;
-                InputDataType inputDataType = InputDataType.ColorImage;
+                InputDataType inputDataType = InputDataType.SINGLE;
                 switch (InputType)
                 {
-                    case ImageInputType.Normal:
+                    case ImageInputType.Single:
                         imageCount = 1;
-                        inputDataType = InputDataType.ColorImage;
+                        inputDataType = InputDataType.SINGLE;
                         break;
 
-                    case ImageInputType.MinMax:
+                    case ImageInputType.Comparison:
                         imageCount = 2;
-                        inputDataType = InputDataType.VhrToMultispectral;
+                        inputDataType = InputDataType.COMPARISON;
                         break;
 
-                    case ImageInputType.MultiSpectral:
+                    case ImageInputType.Multi:
                         imageCount = (ulong)ImageGroupCount;
-                        inputDataType = InputDataType.MultispectralImage;
+                        inputDataType = InputDataType.MULTIMG;
                         break;
 
                     default:
-                        inputDataType = InputDataType.ColorImage;
+                        inputDataType = InputDataType.SINGLE;
                         imageCount = 1;
                         break;
                 }

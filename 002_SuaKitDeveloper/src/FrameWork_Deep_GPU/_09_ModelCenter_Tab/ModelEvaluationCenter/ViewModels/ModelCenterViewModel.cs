@@ -22,18 +22,14 @@ namespace CyteVel.ViewModels
 
     using TalmeVo.Localization;
 
-    using CyteVel.Dialog;
     using CyteVel.ViewModels.Base;
-    using CyteVel.Utility;
 
     using DalmeDor;
     using DalmeDor.Model.ProjectData;
     using DalmeDor.Utility;
     using DalmeDor.Model.Task;
     using DalmeDor.Model.Evaluate;
-    using DalmeDor.Model.Product;
 
-    using SuaKitService;
     #endregion
 
     public partial class ModelCenterViewModel : BaseViewModel
@@ -74,7 +70,7 @@ namespace CyteVel.ViewModels
 
             #region confusion matrix only for detection(label)
 
-            foreach (ClassModel classModel in TaskItem.ClassList.Where(c => c.ClassType == ClassType.Object))
+            foreach (ClassModel classModel in TaskItem.ClassList.Where(c => c.ClassType == ClassType.Normal))
             {
                 confusionMatrixRowHeaders.Add(classModel.Name);
                 cmWideLabelRowHeaders.Add(classModel.Name);
@@ -204,7 +200,7 @@ namespace CyteVel.ViewModels
                 double[] ImageSumOfBoundingBoxIOUs = new double[NumberOfClasses];
                 double SumOfMaxIOU = 0;
                 ulong NumberOfBoxesInGroundTruthsAtIndex = 0;
-                if (status == Status.OK)
+                if (status == Status.SUCCESS)
                 {
                     List<double> Scores = new List<double>();
                     List<double> Uncertainties = new List<double>();
@@ -268,7 +264,7 @@ namespace CyteVel.ViewModels
                     List<double> imageComponent = new List<double>();
 
                     int startingIndex = detectionIdx * 3;
-                    if (status == Status.OK)
+                    if (status == Status.SUCCESS)
                     {
                         for (int numberIdx = startingIndex; numberIdx < startingIndex + 3; numberIdx++)
                         {
@@ -290,10 +286,10 @@ namespace CyteVel.ViewModels
                     for (int compareIdx = 0; compareIdx < imageComponent.Count; compareIdx++)
                     {
                         double compare = imageComponent[compareIdx];
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainingAndValidation
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference) 
-                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Training || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
+                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
                             confusionMatrixEvaluatedSet.CmLabelMatrixValues[detectionIdx][compareIdx + 1] += compare;
                         }
@@ -310,10 +306,10 @@ namespace CyteVel.ViewModels
                 {
                     if (NumberOfBoxesInGroundTruthsAtIndex != 0)
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainingAndValidation
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference) 
-                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Training || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
+                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
                             confusionMatrixEvaluatedSet.CmImageMatrixValues[0][0] += 1;
 
@@ -328,10 +324,10 @@ namespace CyteVel.ViewModels
                     }
                     else
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainingAndValidation
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference) 
-                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Training || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
+                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
                             confusionMatrixEvaluatedSet.CmImageMatrixValues[0][1] += 1;
 
@@ -349,10 +345,10 @@ namespace CyteVel.ViewModels
                 {
                     if (NumberOfBoxesInGroundTruthsAtIndex != 0)
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainingAndValidation
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference) 
-                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Training || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
+                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
                             confusionMatrixEvaluatedSet.CmImageMatrixValues[1][0] += 1;
 
@@ -367,10 +363,10 @@ namespace CyteVel.ViewModels
                     }
                     else
                     {
-                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainingAndValidation
-                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference) 
-                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Training || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
+                        if ((TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TrainWithValidation
+                            || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
+                            && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
                             confusionMatrixEvaluatedSet.CmImageMatrixValues[1][1] += 1;
 
@@ -393,8 +389,8 @@ namespace CyteVel.ViewModels
             TaskItem.TrainModels[0].EvaluateData.Clear();
             TaskItem.TrainModels[0].EvaluateData = new ObservableCollection<EvaluateDataModel>(EvaluateDataModels);
 
-            if (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Whole
-                || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.TestOnly)
+            if (TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.ALL
+                || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Test)
             {
                 IEnumerable<TaskItemEvalModel.EvaluateImageInfo> testSetImageInfo = ImageInfoList.Where(image => image.Set == ImageSet.Test);
                 confusionMatrixTestSet.MakeConfusionMatrixOfDetection(testSetImageInfo, TaskItem.ClassList);
@@ -405,11 +401,11 @@ namespace CyteVel.ViewModels
                 TaskItem.TrainModels[0].ConfusionMatrixTest = new ConfusionMatrixModel();
             }
 
-            if (!(TaskItem.EvaluateFilterSetting.EvaluateSet != EvaluateSetTypes.Whole
-                && TaskItem.EvaluateFilterSetting.EvaluateSet != EvaluateSetTypes.TrainingAndValidation)
-                || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Inference)
+            if (!(TaskItem.EvaluateFilterSetting.EvaluateSet != EvaluateSetTypes.ALL
+                && TaskItem.EvaluateFilterSetting.EvaluateSet != EvaluateSetTypes.TrainWithValidation)
+                || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train)
             {
-                IEnumerable<TaskItemEvalModel.EvaluateImageInfo> trainValidationSetImageInfo = ImageInfoList.Where(image => image.Set == ImageSet.Training || image.Set == ImageSet.Validation);
+                IEnumerable<TaskItemEvalModel.EvaluateImageInfo> trainValidationSetImageInfo = ImageInfoList.Where(image => image.Set == ImageSet.Train || image.Set == ImageSet.Validation);
                 confusionMatrixEvaluatedSet.MakeConfusionMatrixOfDetection(trainValidationSetImageInfo, TaskItem.ClassList);
                 TaskItem.TrainModels[0].ConfusionMatrixTrainValid = confusionMatrixEvaluatedSet;
             }

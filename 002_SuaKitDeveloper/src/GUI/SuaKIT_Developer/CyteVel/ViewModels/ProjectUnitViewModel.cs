@@ -1,17 +1,15 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Win32;
 using OpenCvSharp;
-using SuaKit.CustomControl.Control.Dialog;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels.Base;
 using CyteVel.Views.PopupWindows.ViewModels;
-using DalmeDor.Model.ClassificationData;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
-using PelvoNia.DrawingService.Shape.DrawData;
+using static PelvoNia.DrawingService.Shape.DrawData;
 using PelvoNia.ImageService;
 using PelvoNia.ProjectService;
 using System;
@@ -26,10 +24,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using MahApps.Metro.Controls.Dialogs;
 using OxyPlot;
-using CyteVel.Dialogs.ViewModels.PopupWindows;
-using CyteVel.Dialogs.ViewModels.PopupWindows.History;
 using CyteVel.Views.PopupWindows.Views;
-using PathHelper = DalmeDor.Utility.PathHelper;
 using ProcessType = DalmeDor.ProcessType;
 using sDataGrid = System.Windows.Controls.DataGrid;
 using sDataPoint = OxyPlot.DataPoint;
@@ -188,7 +183,7 @@ namespace CyteVel.ViewModels
             /* Crop 로직 */
             else if (mode.Equals("CROP"))
             {
-                if (!CheckAreaMinCondition(SelectedImage))
+                if (!CheckAreaMinCondition(SelectedImage, false))
                 {
                     Drawing.ApplyArea(SelectedImage);
                     return;
@@ -201,7 +196,7 @@ namespace CyteVel.ViewModels
                 {
                     model.CROP = new AreaModel(SelectedImage.CROP.PosX, SelectedImage.CROP.PosY, SelectedImage.CROP.Width,
                         SelectedImage.CROP.Height);
-                    var areaOk = FixArea(model);
+                    var areaOk = FixArea(model, false);
                     if (!areaOk.HasValue) invalidList.Add(model);
                     if (areaOk == false) notActiveList.Add(model);
                 }
@@ -254,7 +249,7 @@ namespace CyteVel.ViewModels
                 }
 
                 RunStatus.CancelVisible = false;
-                ShowProcess(ProcessType.Crop);
+                ShowProcess(ProcessType.CROP_RUN);
                 RunStatus.TotalCount = ImageList.Count;
                 RunStatus.CopiedCount = 0;
                 Drawing.RemoveArea();
@@ -270,7 +265,7 @@ namespace CyteVel.ViewModels
                     foreach (var model in ImageList)
                     {
                         model.CROP = new AreaModel(x, y, w, h);
-                        var areaOk =   FixArea(model);
+                        var areaOk =   FixArea(model, false);
 
                         if (areaOk != true) continue;
                         
@@ -351,7 +346,7 @@ namespace CyteVel.ViewModels
 
             if (labels.Count != 0)
             {
-                Drawing.SelectLabels(labels);
+                Drawing.SelectLabels(labels, true);
             }
         }
 
@@ -400,7 +395,7 @@ namespace CyteVel.ViewModels
                     
                 case "Polyline" :
                     Drawing.SetAction(ActionType.Draw);
-                    Drawing.SetDrawType(DrawMode.Polyline);
+                    Drawing.SetDrawType(DrawMode.PolyLine);
                     break;
 
                 case "Rectangle" :
@@ -420,7 +415,7 @@ namespace CyteVel.ViewModels
 
                 case "MagicWand" :
                     Drawing.SetAction(ActionType.Draw);
-                    Drawing.SetDrawType(DrawMode.MagicWand);
+                    Drawing.SetDrawType(DrawMode.Magic);
                     break;
 
                 case "Init" :
@@ -436,7 +431,7 @@ namespace CyteVel.ViewModels
         /// <param name="order">인자 : Train, Test, Validation</param>
         public void OnImageSetChangeCommand(string order)
         {
-            var isOneClass = ProjectInfo.ProjectType == ProjectType.OneClassClassification;
+            var isOneClass = ProjectInfo.ProjectType == ProjectType.OneClassLearning;
             if (isOneClass)
             {
                 if (ClassInfo == null || ClassInfo.ClassList == null || ClassInfo.ClassList.Count != 2)

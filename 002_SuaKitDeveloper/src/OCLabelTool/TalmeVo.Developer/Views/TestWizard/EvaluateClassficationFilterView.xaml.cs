@@ -1,8 +1,4 @@
 using MahApps.Metro.Controls;
-using CyteVel.Common.TestWizard;
-using DalmeDor.BLL.Report;
-using DalmeDor.Common.Service;
-using DalmeDor.DAL.Repositories;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
 using System.Windows;

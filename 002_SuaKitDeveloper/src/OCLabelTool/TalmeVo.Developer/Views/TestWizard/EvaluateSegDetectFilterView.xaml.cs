@@ -1,10 +1,5 @@
 using MahApps.Metro.Controls;
-using CyteVel.Common.TestWizard;
-using DalmeDor.BLL.Report;
-using DalmeDor.Common.Service;
-using DalmeDor.DAL.Repositories;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.Validation;
 using DalmeDor.Utility;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using CyteVel.Common.TestWizard;
 using System.Windows.Controls;
 
 namespace CyteVel.Views.TestWizard

@@ -1,5 +1,4 @@
 using MahApps.Metro.Controls;
-using CyteVel.Common.TestWizard;
 using System.Windows;
 using System.Windows.Controls;
 

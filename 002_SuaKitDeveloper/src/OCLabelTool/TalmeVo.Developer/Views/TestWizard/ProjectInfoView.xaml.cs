@@ -1,7 +1,4 @@
 using MahApps.Metro.Controls;
-using CyteVel.Common.TestWizard;
-using DalmeDor.BLL.Report;
-using DalmeDor.Common.Service;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

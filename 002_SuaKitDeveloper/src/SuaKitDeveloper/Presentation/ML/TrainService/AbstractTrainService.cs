@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using TalmeVo;
 using CyteVel.Views.OldViews;
 using DalmeDor;
-using DalmeDor.Entity.Infrastructure;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;

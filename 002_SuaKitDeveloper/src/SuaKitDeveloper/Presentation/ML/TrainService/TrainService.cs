@@ -5,6 +5,8 @@ using System.Linq;
 using TalmeVo;
 using DalmeDor.Model.OldData.TrainModels;
 using PelvoNia.ImageService;
+using ModelType = TalmeVo.ModelType;
+using TalmeVo.Localization;
 
 namespace CyteVel.Views.OldViews
 {
@@ -60,8 +62,8 @@ namespace CyteVel.Views.OldViews
         /// <returns></returns>
         public static ModelType GetModelType(ProjectType projectType)
         {
-            var modelType = ModelType.ANOMALYDET;
-            if (projectType == ProjectType.MultiClass) modelType = ModelType.CLASSIFICATION;
+            var modelType = ModelType.ONECLASS_SEGMENTATION;
+            if (projectType == ProjectType.Classification) modelType = ModelType.CLASSIFICATION;
             else if (projectType == ProjectType.Segmentation) modelType = ModelType.SEGMENTATION;
             else if (projectType == ProjectType.Detection) modelType = ModelType.DETECTION;
             return modelType;
@@ -74,17 +76,17 @@ namespace CyteVel.Views.OldViews
         /// <returns></returns>
         public static InputDataType GetInputDataType(InputImageType inputImageType)
         {
-            InputDataType type = InputDataType.RGB;
+            InputDataType type = InputDataType.SINGLE;
             switch (inputImageType)
             {
                 case InputImageType.One:
-                    type = InputDataType.GRAY;
+                    type = InputDataType.SINGLE;
                     break;
                 case InputImageType.Two:
-                    type = InputDataType.GRAY_RGB;
+                    type = InputDataType.COMPARISON;
                     break;
                 case InputImageType.Multi:
-                    type = InputDataType.MULTI_FRAME;
+                    type = InputDataType.MULTIMG;
                     break;
             }
             return type;
@@ -95,7 +97,7 @@ namespace CyteVel.Views.OldViews
             var images = SimpleImageService.GetSimpleTypeImages(imageList);
 
             var projectType = ProjectInfo.ProjectType;
-            if (projectType == ProjectType.MultiClass || ProjectInfo.ProjectType == ProjectType.AnomalyDetection || _isVisualLabeler)
+            if (projectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.OneClassLearning || _isVisualLabeler)
             {
                 return ValidateClassificationForTraining(classList, images);
             }
@@ -117,7 +119,7 @@ namespace CyteVel.Views.OldViews
         {
             if (simpleImages.Where(img => img.Set == ImageSet.Validation || img.Set == ImageSet.Train).Any(g => g.SelectedClass == null))
             {
-                OldDialogHelper.Alert(SuaKitResources.Localization.Resources.TrainMsgNotLabeledImage);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String1015"));
                 return false;
             }
 
@@ -137,7 +139,7 @@ namespace CyteVel.Views.OldViews
 
             if (!validationMinCount || !trainMinCount)
             {
-                OldDialogHelper.Alert(SuaKitResources.Localization.Resources.TrainMsgInvalidCountImage);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String2249"));
                 return false;
             }
 
@@ -156,7 +158,7 @@ namespace CyteVel.Views.OldViews
             var list = images.Where(img => img.SelectedClass != null).Select(img => img.SelectedClass.Name).ToList();
 
             var status = true;
-            var filteredClasses = classes.Where(c => (!_isOneClassLearning && c.ClassType == ClassType.Defect)
+            var filteredClasses = classes.Where(c => (!_isOneClassLearning && c.ClassType == ClassType.Normal)
                                                || (_isOneClassLearning && !c.Name.ToLower().Equals("defect")));
                                          
 
@@ -182,7 +184,7 @@ namespace CyteVel.Views.OldViews
         {
             if (classList.Count == 0)
             {
-                OldDialogHelper.Alert(SuaKitResources.Localization.Resources.TrainMsgRequireNormalDefect);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String220"));
                 return false;
             }
 
@@ -204,7 +206,7 @@ namespace CyteVel.Views.OldViews
 
             if (!validationMinCount || !trainMinCount)
             {
-                OldDialogHelper.Alert(SuaKitResources.Localization.Resources.TrainMsgInvalidCountImage);
+                OldDialogHelper.Alert(LocalizationLib.GetLocalizaionString("String2249"));
                 return false;
             }
 

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using DalmeDor.Utility;
 using CyteVel.ViewModels.Base;
 using CyteVel.Dialogs.Views.MoreMenu;
-using DalmeDor.Model.SuaKitDB;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
 
@@ -108,7 +107,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         {
             Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
             {
-                Order = Order.CloseDialog,
+                Order = Order.AutoSet,
                 Flag = false
             });
         }
@@ -126,7 +125,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
             Messenger.Default.Send<ProjectMessage>(new ProjectMessage()
             {
-                Order = Order.CloseDialog,
+                Order = Order.AutoSet,
                 Flag = true
             });
         }
@@ -218,7 +217,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
                 switch (set)
                 {
-                    case ImageSet.NonChoice:
+                    case ImageSet.None:
                         autoSetItem.CountNC++;
                         break;
                     case ImageSet.Train:
@@ -255,10 +254,10 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             }
 
             foreach (AutoSetModel i in classAutoSetList)
-                i.UpdateRatio(ImageSet.NonChoice);
+                i.UpdateRatio(ImageSet.None);
 
             foreach (AutoSetModel i in tagAutoSetList)
-                i.UpdateRatio(ImageSet.NonChoice);
+                i.UpdateRatio(ImageSet.None);
 
             _byClassInnerVM = new InnerViewModel(AssignByClass, classAutoSetList);
             _byTagInnerVM   = new InnerViewModel(AssignByImageTag, tagAutoSetList);
@@ -368,7 +367,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             {
                 get
                 {
-                    ImageSet fixSet = ImageSet.NonChoice;
+                    ImageSet fixSet = ImageSet.None;
                     if      (IsCheckedFixTrain)      fixSet = ImageSet.Train;
                     else if (IsCheckedFixValidation) fixSet = ImageSet.Validation;
                     else if (IsCheckedFixTest)       fixSet = ImageSet.Test;
@@ -480,7 +479,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     _isCheckedFixOff = value;
 
                     if(_isCheckedFixOff)
-                        ResetAutoSetList(ImageSet.NonChoice);
+                        ResetAutoSetList(ImageSet.None);
                     else
                         UpdateAfterListFontBrush();
 
@@ -650,7 +649,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
             private void DistributeCountByRatio(AutoSetModel autoSet, ImageSet fixSet, out int trainCount, out int valCount, out int testCount)
             {
-                if (fixSet == ImageSet.NonChoice)
+                if (fixSet == ImageSet.None)
                 {
                     DistributeCountByRatio(autoSet, out trainCount, out valCount, out testCount);
                     return;
@@ -845,7 +844,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 IsCheckedFixOff = true;
                 IsCheckedFixTrain = IsCheckedFixValidation = IsCheckedFixTest = false;
                 IsBulkChange = true;
-                ResetAutoSetList(ImageSet.NonChoice);
+                ResetAutoSetList(ImageSet.None);
             }
 
             public void ResetAutoSetList(ImageSet fixSet)

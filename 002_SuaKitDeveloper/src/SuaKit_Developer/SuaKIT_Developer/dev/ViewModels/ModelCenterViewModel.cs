@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using DalmeDor;
-using DalmeDor.Enums;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.GPU;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Utility;
@@ -16,7 +14,6 @@ using GalaSoft.MvvmLight.Messaging;
 using TalmeVo;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Message;
-using DalmeDor.Model.Task.TrainModel;
 using EvaluateSetTypes = DalmeDor.EvaluateSetTypes;
 using TaskStatus = System.Threading.Tasks.TaskStatus;
 
@@ -38,7 +35,7 @@ namespace CyteVel.ViewModels
                 UpdateProcessingTaskListCount(_ProcessingTaskList);
 
                 Console.WriteLine(GetConsoleOrLogFormatMessage("Start Loop", "시작됬다고 Send"));
-                Messenger.Default.Send(new ProjectMessage { Order = Order.TimerStart, Content = new DalmeDor.Model.ProjectData.RunMessageModel() });
+                Messenger.Default.Send(new ProjectMessage { Order = Order.Start, Content = new DalmeDor.Model.ProjectData.RunMessageModel() });
 
                 _IsReservedProcessingAfterEvaluateCount = 0;
                 _IsReservedProcessingAfterEvaluate = false;
@@ -104,7 +101,7 @@ namespace CyteVel.ViewModels
                                     _job = _CreateEvaluateSegmentationJob(_taskItem.Header.InputType, _taskItem.ImageInfoList, _taskItem.EvaluateFilterSetting, _taskItem.Header.ImageGroupCount, _taskItem.ClassList, _matchTrainTaskItem.TrainModels[0], _selectedProjectUnit.GetTrainModelFullPath(_matchTrainTaskItem.TrainModels[0].ModelName), out _errMarkdown, out _errMessage);
                                     break;
                                 case ProjectType.Classification:
-                                    if (_taskItem.Header.InputType == ImageInputType.SingleImage || _taskItem.Header.InputType == ImageInputType.SingleBlock) { _taskItem.IsVisualDebugger = true; }
+                                    if (_taskItem.Header.InputType == ImageInputType.Single) { _taskItem.IsVisualDebugger = true; }
                                     _job = _CreateEvaluateClassficationJob(_taskItem.Header.InputType, _taskItem.ImageInfoList, _taskItem.EvaluateFilterSetting, _taskItem.Header.ImageGroupCount, _taskItem.IsVisualDebugger, _matchTrainTaskItem.TrainModels[0], _selectedProjectUnit.GetTrainModelFullPath(_matchTrainTaskItem.TrainModels[0].ModelName), out _errMarkdown, out _errMessage);
                                     break;
                                 case ProjectType.Detection:
@@ -127,7 +124,7 @@ namespace CyteVel.ViewModels
 
                             if (_IsTaskRegistered)
                             {
-                                _taskItem.Header.State = TaskProcessStates.Processing;
+                                _taskItem.Header.State = TaskProcessStates.Running;
                                 if (!System.Windows.Application.Current.Dispatcher.CheckAccess())
                                 {
                                     System.Windows.Application.Current.Dispatcher.Invoke(() =>
@@ -148,14 +145,14 @@ namespace CyteVel.ViewModels
                             }
                             else
                             {
-                                _taskItem.Header.State = TaskProcessStates.Failure;
+                                _taskItem.Header.State = TaskProcessStates.Fail;
                                 if (_errMessage == "")
                                 {
                                     _errMessage = "Job active fail!";
                                 }
                                 _taskItem.ErrorMessage = _errMessage;
 
-                                if (_taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndEvaluate)
+                                if (_taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                                 {
                                     var trainTaskItem = _ProcessingTaskList.FirstOrDefault(t => t.TaskItemID == _taskItem.Header.ConnectedAfterEvalTaskItemID);
                                     UpdateProcessingTaskList(trainTaskItem, CollectionItemActions.Remove, true);
@@ -193,7 +190,7 @@ namespace CyteVel.ViewModels
                             //현재 실행할 시점 Task가 waiting 처리 됬는지 확인
                             if (_taskItem != null && _taskItem.Header != null && _taskItem.Header.State.Equals(TaskProcessStates.Waiting))
                             {
-                                _taskItem.Header.State = TaskProcessStates.Processing;
+                                _taskItem.Header.State = TaskProcessStates.Running;
 
                                 bool _IsTaskRegistered = false;
                                 if (_taskItem.Header.ProcessType == TaskProcessingTypes.Evaluate)
@@ -255,9 +252,9 @@ namespace CyteVel.ViewModels
                                     }
                                     else
                                     {
-                                        if (_taskItem2.Header.State != TaskProcessStates.Stop)
+                                        if (_taskItem2.Header.State != TaskProcessStates.Stopping)
                                         {
-                                            _taskItem2.Header.State = _IsAllStop ? TaskProcessStates.Abort : TaskProcessStates.Failure;
+                                            _taskItem2.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
                                         }
                                         _taskItem2.ErrorMessage = "Job active fail.";
 
@@ -265,9 +262,9 @@ namespace CyteVel.ViewModels
                                         UpdateDoneTaskList(_taskItem2, CollectionItemActions.Add, true);
                                     }
                                 }   //TrainAndEvaluate와 TrainWithAfterEvalType - EvaluateWithTraining 처리
-                                else if (_taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndEvaluate)
+                                else if (_taskItem.Header.ProcessType == TaskProcessingTypes.TrainAndAfterEvaluate)
                                 {
-                                    if (_taskItem.Header.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.EvaluateWithTraining)
+                                    if (_taskItem.Header.CurrentAfterProcessingType == TaskAfterEvaluateProcessingTypes.TrainAndInstantEvaluate)
                                     {
                                         //태스크 아이템 분리하기(Train, Evaluate)
                                         var _taskItem2 = _taskItem as TaskItemTrainAndEvaluateModel;
@@ -275,15 +272,15 @@ namespace CyteVel.ViewModels
                                         var _taskItemDivideResult =
                                             GetCreateTaskItemsFromTrainAndAfterEvaluate(_taskItem2, out _errMessage);
 
-                                        _taskItemDivideResult.Item1.Header.State = TaskProcessStates.Processing;
-                                        _taskItemDivideResult.Item2.Header.State = TaskProcessStates.Processing;
+                                        _taskItemDivideResult.Item1.Header.State = TaskProcessStates.Running;
+                                        _taskItemDivideResult.Item2.Header.State = TaskProcessStates.Running;
 
                                         //Job Manager의 Task 여부 확인
                                         _IsTaskRegistered = _GetIsJobManagerTaskRegistered(_taskItemDivideResult.Item1);
 
                                         if (_IsTaskRegistered)
                                         {
-                                            _taskItemDivideResult.Item1.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Training; //후처리 진행 단계 갱신
+                                            _taskItemDivideResult.Item1.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Train; //후처리 진행 단계 갱신
 
 
                                             UpdateWaitingTaskList(_taskItem, CollectionItemActions.Remove, true, false);
@@ -302,15 +299,15 @@ namespace CyteVel.ViewModels
                                         }
                                         else
                                         {
-                                            if (_taskItemDivideResult.Item1.Header.State != TaskProcessStates.Abort && _taskItemDivideResult.Item1.Header.State != TaskProcessStates.Stop)
+                                            if (_taskItemDivideResult.Item1.Header.State != TaskProcessStates.Stopping && _taskItemDivideResult.Item1.Header.State != TaskProcessStates.Stopping)
                                             {
-                                                _taskItemDivideResult.Item1.Header.State = _IsAllStop ? TaskProcessStates.Abort : TaskProcessStates.Failure;
+                                                _taskItemDivideResult.Item1.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
                                             }
-                                            if (_taskItemDivideResult.Item2.Header.State != TaskProcessStates.Stop)
+                                            if (_taskItemDivideResult.Item2.Header.State != TaskProcessStates.Stopping)
                                             {
-                                                _taskItemDivideResult.Item2.Header.State = _IsAllStop ? TaskProcessStates.Abort : TaskProcessStates.Failure;
+                                                _taskItemDivideResult.Item2.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
                                             }
-                                            _taskItemDivideResult.Item1.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Training; //후처리 진행 단계 갱신
+                                            _taskItemDivideResult.Item1.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Train; //후처리 진행 단계 갱신
                                             _taskItemDivideResult.Item1.ErrorMessage = "Job active fail.";
                                             _taskItemDivideResult.Item2.ErrorMessage = "Job active fail.";
 
@@ -346,9 +343,9 @@ namespace CyteVel.ViewModels
                                     }
                                     else
                                     {
-                                        if (_taskItem.Header.State != TaskProcessStates.Stop)
+                                        if (_taskItem.Header.State != TaskProcessStates.Stopping)
                                         {
-                                            _taskItem.Header.State = _IsAllStop ? TaskProcessStates.Abort : TaskProcessStates.Failure;
+                                            _taskItem.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
                                         }
                                         _taskItem.ErrorMessage = "Job active fail.";
 

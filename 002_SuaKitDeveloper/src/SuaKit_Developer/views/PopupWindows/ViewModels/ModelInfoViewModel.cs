@@ -224,7 +224,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                 IsSegmentation = true;
                 IsOneClass = false;
             }
-            else if (info.ProjectType == ProjectType.OneClass)
+            else if (info.ProjectType == ProjectType.OneClassLearning)
             {
                 IsClassification = false;
                 IsDetection = false;
@@ -350,12 +350,12 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                         if ((item as TrainDataModel).PrjType == ProjectType.Segmentation)
                         {
 
-                            if ((item as TrainDataModel).InputType == ImageInputType.Segmentation)
+                            if ((item as TrainDataModel).InputType == ImageInputType.Single)
                             {
                                 var data = (item as TrainDataModel).TrainParameter as SegmentationParamModel;
                                 data.PatchSize = data.PatchSizeList[data.PatchSizeIndex];
                             }
-                            else if ((item as TrainDataModel).InputType == ImageInputType.IC)
+                            else if ((item as TrainDataModel).InputType == ImageInputType.Comparison)
                             {
                                 var data = (item as TrainDataModel).TrainParameter as SegmentationICParamModel;
                                 data.PatchSize = data.PatchSizeList[data.PatchSizeIndex];
@@ -369,7 +369,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                         else if ((item as TrainDataModel).PrjType == ProjectType.Detection)
                         {
                             var data = (item as TrainDataModel).TrainParameter as DetectionParamModel;
-                            if(data.ModelType == DetectionModelTypes.FRCNN)
+                            if(data.ModelType == DetectionModelTypes.Dragon)
                                 data.Anchors.Clear();
                         }
 
@@ -497,12 +497,12 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
                 await Task.Factory.StartNew(() =>
                 {
-                    int count = ProjectInfo.ProjectType == ProjectType.OneClass ? 1 : ClassInfo.ClassList.Count;
+                    int count = ProjectInfo.ProjectType == ProjectType.OneClassLearning ? 1 : ClassInfo.ClassList.Count;
                     TalmeVo.Status isImportable = UnitFunction.isImportableModel(_modelService.GetProjectType(ProjectInfo.ProjectType),
                                                                                 ProjectInfo.ImageCountByGroup,
                                                                                 count,
                                                                                 sourcePath);
-                    if (isImportable != TalmeVo.Status.suakit_success)
+                    if (isImportable != TalmeVo.Status.SUCCESS)
                     {
                         Logger.Info(string.Format($"Model import error: {isImportable}"));
                         string content = LocalizationLib.GetLocalizaionString("String464");
@@ -778,14 +778,14 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             LongPathUri.CopyTo(originUri.FullPath, saveFileDialog.FileName, true,
                                (fullPath) =>
                                {
-                                   errorBox = ErrorBox.Create(ErrorBox.Result.SUCCESS);
+                                   errorBox = ErrorBox.Create(ErrorBox.Result.OK, 0);
                                },
                                (_errorBox) =>
                                {
                                    errorBox = _errorBox;
                                });
 
-            if (errorBox.Error != ErrorBox.Result.SUCCESS)
+            if (errorBox.Error != ErrorBox.Result.OK)
             {
                 Logger.Warn($"Failed to export model info file: originPath={originUri.FullPath}, " +
                             $"targetPath={saveFileDialog.FileName}");

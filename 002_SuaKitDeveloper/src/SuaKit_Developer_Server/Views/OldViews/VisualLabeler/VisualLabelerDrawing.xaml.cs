@@ -5,9 +5,6 @@ using DalmeDor.Model.ProjectData;
 using System.Windows.Controls.Primitives;
 using DalmeDor.Model.OldData.TrainModels;
 using Xceed.Wpf.Toolkit.Zoombox;
-using CyteVel.UI.UserInterface.ImageCanvas;
-using CyteVel.Views.OldViews.ClassificationTool;
-using DalmeDor.CommonData;
 using DalmeDor.Utility;
 
 namespace CyteVel.Views.OldViews.VisualLabeler

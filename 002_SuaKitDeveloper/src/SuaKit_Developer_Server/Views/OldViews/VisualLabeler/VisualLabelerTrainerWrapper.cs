@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using CyteVel.Communicate;
 using DalmeDor.Model.OldData;
 using DalmeDor.Model.OldData.TrainModels;
 using CyteVel.Views.OldViews.Evaluators;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.CommonData;
 using DalmeDor.Utility;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
@@ -76,8 +74,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         public override void StartTrain()
         {
             //Create train data and validation data
-            var trainData = CreateTrainData(ImageSet.TRAIN);
-            var validationData = CreateTrainData(ImageSet.VALIDATION);
+            var trainData = CreateTrainData(ImageSet.Train);
+            var validationData = CreateTrainData(ImageSet.Validation);
 
             var returned = Trainer.StartTrain(trainData, validationData);
 
@@ -196,7 +194,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                         Marshal.Copy(bytedata, 0, colordata, (int)(resultData.GetStep() * resultData.GetHeight()));
 
                         OpenCvSharp.MatType matType       = OpenCvSharp.MatType.CV_8UC1;
-                        var                 heatmapRaw    = new OpenCvSharp.Mat((int)resultData.GetHeight(), (int)resultData.GetWidth(), matType, colordata, step: 0);
+                        var                 heatmapRaw    = OpenCvSharp.Mat.FromPixelData((int)resultData.GetHeight(), (int)resultData.GetWidth(), matType, colordata);
                         var                 heatmapResult = new OpenCvSharp.Mat();
 
                         OpenCvSharp.Cv2.ApplyColorMap(heatmapRaw, heatmapResult, OpenCvSharp.ColormapTypes.Jet);
@@ -417,7 +415,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             TrainModel trainInfo = Parameter.TrainInfo;
             List<ClassModel> classList = Parameter.ClassList;
 
-            var unlabeledClass = classList.FirstOrDefault(c => c.ClassType == ClassType.UNLABELED);
+            var unlabeledClass = classList.FirstOrDefault(c => c.ClassType == ClassType.Unlabeled);
             if(unlabeledClass != null && classList.Count > 2)
             {
                 var hasUnlabeled = Parameter.ImageList.Any(img => (img.SelectedClass != null) && img.SelectedClass.PrimaryKey.Equals(unlabeledClass.PrimaryKey));
@@ -426,7 +424,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             }
 
             var classCount = classList.Count;
-            var depth = (sampleImage.ImageBit == 8) ? TalmeVo.DepthType.IPL_DEPTH_8U : TalmeVo.DepthType.IPL_DEPTH_16U;
+            var depth = (sampleImage.ImageBit == 8) ? TalmeVo.DepthType._8U : TalmeVo.DepthType._16U;
             var augmentation = MigrateAugmentation(trainInfo.Augmentation);
 
             TrainParameterModel trainParam = trainInfo.TrainParameter;
@@ -445,20 +443,20 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             Parameter.NetWorkData.NetworkH = (ulong)Parameter.ImageList.Max(img => img.ImageHeight);
 
             var config = new TalmeVo.ClassificationTrainConfig(
-                class_count: classCount,
-                validation_ratio: trainParam.ValidationRatio,
-                epoch: trainParam.Epoch,
-                capacity: trainParam.NetworkCapacity,
-                data_class_weights: weightData,
-                in_img_h: (int)Parameter.NetWorkData.NetworkH,
-                in_img_w: (int)Parameter.NetWorkData.NetworkW,
-                in_img_c: (int)Parameter.NetWorkData.NetworkC,
-                augmentation: augmentation,
-                input_type: Parameter.InputDataType,
-                dataset_size: Parameter.ImageCount,
-                depth: depth,
-                model_selection_count: modelSelectionCount,
-                min_epoch: minEpoch,
+                numberOfClasses: classCount,
+                validationRatio: trainParam.ValidationRatio,
+                epochs: trainParam.Epoch,
+                modelCapacity: trainParam.NetworkCapacity,
+                dataRatio: weightData,
+                networkH: (int)Parameter.NetWorkData.NetworkH,
+                networkW: (int)Parameter.NetWorkData.NetworkW,
+                networkC: (int)Parameter.NetWorkData.NetworkC,
+                augmentationConfig: augmentation,
+                inputDataType: Parameter.InputDataType,
+                multiImgCount: Parameter.ImageCount,
+                imageDepth: depth,
+                numModelSelection: modelSelectionCount,
+                minimumEpoch: minEpoch,
                 patience: patience);            
 
             for (int i = 0; i < classCount; i++)
@@ -478,7 +476,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         {
             try
             {
-                foreach (var item in Parameter.ImageList.Where(img => (type == ImageSet.VALIDATION) ? (img.Set == type) : (img.Set != ImageSet.VALIDATION)))
+                foreach (var item in Parameter.ImageList.Where(img => (type == ImageSet.Validation) ? (img.Set == type) : (img.Set != ImageSet.Validation)))
                 {
                     var rect = new TalmeVo.Rect()
                     {
@@ -493,9 +491,9 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     var label = Parameter.ClassList.IndexOf(Parameter.ClassList.FirstOrDefault(c => c.PrimaryKey.Equals(item.SelectedClass.PrimaryKey)));
                     var size = Parameter.ImageCount;
                     trainData.PushSingleDataInfoWithJson(
-                        filepath: item.ImageFiles[0].FilePath,
-                        label: label,
-                        json: json,
+                        imgPath: item.ImageFiles[0].FilePath,
+                        classNum: label,
+                        maskImageJson: json,
                         roi: rect);
                     rect.Dispose();
                 }

@@ -109,14 +109,14 @@ namespace CyteVel.Dialogs.ViewModels.Image
 
         private void OnOK()
         {
-            Messenger.Default.Send(new ProjectMessage { Order = Order.Project_OnOK_Command });
+            Messenger.Default.Send(new ProjectMessage { Order = Order.CopyCheck });
             OkVisible = false;
             CancelVisible = false;
         }
 
         private void OnCancel()
         {
-            Messenger.Default.Send(new ProjectMessage { Order = Order.Project_OnDeactiveFile_Command });
+            Messenger.Default.Send(new ProjectMessage { Order = Order.CopyCancel });
             CancelVisible = false;
         }
 
@@ -131,6 +131,14 @@ namespace CyteVel.Dialogs.ViewModels.Image
         {
             OkVisible = false;
             CancelVisible = false;
+        }
+
+        /// <summary>
+        /// 진행 막대는 전체 개수를 알고 진행 중일 때만 표시
+        /// </summary>
+        public void FlickingCheck()
+        {
+            BarVisible = TotalCount > 0 && CopiedCount < TotalCount;
         }
 
         public void Show()

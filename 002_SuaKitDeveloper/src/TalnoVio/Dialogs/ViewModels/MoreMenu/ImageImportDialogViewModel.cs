@@ -12,10 +12,7 @@ using OpenCvSharp;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
-using TalmeVoInfrastructure.TalmeVoML.ML;
 using DalmeDor.Utility;
-using DalmeDor.Utility.Helper;
-using PelvoNia.DrawingService.Mode;
 using PelvoNia.DrawingService.Shape;
 using PelvoNia.ProjectService;
 using TalmeVo.Localization;
@@ -147,7 +144,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             });
 
             this.IsRun = false;
-            Messenger.Default.Send(new ProjectMessage { Flag = true, Order = this._currentMode == ImportType.Label ? Order.NO_1_2_6 : Order.NO_1_2_5 });
+            Messenger.Default.Send(new ProjectMessage { Flag = true, Order = this._currentMode == ImportType.Label ? Order.ActivatorCompulsion : Order.PreActivatorCompulsion });
         }
 
         /// <summary>
@@ -155,7 +152,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         /// </summary>
         private void OnClose()
         {
-            Messenger.Default.Send(new ProjectMessage { Flag = false, Order = this._currentMode == ImportType.Label ? Order.NO_1_2_6 : Order.NO_1_2_5 });
+            Messenger.Default.Send(new ProjectMessage { Flag = false, Order = this._currentMode == ImportType.Label ? Order.ActivatorCompulsion : Order.PreActivatorCompulsion });
         }
 
         private Dictionary<string, string> GetHashMap(List<string> filePaths)
@@ -271,36 +268,36 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
                             DrawData drawData = null;
 
-                            var mode = DrawData.DrawMode.ELLIPSE;
+                            var mode = DrawData.DrawMode.Ellipse;
                             switch (shape.Shape)
                             {
                                 case "line":
-                                    mode = DrawData.DrawMode.LINE;
+                                    mode = DrawData.DrawMode.Line;
                                     break;
                                 case "polyLine":
-                                    mode = DrawData.DrawMode.POLY_LINE;
+                                    mode = DrawData.DrawMode.PolyLine;
                                     break;
                                 case "rectangle":
-                                    mode = DrawData.DrawMode.RECT;
+                                    mode = DrawData.DrawMode.Rectangle;
                                     break;
                                 case "ellipse":
-                                    mode = DrawData.DrawMode.ELLIPSE;
+                                    mode = DrawData.DrawMode.Ellipse;
                                     break;
                                 case "polygon":
-                                    mode = DrawData.DrawMode.POLYGON;
+                                    mode = DrawData.DrawMode.Polygon;
                                     break;
                             }
 
-                            var dataType = DrawData.Type.BASIC;
+                            var dataType = DrawData.Type.None;
                             int num = 0;
                             if (this._currentMode == ImportType.Label)
                             {
-                                dataType = DrawData.Type.LABEL;
+                                dataType = DrawData.Type.Label;
                                 num = image.UserLabels.Count + 1;
                             }
                             else
                             {
-                                dataType = DrawData.Type.MASK;
+                                dataType = DrawData.Type.Mask;
                                 num = image.Masks.Count + 1;
                             }
 
@@ -356,36 +353,36 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
                                 DrawData drawData = null;
 
-                                var mode = DrawData.DrawMode.ELLIPSE;
+                                var mode = DrawData.DrawMode.Ellipse;
                                 switch (shape.Shape)
                                 {
                                     case "line":
-                                        mode = DrawData.DrawMode.LINE;
+                                        mode = DrawData.DrawMode.Line;
                                         break;
                                     case "polyLine":
-                                        mode = DrawData.DrawMode.POLY_LINE;
+                                        mode = DrawData.DrawMode.PolyLine;
                                         break;
                                     case "rectangle":
-                                        mode = DrawData.DrawMode.RECT;
+                                        mode = DrawData.DrawMode.Rectangle;
                                         break;
                                     case "ellipse":
-                                        mode = DrawData.DrawMode.ELLIPSE;
+                                        mode = DrawData.DrawMode.Ellipse;
                                         break;
                                     case "polygon":
-                                        mode = DrawData.DrawMode.POLYGON;
+                                        mode = DrawData.DrawMode.Polygon;
                                         break;
                                 }
 
-                                var dataType = DrawData.Type.BASIC;
+                                var dataType = DrawData.Type.None;
                                 int num = 0;
                                 if (this._currentMode == ImportType.Label)
                                 {
-                                    dataType = DrawData.Type.LABEL;
+                                    dataType = DrawData.Type.Label;
                                     num = image.UserLabels.Count + 1;
                                 }
                                 else
                                 {
-                                    dataType = DrawData.Type.MASK;
+                                    dataType = DrawData.Type.Mask;
                                     num = image.Masks.Count + 1;
                                 }
 

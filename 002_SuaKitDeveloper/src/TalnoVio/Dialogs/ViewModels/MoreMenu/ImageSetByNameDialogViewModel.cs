@@ -8,9 +8,7 @@ using PelvoNia.ProjectService;
 using DalmeDor.Message;
 using System.Linq;
 using System.Windows.Controls;
-using CyteVel.Dialogs.ViewModels.LabelControlPanel;
 using DalmeDor.Utility;
-using DalmeDor.Utility.Core;
 using System.Windows;
 using System;
 
@@ -264,9 +262,9 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
                 _appliedIndexList.Add(ImageList.IndexOf(image));
 
-                if (IsTrain) image.Set = ImageSet.TRAIN;
-                else if (IsTest) image.Set = ImageSet.TEST;
-                else if (IsValidation) image.Set = ImageSet.VALIDATION;
+                if (IsTrain) image.Set = ImageSet.Train;
+                else if (IsTest) image.Set = ImageSet.Test;
+                else if (IsValidation) image.Set = ImageSet.Validation;
 
                 this.ApplyCount ++;
             }
@@ -305,7 +303,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         /// </summary>
         private void OnClose()
         {
-            Messenger.Default.Send(new ProjectMessage { Flag = true, Order = Order.NO_1_2_4 });
+            Messenger.Default.Send(new ProjectMessage { Flag = true, Order = Order.ParamsCompulsion });
         }
     }
 }

@@ -32,7 +32,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
 			DataModel.ModelSelection = 1;
 			DataModel.MinEpochs = 0;
 			DataModel.Patience = 0;
-			DataModel.ModelCapacity = ModelCapacityTypes.Middle;
+			DataModel.ModelCapacity = ModelCapacityTypes.Normal;
 		}
 		#endregion
 	}

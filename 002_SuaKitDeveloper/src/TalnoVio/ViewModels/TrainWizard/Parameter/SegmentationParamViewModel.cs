@@ -18,19 +18,19 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
 
 		public SegmentationParamViewModel()
 		{
-			SetPatchSizeUpdate(SegmentationModelTypes.Micro);
+			SetPatchSizeUpdate(SegmentationModelTypes.Sensitive);
 		}
 
 		#region ### Method ###
 		public void SetPatchSizeUpdate(SegmentationModelTypes modelType)
 		{
-			if (modelType == SegmentationModelTypes.Micro)
+			if (modelType == SegmentationModelTypes.Sensitive)
 			{
 				DataModel.PatchSizeList = new List<string>() { "128x128", "256x256" };
 				DataModel.RaisePropertyChanged(nameof(DataModel.PatchSizeList));
 				DataModel.PatchSizeIndex = 0;
 			}
-			else if (modelType == SegmentationModelTypes.Macro)
+			else if (modelType == SegmentationModelTypes.Contextual)
 			{
 				DataModel.PatchSizeList = new List<string>() { "256x256", "512x512" };
 				DataModel.RaisePropertyChanged(nameof(DataModel.PatchSizeList));
@@ -44,8 +44,8 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
 				return;
 
 			// Basic //
-			DataModel.ModelType = SegmentationModelTypes.Micro;
-			SetPatchSizeUpdate(SegmentationModelTypes.Micro);
+			DataModel.ModelType = SegmentationModelTypes.Sensitive;
+			SetPatchSizeUpdate(SegmentationModelTypes.Sensitive);
 			DataModel.Stride = 25;
 			DataModel.Epochs = 100;
 			if (DataModel.IsEnableValidSetRatio)
@@ -55,7 +55,7 @@ namespace CyteVel.ViewModels.TrainWizard.Parameter
 			DataModel.ModelSelection = 1;
 			DataModel.MinEpochs = 0;
 			DataModel.Patience = 0;
-			DataModel.ModelCapacity = ModelCapacityTypes.Middle;
+			DataModel.ModelCapacity = ModelCapacityTypes.Normal;
 		}
 
 		#endregion

@@ -59,7 +59,7 @@ namespace CyteVel.Views.OldViews.Report
         private OverviewModel CreateMockOverview(TrainDataModel selectedModel)
         {
             var projectType = ProjectInfo.ProjectType;
-            var classItemList = ClassList.Where(c => c.ClassType == ClassType.Classification).ToList();
+            var classItemList = ClassList.Where(c => c.ClassType == ClassType.Normal).ToList();
             var modelType = projectType == ProjectType.OneClassLearning ? "One Class Learning" : projectType.ToString();
             var overview = new OverviewModel()
             {
@@ -85,7 +85,7 @@ namespace CyteVel.Views.OldViews.Report
             var columnList = new List<DataGridColumnModel>();
             var column = new DataGridColumnModel("-", leftHeaderName);
             columnList.Add(column);
-            foreach (var classItem in classList.Where(c => c.ClassType == ClassType.Classification))
+            foreach (var classItem in classList.Where(c => c.ClassType == ClassType.Normal))
             {
                 column = new DataGridColumnModel(classItem.Name, "-");
                 columnList.Add(column);
@@ -104,7 +104,7 @@ namespace CyteVel.Views.OldViews.Report
         private OverviewModel CreateOverview(TrainDataModel selectedModel)
         {
             var projectType = ProjectInfo.ProjectType;
-            var classItemList = ClassList.Where(c => c.ClassType == ClassType.Classification).ToList();
+            var classItemList = ClassList.Where(c => c.ClassType == ClassType.Normal).ToList();
             var modelType = projectType == ProjectType.OneClassLearning ? "One Class Learning" : projectType.ToString();
             var overview = new OverviewModel()
             {
@@ -176,7 +176,7 @@ namespace CyteVel.Views.OldViews.Report
             else
             {
                 var colorDic = new Dictionary<ClassModel, int>();
-                foreach (var classObj in classList.Where(c => c.ClassType == ClassType.Classification))
+                foreach (var classObj in classList.Where(c => c.ClassType == ClassType.Normal))
                 {
                     var pk = classObj.PrimaryKey;
                     if (pk == null)

@@ -1,43 +1,13 @@
-using GalaSoft.MvvmLight.Threading;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Newtonsoft.Json;
 using CyteVel.ViewModels.Base;
-using CyteVel.ViewModels.ProjectWizard;
-using CyteVel.ViewModels.ProjectWizard.Commands;
 using CyteVel.ViewModels.TrainWizard.Parameter;
 using CyteVel.Views;
-using CyteVel.Views.ProjectWizard;
 using CyteVel.Views.TrainWizard;
 using CyteVel.Views.TrainWizard.Parameter;
 using DalmeDor;
 using DalmeDor.Model.Evaluate;
-using DalmeDor.Model.TrainWizard;
-using DalmeDor.Model.TrainWizard.Augmentation;
-using DalmeDor.Model.TrainWizard.Augmentation.Common;
-using DalmeDor.OCL.Math;
-using DalmeDor.Utilites;
-using DalmeDor.Utilites.ProjectUtils;
-using TalmeVoService;
-using TalmeVoService.Core.AI;
-using TalmeVoService.Core.AI.Evaluate;
-using TalmeVoService.Core.AI.Test;
-using TalmeVoService.Core.AI.Train;
-using TalmeVoService.Core.AI.Train.Model;
-using TalmeVoService.Core.API;
-using TalmeVoService.Core.Model.Train;
-using TalmeVoService.Logging;
-using TalmeVoService.Service.Helpers;
-using TalmeVoService.Service.Model.TalmeVo;
-using TalmeVoService.Service.Model.TalmeVo.AI.Common;
-using TalmeVoService.Service.TalmeVo;
-using TalmeVoService.Service.TalmeVo.Project;
-using TalmeVoService.Service.TalmeVo.Train;
-using TalmeVoService.Service.TalmeVo.Train.OCL;
-using TalmeVoService.Service.TalmeVo.Train.OCL.Controller;
-using TalmeVoService.Service.TalmeVo.Train.OCL.Controller.Preview;
-using TalmeVoService.Service.TalmeVo.Train.OCL.Models;
-using TalmeVoService.Service.TalmeVo.Train.Schedule;
 using System;
 using System.IO;
 using System.Linq;
@@ -51,20 +21,9 @@ using OpenCvSharp.Extensions;
 using DispatcherPriority = System.Windows.Threading.DispatcherPriority;
 using DalmeDor.Model.ProjectData;
 using CyteVel.ViewModels.TrainWizard;
-using DalmeDor.Model.TrainWizard.Setting;
-using DalmeDor.Model.TrainWizard.ClassWeight;
-using TalmeVoService.Service.TalmeVo.Train.Classification;
-using TalmeVoService.Service.TalmeVo.Train.OCL.Models.Preview;
-using CyteVel.Views.TrainWizard.Parameter.CommonParameter;
-using CyteVel.Views.Evaluate;
 using OxyPlot;
 using OxyPlot.Axes;
 using System.Drawing;
-using DalmeDor.OCL;
-using static CyteVel.ViewModels.DevelopmentViewModel;
-using static TalmeVoService.Service.TalmeVo.Train.Classification.LossSmoother;
-using TalmeVoService.Core.AI.Pretreatment;
-using DalmeDor.TestWizard.ClassModel;
 
 namespace CyteVel.ViewModels
 {
@@ -80,17 +39,17 @@ namespace CyteVel.ViewModels
 
             switch (Input)
             {
-                case ImageInputType.Image:
+                case ImageInputType.Single:
                     {
                         switch (ProjectUnit)
                         {
-                            case ProjectType.SegmentationDefect:
+                            case ProjectType.Segmentation:
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -134,9 +93,9 @@ namespace CyteVel.ViewModels
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classification };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classes };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classification;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classes;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -176,13 +135,13 @@ namespace CyteVel.ViewModels
                                     };
                                 }
                                 break;
-                            case ProjectType.SegmentationBasic:
+                            case ProjectType.Detection:
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -226,9 +185,9 @@ namespace CyteVel.ViewModels
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.OneClassLearning, AfterEvaluateSet = DalmeDor.EvaluateSetTypes.Both };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.WindowSize, AfterEvaluateSet = DalmeDor.EvaluateSetTypes.TrainWithValidation };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.OneClassLearning;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.WindowSize;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -271,17 +230,17 @@ namespace CyteVel.ViewModels
                         }
                     }
                     break;
-                case ImageInputType.Stream:
+                case ImageInputType.Comparison:
                     {
                         switch (ProjectUnit)
                         {
-                            case ProjectType.SegmentationDefect:
+                            case ProjectType.Segmentation:
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -325,9 +284,9 @@ namespace CyteVel.ViewModels
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classification };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classes };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classification;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classes;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -367,7 +326,7 @@ namespace CyteVel.ViewModels
                                     };
                                 }
                                 break;
-                            case ProjectType.SegmentationBasic:
+                            case ProjectType.Detection:
                                 AfterEvaluateTrain = null;
                                 break;
                             case ProjectType.OneClassLearning:
@@ -376,17 +335,17 @@ namespace CyteVel.ViewModels
                         }
                     }
                     break;
-                case ImageInputType.Text:
+                case ImageInputType.Multi:
                     {
                         switch (ProjectUnit)
                         {
-                            case ProjectType.SegmentationDefect:
+                            case ProjectType.Segmentation:
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.DefectDetection;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.ClassesMinWH;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -430,9 +389,9 @@ namespace CyteVel.ViewModels
                                 {
                                     var evaluateAfterTrainViewModel = new EvaluateAfterTrainViewModel();
                                     if (TrainWizardProjectUnit.AfterEvaluateFilter == null)
-                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classification };
+                                        TrainWizardProjectUnit.AfterEvaluateFilter = new DalmeDor.Model.Evaluate.AfterEvaluateFilterModel() { FilterMode = DalmeDor.EvaluateFilterModes.Classes };
                                     else
-                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classification;
+                                        TrainWizardProjectUnit.AfterEvaluateFilter.FilterMode = DalmeDor.EvaluateFilterModes.Classes;
 
                                     if (TrainWizardProjectUnit.ClassInfo != null && TrainWizardProjectUnit.ClassInfo.ClassList != null && TrainWizardProjectUnit.ClassInfo.ClassList.Count > 0)
                                     {
@@ -472,7 +431,7 @@ namespace CyteVel.ViewModels
                                     };
                                 }
                                 break;
-                            case ProjectType.SegmentationBasic:
+                            case ProjectType.Detection:
                                 AfterEvaluateTrain = null;
                                 break;
                             case ProjectType.OneClassLearning:

@@ -13,5 +13,6 @@ namespace DalmeDor.Model.ProjectData
         VisualLabeler,
         CopyProject,
         ChangeProject,
+        AdvancedSettings,
     }
 }

@@ -12,16 +12,13 @@ using Newtonsoft.Json;
 using TalmeVo;
 using DalmeDor;
 using CyteVel.ViewModels.Base;
-using SuaKITAPI;
 using DalmeDor.Model;
 using DalmeDor.Model.Core;
 using DalmeDor.Model.Evaluate;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.Train;
-using DalmeDor.Model.Database;
 using PelvoNia;
-using CyteVel.ViewModels.Components.Dialog.Error;
 using TalmeVo.Localization;
 
 namespace CyteVel.ViewModels
@@ -41,8 +38,8 @@ namespace CyteVel.ViewModels
             TrainTask.Header.ProjectName = TaskItem.Header.ProjectName;
             TrainTask.Header.ProjectDirPath = TaskItem.Header.ProjectDirPath;
             TrainTask.Header.ModelDirPath = TaskItem.Header.ModelDirPath;
-            TrainTask.Header.ProcessType = TaskProcessingTypes.TrainAndEvaluateSequence;
-            TrainTask.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.EvalutateSkip;
+            TrainTask.Header.ProcessType = TaskProcessingTypes.TrainAndAfterEvaluate;
+            TrainTask.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Train;
             TrainTask.Header.ConnectedAfterEvalTaskItemID = TaskItem.AfterEvaluateID;
             TrainTask.Header.ImageGroupCount = TaskItem.Header.ImageGroupCount;
             TrainTask.Header.ProcessMaxValue = 100;
@@ -71,7 +68,7 @@ namespace CyteVel.ViewModels
             EvalTask.Header.ProjectName = TaskItem.Header.ProjectName;
             EvalTask.Header.ProjectDirPath = TaskItem.Header.ProjectDirPath;
             EvalTask.Header.ModelDirPath = string.Empty;
-            EvalTask.Header.ProcessType = TaskProcessingTypes.TrainAndEvaluateSequence;
+            EvalTask.Header.ProcessType = TaskProcessingTypes.TrainAndAfterEvaluate;
             EvalTask.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Evaluate;
             EvalTask.Header.ConnectedAfterEvalTaskItemID = TaskItem.TaskItemID;
             EvalTask.Header.ImageGroupCount = TaskItem.Header.ImageGroupCount;
@@ -114,17 +111,17 @@ namespace CyteVel.ViewModels
             ImageWidth = (ImageWidth + 3) & ~3;
 
             const int ImageChannel = 3;
-            InputDataType InputDataType = InputDataType.ColorImage;
+            InputDataType InputDataType = InputDataType.SINGLE;
             switch (ProjectInfo.InputType)
             {
-                case ImageInputType.ColorImage:
-                    InputDataType = InputDataType.ColorImage;
+                case ImageInputType.Single:
+                    InputDataType = InputDataType.SINGLE;
                     break;
-                case ImageInputType.GrayScaleImage:
-                    InputDataType = InputDataType.GrayScaleImage;
+                case ImageInputType.Comparison:
+                    InputDataType = InputDataType.COMPARISON;
                     break;
-                case ImageInputType.InfraRedImage:
-                    InputDataType = InputDataType.InfraredImage;
+                case ImageInputType.Multi:
+                    InputDataType = InputDataType.MULTIMG;
                     break;
             }
             int ImagesPerGroup = ProjectInfo.ImageCountByGroup;
@@ -142,21 +139,21 @@ namespace CyteVel.ViewModels
             LabelNoisySetTypes LNDSet = LabelNoisySetTypes.None;
             switch (SettingModel.TargetDataSet)
             {
-                case LabelNoiseDetectionModel.TargetSet.AllData:
-                    LNDSet = LabelNoisySetTypes.AllData;
+                case LabelNoiseDetectionModel.TargetSet.All:
+                    LNDSet = LabelNoisySetTypes.All;
                     break;
-                case LabelNoiseDetectionModel.TargetSet.TrainData:
-                    LNDSet = LabelNoisySetTypes.TrainData;
+                case LabelNoiseDetectionModel.TargetSet.TrainVal:
+                    LNDSet = LabelNoisySetTypes.TrainVal;
                     break;
-                case LabelNoiseDetectionModel.TargetSet.TestData:
-                    LNDSet = LabelNoisySetTypes.TestData;
+                case LabelNoiseDetectionModel.TargetSet.Test:
+                    LNDSet = LabelNoisySetTypes.Test;
                     break;
             }
 
             TaskItemHeaderModel TaskHeader = new TaskItemHeaderModel();
             TaskHeader.ProjectType = ProjectType.Classification;
             TaskHeader.InputType = ProjectInfo.InputType;
-            TaskHeader.State = TaskProcessStates.Ready;
+            TaskHeader.State = TaskProcessStates.Waiting;
             TaskHeader.ProjectKey = ProjectInfo.PrimaryKey;
             TaskHeader.ProjectName = ProjectInfo.ProjectName;
             TaskHeader.ProjectDirPath = ProjectInfo.ProjectPath;
@@ -164,7 +161,7 @@ namespace CyteVel.ViewModels
             TaskHeader.ImageGroupCount = ProjectInfo.ImageCountByGroup;
             TaskHeader.ProcessMaxValue = 100;
             TaskHeader.ProcessValue = 0;
-            TaskHeader.ProcessType = TaskProcessingTypes.LabelNoiseDetectionTrain;
+            TaskHeader.ProcessType = TaskProcessingTypes.LabelNoiseDetection;
             TaskHeader.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.None;
             TaskHeader.IsLNDForClassfication = true;
 
@@ -175,7 +172,7 @@ namespace CyteVel.ViewModels
                 AugmentationSetting = Augmentation,		//Augmentation 셋팅
                 ParameterSetting = new ClassficationParamModel
                 {
-                    ModelCapacity = SettingModel.Capacity.Equals(LabelNoiseDetectionModel.ModelCapacity.High) ? ModelCapacityTypes.HighCapacity : ModelCapacityTypes.LowCapacity,
+                    ModelCapacity = SettingModel.Capacity.Equals(LabelNoiseDetectionModel.ModelCapacity.Large) ? ModelCapacityTypes.Large : ModelCapacityTypes.Normal,
 					LabelNoisySet = LNDSet
 				},
             };

@@ -204,7 +204,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
 
         private void OnCancel()
         {
-            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = false, Order = Order.LoadDialogResult });
+            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = false, Order = Order.MultiLoad });
         }
 
         private async void OnOk()
@@ -284,7 +284,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
             }
 
             // 검사가 완료되면 메시지 전송
-            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = true, Order = Order.LoadDialogResult });
+            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = true, Order = Order.MultiLoad });
 
         }
 

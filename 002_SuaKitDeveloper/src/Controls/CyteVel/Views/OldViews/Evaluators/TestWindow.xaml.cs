@@ -37,11 +37,11 @@ namespace CyteVel.Views.OldViews.Evaluators
                 switch (value)
                 {
                     case InputImageType.One:
-                        inputDataType = TalmeVo.InputDataType.IMAGE; break;
+                        inputDataType = TalmeVo.InputDataType.SINGLE; break;
                     case InputImageType.Two:
-                        inputDataType = TalmeVo.InputDataType.IMAGEX2; break;
+                        inputDataType = TalmeVo.InputDataType.COMPARISON; break;
                     case InputImageType.Multi:
-                        inputDataType = TalmeVo.InputDataType.NIMAGE; break;
+                        inputDataType = TalmeVo.InputDataType.MULTIMG; break;
                 }
                 InputDataType = inputDataType;
                 _inputImageType = value;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CyteVel.Views.OldViews.Popups;
 using DalmeDor.Model.OldData.Report;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
@@ -33,7 +32,7 @@ namespace CyteVel.Views.OldViews.Report
 
         private TrainedInfoModel GetTrainedInfo(TrainDataModel selectedModel)
         {
-            var modelInfo = new LongPathUri($@"{ProjectInfo.ProjectPath}\{ProjectInfo.ProjectName}\{"Model"}");
+            var modelInfo = new LongPathUri($@"{ProjectInfo.ProjectPath}\{ProjectInfo.ProjectName}\{"Model"}", LongPathUri.Type.Directory);
             modelInfo.SetFileName(selectedModel.ModelName);
             var info = GetNetModelData(modelInfo.FullPath);
             if (info == null) return null;
@@ -53,7 +52,7 @@ namespace CyteVel.Views.OldViews.Report
             {
                 var info = new TalmeVo.TrainedModelInfo();
                 var status = GetTrainedModelInfo(info, modelPath);
-                if (status != OK)
+                if (status != SUCCESS)
                     return null;
                 return info;
             }
@@ -73,7 +72,7 @@ namespace CyteVel.Views.OldViews.Report
         private List<TrainedRowModel> GetTrainSetList(IList<ClassModel> classList, TalmeVo.Int64Array trainImgCounts, TalmeVo.Int64Array validationImgCounts)
         {
             if (ProjectInfo.ProjectType == ProjectType.Classification ||
-                ProjectInfo.ProjectType == ProjectType.OneClass)
+                ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return GetClassBaseTrainSetList(classList, trainImgCounts, validationImgCounts);
             }
@@ -207,9 +206,9 @@ namespace CyteVel.Views.OldViews.Report
         private OverviewModel CreateMockOverview(TrainDataModel selectedModel)
         {
             var projectType = ProjectInfo.ProjectType;
-            var onlyClassList = ClassList.Where(c => c.ClassType == ClassType.Class).ToList();
+            var onlyClassList = ClassList.Where(c => c.ClassType == ClassType.Normal).ToList();
 
-            var modelType = projectType==ProjectType.OneClass? "One Class Learning": projectType.ToString();
+            var modelType = projectType==ProjectType.OneClassLearning? "One Class Learning": projectType.ToString();
             OverviewModel overview = new OverviewModel
             {
                 ModelType = modelType,
@@ -238,13 +237,13 @@ namespace CyteVel.Views.OldViews.Report
             List<DataGridColumnModel> columnList = new List<DataGridColumnModel>();
             columnList.Add(new DataGridColumnModel("-", leftHeaderName));
 
-            foreach (var classModel in classList.Where(c => c.ClassType == ClassType.Class))
+            foreach (var classModel in classList.Where(c => c.ClassType == ClassType.Normal))
             {
                 columnList.Add(new DataGridColumnModel(classModel.Name, "-"));
             }
 
             if (projectType == ProjectType.Classification ||
-                projectType == ProjectType.OneClass)
+                projectType == ProjectType.OneClassLearning)
             {
                 columnList.Add(new DataGridColumnModel("Total", cnt.ToString()));
             }

@@ -1,6 +1,5 @@
 using AdvancedZoomBoxControl;
 using GalaSoft.MvvmLight.Command;
-using SuaKit.CustomControl.SimpleColorPicker;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.Views;
 using CyteVel.ViewModels.Base;
@@ -19,6 +18,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using IShape = AdvancedZoomBoxControl.IShape;
 
 namespace CyteVel.Views.PopupWindows.ViewModels
 {

@@ -78,7 +78,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
         /// <summary>
         /// Type이 EtcClassification인 경우 Class Name 수정이 되지 않는다.
         /// </summary>
-        public bool IsClassNameReadOnly => ProjectInfo.ProjectType == ProjectType.EtcClassification;
+        public bool IsClassNameReadOnly => ProjectInfo.ProjectType == ProjectType.OneClassLearning;
 
         public ClassEditWindowViewModel(ProjectInfoModel projectInfo, IList<ImageModel> images)
         {
@@ -148,7 +148,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             if (selectedItems == null || selectedItems.Count == 0)
                 return;
 
-            if (ProjectInfo.ProjectType == ProjectType.EtcClassification)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
@@ -185,7 +185,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             if (selectedItems == null || selectedItems.Count == 0)
                 return;
 
-            if (ProjectInfo.ProjectType == ProjectType.EtcClassification)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
@@ -225,7 +225,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             if (selectedItems == null || selectedItems.Count == 0)
                 return;
 
-            if (ProjectInfo.ProjectType == ProjectType.EtcClassification)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
@@ -251,7 +251,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
         /// </summary>
         private void OnMergeClassCommand()
         {
-            if (ProjectInfo.ProjectType == ProjectType.EtcClassification)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
@@ -356,11 +356,11 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             }
 
             var minClassCount = 0;
-            if (ProjectInfo.ProjectType == ProjectType.DeepLearningClassification)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 minClassCount = 1;
             }
-            else if (ProjectInfo.ProjectType == ProjectType.DeepLearningClassificationWithCropping)
+            else if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 minClassCount = 1;
             }
@@ -393,12 +393,12 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             if (ClassList == null || (ClassList != null && ClassList.Count >= MAX_CLASSCOUNT))
                 return;
 
-            if (ProjectInfo.ProjectType == ProjectType.EtcClassification)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 return;
             }
 
-            if (ProjectInfo.ProjectType == ProjectType.DeepLearningClassification)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 var maxPixel = 100000000;
 
@@ -502,7 +502,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
         private class ClassColorSelector
         {
             private int _colorIndex = 0;
-            private ProjectType _projectType = ProjectType.ObjectDetection;
+            private ProjectType _projectType = ProjectType.Detection;
             string[] _sampleClassColors = {"7D7D7D", "000000", "E69F00", "56B4E9",
                                            "009E73", "F0E442", "0072B2", "D55E00",
                                            "CC79A7", "FFFFFF", "7D5CCB", "FF246D", "13B5B1", "59493F", "1D2088", "500047",
@@ -520,7 +520,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     _colorIndex = classCount;
                 }
 
-                var alpha = _projectType == ProjectType.ObjectDetection ? "#FF" : "#80";
+                var alpha = _projectType == ProjectType.Detection ? "#FF" : "#80";
 
                 return alpha + _sampleClassColors[_colorIndex];
             }
@@ -537,7 +537,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     newColor = item;
                 }
 
-                var alpha = _projectType == ProjectType.ObjectDetection ? "#FF" : "#80";
+                var alpha = _projectType == ProjectType.Detection ? "#FF" : "#80";
          
                 return alpha + newColor;
             }

@@ -358,7 +358,7 @@ namespace CyteVel.Views.TrainWizard.Dialogs
             Mat dstMat = new Mat();
             float minus = (float)(-1 * AugLevel.LevelValue);
             Single[] kernel = new Single[] { minus, minus, minus, minus, (float)(AugLevel.LevelValue * 8) + 1, minus, minus, minus, minus };
-            Mat kern = new Mat(3, 3, MatType.CV_32FC1, kernel);
+            Mat kern = Mat.FromPixelData(3, 3, MatType.CV_32FC1, kernel);
             Cv2.Filter2D(originImage, dstMat, -1, kern, null, 0, BorderTypes.Default);
             return dstMat;
         }

@@ -2,7 +2,6 @@ using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using CyteVel.ViewModels.TrainWizard;
-using DalmeDor.Model.Online;
 
 namespace CyteVel.Views.TrainWizard.Parameter
 {

@@ -13,22 +13,21 @@ using CyteVel.DrawingTool;
 using CyteVel.DrawingTool.Tool;
 using DalmeDor.Message;
 using DalmeDor.Model.Drawing;
-using DalmeDor.Model.Gate;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Visibility;
 using DalmeDor.Utility;
 using PelvoNia.DrawingService;
 using PelvoNia.DrawingService.Shape;
-using PelvoNia.GateService;
 using PelvoNia.VisibleService;
 using Xceed.Wpf.Toolkit.Core;
 using Xceed.Wpf.Toolkit.Core.Input;
 using Xceed.Wpf.Toolkit.Zoombox;
 using OpenCvSharp;
 using OpenCvSharp.Extensions;
+using Point = System.Windows.Point;
+using Rect = System.Windows.Rect;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Messaging;
-using DalmeDor.Utility.Dialog;
 using System.Windows.Media.Effects;
 using System.IO;
 using CyteVel.ViewModels.Base;
@@ -174,7 +173,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         private bool _areaChangeFromText = false;
 
-        private DrawData.Type _drawMenu = DrawData.Type.CLS;
+        private DrawData.Type _drawMenu = DrawData.Type.None;
 
         private int _rangeThreshold = 100;
         private int _colorThreshold = 10;
@@ -321,7 +320,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 case ActionType.Select:
                     switch (_drawMenu)
                     {
-                        case DrawData.Type.OD:
+                        case DrawData.Type.Label:
                             strokes = _drawingService.SelectLabelsInSelectRange(ImageMarks);
                             if (strokes == null)
                             {
@@ -329,7 +328,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                             }
                             SelectStrokes(strokes);
                             break;
-                        case DrawData.Type.SEG:
+                        case DrawData.Type.Mask:
                             strokes = _drawingService.SelectMasksInSelectRange(ImageMarks);
                             if (strokes == null)
                             {
@@ -337,7 +336,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                             }
                             SelectStrokes(strokes);
                             break;
-                        case DrawData.Type.RESULT:
+                        case DrawData.Type.Result:
                             strokes = _drawingService.SelectDataInSelectRange(ImageMarks);
                             if (strokes == null)
                             {
@@ -372,8 +371,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             switch (_drawAction)
             {
                 case ActionType.Select:
-                    if (_drawMenu == DrawData.Type.OD || _drawMenu == DrawData.Type.SEG ||
-                        _drawMenu == DrawData.Type.RESULT)
+                    if (_drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.Mask ||
+                        _drawMenu == DrawData.Type.Result)
                     {
                         _drawingService.DrawingSelectRange(currentPoint);
                     }
@@ -421,8 +420,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 case ActionType.Select:
                     if (!SelectStroke(startPoint))
                     {
-                        if (_drawMenu == DrawData.Type.OD || _drawMenu == DrawData.Type.SEG ||
-                        _drawMenu == DrawData.Type.RESULT)
+                        if (_drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.Mask ||
+                        _drawMenu == DrawData.Type.Result)
                         {
                             var select = _drawingService.DrawSelectRange(startPoint);
                             if (!ImageMarks.Contains(select))
@@ -440,7 +439,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     AdornerClear();
                     if (_drawType == DrawData.DrawMode.Magic)
                     {
-                        if(_drawMenu == DrawData.Type.OD)
+                        if(_drawMenu == DrawData.Type.Label)
                         {
                             if(_selectedClass == null)
                             {
@@ -505,7 +504,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             switch (_drawMenu)
             {
-                case DrawData.Type.CROP:
+                case DrawData.Type.Crop:
                     DrawData crop = _drawingService.GetCROP(startPoint, ImageMarks);
                     if (crop == null)
                     {
@@ -520,8 +519,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     _ador = new ResultAdorner(_inkPresenter);
                     _adorner.Add(_ador);
                     break;
-                case DrawData.Type.OD:
-                    StrokeCollection od = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.OD);
+                case DrawData.Type.Label:
+                    StrokeCollection od = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Label);
                     if (od == null)
                     {
                         return false;
@@ -533,8 +532,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     _ador = new ResultAdorner(_inkPresenter);
                     _adorner.Add(_ador);
                     break;
-                case DrawData.Type.SEG:
-                    StrokeCollection seg = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.SEG);
+                case DrawData.Type.Mask:
+                    StrokeCollection seg = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Mask);
                     if (seg == null)
                     {
                         return false;
@@ -546,7 +545,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     _ador = new ResultAdorner(_inkPresenter);
                     _adorner.Add(_ador);
                     break;
-                case DrawData.Type.CLS:
+                case DrawData.Type.None:
                     break;
                 case DrawData.Type.ROI:
                     DrawData roi = _drawingService.GetROI(startPoint, ImageMarks);
@@ -563,9 +562,9 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     _ador = new ResultAdorner(_inkPresenter);
                     _adorner.Add(_ador);
                     break;
-                case DrawData.Type.RESULT:
-                    StrokeCollection od2 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.OD);
-                    StrokeCollection seg2 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.SEG);
+                case DrawData.Type.Result:
+                    StrokeCollection od2 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Label);
+                    StrokeCollection seg2 = _drawingService.GetDrawDatas(startPoint, ImageMarks, DrawData.Type.Mask);
                     StrokeCollection result = new StrokeCollection();
                     if (od2 != null)
                     {
@@ -650,7 +649,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     }
                     DrawROI();
                     break;
-                case DrawData.Type.CROP:
+                case DrawData.Type.Crop:
                     switch (mode)
                     {
                         case AreaInputType.X:
@@ -675,7 +674,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         private void DrawStart(Point startPoint)
         {
-            if (_selectedClass == null && _drawMenu == DrawData.Type.OD)
+            if (_selectedClass == null && _drawMenu == DrawData.Type.Label)
             {
                 return;
             }
@@ -687,7 +686,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             }
             else
             {
-                if (_drawType == DrawData.DrawMode.Polyline)
+                if (_drawType == DrawData.DrawMode.PolyLine)
                 {
                     _drawingService.PolygonSection();
                     _drawingService.Drawing(startPoint);
@@ -825,15 +824,15 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 switch (e.NewValue.ViewKind)
                 {
                     case ZoomboxViewKind.Fit:
-                        Messenger.Default.Send(new ProjectMessage() { Order = Order.PreProcessing, Content = "Fit" });
+                        Messenger.Default.Send(new ProjectMessage() { Order = Order.Display, Content = "Fit" });
                         break;
                     case ZoomboxViewKind.Fill:
-                        Messenger.Default.Send(new ProjectMessage() { Order = Order.PreProcessing, Content = "Fill" });
+                        Messenger.Default.Send(new ProjectMessage() { Order = Order.Display, Content = "Fill" });
                         break;
                     case ZoomboxViewKind.Absolute:
                         if (e.NewValue.Position.X == 0 && e.NewValue.Position.Y == 0 && e.NewValue.Scale == 1)
                         {
-                            Messenger.Default.Send(new ProjectMessage() { Order = Order.PreProcessing, Content = "Origin" });
+                            Messenger.Default.Send(new ProjectMessage() { Order = Order.Display, Content = "Origin" });
                         }
                         break;
                     default:
@@ -917,7 +916,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
                     DrawROI();
                     break;
-                case DrawData.Type.CROP:
+                case DrawData.Type.Crop:
                     AdornerClear();
 
                     CurrentImage = model;
@@ -951,7 +950,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                         roi.StylusPointsChanged -= Roi_StylusPointsChanged;
                     }
                     break;
-                case DrawData.Type.CROP:
+                case DrawData.Type.Crop:
                     DrawData CROP = _drawingService.GetCurrentCROP(ImageMarks);
                     if (CROP != null)
                     {
@@ -982,7 +981,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             {
                 return;
             }
-            _drawMenu = DrawData.Type.RESULT;
+            _drawMenu = DrawData.Type.Result;
             ImageMarks = _drawingService.GetStrokesFromDataVisible(model);
         }
 
@@ -1081,17 +1080,17 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     DrawROI();
                     Console.WriteLine(string.Format("Zoombox Scale is [After] {0}", _zoomBox.Scale));
                     break;
-                case DrawData.Type.CROP:
+                case DrawData.Type.Crop:
                     CurrentImage.CROP = new AreaModel(0, 0, CurrentImage.ImageWidth, CurrentImage.ImageHeight);
                     DrawCROP();
                     break;
-                case DrawData.Type.OD:
+                case DrawData.Type.Label:
                     DrawLabels();
                     break;
-                case DrawData.Type.SEG:
+                case DrawData.Type.Mask:
                     DrawMasks();
                     break;
-                case DrawData.Type.CLS:
+                case DrawData.Type.None:
                     DrawResult();
                     break;
             }
@@ -1132,7 +1131,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     if (element.GetType() == typeof(DrawData))
                     {
                         DrawData stroke = element as DrawData;
-                        if (stroke._dataType == DrawData.Type.CLS)
+                        if (stroke._dataType == DrawData.Type.None)
                         {
                             ClsExisted = true;
                             break;
@@ -1145,7 +1144,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         public bool IsSelectedStrokesExisted()
         {
-            if (_drawMenu == DrawData.Type.SEG || _drawMenu == DrawData.Type.CLS)
+            if (_drawMenu == DrawData.Type.Mask || _drawMenu == DrawData.Type.None)
             {
                 if (_inkPresenter.Strokes.Count > 0)
                 {
@@ -1213,7 +1212,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                     ImageMarks.Add(_drawingService.GetCrop(_zoomBox.Scale));
                 }
             }
-            _drawMenu = DrawData.Type.CROP;
+            _drawMenu = DrawData.Type.Crop;
         }
 
         public void ActivatePanning(bool flag)
@@ -1260,10 +1259,10 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         {
             switch (_drawMenu)
             {
-                case DrawData.Type.OD:
+                case DrawData.Type.Label:
                     DrawLabels();
                     break;
-                case DrawData.Type.RESULT:
+                case DrawData.Type.Result:
                     break;
             }
         }
@@ -1275,7 +1274,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             {
                 ImageMarks.Add(_drawingService.GetLabels());
             }
-            _drawMenu = DrawData.Type.OD;
+            _drawMenu = DrawData.Type.Label;
         }
 
         public void DrawMasks()
@@ -1285,7 +1284,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             {
                 ImageMarks.Add(_drawingService.GetMasks());
             }
-            _drawMenu = DrawData.Type.SEG;
+            _drawMenu = DrawData.Type.Mask;
         }
 
         public void DrawResult()
@@ -1295,16 +1294,16 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             {
                 ImageMarks.Add(_drawingService.GetResults());
             }
-            _drawMenu = DrawData.Type.CLS;
+            _drawMenu = DrawData.Type.None;
         }
 
         public void SetSquare(bool flag)
         {
             if (_drawAction == ActionType.Draw)
             {
-                if(_drawMenu == DrawData.Type.OD || _drawMenu == DrawData.Type.SEG)
+                if(_drawMenu == DrawData.Type.Label || _drawMenu == DrawData.Type.Mask)
                 {
-                    if(_drawType == DrawData.DrawMode.Rectangle || _drawType == DrawData.DrawMode.Elipse)
+                    if(_drawType == DrawData.DrawMode.Rectangle || _drawType == DrawData.DrawMode.Ellipse)
                     {
                         _drawingService.IsSquareMode = flag;
                     }

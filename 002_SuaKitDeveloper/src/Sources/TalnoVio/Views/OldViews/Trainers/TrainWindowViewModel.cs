@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using System.IO;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using DalmeDor.Service;
 using System.Windows.Media;
 using System.Windows.Data;
 using DalmeDor.Model;
@@ -21,18 +20,17 @@ using OxyPlot.Wpf;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System.Timers;
 using System.ComponentModel;
 using MahApps.Metro.Controls;
 using GalaSoft.MvvmLight.Command;
 using TalmeVo;
 using TalmeVo.Localization;
-using CyteVel.Constants;
 using CyteVel.Views.OldViews.VisualLabeler;
 using CyteVel.Views.OldViews.FeatureVisualizer;
 
 using CyteVel.ViewModels.Base;
-using DalmeDor.Service.Trainer;
 
 namespace CyteVel.Views.OldViews.Trainers
 {
@@ -67,8 +65,8 @@ namespace CyteVel.Views.OldViews.Trainers
             _isVisualLabeler = isVisualLabeler;
             _isTsne = isTsne;
 
-            _trainImageList = (_isVisualLabeler || _isTsne) ? imageList.ToList() : imageList.Where(img => img.Set == ImageSet.TRAIN || img.Set == ImageSet.VALID).ToList();
-            _testImageList = imageList.Where(img => img.Set == ImageSet.TEST).ToList(); //테스트는 지원하지 않으므로 사용 안됨.
+            _trainImageList = (_isVisualLabeler || _isTsne) ? imageList.ToList() : imageList.Where(img => img.Set == ImageSet.Train || img.Set == ImageSet.Validation).ToList();
+            _testImageList = imageList.Where(img => img.Set == ImageSet.Test).ToList(); //테스트는 지원하지 않으므로 사용 안됨.
             _allImageList = imageList.ToList();
 
             ProjectInfo = projectInfo;
@@ -86,7 +84,7 @@ namespace CyteVel.Views.OldViews.Trainers
 
             _networkData = NetworkDataModel.GetNetworkDataModel(imageList, projectInfo);
 
-            if (!(projectInfo.ProjectType != ProjectType.CLASSIFIER && projectInfo.ProjectType != ProjectType.DETECTOR && !_isVisualLabeler) || _isTsne)
+            if (!(projectInfo.ProjectType != ProjectType.Classification && projectInfo.ProjectType != ProjectType.Detection && !_isVisualLabeler) || _isTsne)
             {
                 PatchSizeVisibility = Visibility.Collapsed;
                 StrideVisibility = Visibility.Collapsed;
@@ -437,7 +435,7 @@ namespace CyteVel.Views.OldViews.Trainers
 
         private string GetModelPath(ProjectType projectType, LearningType learningType, int networkCapacityIndex, string modelDir, TrainContinuousModel trainContinuous)
         {
-            if (learningType == LearningType.REUSE)
+            if (learningType == LearningType.Continuous)
             {
                 return Path.Combine(modelDir, trainContinuous.ModelName);
             }
@@ -448,7 +446,7 @@ namespace CyteVel.Views.OldViews.Trainers
                 {
                     case 0: modelPath = @"weights\small"; break;
                     case 1: modelPath = @"weights\normal"; break;
-                    case 2: modelPath = projectType == ProjectType.DETECTOR ? @"weights\detection_large" : @"weights\large"; break;
+                    case 2: modelPath = projectType == ProjectType.Detection ? @"weights\detection_large" : @"weights\large"; break;
                     case 3: modelPath = @"weights\extra_large"; break;
                     case 4: modelPath = @"weights\advanced"; break;
                 }
@@ -459,7 +457,7 @@ namespace CyteVel.Views.OldViews.Trainers
 
         private int GetUnlabeledRatio(List<ClassModel> classList)
         {
-            var unLabeled = classList.FirstOrDefault(c => c.ClassType == ClassType.DONT_CARE);
+            var unLabeled = classList.FirstOrDefault(c => c.ClassType == ClassType.Unlabeled);
             int unLabeledRatio = 0;
             if (unLabeled != null)
             {
@@ -478,12 +476,13 @@ namespace CyteVel.Views.OldViews.Trainers
         {
             _plotModel = new PlotModel();
             _plotModel.IsLegendVisible = false;
-            _plotModel.LegendSymbolLength = 15;
-            _plotModel.LegendOrientation = LegendOrientation.Horizontal;
-            _plotModel.LegendPlacement = LegendPlacement.Outside;
-            _plotModel.LegendPosition = LegendPosition.TopRight;
-            _plotModel.LegendBackground = OxyColor.FromAColor(200, OxyColors.White);
-            _plotModel.LegendBorder = OxyColors.Black;
+            _plotModel.Legends.Add(new Legend {
+            LegendSymbolLength = 15,
+            LegendOrientation = LegendOrientation.Horizontal,
+            LegendPlacement = LegendPlacement.Outside,
+            LegendPosition = LegendPosition.TopRight,
+            LegendBackground = OxyColor.FromAColor(200, OxyColors.White),
+            LegendBorder = OxyColors.Black });
             _plotModel.PlotAreaBorderColor = OxyColors.Gray;
 
             var xAxis = new LinearAxis();
@@ -538,14 +537,14 @@ namespace CyteVel.Views.OldViews.Trainers
             string modelDir = $@"{ProjectInfo.ProjectPath}\{ProjectInfo.ProjectName}\Model";
             var baseModelPath = _isTsne ? Path.Combine(modelDir, trainInfo.ModelName) : GetModelPath(ProjectInfo.ProjectType, trainParam.LearningType, trainParam.NetworkCapacity, modelDir, trainReserve.TrainContinuous);
 
-            if (trainParam.LearningType == LearningType.REUSE)
+            if (trainParam.LearningType == LearningType.Continuous)
             {
                 trainParam.TrainContinuous = trainReserve.TrainContinuous.Clone();
             }
 
-            var inputDataType = InputDataType.IMAGE_FILE;
+            var inputDataType = InputDataType.SINGLE;
             int unLabeledRatio = GetUnlabeledRatio(classList.ToList());
-            List<ClassModel> normalClassList = _isVisualLabeler ? classList.ToList() : classList.Where(c => c.ClassType == ClassType.NORMAL).ToList();
+            List<ClassModel> normalClassList = _isVisualLabeler ? classList.ToList() : classList.Where(c => c.ClassType == ClassType.Normal).ToList();
 
             var trainerData = new TrainerDataModel
             {

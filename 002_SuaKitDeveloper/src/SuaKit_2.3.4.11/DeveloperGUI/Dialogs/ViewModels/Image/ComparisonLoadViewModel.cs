@@ -3,14 +3,12 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using OpenCvSharp;
-using SuaKit.CustomControl.DialogContorol;
 using TalmeVo.Localization;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Extensions;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
-using DalmeDor.Wrapper;
 using PelvoNia.ImageService;
 using System;
 using System.Collections.Generic;
@@ -359,7 +357,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                 File.Delete(element);
             });
 
-            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = false, Order = Order.MOUSE_RIGHT_MENU_COMPARISON_IMAGE_LOAD });
+            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = false, Order = Order.MultiLoad });
         }
 
         private async void OnOK()
@@ -433,7 +431,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
             TargetAsyncImageLoader?.TryCancelTasks();
             TargetAsyncImageLoader?.ClearTasks();
 
-            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = true, Order = Order.MOUSE_RIGHT_MENU_COMPARISON_IMAGE_LOAD });
+            Messenger.Default.Send<ProjectMessage>(new ProjectMessage() { Flag = true, Order = Order.MultiLoad });
         }
 
         public List<List<ImagePathModel>> ReturnData()
@@ -955,7 +953,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                 var tempFiles = filePick.FileNames.ToList();
 
                 var f = 0;
-                var files = _imageService.MultiImageCheckAndReturn(tempFiles, 2, ref f);
+                var files = _imageService.MultiImageCheckAndReturn(tempFiles, 2, out f);
 
                 if (f > 0)
                 {
@@ -1147,7 +1145,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
 
             if (existFolder)
             {
-                DialogHelper.Instance.ShowWarning((int)DialogNum.InvalidImageFile);
+                DialogHelper.Instance.ShowWarning((int)DialogCode.String2164);
                 return null;
             }
             else
@@ -1173,7 +1171,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
 
                 if (files.Count() != files.DistinctBy(f => Path.GetFileName(f)).Count())
                 {
-                    DialogHelper.Instance.ShowWarning((int)DialogNum.DUPLICATE_FILE_NAME_EXIST);
+                    DialogHelper.Instance.ShowWarning((int)DialogCode.String2225);
                     return null;
                 }
             }

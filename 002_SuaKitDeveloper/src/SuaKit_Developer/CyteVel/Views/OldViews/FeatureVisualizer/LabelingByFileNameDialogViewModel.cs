@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using CyteVel.Dialogs;
-using CyteVel.Services;
 using CyteVel.ViewModels.Base;
 using DalmeDor.Model.ProjectData;
 using PelvoNia.ProjectService;

@@ -3,7 +3,6 @@ using System.Windows;
 using Newtonsoft.Json.Linq;
 using TalmeVo.Localization;
 using CyteVel.Dialogs;
-using CyteVel.Services;
 using CyteVel.ViewModels;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
@@ -163,7 +162,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             var firstImageInfo = Parameter.ImageList[0];
             var trainInfo = Parameter.TrainInfo;
             var imageCount = Parameter.ImageCount;
-            var bitType = firstImageInfo.ImageBit == 8 ? TalmeVo.DepthType.BIT8 : TalmeVo.DepthType.BIT16;
+            var bitType = firstImageInfo.ImageBit == 8 ? TalmeVo.DepthType._8U : TalmeVo.DepthType._16U;
             var trainParameters = trainInfo.TrainParameter;
 
             var config = new TalmeVo.FeatureVisualizerConfig(

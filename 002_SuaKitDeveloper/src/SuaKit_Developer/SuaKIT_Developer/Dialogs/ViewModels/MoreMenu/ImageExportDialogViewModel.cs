@@ -199,7 +199,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         {
             this.ProjectInfo = info;
 
-            if (ProjectInfo.ProjectType == ProjectType.CrackClassification)
+            if (ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 IsClassification = true;
                 IsOneClass = false;
@@ -214,13 +214,13 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 IsClassification = false;
             }
 
-            if (ProjectInfo.ProjectType == ProjectType.CrackClassification
+            if (ProjectInfo.ProjectType == ProjectType.Classification
                 && ProjectInfo.ImageCountByGroup == 1)
             {
                 IsShowPixelWise = true;
             }
 
-            if (ProjectInfo.ProjectType == ProjectType.CrackSegmentation && ProjectInfo.InputType == ImageInputType.GeneralImage)
+            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Single)
             {
                 IsSliced = true;
             }
@@ -281,7 +281,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         /// <summary>
         /// OnClose
         /// </summary>
-        private void OnClose() => Messenger.Default.Send(new ProjectMessage() { Flag = false, Order = Order.CloseExportWindow });
+        private void OnClose() => Messenger.Default.Send(new ProjectMessage() { Flag = false, Order = Order.ParamsCompulsion });
 
         /// <summary>
         /// OnExportCommand
@@ -320,13 +320,13 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             ProcessMsg = $"Exporting...";
             await RunExport();
             
-            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.CloseExportWindow });
+            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.ParamsCompulsion });
             IsRun = false;
         }
 
         public async Task RunExport()
         {
-            if (this.ProjectInfo.ProjectType == ProjectType.CrackClassification)
+            if (this.ProjectInfo.ProjectType == ProjectType.Classification)
             {
                 await RunForClassification();
             }
@@ -343,19 +343,19 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private Dictionary<ImageSet, string> CreateExportDirectoryList(string baseDirectory, string dateTime)
         {
             return new Dictionary<ImageSet, string>(4) {
-                { ImageSet.TrainSet, this.TargetPath + baseDirectory +  dateTime+"\\Train\\" },
-                { ImageSet.ValidationSet, this.TargetPath + baseDirectory + dateTime+"\\Validation\\" },
-                { ImageSet.TestSet, this.TargetPath + baseDirectory + dateTime+"\\Test\\" },
-                { ImageSet.NoSet, this.TargetPath + baseDirectory +dateTime+ "\\NoSet\\" }
+                { ImageSet.Train, this.TargetPath + baseDirectory +  dateTime+"\\Train\\" },
+                { ImageSet.Validation, this.TargetPath + baseDirectory + dateTime+"\\Validation\\" },
+                { ImageSet.Test, this.TargetPath + baseDirectory + dateTime+"\\Test\\" },
+                { ImageSet.None, this.TargetPath + baseDirectory +dateTime+ "\\NoSet\\" }
             };
         }
 
         private Dictionary<ImageSet, string> CreateExportDirectoryList2(string baseDirectory, string dateTime)
         {
             return new Dictionary<ImageSet, string>(4) {
-                { ImageSet.TrainSet, this.TargetPath + baseDirectory +  dateTime+"\\Train\\" },
-                { ImageSet.ValidationSet, this.TargetPath + baseDirectory + dateTime+"\\Validation\\" },
-                { ImageSet.TestSet, this.TargetPath + baseDirectory + dateTime+"\\Test\\" }
+                { ImageSet.Train, this.TargetPath + baseDirectory +  dateTime+"\\Train\\" },
+                { ImageSet.Validation, this.TargetPath + baseDirectory + dateTime+"\\Validation\\" },
+                { ImageSet.Test, this.TargetPath + baseDirectory + dateTime+"\\Test\\" }
             };
         }
 
@@ -387,8 +387,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in originDir.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -396,8 +396,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in originDir.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -408,8 +408,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in slicedDir.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -422,8 +422,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in maskDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -431,8 +431,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in maskDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -445,8 +445,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in maskJsonDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -454,8 +454,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in maskJsonDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -468,8 +468,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -477,8 +477,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in labelDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -491,8 +491,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelJsonDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -500,8 +500,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in labelJsonDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -514,8 +514,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -523,8 +523,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in detectDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -537,8 +537,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectJsonDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + labeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -546,8 +546,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in detectJsonDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + labeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -556,7 +556,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             {
                 ErrorBox createDirResult = subDirUri.CreateDirectoryRecursively();
 
-                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.Success)
+                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error($"Error occurred while creating directory(Segmetation/Detection).");
 
@@ -597,7 +597,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (originDir.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportOriginalImage(rootDir, info, path);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -611,7 +611,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (slicedDir.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportSlicedImages(rootDir, info, slicedSize, slicedMinSize, cropService);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -625,7 +625,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (labelDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImage(rootDir, info, path, info.UserLabels);
-                                    if ((ErrorBox.Result)result.Error!= ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error!= ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -639,7 +639,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (detectDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImage(rootDir, info, path, info.DetectedLabels);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -653,7 +653,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (maskDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportMaskImage(rootDir, info, path);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -667,7 +667,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (labelJsonDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelJson(rootDir, info, path, info.UserLabels);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -681,7 +681,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (detectJsonDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelJson(rootDir, info, path, info.DetectedLabels);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -695,7 +695,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (maskJsonDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportMaskJson(rootDir, info, path);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -708,7 +708,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 catch (Exception e)
                 {
                     Logger.Error("ImageExportDialogViewModel Export Error(OneClassLearning) Message__" + e.Message);
-                    boxes.Add(ErrorBox.Create(ErrorBox.Result.CommonError, 814));
+                    boxes.Add(ErrorBox.Create(ErrorBox.Result.ERROR, 814));
                 }
 
                 if (boxes.Count > 0)
@@ -753,7 +753,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                         {
                             foreach (string dir in labelDirs.Values)
                             {
-                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Directory));
                             }
                         }
                     }
@@ -761,7 +761,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -773,7 +773,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -781,7 +781,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in labelDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -797,7 +797,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                         {
                             foreach (string dir in detectDirs.Values)
                             {
-                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Directory));
                             }
                         }
                     }
@@ -805,7 +805,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -817,7 +817,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -825,7 +825,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in detectDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -839,8 +839,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in pixelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -848,8 +848,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in pixelDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -862,8 +862,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in pixelJsonDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -871,8 +871,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in pixelJsonDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + _pixelwiseLabeled, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + _pixelwiseUnlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -886,8 +886,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in maskDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -895,8 +895,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in maskDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -910,8 +910,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in maskJsonDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Folder));
-                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + masked + "\\" + i.ToString(), LongPathUri.Type.Directory));
+                            directoryList.Add(new LongPathUri(dir + notmasked + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -919,8 +919,8 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in maskJsonDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Folder));
-                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + masked, LongPathUri.Type.Directory));
+                        directoryList.Add(new LongPathUri(dir + notmasked, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -929,7 +929,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             foreach (LongPathUri subDirUri in directoryList)
             {
                 ErrorBox createDirResult = subDirUri.CreateDirectoryRecursively();
-                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.Success)
+                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error($"Error occurred while creating directory(Classification).");
 
@@ -959,7 +959,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (labelDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImageCls(rootDir, info, path, isUserLabel: true);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -973,7 +973,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (detectDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImageCls(rootDir, info, path, isUserLabel: false);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -987,7 +987,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (maskDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportMaskImageCls(rootDir, info, path);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1001,7 +1001,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (maskJsonDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportMaskJsonCls(rootDir, info, path);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1015,7 +1015,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (pixelDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImage(rootDir, info, path, info.UserLabels);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1029,7 +1029,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (pixelJsonDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelJson(rootDir, info, path, info.UserLabels);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1042,7 +1042,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 catch (Exception e)
                 {
                     Logger.Error("ImageExportDialogViewModel Export Error(Classification) Message__" + e.Message);
-                    boxes.Add(ErrorBox.Create(ErrorBox.Result.CommonError, 814));
+                    boxes.Add(ErrorBox.Create(ErrorBox.Result.ERROR, 814));
                 }
 
                 if (boxes.Count > 0)
@@ -1081,7 +1081,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                         {
                             foreach (string dir in labelDirs.Values)
                             {
-                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Directory));
                             }
                         }
                     }
@@ -1089,7 +1089,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -1101,7 +1101,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in labelDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -1109,7 +1109,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in labelDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -1125,7 +1125,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                         {
                             foreach (string dir in detectDirs.Values)
                             {
-                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                                directoryList.Add(new LongPathUri(dir + info.Name + "\\" + i.ToString(), LongPathUri.Type.Directory));
                             }
                         }
                     }
@@ -1133,7 +1133,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + info.Name, LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -1145,7 +1145,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     {
                         foreach (string dir in detectDirs.Values)
                         {
-                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Folder));
+                            directoryList.Add(new LongPathUri(dir + unlabeled + "\\" + i.ToString(), LongPathUri.Type.Directory));
                         }
                     }
                 }
@@ -1153,7 +1153,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 {
                     foreach (string dir in detectDirs.Values)
                     {
-                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Folder));
+                        directoryList.Add(new LongPathUri(dir + unlabeled, LongPathUri.Type.Directory));
                     }
                 }
             }
@@ -1162,7 +1162,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             foreach (LongPathUri subDirUri in directoryList)
             {
                 ErrorBox createDirResult = subDirUri.CreateDirectoryRecursively();
-                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.Success)
+                if ((ErrorBox.Result)createDirResult.Error != ErrorBox.Result.OK)
                 {
                     Logger.Error($"Error occurred while creating directory(OneClassLearning).");
 
@@ -1192,7 +1192,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (labelDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImageCls(rootDir, info, path, isUserLabel: true);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1206,7 +1206,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                                 if (detectDirs.TryGetValue(info.Set, out rootDir))
                                 {
                                     result = ExportLabelImageCls(rootDir, info, path, isUserLabel: false);
-                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.Success)
+                                    if ((ErrorBox.Result)result.Error != ErrorBox.Result.OK)
                                     {
                                         boxes.Add(result);
                                         break;
@@ -1219,7 +1219,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 catch (Exception e)
                 {
                     Logger.Error("ImageExportDialogViewModel Export Error(OneClassLearning) Message__" + e.Message);
-                    boxes.Add(ErrorBox.Create(ErrorBox.Result.CommonError, 814));
+                    boxes.Add(ErrorBox.Create(ErrorBox.Result.ERROR, 814));
                 }
 
                 if (boxes.Count > 0)
@@ -1247,7 +1247,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             out string dstPath,
             out IEnumerable<ShapeModel> list)
         {
-            bool isClassification = ProjectInfo.ProjectType == ProjectType.CrackClassification && ProjectInfo.InputType == ImageInputType.GeneralImage;
+            bool isClassification = ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single;
             dstPath = dir + (isClassification ? (this._pixelwiseUnlabeled + "\\") : "Unlabeled" + '\\');
             if (labels != null && labels.Count > 0)
             {
@@ -1300,9 +1300,9 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             }
 
             ErrorBox result = null;
-            LongPathUri.CopyTo(SrcPath: path.FilePath, DstPath: dstPath, overwrite: true, onSuccess: (fullPath) => 
+            LongPathUri.CopyTo(originPath: path.FilePath, destPath: dstPath, overwrite: true, cb: (fullPath) => 
             {
-                result = ErrorBox.Create(ErrorBox.Result.Success, 0); 
+                result = ErrorBox.Create(ErrorBox.Result.OK, 0); 
             }, onError: (_errorBox) =>
             {
                 result = _errorBox; 
@@ -1313,7 +1313,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private ErrorBox ExportLabelImage(string dir, ImageModel info, ImagePathModel path, ObservableCollection<LabelModel> labels)
         {
             ErrorBox result = HelperGetDstPathAndLabelShapeList(dir, info, path, info.ImageFiles.IndexOf(path), labels, "png", out var dstPath, out var shapeList);
-            if (result.Error == ErrorBox.Result.Success)
+            if (result.Error == ErrorBox.Result.OK)
             {
                 WriteShapeImage(dstPath, shapeList, info.ImageWidth, info.ImageHeight);
             }
@@ -1325,18 +1325,18 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         {
             if (image.DetectedLabels == null)
             {
-                return ErrorBox.Create(ErrorBox.Result.Success, 814);
+                return ErrorBox.Create(ErrorBox.Result.OK, 814);
             }
 
             LongPathUri imagePathUri = new LongPathUri(image.ImageFiles[0].FilePath, LongPathUri.Type.File);
             bool exists = imagePathUri.Exists();
             if (!exists)
             {
-                return ErrorBox.Create(ErrorBox.Result.CommonError, 2100);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, 2100);
             }
 
             ErrorBox validateImagePathResult = imagePathUri.ValidatePath();
-            if (validateImagePathResult.Error != ErrorBox.Result.Success)
+            if (validateImagePathResult.Error != ErrorBox.Result.OK)
             {
                 return validateImagePathResult;
             }
@@ -1353,12 +1353,12 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     continue;
                 }
 
-                LongPathUri slicedPathUri = new LongPathUri(rootDir, LongPathUri.Type.Folder);
+                LongPathUri slicedPathUri = new LongPathUri(rootDir, LongPathUri.Type.Directory);
                 slicedPathUri.SetRelativeDirectory(label.Class.Name);
 
                 slicedPathUri.SetFileName(Path.GetFileNameWithoutExtension(image.ImageFiles[0].FileName) + '_' + String.Format("{0:D2}", ++index) + Path.GetExtension(image.ImageFiles[0].FileName));
                 ErrorBox validateResult = slicedPathUri.ValidatePath();
-                if (validateResult.Error != ErrorBox.Result.Success)
+                if (validateResult.Error != ErrorBox.Result.OK)
                 {
                     return validateResult;
                 }
@@ -1372,20 +1372,20 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     new Size(image.ImageWidth, image.ImageHeight),
                     slicedMinSize);
 
-                if (result != CropResultCode.OK)
+                if (result != CropResultCode.Success)
                 {
                     Logger.Error($"CropService {image.ImageFiles[0].FilePath} Result: {result}");
-                    return ErrorBox.Create(ErrorBox.Result.CommonError, 814);
+                    return ErrorBox.Create(ErrorBox.Result.ERROR, 814);
                 }
             }
 
-            return ErrorBox.Create(ErrorBox.Result.Success, 0);
+            return ErrorBox.Create(ErrorBox.Result.OK, 0);
         }
 
         private ErrorBox ExportLabelJson(string dir, ImageModel info, ImagePathModel path, ObservableCollection<LabelModel> labels)
         {
             ErrorBox result = HelperGetDstPathAndLabelShapeList(dir, info, path, info.ImageFiles.IndexOf(path), labels, "json", out var dstPath, out var shapeList);
-            if (result.Error != ErrorBox.Result.Success)
+            if (result.Error != ErrorBox.Result.OK)
             {
                 return result;
             }
@@ -1422,7 +1422,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private ErrorBox ExportMaskImage(string dir, ImageModel info, ImagePathModel path)
         {
             ErrorBox result = HelperGetDstPathAndMaskShapeList(dir, info, path, info.ImageFiles.IndexOf(path), "png", out var dstPath, out var shapeList);
-            if (result.Error == ErrorBox.Result.Success)
+            if (result.Error == ErrorBox.Result.OK)
             {
                 WriteShapeImage(dstPath, shapeList, info.ImageWidth, info.ImageHeight);
             }
@@ -1433,7 +1433,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private ErrorBox ExportMaskJson(string dir, ImageModel info, ImagePathModel path)
         {
             ErrorBox result = HelperGetDstPathAndMaskShapeList(dir, info, path, info.ImageFiles.IndexOf(path), "json", out var dstPath, out var shapeList);
-            if (result.Error != ErrorBox.Result.Success)
+            if (result.Error != ErrorBox.Result.OK)
             {
                 return result;
             }
@@ -1534,9 +1534,9 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             }
 
             ErrorBox result = null;
-            LongPathUri.CopyTo(SrcPath: path.FilePath, DstPath: dstPath, overwrite: true, onSuccess:(targetPath) =>
+            LongPathUri.CopyTo(originPath: path.FilePath, destPath: dstPath, overwrite: true, cb:(targetPath) =>
             {
-                result = ErrorBox.Create(ErrorBox.Result.Success, 0); 
+                result = ErrorBox.Create(ErrorBox.Result.OK, 0); 
             }, onError: (_errorBox) =>
             {
                 result = _errorBox;
@@ -1547,7 +1547,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private ErrorBox ExportMaskImageCls(string dir, ImageModel info, ImagePathModel path)
         {
             ErrorBox result = HelperGetDstPathAndMaskShapeListCls(dir, info, path, info.ImageFiles.IndexOf(path), "png", out var dstPath, out var shapeList);
-            if (result.Error == ErrorBox.Result.Success)
+            if (result.Error == ErrorBox.Result.OK)
             {
                 WriteShapeImage(dstPath, shapeList, info.ImageWidth, info.ImageHeight);
             }
@@ -1558,7 +1558,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         private ErrorBox ExportMaskJsonCls(string dir, ImageModel info, ImagePathModel path)
         {
             ErrorBox result = HelperGetDstPathAndMaskShapeListCls(dir, info, path, info.ImageFiles.IndexOf(path), "json", out var dstPath, out var shapeList);
-            if (result.Error != ErrorBox.Result.Success)
+            if (result.Error != ErrorBox.Result.OK)
             {
                 return result;
             }

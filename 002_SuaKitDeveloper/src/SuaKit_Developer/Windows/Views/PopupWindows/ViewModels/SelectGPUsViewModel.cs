@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using System.Xml.Serialization;
-using DalmeDor.Model.Core;
+using DalmeDor.Model.OldData.TrainModels;
 using CyteVel.ViewModels.Base;
 using CyteVel.Dialogs;
 using DalmeDor.Utility;
@@ -88,7 +88,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             }
             SaveEnableGPUListToConfig();
             TalmeVo.Status setStatus = SetEnableGPUListToCore(GPUList.ToList());
-            if (setStatus == TalmeVo.Status.OK)
+            if (setStatus == TalmeVo.Status.SUCCESS)
             {
                 DialogResult = true;
                 Close();
@@ -129,7 +129,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
         public TalmeVo.Status SetEnableGPUListToCore(string[] GPUDeviceNameList)
         {
-            TalmeVo.Status setStatus = TalmeVo.Status.ERROR_ABORT;
+            TalmeVo.Status setStatus = TalmeVo.Status.ERR_UNKNOWN;
             GpuDeviceModel temp = null;
             List<GpuDeviceModel> EnableGPUList = new List<GpuDeviceModel>();
             foreach (string gpuDeviceName in GPUDeviceNameList)
@@ -147,7 +147,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
         private TalmeVo.Status SetEnableGPUListToCore(List<GpuDeviceModel> EnableGPUList)
         {
-            TalmeVo.Status setStatus = TalmeVo.Status.ERROR_ABORT;
+            TalmeVo.Status setStatus = TalmeVo.Status.ERR_UNKNOWN;
             ulong tempDeviceId = 0;
             TalmeVo.DeviceDescriptorArray coreList = new TalmeVo.DeviceDescriptorArray();
             List<ulong> tempEnableGPUList = new List<ulong>();

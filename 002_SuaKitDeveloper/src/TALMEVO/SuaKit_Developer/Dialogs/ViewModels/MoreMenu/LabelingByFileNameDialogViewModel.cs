@@ -1,10 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using CyteVel.Utils;
 using CyteVel.ViewModels.Base;
-using DalmeDor.Constant;
-using DalmeDor.Global.Define;
 using DalmeDor.Message;
 using DalmeDor.Model.ProjectData;
 using PelvoNia.ProjectService;
@@ -136,7 +133,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
         private void OnClose()
         {
-            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.PROJECT_LABELING_BY_FILE_NAME_DIALOG_CLOSE_MODE });
+            Messenger.Default.Send(new ProjectMessage() { Flag = true, Order = Order.ParamsCompulsion });
         }
 
         private void OnReset()

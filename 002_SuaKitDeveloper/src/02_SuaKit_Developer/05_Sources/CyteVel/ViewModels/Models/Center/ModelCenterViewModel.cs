@@ -19,26 +19,18 @@ using System.Windows.Controls;
 // MahApps Metro
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using SuaKit.CustomControl;
 using TalmeVo;
 
 using TalmeVo.Localization;
 
 // MVVM Light
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.CommandWpf;
 using CyteVel.Views;
 using DalmeDor;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Model.Task;
 using DalmeDor.Model.Evaluate;
-using CyteVel.Views.Dialog;
-using DalmeDor.Events;
-using CyteVel.Views.ProjectWizard.Train;
-using DalmeDor.Model.TrainOption;
-using CyteVel.ViewModels.Wizard;
-using CyteVel.Utility;
 using System.Windows.Input;
 using System.Windows.Controls;
 using Xceed.Wpf.Toolkit;
@@ -50,21 +42,9 @@ using DalmeDor.Utility;
 // Services
 using PelvoNia;
 
-using SuaKit.API;
-using CyteVel.Events;
 
 using CyteVel.Properties;
-using CyteVel.ViewModels.Models;
-using CyteVel.Models.Common;
-using DalmeDor.Events.WorkingInfo;
-using DalmeDor.Variables;
-using PelvoNia.LicenseManager;
-using PelvoNia.LicenseManager.Core;
-using CyteVel.Utility.Scenario;
-using CyteVel.Models;
-using DalmeDor.Events.DashBoardInfo;
 using System.Collections.Concurrent;
-using CyteVel.Views.UC.BestModelViewer;
 using System.Windows.Threading;
 
 #endregion
@@ -102,7 +82,7 @@ namespace CyteVel.ViewModels
 
             TaskModel.ProjectType = TrainWizardProjectUnit.ProjectInfo.ProjectType;
             TaskModel.InputType = TrainWizardProjectUnit.ProjectInfo.InputType;
-            TaskModel.State = TaskProcessStates.Ready;
+            TaskModel.State = TaskProcessStates.Waiting;
             TaskModel.ProjectKey = TrainWizardProjectUnit.ProjectInfo.PrimaryKey;
             TaskModel.ProjectName = TrainWizardProjectUnit.ProjectInfo.ProjectName;
             TaskModel.ProjectDirPath = TrainWizardProjectUnit.ProjectInfo.ProjectPath;
@@ -153,19 +133,19 @@ namespace CyteVel.ViewModels
                                         Width = img.ImageWidth,
                                         Height = img.ImageHeight,
                                         ROI = ((Func<AreaModel>)(() => { if (!img.ROI.AlreadySet) return new AreaModel(0, 0, img.ImageWidth, img.ImageHeight); else { AreaModel tmp = new AreaModel((int)img.ROI.Data.X, (int)img.ROI.Data.Y, (int)img.ROI.Data.Width, (int)img.ROI.Data.Height); tmp.AlreadySet = img.ROI.AlreadySet; return tmp; } }))(),
-                                        Paths = TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.SingleImage) ? new List<string>() { img.ImageFiles[0].FilePath } : (from g in img.ImageFiles select g.FilePath).ToList()
+                                        Paths = TrainWizardProjectUnit.ProjectInfo.InputType.Equals(ImageInputType.Single) ? new List<string>() { img.ImageFiles[0].FilePath } : (from g in img.ImageFiles select g.FilePath).ToList()
                                     }).Where(sm =>
                                     {
                                         switch (EvaluateSet)
                                         {
-                                            case EvaluateSetTypes.Train:
-                                                if (sm.Set == ImageSet.Train || sm.Set == ImageSet.TrainVal || sm.Set == ImageSet.Test) return true;
+                                            case EvaluateSetTypes.ALL:
+                                                if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation || sm.Set == ImageSet.Test) return true;
                                                 break;
                                             case EvaluateSetTypes.Test:
                                                 if (sm.Set == ImageSet.Test) return true;
                                                 break;
-                                            case EvaluateSetTypes.Val:
-                                                if (sm.Set == ImageSet.Train || sm.Set == ImageSet.TrainVal) return true;
+                                            case EvaluateSetTypes.TrainWithValidation:
+                                                if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation) return true;
                                                 break;
                                         }
                                         return false;
@@ -173,9 +153,8 @@ namespace CyteVel.ViewModels
 
                 // Anomaly Detection, Visage Verification, Semi-Supervised Learning
                 bool IsVisualDebugger = false;
-                if ((TrainWizardProjectUnit.ProjectInfo.ProjectType == ProjectType.Clustering)
-                    && (TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.SingleImage
-                        || TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.VisualOne))
+                if ((TrainWizardProjectUnit.ProjectInfo.ProjectType == ProjectType.Classification)
+                    && (TrainWizardProjectUnit.ProjectInfo.InputType == ImageInputType.Single))
                 {
                     IsVisualDebugger = TargetModel.IsEvaluateVisualDebuggerProcess;
                 }
@@ -235,7 +214,7 @@ namespace CyteVel.ViewModels
             var _arrDevice = new TalmeVo.DeviceDescriptorArray();
             /// - GPU 목록 얻기
             var result = TalmeVo.JobManager.GetFreeDevice(_arrDevice);
-            if (result != TalmeVo.Status.Success)
+            if (result != TalmeVo.Status.SUCCESS)
             {
                 Console.WriteLine(GetConsoleOrLogFormatMessage("GetAvailableGPU", "GPU 목록 얻어오기 실패"));
                 if (_arrDevice != null)
@@ -255,7 +234,7 @@ namespace CyteVel.ViewModels
                     if (_device != null)
                     {
                         /// - GPU인 경우 GPU를 선점
-                        if (_device.GetDeviceKind() == TalmeVo.DeviceKind.Gpu)
+                        if (_device.GetDeviceKind() == TalmeVo.DeviceKind.DeviceKind_GPU)
                         {
                             try { _device.Dispose(); } catch { } finally { _device = null; }
                             yield return new Tuple<bool, ulong>(true, i); // true  : 사용중
@@ -340,20 +319,21 @@ namespace CyteVel.ViewModels
                             Logger.Error(exo.ToString());
                         }
 
-                        _TrainTaskProcessing(TaskTrain, statusReport, trainedInfo);
+                        TaskItem = TaskTrain;
+                        statusReport = ProcessTrainTaskItem(ProjectUnits.FirstOrDefault(p => p.ProjectInfo != null && p.ProjectInfo.PrimaryKey.Equals(TaskTrain.Header.ProjectKey)));
                         break;
 
                     case TaskProcessingTypes.Evaluate:
                         _EvaluateTaskProcessing(WaitingTaskItem as TaskItemEvalModel, statusReport);
 	                    break;
 
-                    case TaskProcessingTypes.Train_and_Evaluate:
+                    case TaskProcessingTypes.TrainAndAfterEvaluate:
                         _EvaluateTaskProcessing(WaitingTaskItem as TaskItemEvalModel, statusReport);
                         break;
 
-                    case TaskProcessingTypes.Train_RemoveNoisyLabel:
+                    case TaskProcessingTypes.LabelNoiseDetection:
                         var TaskLabelNoise = WaitingTaskItem as TaskItemTrainModel;
-                        _LabelNoiseTaskProcessing(TaskLabelNoise, statusReport);
+                        statusReport = ManageModelLearnTaskAsync(TaskLabelNoise);
                         break;
                 }
             }
@@ -374,12 +354,12 @@ namespace CyteVel.ViewModels
                     WaitingTaskItem.CurrentJob = null;
                 }
 
-                if (WaitingTaskItem.Header.State != TaskProcessStates.Stop && WaitingTaskItem.Header.State != TaskProcessStates.Complete)
+                if (WaitingTaskItem.Header.State != TaskProcessStates.Stopping && WaitingTaskItem.Header.State != TaskProcessStates.Done)
                 {
-                    WaitingTaskItem.Header.State = _IsAllStop ? TaskProcessStates.Stop : TaskProcessStates.Error;
+                    WaitingTaskItem.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
 
                     // 프로세스 실행중 예기치 않은 상황으로 인해 등록 실패하여 돌아 왔음.
-                    if (WaitingTaskItem.Header.State == TaskProcessStates.Error && WaitingTaskItem.ErrorMessage == "")
+                    if (WaitingTaskItem.Header.State == TaskProcessStates.Fail && WaitingTaskItem.ErrorMessage == "")
                     {
                         WaitingTaskItem.ErrorMessage = "Unknown error!";
                     }
@@ -427,23 +407,23 @@ namespace CyteVel.ViewModels
                 }
 
                 // 트레인 및 평가 중단 상태로 변경
-                if (TaskTrain.Header.State != TaskProcessStates.Stop && TaskTrain.Header.State != TaskProcessStates.Complete)
+                if (TaskTrain.Header.State != TaskProcessStates.Stopping && TaskTrain.Header.State != TaskProcessStates.Done)
                 {
-                    TaskTrain.Header.State = _IsAllStop ? TaskProcessStates.Stop : TaskProcessStates.Error;
+                    TaskTrain.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
 
                     // 프로세스 실행중 예기치 않은 상황으로 인해 등록 실패하여 돌아 왔음.
-                    if (TaskTrain.Header.State == TaskProcessStates.Error && TaskTrain.ErrorMessage == "")
+                    if (TaskTrain.Header.State == TaskProcessStates.Fail && TaskTrain.ErrorMessage == "")
                     {
                         TaskTrain.ErrorMessage = "Unknown error!";
                     }
                 }
 
-                if (TaskEval.Header.State != TaskProcessStates.Stop && TaskEval.Header.State != TaskProcessStates.Complete)
+                if (TaskEval.Header.State != TaskProcessStates.Stopping && TaskEval.Header.State != TaskProcessStates.Done)
                 {
-                    TaskEval.Header.State = _IsAllStop ? TaskProcessStates.Stop : TaskProcessStates.Error;
+                    TaskEval.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
 
                     // 프로세스 실행중 예기치 않은 상황으로 인해 등록 실패하여 돌아 왔음.
-                    if (TaskEval.Header.State == TaskProcessStates.Error && TaskEval.ErrorMessage == "")
+                    if (TaskEval.Header.State == TaskProcessStates.Fail && TaskEval.ErrorMessage == "")
                     {
                         TaskEval.ErrorMessage = "Unknown error!";
                     }
@@ -488,7 +468,8 @@ namespace CyteVel.ViewModels
                 }
 
                 TaskEval.Header.State = TaskProcessStates.Waiting;
-                _TrainTaskProcessing(TaskTrain, statusReport, trainedInfo);
+                TaskItem = TaskTrain;
+                statusReport = ProcessTrainTaskItem(ProjectUnits.FirstOrDefault(p => p.ProjectInfo != null && p.ProjectInfo.PrimaryKey.Equals(TaskTrain.Header.ProjectKey)));
             }
             else
             {
@@ -507,23 +488,23 @@ namespace CyteVel.ViewModels
                 }
 
                 // 트레인 및 평가 중단 상태로 변경
-                if (TaskTrain.Header.State != TaskProcessStates.Stop && TaskTrain.Header.State != TaskProcessStates.Complete)
+                if (TaskTrain.Header.State != TaskProcessStates.Stopping && TaskTrain.Header.State != TaskProcessStates.Done)
                 {
-                    TaskTrain.Header.State = _IsAllStop ? TaskProcessStates.Stop : TaskProcessStates.Error;
+                    TaskTrain.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
                     
                     // 프로세스 실행중 예기치 않은 상황으로 인해 등록 실패하여 돌아 왔음.
-                    if (TaskTrain.Header.State == TaskProcessStates.Error && TaskTrain.ErrorMessage == "")
+                    if (TaskTrain.Header.State == TaskProcessStates.Fail && TaskTrain.ErrorMessage == "")
                     {
                         TaskTrain.ErrorMessage = "Unknown error!";
                     }
                 }
 
-                if (TaskEval.Header.State != TaskProcessStates.Stop && TaskEval.Header.State != TaskProcessStates.Complete)
+                if (TaskEval.Header.State != TaskProcessStates.Stopping && TaskEval.Header.State != TaskProcessStates.Done)
                 {
-                    TaskEval.Header.State = _IsAllStop ? TaskProcessStates.Stop : TaskProcessStates.Error;
+                    TaskEval.Header.State = _IsAllStop ? TaskProcessStates.Stopping : TaskProcessStates.Fail;
 
                     // 프로세스 실행중 예기치 않은 상황으로 인해 등록 실패하여 돌아 왔음.
-                    if (TaskEval.Header.State == TaskProcessStates.Error && TaskEval.ErrorMessage == "")
+                    if (TaskEval.Header.State == TaskProcessStates.Fail && TaskEval.ErrorMessage == "")
                     {
                         TaskEval.ErrorMessage = "Unknown error!";
                     }
@@ -568,7 +549,7 @@ namespace CyteVel.ViewModels
 
             Console.WriteLine(GetConsoleOrLogFormatMessage("GetIsJobManagerTaskRegistered", string.Format("RegisterJob state is {0}.", Retr.ToString())));
 
-            return Retr == TalmeVo.Status.Success;
+            return Retr == TalmeVo.Status.SUCCESS;
         }
 
         #endregion

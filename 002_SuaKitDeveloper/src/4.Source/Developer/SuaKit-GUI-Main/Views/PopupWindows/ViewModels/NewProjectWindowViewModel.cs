@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using CyteVel.Views.PopupWindows.Views;
 using System.Collections.Generic;
-using DalmeDor.Model.BaseModel;
 using DalmeDor.Platform.FileSystem;
 using CyteVel.Dialogs;
 using DalmeDor.Platform.Error;
@@ -213,10 +212,10 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             InputTitle = "Input Type";
 
             ProjectData = new ProjectInfoModel();
-            ProjectData.InputType = ImageInputType.SingleImage;
+            ProjectData.InputType = ImageInputType.Single;
             ProjectData.ProjectType = ProjectType.Classification;
 
-            ProjectData.LongProjectPath = new LongPathUri(_defaultProjectPath, LongPathUri.Type.Folder);
+            ProjectData.LongProjectPath = new LongPathUri(_defaultProjectPath, LongPathUri.Type.Directory);
 
             if (!ProjectData.LongProjectPath.Exists())
                 ProjectData.LongProjectPath.CreateDirectoryRecursively();
@@ -295,7 +294,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
             ErrorBox validation = ProjectData.LongProjectPath.ValidatePath();
 
-            if (validation.Error != Error.NG)
+            if (validation.Error != ErrorBox.Result.OK)
             {
                 Logger.Error("Validating file path is failed.");
                 DialogHelper.Instance.ShowWarning(-1, String.Format(LocalizationLib.GetLocalizaionString("String818"), LocalizationLib.GetLocalizaionString($"String{validation.DialogCode}")));
@@ -318,7 +317,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                 ProjectData.Version = VersionUtil.GetVersion(Assembly.GetExecutingAssembly());
 
                 //멀티 분할 타입
-                if (ProjectData.InputType == ImageInputType.MultiImage && ProjectData.ProjectType == ProjectType.Segmentation)
+                if (ProjectData.InputType == ImageInputType.Multi && ProjectData.ProjectType == ProjectType.Segmentation)
                 {
                     if (SelectedImageCount == 0)
                         return;
@@ -326,7 +325,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     ProjectData.ImageCountByGroup = SelectedImageCount;
                 }
                 //멀티 분류 타입
-                else if (ProjectData.InputType == ImageInputType.MultiImage && ProjectData.ProjectType == ProjectType.Classification)
+                else if (ProjectData.InputType == ImageInputType.Multi && ProjectData.ProjectType == ProjectType.Classification)
                 {
                     MultiImageCountView multiImageCountView = new MultiImageCountView();
                     MultiImageCountViewModel multiImageCountViewModel = new MultiImageCountViewModel();
@@ -351,7 +350,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     }
                 }
                 //비교 이미지 타입
-                else if (ProjectData.InputType == ImageInputType.ComparisonImage)
+                else if (ProjectData.InputType == ImageInputType.Comparison)
                 {
                     ProjectData.ImageCountByGroup = 2;
                 }
@@ -373,7 +372,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
             ProjectData.InputType = (ImageInputType)VisibleManager.Instance.SetInputType(SelectProject, order);
 
-            if (ProjectData.InputType == ImageInputType.MultiImage && SelectProject.IsSegmentation)
+            if (ProjectData.InputType == ImageInputType.Multi && SelectProject.IsSegmentation)
             {
                 MultiImageInfoVisible = true;
             }
@@ -420,7 +419,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
                     ProjectData.ProjectType = ProjectType.Detection;
 
-                    ProjectData.InputType = ImageInputType.SingleImage;
+                    ProjectData.InputType = ImageInputType.Single;
                     ProjectData.ImageCountByGroup = 1;
                     MultiImageInfoVisible = false;
 
@@ -442,7 +441,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
                     ProjectData.ProjectType = ProjectType.OneClassLearning; ;
 
-                    ProjectData.InputType = ImageInputType.SingleImage;
+                    ProjectData.InputType = ImageInputType.Single;
                     ProjectData.ImageCountByGroup = 1;
                     MultiImageInfoVisible = false;
 
@@ -470,11 +469,11 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             }
             else
             {
-                LongPathUri chosenLongPath = new LongPathUri(basePath, LongPathUri.Type.Folder);
+                LongPathUri chosenLongPath = new LongPathUri(basePath, LongPathUri.Type.Directory);
 
                 ErrorBox validation = chosenLongPath.ValidatePath();
 
-                if (validation.Error != Error.NG)
+                if (validation.Error != ErrorBox.Result.OK)
                 {
                     DialogHelper.Instance.ShowWarning(-1, String.Format(LocalizationLib.GetLocalizaionString("String819"), LocalizationLib.GetLocalizaionString($"String{validation.DialogCode}")));
                     return;

@@ -20,24 +20,20 @@ using Xceed.Wpf.Toolkit.Zoombox;
 using Xceed.Wpf.Toolkit.Core.Input;
 using CyteVel.Views.OldViews.Trainers;
 using MahApps.Metro.Controls;
-using CyteVel.Views.OldViews.ImageAnalysis;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels.Image;
 using Xceed.Wpf.Toolkit;
-using CyteVel.ViewModels.Dialog;
 using CyteVel.Dialogs.ViewModels;
 using DalmeDor.Utility;
-using DalmeDor.DataAccess;
 using DalmeDor.Model.Visibility;
 using DalmeDor.Model.ProjectData;
-using DalmeDor.Model.System;
 using System.Data;
-using CyteVel.Views.OldViews.Common;
 using DalmeDor.Model.OldData.TrainModels;
 using System.Windows.Input;
 using PelvoNia.VisibleService;
 using System.Runtime.CompilerServices;
-using TrainService = CyteVel.Views.OldViews.Trainers.TrainService;
+using TrainService = CyteVel.Views.OldViews.TrainService;
+using FilterOperatorTypes = DalmeDor.Model.ProjectData.FilterOperatorTypes;
 using DalmeDor.Model.OldData;
 
 namespace CyteVel.Views.OldViews.FeatureVisualizer
@@ -551,7 +547,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
 
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(new List<SearchFilterModel>()
             {
-            new SearchFilterModel(SearchFilterTypes.None, "", FilterOperatorTypes.And)
+            new SearchFilterModel(SearchFilterTypes.NONE, "", FilterOperatorTypes.AND)
             });
 
             MoreItems = new ObservableCollection<MoreMenuItemModel>();
@@ -571,7 +567,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
 
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(new List<SearchFilterModel>()
             {
-            new SearchFilterModel(SearchFilterTypes.None, "", FilterOperatorTypes.And)
+            new SearchFilterModel(SearchFilterTypes.NONE, "", FilterOperatorTypes.AND)
             });
 
             Drawing = new FeatureVisualizerMapViewModel(ProjectInfo);
@@ -732,7 +728,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         {
             switch (msg.MessageType)
             {
-                case TsneMessageType.ImageSelection:
+                case TsneMessageType.MapImageReceived:
                     ReceivedFile = msg.Value as ImageModel;
                     SelectedImage = ReceivedFile;
                     var imageMarks = _drawingService.GetLabels();
@@ -943,7 +939,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                 tsneList[index].ImageData = img;
             }
 
-            Messenger.Default.Send(new TsneMessageModel(TsneMessageType.InitPlotData, tsneList));
+            Messenger.Default.Send(new TsneMessageModel(TsneMessageType.TrainCompleted, tsneList));
         }
 
         private void OnOpenTsneModelInfo(object param)
@@ -1194,7 +1190,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
 
         private void ShowProcess(string message)
         {
-            VisibleManager.Instance.SetDialog(DialogVisible, PelvoNia.VisibleService.Dialog.Process);
+            VisibleManager.Instance.SetDialog(DialogVisible, PelvoNia.VisibleService.Dialog.Run);
             RunStatus.ProcessMessage = message;
             RunStatus.Show();
             IsDialogVisible = true;
@@ -1326,12 +1322,12 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             int invalidCount = 0;
             if (ProjectInfo.InputType == ImageInputType.Single)
             {
-                List<ImagePathModel> imagePaths = _imageService.GetPathModelsFromString(files);
+                List<ImagePathModel> imagePaths = _imageService.GetPathModelsFromString(files, 0);
                 tempResult = _imageService.GetSingleImagePathData(imagePaths);
             }
             else
             {
-                tempResult = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, ref invalidCount);
+                tempResult = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, out invalidCount);
             }
 
             if (invalidCount > 0)
@@ -1691,8 +1687,8 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             if (SearchFilterCollection.Count < 6)
             {
                 SearchFilterCollection.Add(new SearchFilterModel(
-                    SearchFilterTypes.None,
-                    string.Empty, FilterOperatorTypes.And));
+                    SearchFilterTypes.NONE,
+                    string.Empty, FilterOperatorTypes.AND));
             }
         }
 
@@ -1705,8 +1701,8 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             if (SearchFilterCollection.Count <= 0)
             {
                 SearchFilterCollection.Add(new SearchFilterModel(
-                    SearchFilterTypes.None,
-                    string.Empty, FilterOperatorTypes.And));
+                    SearchFilterTypes.NONE,
+                    string.Empty, FilterOperatorTypes.AND));
             }
 
             OnRefreshFilter();
@@ -1737,26 +1733,10 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         {
             var selectedFilter = param as SearchFilterModel;
 
-            if(!(selectedFilter.FilterType != SearchFilterTypes.None &&
-                selectedFilter.FilterType != SearchFilterTypes.FailedTest &&
-                selectedFilter.FilterType != SearchFilterTypes.UrgentOrder &&
-                selectedFilter.FilterType != SearchFilterTypes.Skipped &&
-                selectedFilter.FilterType != SearchFilterTypes.SkippedAndFailedTest &&
-                selectedFilter.FilterType != SearchFilterTypes.SkippedAndUrgentOrder &&
-                selectedFilter.FilterType != SearchFilterTypes.TestedAndUrgentOrder &&
-                selectedFilter.FilterType != SearchFilterTypes.SkippedAndTestedAndUrgentOrder &&
-                selectedFilter.FilterType != SearchFilterTypes.All &&
-                selectedFilter.FilterType != SearchFilterTypes.Tested &&
-                selectedFilter.FilterType != SearchFilterTypes.UserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.SkippedAndUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.SkippedAndUrgenevmeViondUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.TestedAndUrgenevmeViondUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.TestedAndUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.TestedAndUserLabeledAndUrgentOrder &&
-                selectedFilter.FilterType != SearchFilterTypes.AllAndUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.AllAndUrgenevmeViondUserLabeled &&
-                selectedFilter.FilterType != SearchFilterTypes.AllAndUrgentOrder) ||
-                selectedFilter.FilterType == SearchFilterTypes.UncertaintyTopN)
+            if(!(selectedFilter.FilterType != SearchFilterTypes.NONE &&
+                selectedFilter.FilterType != SearchFilterTypes.ALL &&
+                selectedFilter.FilterType != SearchFilterTypes.TESTED &&
+                selectedFilter.FilterType != SearchFilterTypes.LABELED))
             {
                 selectedFilter.SearchText = string.Empty;
                 selectedFilter.IsEnabledSearchText = false;

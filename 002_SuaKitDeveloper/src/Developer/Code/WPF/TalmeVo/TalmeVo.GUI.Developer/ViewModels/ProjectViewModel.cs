@@ -9,9 +9,6 @@ using TalmeVo;
 using CyteVel.CoreService;
 using CyteVel.ViewModels.Base;
 using CyteVel.Dialogs;
-using CyteVel.Synchronize;
-using CyteVel.Tool;
-using CyteVel.Utilitys;
 using CyteVel.ViewModels;
 using CyteVel.Views.PopupWindows.ViewModels;
 using CyteVel.Views.PopupWindows.Views;
@@ -22,7 +19,7 @@ using DalmeDor.Model.History;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Platform.Error;
 using DalmeDor.Utility;
-using PelvoNia.Errors;
+using GpuDeviceModel = DalmeDor.Model.OldData.TrainModels.GpuDeviceModel;
 using PelvoNia.Interfaces;
 using PelvoNia.ProjectService;
 using PelvoNia.ProjectService.Classification;
@@ -240,12 +237,12 @@ namespace CyteVel.ViewModels
 		{
             try
             {
-                var device = new DeviceDescriptor(model.DeviceId, model.DeviceType);
+                var device = new DeviceDescriptor(model.DeviceId, (DeviceKind)model.DeviceType);
                 ulong GpuFreeMemorySize = 0;
 
                 try
                 {
-                    if (UnitFunction.GetGpuFreeMemorySize(device, out GpuFreeMemorySize).Equals(Status.NoError))
+                    if (UnitFunction.GetGpuFreeMemorySize(device, ref GpuFreeMemorySize).Equals(Status.SUCCESS))
                     {
                         if (GpuFreeMemorySize > (ulong)(1024000 * 400))
                         {
@@ -254,8 +251,8 @@ namespace CyteVel.ViewModels
 
                         foreach (ModelCapacityTypes capa in Enum.GetValues(typeof(ModelCapacityTypes)))
                         {
-                            long MaxWidth, MaxHeight;
-                            if (UnitFunction.GetMaxNetworkSize(GpuFreeMemorySize, (ModelType)ModelSaveMode.DEVELOPER_Classification, (InputDataType)InputDataSaveType.DEVELOPER_CLASSIFICATION_CLASS, 1, 2, (int)capa, 1.0f, out MaxWidth, out MaxHeight).Equals(Status.NoError))
+                            long MaxWidth = 0, MaxHeight = 0;
+                            if (UnitFunction.GetMaxNetworkSize(GpuFreeMemorySize, ModelType.CLASSIFICATION, InputDataType.SINGLE, 1, 2, (int)capa, 1.0f, ref MaxWidth, ref MaxHeight).Equals(Status.SUCCESS))
                             {
                                 int pixel = (int)MaxWidth * (int)MaxHeight;
 
@@ -304,7 +301,7 @@ namespace CyteVel.ViewModels
 			{
 				try
 				{
-					List<GpuDeviceModel> temp = new List<GpuDeviceModel>(gpuList.TakeWhile(g => g.DeviceType.Equals(DeviceType.GPU_CUDA)).ToList());
+					List<GpuDeviceModel> temp = new List<GpuDeviceModel>(gpuList.TakeWhile(g => g.DeviceType.Equals(DalmeDor.Model.OldData.TrainModels.DeviceType.DeviceKind_GPU)).ToList());
 
 					if (temp != null && temp.Count > 0)
 						AvailableGPUList = temp;
@@ -346,7 +343,7 @@ namespace CyteVel.ViewModels
 				CyteVel.Dialogs.DialogHelper.Instance.ShowWarning(2231);
 			}
 			else
-				Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.MOVE_VIEW, Index = 5 });
+				Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.View, Index = 5 });
 
 		}
 		/// <summary>
@@ -358,8 +355,11 @@ namespace CyteVel.ViewModels
 			if (msg == null) { return; }
 			switch (msg.MenuType)
 			{
-				case MenuType.SAVE:
+				case MenuType.CopyProject:
 					OnMenuCommand("Copy");
+					break;
+				case MenuType.CloseProject:
+					ShortCutCloseProject();
 					break;
 			}
 		}
@@ -441,12 +441,12 @@ namespace CyteVel.ViewModels
 
 				//Auto Set Label
 				if ((SelectedProject.ViewModel.ProjectInfo != null &&
-					SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.ONECLASS_LEARNING))
+					SelectedProject.ViewModel.ProjectInfo.ProjectType != ProjectType.OneClassLearning))
 				{
 					MenuControl.IsEnabledAutoSet = true;
 					MenuControl.IsEnabledReport = true;
 				}
-				if (SelectedProject.ViewModel.ProjectInfo.ProjectType == ProjectType.ONECLASS_LEARNING)
+				if (SelectedProject.ViewModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
 				{
 					MenuControl.IsEnabledAutoSet = false;
 					MenuControl.IsEnabledReport = true;
@@ -514,7 +514,7 @@ namespace CyteVel.ViewModels
 		private void OnChangeLangCommand(string language)
 		{
 			if (string.IsNullOrEmpty(language)) { return; }
-			Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.CHANGE_LANGUAGE, Language = language });
+			Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.Language, Language = language });
 		}
 		public async void OnMenuCommand(string menu)
 		{
@@ -571,7 +571,7 @@ namespace CyteVel.ViewModels
 					{
 						return;
 					}
-					Messenger.Default.Send(new MenuMessage(MenuType.SAVE_ALL));
+					Messenger.Default.Send(new MenuMessage(MenuType.SaveAll));
 					break;
 				case "SaveAs":
 					if (SelectedProject == null || SelectedProject.ViewModel == null)
@@ -589,7 +589,7 @@ namespace CyteVel.ViewModels
 					ProcessMessage = name + " Saving....";
 					await Task.Run(() =>
 					{
-						tempSaveAs.SaveAs(path, name, "", memo);
+						tempSaveAs.Save(path, name, memo);
 					});
 					ProjectProcess = false;
 					break;
@@ -611,7 +611,7 @@ namespace CyteVel.ViewModels
 
 					await Task.Run(() =>
 					{
-						tempCopy.SaveAs(copyPath, copyName, tempCopy.ProjectInfo.ProjectType.ToString(), copyMemo);
+						tempCopy.Copy(copyPath, copyName, copyMemo);
 					});
 
 
@@ -620,7 +620,7 @@ namespace CyteVel.ViewModels
 						ProcessMessage = copyName + " Open....";
 						await Task.Run(() =>
 						{
-							LoadProjectData(copyPath);
+							LoadProjectData(Path.Combine(copyPath, copyName, copyName + ".sua"));
 						});
 					}
 					ProjectProcess = false;
@@ -629,7 +629,7 @@ namespace CyteVel.ViewModels
 					OnReportPopup();
 					break;
 				case "GoVisualLabeler":
-					Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.MOVE_VIEW, Index = 3 });
+					Messenger.Default.Send(new ViewChangeMessage() { Order = MsgType.View, Index = 3 });
 					break;
 				case "AutoSet":
 					if (SelectedProject != null)
@@ -637,7 +637,7 @@ namespace CyteVel.ViewModels
 						ProjectUnitViewModel temp = SelectedProject.ViewModel;
 						if (temp != null)
 						{
-							temp.MoreMenuCommand.Execute(DalmeDor.Model.ProjectData.MoreMenuType.AUTO_SET_CLASS);
+							temp.MoreMenuCommand.Execute(DalmeDor.Model.ProjectData.MoreMenuType.AutoSet);
 						}
 					}
 					break;
@@ -760,16 +760,16 @@ namespace CyteVel.ViewModels
 
 			switch (type)
 			{
-				case ProjectType.CLASSIFICATION:
+				case ProjectType.Classification:
 					retVal = new ClassificationService();
 					break;
-				case ProjectType.DETECTION:
+				case ProjectType.Detection:
 					retVal = new DetectionService();
 					break;
-				case ProjectType.ONECLASS_LEARNING:
+				case ProjectType.OneClassLearning:
 					retVal = new OneClassLearningService();
 					break;
-				case ProjectType.SEGMENTATION:
+				case ProjectType.Segmentation:
 					retVal = new SegmentationService();
 					break;
 			}
@@ -828,7 +828,7 @@ namespace CyteVel.ViewModels
 
 			await Task.Run(() =>
 			{
-				box = _manager.Open(path, name, false, out data);
+				box = Open(path, out data);
 			});
 
 			MenuControl = new MenuEnabledModel();
@@ -861,34 +861,34 @@ namespace CyteVel.ViewModels
 				}
 			}
 			//Image 중에 [해상도 1억 & 클래스 2개 초과] 경우의 검사
-			if (data.ProjectInfo.ProjectType == ProjectType.SEGMENTATION)
+			if (data.ProjectInfo.ProjectType == ProjectType.Segmentation)
 			{
-				if (InvalidMaxImageWithClassCount((bool)(data?.ProjectInfo?.ProjectType == ProjectType.SEGMENTATION),
-					(int)(data?.ViewModel?.ClassCount), data?.ViewModel?.ProjectInfo?.ImageList))
+				if (InvalidMaxImageWithClassCount((bool)(data?.ProjectInfo?.ProjectType == ProjectType.Segmentation),
+					(int)(data?.ViewModel?.ClassInfo?.ClassList?.Count), data?.ViewModel?.ImageList))
 				{
 					ProcessMessage = TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String1800");
 					await Task.Run(() =>
 					{
-						ImageFileSynchronize(data.ProjectInfo);
+						ImageFileSynchronize(data.ProjectInfo, true);
 					});
 				}
 			}
 
-			if ((bool)(data?.ProjectInfo?.ProjectType != ProjectType.SEGMENTATION))
+			if ((bool)(data?.ProjectInfo?.ProjectType != ProjectType.Segmentation))
 			{
 				DeleteHighResolutionDirectory(data?.ViewModel);
 			}
 
-			if (data.ProjectInfo.ImageList.Count != 0 && DialogHelper.Instance.ShowProjectNeedImageSync(data) == true)
+			if (data.ViewModel.ImageList.Count != 0 && DialogHelper.Instance.ShowProjectNeedImageSync(data) == true)
 			{
 				ProcessMessage = TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String1800");
 				await Task.Run(() =>
 				{
-					ImageFileSynchronize(data.ProjectInfo);
+					ImageFileSynchronize(data.ProjectInfo, true);
 				});
 			}
 
-			if (data.ProjectInfo.ModelList.Count != 0 && DialogHelper.Instance.ShowProjectNeedModelSync(data) == true)
+			if (data.ViewModel.ModelList.Count != 0 && DialogHelper.Instance.ShowProjectNeedModelSync(data) == true)
 			{
 				ProcessMessage = TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String1801");
 				await Task.Run(() =>

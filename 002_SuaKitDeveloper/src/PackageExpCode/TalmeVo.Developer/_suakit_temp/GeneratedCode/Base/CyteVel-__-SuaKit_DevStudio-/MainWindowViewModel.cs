@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using TalmeVo.Localization.Localization.Language;
+using TalmeVo.Localization;
 
 namespace CyteVel.DrawingTool
 {
@@ -9,5 +9,6 @@ namespace CyteVel.DrawingTool
        Panning,
        LookResult,
        Draw,
+       None,
     }
 }

@@ -6,19 +6,15 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using TalmeVo.Localization;
 using TalmeVo;
-using CyteVel.Common;
-using CyteVel.Common.Message;
 using CyteVel.CoreService;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels.Image;
-using CyteVel.Dialogs.ViewModels.Metric;
 using CyteVel.ViewModels.Base;
 using DalmeDor;
 using DalmeDor.Message;
 using PelvoNia.ProjectService;
 using DalmeDor.Model.ProjectData;
 using DalmeDor.Utility;
-using DalmeDor.ViewModel.Metric;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -27,10 +23,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ZOPENCVAPI;
-using TalmeVo.CustomControl.Main.Viewer;
 using System.Windows.Controls.Primitives;
-using CyteVel.Dialogs.ViewModels.Card;
 
 namespace CyteVel.ViewModels
 {
@@ -41,7 +34,7 @@ namespace CyteVel.ViewModels
             if (SelectedModel == null || !SelectedModel.IsEvaluated.HasValue || !SelectedModel.IsEvaluated.Value || ImageList == null || ImageList.Count == 0)
                 return;
 
-            if (SelectedModel.EvaluateData.Any(element => element.EvaluatedSet == ImageSet.TEST))
+            if (SelectedModel.EvaluateData.Any(element => element.EvaluatedSet == ImageSet.Test))
             {
                 SelectedModel.ConfusionMatrixTest.ActualClassTotalCount = 0;
                 SelectedModel.ConfusionMatrixTest.PredictedClassTotalCount = 0;
@@ -61,7 +54,7 @@ namespace CyteVel.ViewModels
                 SelectedModel.ConfusionMatrixTest.PrecisionRecalls[1].CorrectClassCount = 0;
             }
             
-            if (SelectedModel.EvaluateData.Any(element => element.EvaluatedSet == ImageSet.TRAIN))
+            if (SelectedModel.EvaluateData.Any(element => element.EvaluatedSet == ImageSet.Train))
             {
                 SelectedModel.ConfusionMatrixTrainValid.ActualClassTotalCount = 0;
                 SelectedModel.ConfusionMatrixTrainValid.PredictedClassTotalCount = 0;
@@ -88,7 +81,7 @@ namespace CyteVel.ViewModels
                     if (image.SelectedClass != null)
                     {
                         var index = image.SelectedClass.Num - 1;
-                        if (image.Set == ImageSet.TEST)
+                        if (image.Set == ImageSet.Test)
                         {
                             SelectedModel.ConfusionMatrixTest.ActualClassTotalCount += 1;
                             SelectedModel.ConfusionMatrixTest.PredictedClassTotalCount += 1;
@@ -97,7 +90,7 @@ namespace CyteVel.ViewModels
                             SelectedModel.ConfusionMatrixTest.PrecisionRecalls[index].ClassifiedAndLabeledCount += 1;
                             SelectedModel.ConfusionMatrixTest.PrecisionRecalls[index].PredictedClassCount += 1;
                         }
-                        else if (image.Set == ImageSet.TRAIN || image.Set == ImageSet.VALIDATION)
+                        else if (image.Set == ImageSet.Train || image.Set == ImageSet.Validation)
                         {
                             SelectedModel.ConfusionMatrixTrainValid.ActualClassTotalCount += 1;
                             SelectedModel.ConfusionMatrixTrainValid.PredictedClassTotalCount += 1;
@@ -115,7 +108,7 @@ namespace CyteVel.ViewModels
 
                 Console.WriteLine($"SetOCLConfusionMatrix SelectedClass {splitSelectedClass} DetectedClass {detectedActualClass} Num {image.Num}");
 
-                if (image.Set == ImageSet.TEST)
+                if (image.Set == ImageSet.Test)
                 {
                     SelectedModel.ConfusionMatrixTest.ActualClassTotalCount += 1;
                     SelectedModel.ConfusionMatrixTest.PredictedClassTotalCount += 1;
@@ -130,7 +123,7 @@ namespace CyteVel.ViewModels
                         SelectedModel.ConfusionMatrixTest.PrecisionRecalls[splitSelectedClass].CorrectClassCount += 1;
                     }
                 }
-                else if (image.Set == ImageSet.TRAIN || image.Set == ImageSet.VALIDATION)
+                else if (image.Set == ImageSet.Train || image.Set == ImageSet.Validation)
                 {
                     SelectedModel.ConfusionMatrixTrainValid.ActualClassTotalCount += 1;
                     SelectedModel.ConfusionMatrixTrainValid.PredictedClassTotalCount += 1;
@@ -200,7 +193,7 @@ namespace CyteVel.ViewModels
             {
                 Mat mat = new Mat(selectedImage.ProbMapData.MapPath, ImreadModes.Unchanged);
                 float[] arr = new float[mat.Total() * mat.Channels()];
-                mat.GetArray(0, 0, arr);
+                mat.GetArray(out arr);
 
                 for (ulong i = 0; i < (ulong)arr.Length; ++i)
                 {
@@ -236,7 +229,7 @@ namespace CyteVel.ViewModels
             TalmeVo.Status status = UnitFunction.GetContourWithGuideLines(mapDatas, selectedImage.ProbMapData.Width, selectedImage.ProbMapData.Height,
                 (float)selectedImage.OclThreshold, filteringCond, inequalitySign, maskDatas, contourMessage, firstMessage, secondMessage);
 
-            if (status == TalmeVo.Status.INF_SUCCESS)
+            if (status == TalmeVo.Status.SUCCESS)
             {
                 string contourData = contourMessage.GetData();
                 string firstData = firstMessage.GetData();
@@ -332,7 +325,7 @@ namespace CyteVel.ViewModels
             ResultInfo.Correct = correct;
             ResultInfo.Incorrect = incorrect;
 
-            if (ProjectInfo.ProjectType == ProjectType.OCL)
+            if (ProjectInfo.ProjectType == ProjectType.OneClassLearning)
             {
                 if (ResultInfo.Total != 0 && ResultInfo.Correct != 0)
                 {
@@ -366,7 +359,7 @@ namespace CyteVel.ViewModels
 
                 if (ResultInfo.SelectedTargetType == "Test")
                 {
-                    var images = ImageList.Where(img => img.Set == ImageSet.TEST);
+                    var images = ImageList.Where(img => img.Set == ImageSet.Test);
 
                     if (images == null || images.Count() == 0)
                     {
@@ -382,7 +375,7 @@ namespace CyteVel.ViewModels
                 }
                 else
                 {
-                    var images = ImageList.Where(img => img.Set == ImageSet.TRAIN || img.Set == ImageSet.VALIDATION);
+                    var images = ImageList.Where(img => img.Set == ImageSet.Train || img.Set == ImageSet.Validation);
 
                     if (images == null || images.Count() == 0)
                     {
@@ -403,7 +396,7 @@ namespace CyteVel.ViewModels
 
                 if (ResultInfo.SelectedTargetType == "Test")
                 {
-                    var images = ImageList.Where(img => img.Set == ImageSet.TEST);
+                    var images = ImageList.Where(img => img.Set == ImageSet.Test);
 
                     if (images == null || images.Count() == 0)
                     {
@@ -419,7 +412,7 @@ namespace CyteVel.ViewModels
                 }
                 else
                 {
-                    var images = ImageList.Where(img => img.Set == ImageSet.TRAIN || img.Set == ImageSet.VALIDATION);
+                    var images = ImageList.Where(img => img.Set == ImageSet.Train || img.Set == ImageSet.Validation);
 
                     if (images == null || images.Count() == 0)
                     {
@@ -494,7 +487,7 @@ namespace CyteVel.ViewModels
                     return;
                 }
 
-                ShowProcess(ProcessType.Copy);
+                ShowProcess(ProcessType.CHECK_FILE);
                 RunStatus.TotalCount = 1;
 
                 var sourcePath = dlg.FileName;
@@ -542,10 +535,10 @@ namespace CyteVel.ViewModels
 
                 await System.Threading.Tasks.Task.Run(() =>
                 {
-                    int classNum = ProjectInfo.ProjectType == ProjectType.OCL ? 1 : ClassInfo.ClassList.Count;
+                    int classNum = ProjectInfo.ProjectType == ProjectType.OneClassLearning ? 1 : ClassInfo.ClassList.Count;
 
                     var status = UnitFunction.isImportableModel(_modelService.GetProjectType(ProjectInfo.ProjectType), ProjectInfo.ImageCountByGroup, classNum, sourcePath);
-                    if (status != Status.INF_SUCCESS)
+                    if (status != Status.SUCCESS)
                     {
                         Logger.Info($"Model import error: {status}");
                         string content = LocalizationLib.GetLocalizaionString("String464");

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using TalmeVo.API;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Dragablz;
 using System;
@@ -23,21 +22,10 @@ using Xceed.Wpf.Toolkit.Zoombox;
 using System.Windows.Input;
 using Xceed.Wpf.Toolkit.PropertyGrid;
 
-using TalmeVo.Language;
-using DalmeDor.Common;
 using DalmeDor.Model.ProjectData;
 using CyteVel.DrawingTool;
-using CyteVel.Services;
-using CyteVel.Services.Base;
-using CyteVel.Services.CommandService;
-using CyteVel.Utils;
 using CyteVel.ViewModels.Base;
-using CyteVel.ViewModels.Popup;
-using CyteVel.Views.CommonUI;
-using CyteVel.ViewModels.OldViewModels;
-using CyteVel.Views.OldViews.Dialog;
 using DalmeDor.Model.OldData;
-using DalmeDor.Helper;
 using System.Windows.Input.StylusPlugIns;
 
 namespace CyteVel.Views.OldViews.FeatureVisualizer
@@ -276,7 +264,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         private void OnImageSelectionChangedCommand(object param)
         {
             if (param == null || param.GetType() != typeof(ImageModel)) return;
-            Messenger.Default.Send(new TsneMessageModel(TsneMessageType.SelectedImageDataSet, param));
+            Messenger.Default.Send(new TsneMessageModel(TsneMessageType.MapImageReceived, param));
         }
 
         private void OnLoadedCanvasCommand(object param)
@@ -534,7 +522,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             if (obj == null) return;
             switch(obj.MessageType)
             {
-                case TsneMessageType.DataListSet:
+                case TsneMessageType.TrainCompleted:
                     ClearMap();
                     referenceDatas = obj.Value as List<TsneModel>;
                     int exceptionCnt = 0;
@@ -869,7 +857,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                     StrokeCollection temp = new StrokeCollection();
                     int num = 0;
                     var img = obj.Value as ImageModel;
-                    Messenger.Default.Send(new TsneMessageModel(TsneMessageType.SelectedImageDataSet, img));
+                    Messenger.Default.Send(new TsneMessageModel(TsneMessageType.MapImageReceived, img));
                     if (img == null) return;
                     foreach (TsneMapModel map in CanvasStrokes)
                     {

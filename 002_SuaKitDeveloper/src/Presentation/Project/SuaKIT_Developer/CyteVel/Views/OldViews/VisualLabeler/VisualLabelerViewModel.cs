@@ -16,16 +16,12 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.WindowsAPICodePack.Taskbar;
 using OxyPlot;
-using CyteVel.CustomDialog.ViewModel.Instance;
 using CyteVel.Dialogs;
 using CyteVel.Dialogs.ViewModels.Image;
 using CyteVel.DrawingTool;
-using CyteVel.Message;
 using CyteVel.ViewModels.Base;
-using CyteVel.Views.MainWindow;
 using CyteVel.Views.OldViews.Evaluators;
 using CyteVel.Views.OldViews.Trainers;
-using CyteVel.Views.Windows.MessageWindow;
 using TalmeVo.Localization;
 using DalmeDor.Model.OldData.TrainModels;
 using DalmeDor.Model.ProjectData;
@@ -38,8 +34,7 @@ using PelvoNia.VisibleService;
 using OpenCvSharp;
 using TalmeVo;
 using TalmeVo;
-using DalmeDor.Model.Enums;
-using DalmeDor.Utility.SG;
+using FilterOperatorTypes = DalmeDor.Model.ProjectData.FilterOperatorTypes;
 
 namespace CyteVel.Views.OldViews.VisualLabeler
 {
@@ -368,7 +363,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             CurrentImages = new CollectionViewSource();
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(new List<SearchFilterModel>
             {
-                new SearchFilterModel(SearchFilterTypes.Name, "", FilterOperatorTypes.Equal)
+                new SearchFilterModel(SearchFilterTypes.FILE_NAME, "", FilterOperatorTypes.AND)
             });
         }
 
@@ -382,7 +377,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             SearchFilterCollection = new ObservableCollection<SearchFilterModel>(new List<SearchFilterModel>
             {
-                new SearchFilterModel(SearchFilterTypes.Name, "", FilterOperatorTypes.Equal)
+                new SearchFilterModel(SearchFilterTypes.FILE_NAME, "", FilterOperatorTypes.AND)
             });
 
             Drawing = new VisualLabelerDrawingViewModel();
@@ -417,7 +412,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             _imageService.DataService = _dataService;
             _imageService.ImageListSource = CurrentImages;
             _imageService.SearchFilterCollection = SearchFilterCollection;
-            _imageService.ViewType = ViewType.VisualLabeling;
+            _imageService.ViewType = ViewType.VL;
 
             CurrentImages.Filter += CurrentImages_Filter;
 
@@ -922,7 +917,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         private void Evaluate(bool forceUpdate = false)
         {
-            if (SelectedModel == null || SelectedImage == null || SelectedImage.SelectedClass == null || SelectedImage.SelectedClass.ClassType == ClassType.Don_t_Care || _visualLabeler == null)
+            if (SelectedModel == null || SelectedImage == null || SelectedImage.SelectedClass == null || SelectedImage.SelectedClass.ClassType == ClassType.Unlabeled || _visualLabeler == null)
             {
                 return;
             }
@@ -962,7 +957,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 TrainerDataModel dataForEval = new TrainerDataModel
                 {
 
-                    InputDataType = InputDataType.Image,
+                    InputDataType = InputDataType.SINGLE,
                     ImageCount = 1,
                     TrainInfo = SelectedModel,
                     ImageList = imageList,
@@ -1037,7 +1032,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 Num = classList.Count + 1,
                 PrimaryKey = Guid.NewGuid(),
                 Name = "unlabeled",
-                ClassType = ClassType.Don_t_Care,
+                ClassType = ClassType.Unlabeled,
                 Color = "#FFFFFF"
             });
 
@@ -1281,7 +1276,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         private void ShowProcess(string message)
         {
-            VisibleManager.Instance.SetDialog(DialogVisible, Dialog.Process);
+            VisibleManager.Instance.SetDialog(DialogVisible, Dialog.Run);
             RunStatus.ProcessMessage = message;
             RunStatus.Show();
             IsDialogVisible = true;
@@ -1381,7 +1376,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             bool drawOnly;
             if (_visualLabeler != null && (SelectedImage == null || SelectedImage.SelectedClass != null))
             {
-                drawOnly = SelectedImage != null && SelectedImage.SelectedClass != null && SelectedImage.SelectedClass.ClassType == ClassType.Don_t_Care;
+                drawOnly = SelectedImage != null && SelectedImage.SelectedClass != null && SelectedImage.SelectedClass.ClassType == ClassType.Unlabeled;
             }
             else
             {
@@ -1427,12 +1422,12 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             if (ProjectInfo.InputType == ImageInputType.Single)
             {
-                List<ImagePathModel> modelList = _imageService.GetPathModelsFromString(files);
+                List<ImagePathModel> modelList = _imageService.GetPathModelsFromString(files, 0);
                 tempResult = _imageService.GetSingleImagePathData(modelList);
             }
             else
             {
-                tempResult = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, ref invalidCount);
+                tempResult = _imageService.MultiImageCheckAndReturn(files, ProjectInfo.ImageCountByGroup, out invalidCount);
             }
 
             if (invalidCount > 0)
@@ -1757,7 +1752,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         {
             if (SearchFilterCollection.Count < 6)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Name, string.Empty, FilterOperatorTypes.Equal));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.FILE_NAME, string.Empty, FilterOperatorTypes.AND));
             }
         }
 
@@ -1769,7 +1764,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
             if (SearchFilterCollection.Count <= 0)
             {
-                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.Name, string.Empty, FilterOperatorTypes.Equal));
+                SearchFilterCollection.Add(new SearchFilterModel(SearchFilterTypes.FILE_NAME, string.Empty, FilterOperatorTypes.AND));
             }
 
             OnRefreshFilter();
@@ -1801,26 +1796,14 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         {
             SearchFilterModel selectedFilter = param as SearchFilterModel;
 
-            if (selectedFilter.FilterType != SearchFilterTypes.Name &&
-                selectedFilter.FilterType != SearchFilterTypes.IsTested &&
-                selectedFilter.FilterType != SearchFilterTypes.IsTrained &&
-                selectedFilter.FilterType != SearchFilterTypes.ClassMemo &&
-                selectedFilter.FilterType != SearchFilterTypes.ImageMemo &&
-                selectedFilter.FilterType != SearchFilterTypes.UserLabelCount &&
-                selectedFilter.FilterType != SearchFilterTypes.MaskingCount &&
-                selectedFilter.FilterType != SearchFilterTypes.GroupCnt &&
-                selectedFilter.FilterType != SearchFilterTypes.ImageWidth &&
-                selectedFilter.FilterType != SearchFilterTypes.ImageHeight &&
-                selectedFilter.FilterType != SearchFilterTypes.ImageFirstName &&
-                selectedFilter.FilterType != SearchFilterTypes.LabelClass &&
-                selectedFilter.FilterType != SearchFilterTypes.MaxScore &&
-                selectedFilter.FilterType != SearchFilterTypes.ROIArea &&
-                selectedFilter.FilterType != SearchFilterTypes.DetectedClass &&
-                selectedFilter.FilterType != SearchFilterTypes.FileSize &&
-                selectedFilter.FilterType != SearchFilterTypes.AttachedImage &&
-                selectedFilter.FilterType != SearchFilterTypes.NoneClass &&
-                selectedFilter.FilterType != SearchFilterTypes.Memo
-                || selectedFilter.FilterType == SearchFilterTypes.NEW)
+            if (selectedFilter.FilterType != SearchFilterTypes.FILE_NAME &&
+                selectedFilter.FilterType != SearchFilterTypes.TESTED &&
+                selectedFilter.FilterType != SearchFilterTypes.TRAINED &&
+                selectedFilter.FilterType != SearchFilterTypes.LABELED_NUM &&
+                selectedFilter.FilterType != SearchFilterTypes.IMAGE_WIDTH &&
+                selectedFilter.FilterType != SearchFilterTypes.IMAGE_HEIGHT &&
+                selectedFilter.FilterType != SearchFilterTypes.LABELED_CLASS &&
+                selectedFilter.FilterType != SearchFilterTypes.DETECTED_CLASS)
             {
                 selectedFilter.SearchText = string.Empty;
                 selectedFilter.IsEnabledSearchText = false;

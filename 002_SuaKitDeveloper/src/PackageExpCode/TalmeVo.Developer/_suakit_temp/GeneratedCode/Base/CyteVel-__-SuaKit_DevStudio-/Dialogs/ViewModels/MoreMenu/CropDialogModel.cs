@@ -2,7 +2,6 @@ using OpenCvSharp;
 using OpenCvSharp.Extensions;
 using CyteVel.DrawingTool;
 using CyteVel.ViewModels;
-using SuaKitUtility.Properties;
 using System.Windows;
 using Size = System.Windows.Size;
 

@@ -1,9 +1,8 @@
-using SuaKIT.API;
+using TalmeVo;
 using PelvoNia;
-using SuaKitUtility.Properties;
 using System.Windows;
 using GalaSoft.MvvmLight;
-using TalmeVo.Localization.Localization.Language;
+using TalmeVo.Localization;
 using CyteVel.Dialogs.ViewModels.MoreMenu;
 using CyteVel.ViewModels;
 

@@ -1,7 +1,6 @@
-using SuaKIT.API;
+using TalmeVo;
 using PelvoNia;
 using CyteVel.ViewModels;
-using SuaKitUtility.Properties;
 using System.Windows;
 
 namespace CyteVel.Dialogs.ViewModels.MoreMenu

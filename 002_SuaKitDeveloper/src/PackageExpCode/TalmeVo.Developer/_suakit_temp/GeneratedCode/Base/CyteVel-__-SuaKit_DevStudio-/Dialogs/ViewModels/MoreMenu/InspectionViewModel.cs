@@ -1,5 +1,5 @@
 using System.Windows;
-using TalmeVo.Localization.Localization.Language;
+using TalmeVo.Localization;
 
 namespace CyteVel.DrawingTool
 {

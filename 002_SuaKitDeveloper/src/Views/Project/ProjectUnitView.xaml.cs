@@ -1,0 +1,101 @@
+using CyteVel.ViewModels;
+using DalmeDor.Model.Evaluate;
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
+
+namespace CyteVel.Views
+{
+    /// <summary>
+    /// One project tab (classification, segmentation, detection). Forwards the view events to the ProjectUnitViewModel commands.
+    /// </summary>
+    public partial class ProjectUnitView : UserControl
+    {
+        public ProjectUnitView()
+        {
+            InitializeComponent();
+        }
+
+        private ProjectUnitViewModel ViewModel => DataContext as ProjectUnitViewModel;
+
+        internal static void Run(ICommand command, object parameter = null)
+        {
+            if (command != null && command.CanExecute(parameter))
+                command.Execute(parameter);
+        }
+
+        private void OnViewLoaded(object sender, RoutedEventArgs e)
+        {
+            if (e.OriginalSource == this) Run(ViewModel?.ViewLoadedCommand, e);
+        }
+
+        private void OnDrop(object sender, DragEventArgs e) => Run(ViewModel?.DropImageCommand, e);
+        private void OnImageDataGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.ImageDataGridLoadedCommand);
+        private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ImageSelectChangedCommand);
+        private void OnImageDataGridLeftClick(object sender, MouseButtonEventArgs e) => Run(ViewModel?.ImageDataGridLeftClickCommand);
+        private void OnSearchTypeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ChangedSearchTypeCommand, (sender as FrameworkElement)?.DataContext);
+        private void OnPenThicknessChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.PenThicknessChangedCommand, ((sender as ComboBox)?.SelectedItem as ComboBoxItem)?.Content?.ToString());
+        private void OnColorRangeChanged(object sender, RoutedPropertyChangedEventArgs<double> e) => Run(ViewModel?.ColorRangeChangedCommand);
+        private void OnDisplayModeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.DisplayModeChangedCommand, (sender as ComboBox)?.SelectedIndex.ToString());
+        private void OnAreaBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            var vm = ViewModel;
+            switch ((sender as FrameworkElement)?.Tag as string)
+            {
+                case "X": Run(vm?.AreaXLoadedCommand, sender); break;
+                case "Y": Run(vm?.AreaYLoadedCommand, sender); break;
+                case "W": Run(vm?.AreaWLoadedCommand, sender); break;
+                case "H": Run(vm?.AreaHLoadedCommand, sender); break;
+            }
+        }
+        private void OnAreaTextChanged(object sender, TextChangedEventArgs e)
+        {
+            var box = sender as TextBox;
+            var vm = ViewModel;
+            switch (box?.Tag as string)
+            {
+                case "X": Run(vm?.AreaChangeXCommand, box.Text); break;
+                case "Y": Run(vm?.AreaChangeYCommand, box.Text); break;
+                case "W": Run(vm?.AreaChangeWCommand, box.Text); break;
+                case "H": Run(vm?.AreaChangeHCommand, box.Text); break;
+            }
+        }
+        private void OnAreaFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaFocusCommand);
+        private void OnAreaLostFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaLostFocusCommand);
+        private void OnAreaPreviewTextInput(object sender, TextCompositionEventArgs e) => Run(ViewModel?.ValidateNumericInputCommand, e);
+        private void OnClassSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ClassSelectionChangedCommand, (sender as ListBox)?.SelectedItem);
+        private void OnTagGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.TagLoadedCommand, sender);
+        private void OnTagSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.TagSelectionChangedCommand, (sender as DataGrid)?.SelectedItem);
+        private void OnUserLabelGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.UserLabelDataGridLoadedCommand, sender);
+        private void OnUserLabelSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.UserLabelSelectionChangedCommand);
+        private void OnUserMaskGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.UserMaskDataGridLoadedCommand, sender);
+        private void OnUserMaskSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.UserMaskSelectionChangedCommand);
+        private void OnDetectLabelGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.DetectLabelDataGridLoadedCommand, sender);
+        private void OnDetectLabelSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.DetectLabelSelectionChangedCommand);
+        private void OnModelSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ModelSelectionChangedCommand);
+        private void OnResultTargetChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ResultTargetTypeChangedCommand, (sender as ComboBox)?.SelectedItem as string);
+        private void OnConfusionMatrixGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.ConfusionMatrixDataGridLoadedCommand, sender);
+        private void OnMatrixSelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e) => Run(ViewModel?.MatrixSelectedCellsChangedCommand, e);
+    }
+
+    /// <summary>
+    /// Confusion matrix shown as a table: first column the actual class, one column per predicted class.
+    /// </summary>
+    public class ConfusionMatrixTableConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var matrix = value as ConfusionMatrixModel;
+            if (matrix == null)
+                return null;
+            return new ConfusionMatrixGenerator(matrix.ConfusionMatrixColumnHeaders, matrix.ConfusionMatrixRowHeaders, matrix.ConfusionMatrixValues, true)
+                .GenerateConfusionMatrix()?.DefaultView;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
+    }
+}

@@ -1,0 +1,22 @@
+using CyteVel.ViewModels;
+using System.Windows.Controls;
+
+namespace CyteVel.Views
+{
+    /// <summary>
+    /// The project page: the home screen and the open project tabs (DataContext: ProjectViewModel).
+    /// </summary>
+    public partial class ProjectView : UserControl
+    {
+        public ProjectView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnProjectSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.OriginalSource == sender)
+                ProjectUnitView.Run((DataContext as ProjectViewModel)?.ProjectSelectionChangedCommand);
+        }
+    }
+}
