@@ -130,7 +130,7 @@ static int push(Data* d, const std::string& paths, int cls, FArr* soft, W lab, i
   if (rects) it.rects = rects->v;
   if (roi) it.roi = *roi;
   if (gt) for (auto& v : gt->v) it.gt.insert(it.gt.end(), v.begin(), v.end());
-  if (it.paths.empty() || (d->kind == 1 && it.cls < 0)) return E_IN;
+  if (it.paths.empty() || (d->kind == 1 && it.cls < -1)) return E_IN; // -1: no label (the feature visualizer's data)
   for (auto* p : {&it.label, &it.mask})
     if (!p->empty()) it.paths.push_back(*p);
   for (auto& p : it.paths)
@@ -763,42 +763,6 @@ static int train(Task& t, Run& r) {
   if (late != hist.begin()) hist.erase(late, hist.end());
   std::sort(hist.begin(), hist.end());
   hist.resize(std::min<size_t>(hist.size(), std::max(1, (int)c.g("numModelSelection", 1))));
-  std::string dir = t.save;
-  bool file = dir.size() > 4 && dir.compare(dir.size() - 4, 4, ".net") == 0;
-  if (!dir.empty() && !file) { std::error_code ec; fs::create_directories(dir, ec); }
-  for (size_t i = 0; i < hist.size() && !dir.empty(); i++) {
-    int e = hist[i].second;
-    at(e);
-    m.bestEpoch = e; m.minLoss = hist[i].first; m.saved = stamp(); m.elapsed = since(t0);
-    if (ocs) { // z-score threshold: the largest cell z of the normal images
-      float z = 0;
-      for (auto* X : {&S, &V})
-        for (size_t s = 0; s < X->y.size(); s++)
-          for (int q = 0; q < G * G; q++) {
-            float zz = 0;
-            for (size_t j = 3 * q; j < D; j += 3 * G * G) for (int k = 0; k < 3; k++) zz += fabsf(X->x[s * D + j + k] - m.mean[j + k]) / sqrtf(m.var[j + k]) / (D / (G * G));
-            z = std::max(z, zz);
-          }
-      m.thr = {std::max(z * 1.2f, 1.f)};
-    }
-    std::string path = file ? (i ? dir.substr(0, dir.size() - 4) + "_" + N(i) + ".net" : dir) : dir + "/model_e" + N(e) + ".net";
-    if (!saveModel(m, path)) return fail(r, "cannot write model " + path);
-    r.res.saved.push_back({path, e * ipe, m.minLoss, (float)e});
-    Msg v; v.path = U16(path); v.minLoss = m.minLoss; v.minIt = e * ipe;
-    r.post(J({{"TRAINNING_STAT", "MODELSAVE"}, {"iteration", N(e * ipe)}, {"minEpoch", N(e)}, {"validationloss", F(m.minLoss)}, {"modelPath", path},
-              {"modelSavedTime", m.saved}, {"trainElapsedTime", m.elapsed}}), 3, v);
-  }
-  at(hist[0].second);
-  if (t.type == 9) { // label noise: 1 - probability of the given class with the item's own sample left out of its class mean
-    std::vector<float> p(K);
-    Model lo = m;
-    for (size_t i = 0; i < n; i++) {
-      int y = S.y[i];
-      for (size_t j = 0; j < K * D; j++) lo.mean[j] = j / D != (size_t)y ? cm[j] : cn[y] > 1 ? (cm[j] * cn[y] - S.x[i * D + j % D]) / (cn[y] - 1) : (g[j % D] * n - S.x[i * D + j % D]) / std::max<size_t>(n - 1, 1);
-      probs(lo, &S.x[i * D], p.data());
-      r.res.out.push_back(1 - p[y]);
-    }
-  }
   if (t.type == 20) { // 2-D feature map: the two main axes of the centred features (power iteration with deflation)
     std::vector<std::vector<double>> ax;
     for (int a = 0; a < 2; a++) {
@@ -819,8 +783,52 @@ static int train(Task& t, Run& r) {
       }
       ax.push_back(v);
     }
+    std::vector<float> p;
     for (size_t i = 0; i < n; i++)
-      for (auto& b : ax) { double d = 0; for (size_t j = 0; j < D; j++) d += (S.x[i * D + j] - g[j]) * b[j]; r.res.out.push_back(d); }
+      for (auto& b : ax) { double d = 0; for (size_t j = 0; j < D; j++) d += (S.x[i * D + j] - g[j]) * b[j]; p.push_back(d); }
+    for (size_t a = 0; a < 2; a++) { // each axis scaled to [0, 1], the range the map view draws
+      float lo = 1e30f, hi = -1e30f;
+      for (size_t i = a; i < p.size(); i += 2) lo = std::min(lo, p[i]), hi = std::max(hi, p[i]);
+      for (size_t i = a; i < p.size(); i += 2) p[i] = hi > lo ? (p[i] - lo) / (hi - lo) : .5f;
+    }
+    r.res.out = p;
+  }
+  std::string dir = t.save;
+  bool file = dir.size() > 4 && dir.compare(dir.size() - 4, 4, ".net") == 0;
+  if (!dir.empty() && !file) { std::error_code ec; fs::create_directories(dir, ec); }
+  char day[32]; time_t now = time(0); strftime(day, sizeof day, "%Y%m%d_%H%M%S", localtime(&now)); // one training's files apart from another's
+  for (size_t i = 0; i < hist.size() && !dir.empty(); i++) {
+    int e = hist[i].second;
+    at(e);
+    m.bestEpoch = e; m.minLoss = hist[i].first; m.saved = stamp(); m.elapsed = since(t0);
+    if (ocs) { // z-score threshold: the largest cell z of the normal images
+      float z = 0;
+      for (auto* X : {&S, &V})
+        for (size_t s = 0; s < X->y.size(); s++)
+          for (int q = 0; q < G * G; q++) {
+            float zz = 0;
+            for (size_t j = 3 * q; j < D; j += 3 * G * G) for (int k = 0; k < 3; k++) zz += fabsf(X->x[s * D + j + k] - m.mean[j + k]) / sqrtf(m.var[j + k]) / (D / (G * G));
+            z = std::max(z, zz);
+          }
+      m.thr = {std::max(z * 1.2f, 1.f)};
+    }
+    std::string path = file ? (i ? dir.substr(0, dir.size() - 4) + "_" + N(i) + ".net" : dir) : (fs::path(dir) / ("model_" + std::string(day) + "_e" + N(e) + ".net")).string(); // the platform's separator, as the callers join it
+    if (!saveModel(m, path)) return fail(r, "cannot write model " + path);
+    r.res.saved.push_back({path, e * ipe, m.minLoss, (float)e});
+    Msg v; v.path = U16(path); v.minLoss = m.minLoss; v.minIt = e * ipe;
+    r.post(J({{"TRAINNING_STAT", "MODELSAVE"}, {"iteration", N(e * ipe)}, {"minEpoch", N(e)}, {"validationloss", F(m.minLoss)}, {"modelPath", path},
+              {"modelSavedTime", m.saved}, {"trainElapsedTime", m.elapsed}}), 3, v);
+  }
+  at(hist[0].second);
+  if (t.type == 9) { // label noise: 1 - probability of the given class with the item's own sample left out of its class mean
+    std::vector<float> p(K);
+    Model lo = m;
+    for (size_t i = 0; i < n; i++) {
+      int y = S.y[i];
+      for (size_t j = 0; j < K * D; j++) lo.mean[j] = j / D != (size_t)y ? cm[j] : cn[y] > 1 ? (cm[j] * cn[y] - S.x[i * D + j % D]) / (cn[y] - 1) : (g[j % D] * n - S.x[i * D + j % D]) / std::max<size_t>(n - 1, 1);
+      probs(lo, &S.x[i * D], p.data());
+      r.res.out.push_back(1 - p[y]);
+    }
   }
   r.model = m;
   r.done = true;
@@ -921,7 +929,7 @@ EX i64 CSharp_ClassificationTrainer_GetMaxImageCount(int h, int w, int c) { retu
 EX i64 CSharp_ClassificationLabelNoiseDetector_GetMaxImageCount(int h, int w, int c) { return maxImages(h, w, c); }
 static int results(Trainer* t, FArr* out) {
   if (!out) return raise(X_NULL, "FloatArray is null");
-  if (!t || !t->r || t->r->busy || t->r->st != OK) return E_LOGIC;
+  if (!t || !t->r || (t->r->busy && t->t.type != 20) || t->r->st != OK) return E_LOGIC; // the map is final once MODELSAVE is posted
   out->v = t->r->res.out;
   return OK;
 }
@@ -934,6 +942,10 @@ EX void* CSharp_new_FeatureVisualizer(Dev* d, Cfg* c, W b, W s) { return mkTrain
 EX int CSharp_VisualLabeler_Evaluate__SWIG_1(Trainer* t, ImageData* im, ImgArr* out) {
   if (!im) return raise(X_NULL, "ImageData is null");
   Loaded L;
+  if (t && !t->r && !t->t.base.empty()) { // not trained here: evaluate with the model at the base path
+    Model b;
+    if (loadModel(t->t.base, b)) t->r.reset(new Run()), t->r->model = b;
+  }
   if (!t || !t->r || t->r->busy || t->r->model.K == 0) return E_LOGIC;
   if (!fromImage(im, nullptr, L)) return E_IN;
   const Model& m = t->r->model;

@@ -12,6 +12,9 @@ namespace CyteVel
 {
     public partial class MainWindow
     {
+        /// <summary>Main view tabs, in the order of <see cref="ViewMode"/> (ViewChangeMessage.Index).</summary>
+        public new enum TabIndex { Project, Resize, Report, VisualLabeler, FeatureVisualizer, ModelCenter }
+
         [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
         private static extern bool SetDllDirectory(string pathName);
 
@@ -34,6 +37,8 @@ namespace CyteVel
             }
 
             InitializeComponent();
+
+            DataContext = new MainWindowViewModel();
         }
 
         private void OverView_Loaded(object sender, RoutedEventArgs e)

@@ -1,21 +1,31 @@
 using CyteVel.ViewModels.Base;
-using DalmeDor.Model.ProjectData;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
 
 namespace CyteVel.ViewModels
 {
     /// <summary>
-    /// One open project. Its handlers are the partials of the project area; its state is declared here.
+    /// One open project. Its handlers are the partials of the project area; the members that no partial declares are declared here.
     /// </summary>
     public partial class ProjectUnitViewModel : BaseViewModel
     {
-        private ProjectInfoModel _projectInfo;
-        public ProjectInfoModel ProjectInfo
+        private List<string> _copyFileList = new List<string>();
+
+        /// <summary>
+        /// Directory of the project file (set when a project is loaded).
+        /// </summary>
+        public string projectDir;
+
+        /// <summary>
+        /// Shows the copy progress (_successCount) while an image copy runs (_successFlag).
+        /// </summary>
+        private void ImageCopyFunction()
         {
-            get { return _projectInfo; }
-            set
+            while (_successFlag)
             {
-                _projectInfo = value;
-                RaisePropertyChanged("ProjectInfo");
+                Application.Current.Dispatcher.Invoke(() => { RunStatus.CopiedCount = _successCount; });
+                Thread.Sleep(100);
             }
         }
     }

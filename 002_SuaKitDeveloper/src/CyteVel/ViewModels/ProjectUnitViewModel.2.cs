@@ -115,8 +115,16 @@ namespace CyteVel.ViewModels
                     });
                 countTask.Start();
                 RunStatus.TotalCount = data.Count;
-                await Task.Run(() => { ImageList = GetImageDatas(data); });
+                List<ImageModel> added = null;
+                await Task.Run(() => { added = GetImageDatas(data); });
+                _successFlag = false;
                 await countTask;
+                if (added != null)
+                {
+                    ImageList = new List<ImageModel>(ImageList.Concat(added));
+                    CurrentImages.Source = ImageList;
+                }
+                RunStatus.SetOK();
             }
 
             if (MultiLoad != null)

@@ -786,7 +786,7 @@ namespace CyteVel.ViewModels
                     IsMultiImage = true;
                 }
             }
-            if (ProjectInfo.ProjectType == ProjectType.Classification)
+            if (ProjectInfo.ProjectType == ProjectType.Segmentation)
             {
                 if (ProjectInfo.ImageCountByGroup == 1)
                 {

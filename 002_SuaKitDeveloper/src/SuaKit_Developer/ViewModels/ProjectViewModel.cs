@@ -97,6 +97,13 @@ namespace CyteVel.ViewModels
         private ErrorBox Open(string path, out ProjectContentModel data)
         {
             data = null;
+            // a project without the Data folder is in the old format: LoadProjectViewModel migrates it (and opens the copy)
+            if (!Directory.Exists(Path.Combine(Path.GetDirectoryName(path), "Data")))
+            {
+                LoadProjectViewModel(path);
+                return ErrorBox.Create(ErrorBox.Result.ERROR, -1);
+            }
+
             LongPathUri longPath = new LongPathUri(path, LongPathUri.Type.File);
             var info = _manager.LoadProjectInfo(longPath);
             if (info.Item1 == null)
@@ -148,12 +155,12 @@ namespace CyteVel.ViewModels
             viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
             viewModel.CurrentImages.Source = viewModel.ImageList;
             viewModel.ModelList = new System.Collections.ObjectModel.ObservableCollection<TrainDataModel>(projectData.TrainModelList);
-            viewModel.InitService(info, true);
             return viewModel;
         }
 
         private ProjectContentModel CreateProjectContent(ProjectUnitViewModel viewModel)
         {
+            viewModel.InitService(viewModel.ProjectInfo, true);
             UserControl view;
             if (viewModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)
                 view = new OneClassLearningView();
@@ -177,6 +184,7 @@ namespace CyteVel.ViewModels
 
         private void SaveProject(ProjectUnitViewModel viewModel)
         {
+            viewModel.InitService(viewModel.ProjectInfo, true);
             viewModel.Save();
             HideProgressAsync();
         }

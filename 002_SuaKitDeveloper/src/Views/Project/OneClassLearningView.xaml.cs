@@ -18,11 +18,12 @@ namespace CyteVel.Views
 
         private void OnViewLoaded(object sender, RoutedEventArgs e)
         {
-            if (e.OriginalSource == this) ProjectUnitView.Run(ViewModel?.ViewLoadedCommand, e);
+            if (e.OriginalSource != this) return;
+            ProjectUnitView.Run(ViewModel?.ViewLoadedCommand, e);
+            ProjectUnitView.Run(ViewModel?.ImageDataGridLoadedCommand);
         }
 
         private void OnDrop(object sender, DragEventArgs e) => ProjectUnitView.Run(ViewModel?.DropImageCommand, e);
-        private void OnImageDataGridLoaded(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.ImageDataGridLoadedCommand);
         private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ImageSelectChangedCommand);
         private void OnModelSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ModelSelectionChangedCommand);
         private void OnThresholdLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.OCLDefectScoreThresholdChangedCommand, (sender as TextBox)?.Text);

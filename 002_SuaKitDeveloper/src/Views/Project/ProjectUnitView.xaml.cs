@@ -30,11 +30,12 @@ namespace CyteVel.Views
 
         private void OnViewLoaded(object sender, RoutedEventArgs e)
         {
-            if (e.OriginalSource == this) Run(ViewModel?.ViewLoadedCommand, e);
+            if (e.OriginalSource != this) return;
+            Run(ViewModel?.ViewLoadedCommand, e);
+            Run(ViewModel?.ImageDataGridLoadedCommand);
         }
 
         private void OnDrop(object sender, DragEventArgs e) => Run(ViewModel?.DropImageCommand, e);
-        private void OnImageDataGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.ImageDataGridLoadedCommand);
         private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ImageSelectChangedCommand);
         private void OnImageDataGridLeftClick(object sender, MouseButtonEventArgs e) => Run(ViewModel?.ImageDataGridLeftClickCommand);
         private void OnSearchTypeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ChangedSearchTypeCommand, (sender as FrameworkElement)?.DataContext);

@@ -343,6 +343,10 @@ namespace CyteVel.ViewModels
 													int.Parse(timeDay[2]));
 										}
 									}
+									else if (TimeSpan.TryParse(timeString[0], out TimeSpan elapsed)) // engine: "h:mm:ss.ffff"
+									{
+										_trainModels[_saveModelCnt - 1].TrainTime = elapsed;
+									}
 								}
 
 								Console.WriteLine(

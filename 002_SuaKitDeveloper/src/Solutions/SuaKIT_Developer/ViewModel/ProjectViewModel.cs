@@ -59,7 +59,7 @@ namespace CyteVel.ViewModels
                 Logger.Info("[UX] Loading project file from dialog.");
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    target = DialogHelper.Instance.ShowOpenFile("Select a Sua project", Utility.OpenProjectFileFilter, DialogHelper.Preferences.Project);
+                    target = DialogHelper.Instance.ShowOpenFile("Select a Sua project", "SuaKIT project (*.sua)|*" + Define.PROJECT_EXTENTION, DialogHelper.Preferences.Project);
                 });
 
                 if (string.IsNullOrEmpty(target))
@@ -138,7 +138,7 @@ namespace CyteVel.ViewModels
                 {
                     var target_ = new LongPathUri(target, LongPathUri.Type.File);
                     var errorBox_ = target_.ValidatePath();
-                    flag = DialogHelper.Instance.ShowMigrationProjectDialog(errorBox_.Message);
+                    flag = DialogHelper.Instance.ShowMigrationProjectDialog(target_.FullPath);
                 });
 
                 if(flag == false)
@@ -152,7 +152,7 @@ namespace CyteVel.ViewModels
                     
                 });
 
-                OldProjectModel oldProjectData = _manager.LoadOldProject(target);
+                PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.ProjectDataModel oldProjectData = _manager.LoadOldProject(target);
 
                 Application.Current.Dispatcher.Invoke(() =>
                 {
@@ -183,7 +183,7 @@ namespace CyteVel.ViewModels
                 }
 
                 // oDR 지원 안함
-                if (oldProjectData.ProjectType == OldProjectType.ObjectDetectionRegression)
+                if (oldProjectData.ProjectType == OldProjectType.OneClassClassification)
                 {
                     Application.Current.Dispatcher.Invoke(() => HideProgressAsync());
                     return;
@@ -197,13 +197,13 @@ namespace CyteVel.ViewModels
                 info.ImageCountByGroup = oldProjectData.ImageGroupCount;
                 switch (oldProjectData.InputImageType)
                 {
-                    case InputImageType.RGB:
+                    case InputImageType.One:
                         info.InputType = ImageInputType.Single;
                         break;
-                    case InputImageType.T1C1:
-                        info.InputType = ImageInputType.Single;
+                    case InputImageType.Two:
+                        info.InputType = ImageInputType.Comparison;
                         break;
-                    case InputImageType.T8C3:
+                    case InputImageType.Multi:
                         info.InputType = ImageInputType.Multi;
                         break;
                 }
@@ -219,16 +219,16 @@ namespace CyteVel.ViewModels
                 longPath.SetRelativeDirectory(originName);
                 longPath.SetFileName(originName + ".sua");
                 string newName_ = newName;
-                LongPathUri longPath_ = new LongPathUri(newPath, LongPathUri.Type.Dir);
+                LongPathUri longPath_ = new LongPathUri(newPath, LongPathUri.Type.Directory);
                 longPath_.SetRelativeDirectory(newName_);
                 longPath_.SetFileName(newName_ + ".sua");
                 var newErrorBox = longPath.ValidatePath();
-                if (newErrorBox.Error == ErrorBox.Result.NameExists)
+                if (newErrorBox.Error == ErrorBox.Result.ERROR)
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {
                         HideProgressAsync();
-                        DialogHelper.Instance.ShowWarning(30009, DIALOG_TYPE.OK, "", "Z", DIALOG_BOX_SIZE.SMALL);
+                        DialogHelper.Instance.ShowWarning(30009);
                     });
                     return;
                 }
@@ -236,7 +236,7 @@ namespace CyteVel.ViewModels
 
                 
 
-                if (oldProjectData.ProjectType == OldProjectType.Classification)
+                if (oldProjectData.ProjectType == OldProjectType.OneClassification)
                 {
 
                     info.MaxWidth = oldProjectData.ImageMaxWidth;
@@ -244,39 +244,39 @@ namespace CyteVel.ViewModels
                     info.MaxPixelCount = oldProjectData.ImageMaxWidth * oldProjectData.ImageMaxHeight;
                     info.ImageCh = oldProjectData.ImageChannel;
                 }
-                else if (oldProjectData.ProjectType == OldProjectType.ObjectDetectionBoundingBox)
+                else if (oldProjectData.ProjectType == OldProjectType.TwoClassification)
                 {
-                    info.MaxWidth = GpuConditions.First(x => x.GpuConditionType == GPUConditionType.DETECTION).MaxWidth;
-                    info.MaxHeight = GpuConditions.First(x => x.GpuConditionType == GPUConditionType.DETECTION).MaxHeight;
+                    info.MaxWidth = GpuConditions.First().MaxWidth;
+                    info.MaxHeight = GpuConditions.First().MaxHeight;
                     info.MaxPixelCount = (info.MaxWidth * info.MaxHeight);
                 }
 
                 switch (oldProjectData.ProjectType)
                 {
-                    case OldProjectType.Classification:
+                    case OldProjectType.OneClassification:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
-                    case OldProjectType.ObjectDetectionBoundingBox:
+                    case OldProjectType.TwoClassification:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
-                    case OldProjectType.ObjectDetectionRegression:
-                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
+                    case OldProjectType.OneClassClassification:
+                        info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.OneClassLearning;
                         break;
-                    case OldProjectType.Detection:
+                    case OldProjectType.OneDetection:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Detection;
                         break;
-                    case OldProjectType.Regression:
+                    case OldProjectType.OneClassSegmentation:
                         break;
-                    case OldProjectType.SEMANTIC_OCL_AIW:
+                    case OldProjectType.MultiClassification:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Classification;
                         break;
-                    case OldProjectType.SemanticSegmentationUNet2022:
+                    case OldProjectType.OneSegmentation:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
                         break;
-                    case OldProjectType.SEMANTIC_OCL:
+                    case OldProjectType.TwoSegmentation:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
                         break;
-                    case OldProjectType.SemanticSegmentationUNet:
+                    case OldProjectType.MultiSegmentation:
                         info.ProjectType = DalmeDor.Model.ProjectData.ProjectType.Segmentation;
                         break;
                 }
@@ -346,13 +346,13 @@ namespace CyteVel.ViewModels
                         case ImageUseType.Train:
                             imgData.Set = ImageSet.Train;
                             break;
-                        case ImageUseType.TestAndVal:
-                            imgData.Set = ImageSet.TrainValAndrVal;
+                        case ImageUseType.None:
+                            imgData.Set = ImageSet.None;
                             break;
                         case ImageUseType.Test:
                             imgData.Set = ImageSet.Test;
                             break;
-                        case ImageUseType.Val:
+                        case ImageUseType.Validation:
                             imgData.Set = ImageSet.Validation;
                             break;
                     }
@@ -403,19 +403,19 @@ namespace CyteVel.ViewModels
                             switch (mask.Shape.Shape)
                             {
                                 case "line":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Line, DrawData.Type.LABEL, (int)mask.Shape.StrokeThickness);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Line, DrawData.Type.Mask, (int)mask.Shape.StrokeThickness);
                                     break;
                                 case "polyLine":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.PolyLine, DrawData.Type.LABEL, (int)mask.Shape.StrokeThickness);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.PolyLine, DrawData.Type.Mask, (int)mask.Shape.StrokeThickness);
                                     break;
                                 case "rectangle":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Rectangle, DrawData.Type.LABEL, (int)mask.Shape.StrokeThickness);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Rectangle, DrawData.Type.Mask, (int)mask.Shape.StrokeThickness);
                                     break;
                                 case "ellipse":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Ellipse, DrawData.Type.LABEL, (int)mask.Shape.StrokeThickness);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Ellipse, DrawData.Type.Mask, (int)mask.Shape.StrokeThickness);
                                     break;
                                 case "polygon":
-                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Polygon, DrawData.Type.LABEL, (int)mask.Shape.StrokeThickness);
+                                    drawData = new DrawData(collectionPoints, DrawData.DrawMode.Polygon, DrawData.Type.Mask, (int)mask.Shape.StrokeThickness);
                                     break;
                             }
                             var shapeData = drawData.GetInfo();
@@ -498,7 +498,7 @@ namespace CyteVel.ViewModels
                     }
 
 
-                    if (info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Classification || info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Segmentation)
+                    if (info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.Classification || info.ProjectType == DalmeDor.Model.ProjectData.ProjectType.OneClassLearning)
                     {
 
                         var classIndex = oldProjectData.ImageList[i].SelectedClass;
@@ -620,7 +620,7 @@ namespace CyteVel.ViewModels
                         ClassModel refClassData = new ClassModel();
                         var testParamItem = dataItem.TestParameterOfTest[dataItem.ClassList.IndexOf(classItem)];
 
-                        refClassData.ClassType = testParamItem.ClassType;
+                        refClassData.ClassType = (DalmeDor.Model.ProjectData.ClassType)testParamItem.ClassType;
                         if (viewModel.ClassInfo.ClassList.Count > dataItem.ClassList.IndexOf(classItem))
                         {
                             refClassData.PrimaryKey = viewModel.ClassInfo.ClassList[dataItem.ClassList.IndexOf(classItem)].PrimaryKey;
@@ -628,7 +628,7 @@ namespace CyteVel.ViewModels
 
                         refClassData.Name = testParamItem.ClassName;
                         refClassData.Color = testParamItem.Color;
-                        refClassData.EvalWizardFilterOperator = testParamItem.OperatorType;
+                        refClassData.EvalWizardFilterOperator = (DalmeDor.EvaluateFilterOperatorTypes)testParamItem.OperatorType;
                         refClassData.EvalWizardMinHeight = testParamItem.MinHeight;
                         refClassData.EvalWizardMinWidth = testParamItem.MinWidth;
                         refClassData.EvalWizardProbability = testParamItem.MinScore;
@@ -654,10 +654,10 @@ namespace CyteVel.ViewModels
                                     cParamData.ModelSelection = dataItem.TrainParameter.ModelSelectionCount;
                                     cParamData.MinEpochs = dataItem.TrainParameter.MinEpoch;
                                     cParamData.Epochs = dataItem.TrainParameter.Epoch;
-                                    cParamData.LearningMethod = dataItem.TrainParameter.LearningType;
+                                    cParamData.LearningMethod = (DalmeDor.LearningMethods)dataItem.TrainParameter.LearningType;
                                     data.TrainParameter = cParamData;
                                     break;
-                                case ImageInputType.Single:
+                                case ImageInputType.Comparison:
                                     DalmeDor.Model.Train.ClassficationICParamModel cICParamData = new DalmeDor.Model.Train.ClassficationICParamModel();
                                     cICParamData.ModelCapacity = (ModelCapacityTypes)dataItem.TrainParameter.SelectedNetworkCapacityIndex;
                                     cICParamData.Patience = dataItem.TrainParameter.Patience;
@@ -697,11 +697,11 @@ namespace CyteVel.ViewModels
                             dParamData.ModelSelection = dataItem.TrainParameter.ModelSelectionCount;
                             dParamData.Patience = dataItem.TrainParameter.Patience;
                             dParamData.ValidSetRatio = dataItem.TrainParameter.ValidationRatio;
-                            dParamData.ModelType = dataItem.TrainParameter.ModelType;
+                            dParamData.ModelType = (DalmeDor.DetectionModelTypes)dataItem.TrainParameter.ModelType;
 
                             data.TrainParameter = dParamData;
                             break;
-                        case DalmeDor.Model.ProjectData.ProjectType.Segmentation:
+                        case DalmeDor.Model.ProjectData.ProjectType.OneClassLearning:
                             SegmentationOclParamModel oclParamData = new SegmentationOclParamModel();
 
                             oclParamData.Epochs = dataItem.TrainParameter.Epoch;
@@ -722,10 +722,10 @@ namespace CyteVel.ViewModels
                                     SegmentationParamModel paramData = new SegmentationParamModel();
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Sensitive:
                                             paramData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Contextual:
                                             paramData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
@@ -741,14 +741,14 @@ namespace CyteVel.ViewModels
 
                                     data.TrainParameter = paramData;
                                     break;
-                                case ImageInputType.Single:
+                                case ImageInputType.Comparison:
                                     SegmentationICParamModel icParamData = new SegmentationICParamModel();
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Sensitive:
                                             icParamData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Contextual:
                                             icParamData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
@@ -767,10 +767,10 @@ namespace CyteVel.ViewModels
                                     SegmentationMultiParamModel multiParamData = new SegmentationMultiParamModel();
                                     switch (dataItem.TrainParameter.ModelType)
                                     {
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Sensitive:
                                             multiParamData.ModelType = SegmentationModelTypes.Sensitive;
                                             break;
-                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.SEMANTIC_OCL_AIW:
+                                        case PelvoNia.ProjectService.ProjectLoader.OldModels.TrainModels.TrainParameters.ModelType.Contextual:
                                             multiParamData.ModelType = SegmentationModelTypes.Contextual;
                                             break;
                                     }
@@ -822,7 +822,7 @@ namespace CyteVel.ViewModels
                     return;
                 }
 
-                if (newOpen == false)
+                if (newOpen == true)
                 {
                     Application.Current.Dispatcher.Invoke(() => { OpenProject(viewModel); });
                     return;
@@ -834,7 +834,7 @@ namespace CyteVel.ViewModels
             }
 
             LongPathUri longTarget = new LongPathUri(target, LongPathUri.Type.File);
-            (ProjectInfoModel, string) result_ = _manager.LoadProjectInfo(longTarget);
+            var result_ = _manager.LoadProjectInfo(longTarget);
             ProjectInfoModel projectInfo = result_.Item1;
 
             var errorDialogCode = result_.Item2;
@@ -852,15 +852,15 @@ namespace CyteVel.ViewModels
             });
 
 
-            ProjectDataModel projectData = _manager.LoadProjectData(longTarget.FullDirectory, target, projectInfo.ProjectType, projectInfo.InputType);
+            var projectData = _manager.LoadProjectData(longTarget.FullDirectory, target, projectInfo.ProjectType, projectInfo.InputType);
 
             if (projectData.Error)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    Logger.Error("Project load data error type:" + projectData.ErrorType.ToString() + " message:" + projectData.ErrorMessage);
+                    Logger.Error("Project load data error type:" + projectData.ErrorDialogCode);
                     HideProgressAsync();
-                    DialogHelper.Instance.ShowWarning(projectData.ErrorMessage);
+                    DialogHelper.Instance.ShowWarning(projectData.ErrorDialogCode);
                 });
 
                 return;
@@ -940,12 +940,12 @@ namespace CyteVel.ViewModels
                 KillProgress();
 
                 Logger.Info("Loading project from project view model.");
-                var viewModel = MappingProejctViewModel(projectData);
+                var viewModel = MappingProejctViewModel(projectData, projectInfo);
 
                 OpenProject(viewModel);
                 viewModel.projectDir = longTarget.FullDirectory;
                 viewModel.ProjectInfo.ProjectPath = longTarget.FullDirectory.Substring(0, longTarget.FullDirectory.Length - projectInfo.ProjectName.Length - 1);
-                viewModel.ProjectInfo.LongProjectPath = new LongPathUri(longTarget.FullDirectory.Substring(0, longTarget.FullDirectory.Length - projectInfo.ProjectName.Length - 1));
+                viewModel.ProjectInfo.LongProjectPath = new LongPathUri(longTarget.FullDirectory.Substring(0, longTarget.FullDirectory.Length - projectInfo.ProjectName.Length - 1), LongPathUri.Type.Directory);
                 foreach (var item in viewModel.ImageList)
                 {
                     DrawingHelper.Instance.DetermineUserLabelArea(item.UserLabels.ToList());

@@ -512,6 +512,12 @@ namespace CyteVel.ViewModels
 
                         break;
                     }
+                case MoreMenuType.VisualLabeler:
+                    OnGoVisualLabelerCommand();
+                    break;
+                case MoreMenuType.CopyProject:
+                    Messenger.Default.Send(new MenuMessage(MenuType.CopyProject));
+                    break;
             }
         }
         public void ExportExcel(string fileName, string sheetName, DataTable dt, int alternateLineCount = 2)

@@ -50,7 +50,7 @@ namespace CyteVel.ViewModels
         		break;
         
         		case Order.ShowMultiView: {
-        			if (selectedView.ProjectInfo.InputType == ImageInputType.Multi || selectedView.ProjectInfo.InputType == ImageInputType.Multi) {
+        			if (selectedView.ProjectInfo.InputType == ImageInputType.Multi) {
         				selectedView.IsShowGroup = msg.Flag;
         			}
         		}
@@ -88,12 +88,12 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.StrokeMoveEnd: {
+        		case Order.StrokeMoveStart: {
         			selectedView.Drawing.SetMoveFlag(true);
         		}
         		break;
         
-        		case Order.StrokeMoveStart: {
+        		case Order.StrokeMoveEnd: {
         			selectedView.Drawing.SetMoveFlag(false);
         		}
         		break;
@@ -286,7 +286,8 @@ namespace CyteVel.ViewModels
         		}
         		break;
         
-        		case Order.Open: {
+        		case Order.Open:
+        		case Order.Tutorial: {
         			await Task.Run(() => {
         				LoadProjectData(msg.Content?.ToString());
         			});

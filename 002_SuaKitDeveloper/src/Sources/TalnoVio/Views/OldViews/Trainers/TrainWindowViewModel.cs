@@ -406,6 +406,7 @@ namespace CyteVel.Views.OldViews.Trainers
             TrainModel trainInfo = trainReserve.TrainInfo.Clone(); // 이제 clone으로 현재 학습의 info를 얻음. 학습 도중 실행 중인 학습의 property를 실시간으로 변경할 수 있으므로.
 
             _modelSaveList = new List<TrainSaveModel>();
+            _isEndInvoked = false;
             trainInfo.Loss = new ObservableCollection<double>();
             trainInfo.Epochs = new ObservableCollection<double>();
 
@@ -468,6 +469,7 @@ namespace CyteVel.Views.OldViews.Trainers
         }
 
         private bool _isRunningStop = false;
+        private bool _isEndInvoked = false;
 
         /// <summary>
         /// Plot 초기화
@@ -655,6 +657,8 @@ namespace CyteVel.Views.OldViews.Trainers
 
                 case TrainStateType.END: // 모든 훈련 종료 시
                 case TrainStateType.COMPLETED:
+                    if (_isEndInvoked) break; // the engine sends END and then COMPLETED: finish once
+                    _isEndInvoked = true;
                     InvokeCompleted(trainMsgData, trainInfo, trainerWrapper);
                     break;
 

@@ -778,6 +778,12 @@ namespace CyteVel.ViewModels
 
 		public async void LoadProjectData(string projectPath = null)
 		{
+			// dialogs and the project tabs belong to the UI thread; callers start this from Task.Run
+			if (!Application.Current.Dispatcher.CheckAccess())
+			{
+				Application.Current.Dispatcher.Invoke(() => LoadProjectData(projectPath));
+				return;
+			}
 			ProjectContentModel data = null;
 			ErrorBox box;
 			string path, name;
