@@ -27,6 +27,18 @@ namespace SuaKit_Developer.Tests
         }
 
         [Fact]
+        public void WideTextCrossesTheBindingWholeAndANullArgumentSurfacesAsAnException()
+        {
+            const string text = "프로젝트 모델 – ✓";
+            using var buffer = new WCharBuff(text, text.Length * 2);
+            Assert.Equal(text, buffer.GetData());
+
+            Assert.Throws<System.ArgumentNullException>(() => new ImageData("missing.png", null));
+            using var image = new ImageData(new byte[4], 2, 2, 2, 1);
+            Assert.Equal(2UL, image.GetWidth());
+        }
+
+        [Fact]
         public void ImageDataKeepsPushedPixelsThroughAFileAndReportsAMissingOne()
         {
             var dir = Directory.CreateTempSubdirectory("talmevo-img").FullName;

@@ -146,6 +146,28 @@ namespace SuaKit_Developer.Tests
         private readonly string dir = Directory.CreateTempSubdirectory("talmevo-train").FullName;
 
         [Fact]
+        public void StopRequestEndsAWaitingJobAndARunningOne()
+        {
+            Job Make(string name)
+            {
+                var data = new ClassificationTrainData(InputDataType.SINGLE);
+                data.PushSingleDataInfo(Engine.Image(dir, name + "0.png", (x, y) => Engine.Red), 0);
+                data.PushSingleDataInfo(Engine.Image(dir, name + "1.png", (x, y) => Engine.Blue), 1);
+                return Job.Make_ClassificationTrainJob(new ClassificationTrainConfig(2, 1000000, 1000000, 0, new Int32Array(), 16, 16, 3), Path.Combine(dir, name), "", data, new ClassificationTrainData());
+            }
+            using var running = Make("long");
+            using var waiting = Make("next");
+            Assert.Equal(Status.SUCCESS, JobManager.RegisterJob(running));
+            Assert.Equal(Status.SUCCESS, JobManager.RegisterJob(waiting));
+
+            Assert.Equal(Status.SUCCESS, JobManager.StopRequest((int)waiting.GetJobID()));
+            Assert.Equal(JobState.STOPPED, waiting.GetJobState());
+            Assert.True(SpinWait.SpinUntil(() => running.GetJobState() == JobState.ACTIVE, 10000));
+            Assert.Equal(Status.SUCCESS, JobManager.StopRequest((int)running.GetJobID()));
+            Assert.True(SpinWait.SpinUntil(() => running.GetJobState() == JobState.STOPPED, 10000));
+        }
+
+        [Fact]
         public void SegmentationTrainJobLearnsTheLabelledSquare()
         {
             using var data = new SegmentationTrainData(InputDataType.SINGLE);
