@@ -685,7 +685,7 @@ static std::string collect(const std::vector<const Item*>& items, int G, int K, 
   }
   return "";
 }
-static std::string stamp() { char b[32]; time_t t = time(0); strftime(b, sizeof b, "%Y-%m-%d %H:%M:%S", localtime(&t)); return b; }
+static std::string stamp() { char b[32]; time_t t = time(0); strftime(b, sizeof b, "%m-%d-%Y %H:%M", localtime(&t)); return b; }
 static std::string since(std::chrono::steady_clock::time_point t0) {
   double s = std::chrono::duration<double>(std::chrono::steady_clock::now() - t0).count();
   char b[32]; snprintf(b, sizeof b, "%d:%02d:%07.4f", (int)s / 3600, (int)s / 60 % 60, fmod(s, 60));
@@ -911,7 +911,9 @@ static int wait(Trainer* tr) { if (!tr || !tr->r) return E_LOGIC; if (tr->r->th.
   EX int CSharp_##N##_GetDataType(Trainer* t) { return t ? t->t.input : 0; } \
   EX B CSharp_##N##_isTraining(Trainer* t) { return t && t->r && t->r->busy; } \
   EX int CSharp_##N##_WaitTrain(Trainer* t) { return wait(t); } \
-  EX void* CSharp_##N##_GetTrainMessage(Trainer* t) { return t && t->r ? t->r->pop() : new Msg(); } \
+  EX void* CSharp_##N##_GetTrainMessage(Trainer* t) { /* waits for the next message while training, as the callers expect */ \
+    while (t && t->r && t->r->busy && t->r->empty()) std::this_thread::sleep_for(std::chrono::milliseconds(5)); \
+    return t && t->r ? t->r->pop() : new Msg(); } \
   EX B CSharp_##N##_MessageIsEmpty(Trainer* t) { return !t || !t->r || t->r->empty(); } \
   EX int CSharp_##N##_StopTrain(Trainer* t) { if (!t || !t->r) return E_LOGIC; t->r->stop = true; wait(t); return OK; } \
   EX int CSharp_##N##_Destroy(Trainer* t) { if (t && t->r) t->r->stop = true, wait(t); return OK; } \

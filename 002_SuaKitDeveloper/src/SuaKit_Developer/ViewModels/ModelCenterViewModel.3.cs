@@ -20,7 +20,7 @@ namespace CyteVel.ViewModels
         #endregion
 
         #region Private Method
-        private Job _CreateTrainJob(ProjectUnitViewModel Prj, out string ShowErrorMessage, out string ErrorMessage, out NetworkSizeModes NetSizeMode, out string NetSizeString, out ModelCapacityTypes ModelCapaTypes)
+        private Job _CreateTrainJob(ProjectUnitViewModel Prj, out string ShowErrorMessage, out string ErrorMessage, out NetworkSizeModes NetSizeMode, out string NetSizeString, out ModelCapacityTypes ModelCapaTypes, BaseTrainParamModel ParamModel = null)
         {
             ShowErrorMessage = string.Empty;
             ErrorMessage = string.Empty;
@@ -466,7 +466,7 @@ namespace CyteVel.ViewModels
                 case ProjectType.OneClassLearning:
                     {
                         #region 최종 학습에 필요한 Config 파일 생성
-                        var TrainConfig = _CreateTrainConfigForOneClassSegmentation(Prj.ProjectInfo, Prj.ImageList.ToList(), Prj.WizardParamDataModel, DepthType, out NetSizeMode, out NetSizeString);
+                        var TrainConfig = _CreateTrainConfigForOneClassSegmentation(Prj.ProjectInfo, Prj.ImageList.ToList(), ParamModel ?? Prj.WizardParamDataModel, DepthType, out NetSizeMode, out NetSizeString);
                         if (TrainConfig == null)
                         {
                             ShowErrorMessage = LocalizationLib.GetLocalizaionString("String2279");
@@ -535,7 +535,7 @@ namespace CyteVel.ViewModels
                         var TrainModelDir = Prj.GetTrainModelDirPath();
                         var BaseMoelPath = string.Empty;
 
-                        var _paramModel = (SegmentationOclParamModel)Prj.WizardParamDataModel;
+                        var _paramModel = (SegmentationOclParamModel)(ParamModel ?? Prj.WizardParamDataModel); // the task's own patch size and capacity (train every OCL patch size and capacity)
                         ModelCapacityType = (TrainModelCapacities)_paramModel.ModelCapacity;
 
                         BaseMoelPath = Prj.GetNewTrainBaseModelPath(ProjectType.OneClassLearning, ModelCapacityType, @"weights");

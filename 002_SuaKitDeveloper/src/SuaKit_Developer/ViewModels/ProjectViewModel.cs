@@ -137,8 +137,7 @@ namespace CyteVel.ViewModels
                 Logger.Error($"Failed to update history data: message={ex.Message}");
             }
 
-            ProjectUnitViewModel viewModel = MappingProejctViewModel(projectData, info.Item1);
-            data = Application.Current.Dispatcher.Invoke(() => CreateProjectContent(viewModel));
+            data = Application.Current.Dispatcher.Invoke(() => CreateProjectContent(MappingProejctViewModel(projectData, info.Item1)));
             return ErrorBox.Create(ErrorBox.Result.OK, -1);
         }
 
@@ -153,13 +152,13 @@ namespace CyteVel.ViewModels
             viewModel.FeatureVisualizerTrainList = projectData.FeatureVisualizerData;
             viewModel.WizardAugDataModel = projectData.AugDataModel;
             viewModel.WizardParamDataModel = projectData.BaseTrainParamModel;
-            viewModel.CurrentImages.Source = viewModel.ImageList;
             viewModel.ModelList = new System.Collections.ObjectModel.ObservableCollection<TrainDataModel>(projectData.TrainModelList);
             return viewModel;
         }
 
         private ProjectContentModel CreateProjectContent(ProjectUnitViewModel viewModel)
         {
+            viewModel.CurrentImages.Source = viewModel.ImageList;
             viewModel.InitService(viewModel.ProjectInfo, true);
             UserControl view;
             if (viewModel.ProjectInfo.ProjectType == ProjectType.OneClassLearning)

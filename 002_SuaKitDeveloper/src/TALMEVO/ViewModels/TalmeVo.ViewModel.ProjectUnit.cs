@@ -445,7 +445,7 @@ namespace CyteVel.ViewModels
 
             CapaList.Clear();
 
-            if (ProjectInfo.ProjectType == ProjectType.Detection && ProjectInfo.InputType == ImageInputType.Single)
+            if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single)
             {
                 int imageMaxWidth = ImageList.Max(element => element.ROI.Width);
                 int imageMaxHeight = ImageList.Max(element => element.ROI.Height);
@@ -488,6 +488,8 @@ namespace CyteVel.ViewModels
                 UndoEnabled = false;
                 RedoEnabled = false;
 
+                _capaInfoList.Clear();
+                Messenger.Default.Send(new ProjectMessage { Order = Order.SetGPU }); // fills _capaInfoList (max pixels per capacity of the project's GPU)
                 SetCapaList();
 
                 Messenger.Default.Send(new ViewChangeMessage()

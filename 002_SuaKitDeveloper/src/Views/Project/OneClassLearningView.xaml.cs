@@ -24,6 +24,7 @@ namespace CyteVel.Views
         }
 
         private void OnDrop(object sender, DragEventArgs e) => ProjectUnitView.Run(ViewModel?.DropImageCommand, e);
+        private void OnDrawingMenuClick(object sender, RoutedEventArgs e) => ProjectUnitView.DrawingMenuClick(ViewModel, sender);
         private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ImageSelectChangedCommand);
         private void OnModelSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ModelSelectionChangedCommand);
         private void OnThresholdLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.OCLDefectScoreThresholdChangedCommand, (sender as TextBox)?.Text);

@@ -39,7 +39,9 @@ namespace CyteVel.Views
         private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ImageSelectChangedCommand);
         private void OnImageDataGridLeftClick(object sender, MouseButtonEventArgs e) => Run(ViewModel?.ImageDataGridLeftClickCommand);
         private void OnSearchTypeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ChangedSearchTypeCommand, (sender as FrameworkElement)?.DataContext);
-        private void OnPenThicknessChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.PenThicknessChangedCommand, ((sender as ComboBox)?.SelectedItem as ComboBoxItem)?.Content?.ToString());
+        private void OnPenThicknessChanged(object sender, RoutedPropertyChangedEventArgs<double> e) => Run(ViewModel?.PenThicknessChangedCommand, (sender as FrameworkElement)?.Tag);
+        internal static void DrawingMenuClick(ProjectUnitViewModel vm, object sender) => Run((sender as ToggleButton)?.IsChecked == true ? vm?.MenuCheckCommand : vm?.UnCheckCommand, (sender as FrameworkElement)?.Tag);
+        private void OnDrawingMenuClick(object sender, RoutedEventArgs e) => DrawingMenuClick(ViewModel, sender);
         private void OnColorRangeChanged(object sender, RoutedPropertyChangedEventArgs<double> e) => Run(ViewModel?.ColorRangeChangedCommand);
         private void OnDisplayModeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.DisplayModeChangedCommand, (sender as ComboBox)?.SelectedIndex.ToString());
         private void OnAreaBoxLoaded(object sender, RoutedEventArgs e)
@@ -68,9 +70,12 @@ namespace CyteVel.Views
         private void OnAreaFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaFocusCommand);
         private void OnAreaLostFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaLostFocusCommand);
         private void OnAreaPreviewTextInput(object sender, TextCompositionEventArgs e) => Run(ViewModel?.ValidateNumericInputCommand, e);
-        private void OnClassSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ClassSelectionChangedCommand, (sender as ListBox)?.SelectedItem);
+        // Every click assigns the class, also a click on the class already selected (to the next image).
+        private void OnClassClicked(object sender, MouseButtonEventArgs e) => Run(ViewModel?.ClassSelectionChangedCommand, (ItemsControl.ContainerFromElement((ListBox)sender, e.OriginalSource as DependencyObject) as ListBoxItem)?.DataContext);
         private void OnTagGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.TagLoadedCommand, sender);
         private void OnTagSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.TagSelectionChangedCommand, (sender as DataGrid)?.SelectedItem);
+        private void OnTagBeginningEdit(object sender, DataGridBeginningEditEventArgs e) => Run(ViewModel?.TagFocusCommand, e.Row.Item);
+        private void OnTagCellEditEnding(object sender, DataGridCellEditEndingEventArgs e) => Run(ViewModel?.TagLostFocusCommand);
         private void OnUserLabelGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.UserLabelDataGridLoadedCommand, sender);
         private void OnUserLabelSelectionChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.UserLabelSelectionChangedCommand);
         private void OnUserMaskGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.UserMaskDataGridLoadedCommand, sender);
@@ -81,6 +86,13 @@ namespace CyteVel.Views
         private void OnResultTargetChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ResultTargetTypeChangedCommand, (sender as ComboBox)?.SelectedItem as string);
         private void OnConfusionMatrixGridLoaded(object sender, RoutedEventArgs e) => Run(ViewModel?.ConfusionMatrixDataGridLoadedCommand, sender);
         private void OnMatrixSelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e) => Run(ViewModel?.MatrixSelectedCellsChangedCommand, e);
+        private void OnMatrixTypeChanged(object sender, SelectionChangedEventArgs e)
+        {
+            Run(ViewModel?.ChangedMatrixTypeCommand);
+            ConfusionMatrixGrid.GetBindingExpression(ItemsControl.ItemsSourceProperty)?.UpdateTarget(); // same matrix object, new values
+        }
+        private void OnGraphDataChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ChangedGraphDataTypeCommand, (sender as ComboBox)?.SelectedItem);
+        private void OnGraphTypeChanged(object sender, SelectionChangedEventArgs e) => Run(ViewModel?.ChangedGraphTypeCommand);
     }
 
     /// <summary>

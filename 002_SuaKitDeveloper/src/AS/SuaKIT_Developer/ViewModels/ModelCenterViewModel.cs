@@ -212,7 +212,7 @@ namespace CyteVel.ViewModels
                                                             {
                                                                 foreach (TrainDataModel model in TaskItem.TrainModels)
                                                                 {
-                                                                    _currentPrj.ModelList.Add(model);
+                                                                    if (!_currentPrj.ModelList.Contains(model)) _currentPrj.ModelList.Add(model); // ProcessTrainTaskItem added it when the training ended
                                                                     saveModelList.Add(model.CreationDate);
                                                                 }    
                                                             }

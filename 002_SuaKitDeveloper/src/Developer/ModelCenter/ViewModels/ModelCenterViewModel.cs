@@ -590,6 +590,7 @@ namespace CyteVel.ViewModels
 									currentPrj.ModelList.Add(newModel);
 								}
 							}
+							Task.Run(() => { lock (thisLock) { currentPrj.Save(); } }); // the project file lists the new models
 
 							Console.WriteLine("프로젝트 추가1");
 						}

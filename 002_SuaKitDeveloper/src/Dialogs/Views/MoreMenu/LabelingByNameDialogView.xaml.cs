@@ -35,6 +35,10 @@ namespace CyteVel.Dialogs.Views.MoreMenu
                         var dataContext = this.DataContext as LabelingByFileNameDialogViewModel;
                         dataContext.ClassDataGrid = this.classDataGrid;
                     }
+                    else if (this.DataContext is CyteVel.Dialogs.ViewModels.MoreMenu.LabelingByFileNameDialogViewModel moreMenuContext)
+                    {
+                        moreMenuContext.ClassDataGridLoadedCommand.Execute(this.classDataGrid);
+                    }
                 }
             }
         }

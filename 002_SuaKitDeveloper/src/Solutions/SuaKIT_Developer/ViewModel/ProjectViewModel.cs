@@ -286,7 +286,7 @@ namespace CyteVel.ViewModels
                 var unitVersion = TalmeVo.UnitFunction.TalmeVo_GetVersion();
                 info.Version = String.Format(" {0}.{1}.{2}.{3}", unitVersion.majorVersion, unitVersion.minorVersion, unitVersion.patchVersion, unitVersion.buildNumber);
 
-                ProjectUnitViewModel viewModel = new ProjectUnitViewModel();
+                ProjectUnitViewModel viewModel = Application.Current.Dispatcher.Invoke(() => new ProjectUnitViewModel());
                 viewModel.ProjectInfo = info;
 
                 DeleteHighResolutionDirectory(viewModel);

@@ -187,7 +187,7 @@ namespace CyteVel.ViewModels
 
                     // Create Local CLI Job
                     CoreCLIJob = _CreateTrainJob(TrainWizardProjectUnit, out string s_OutDir, out string s_OutDirFull,out tNeworkSizeMode
-                                                ,out tNetworkSizeString,out TrainModelCapacity);
+                                                ,out tNetworkSizeString,out TrainModelCapacity, NewTrainParamData);
 
                     if (CoreCLIJob == null)
                     {
@@ -305,12 +305,17 @@ namespace CyteVel.ViewModels
                                     if (sm.Set == ImageSet.Train) return true;
                                     else break;
                                 }
-                            case EvaluateSetTypes.Test:
+                            case EvaluateSetTypes.Test: // the sets the evaluation job takes (_CreateEvaluate*Job), so that its results index these images
                                 {
-                                    if (sm.Set == ImageSet.Validation || sm.Set == ImageSet.Test)
+                                    if (sm.Set == ImageSet.Test)
                                     {
                                         return true;
                                     }
+                                    else break;
+                                }
+                            case EvaluateSetTypes.TrainWithValidation:
+                                {
+                                    if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation) return true;
                                     else break;
                                 }
                         }
@@ -319,7 +324,7 @@ namespace CyteVel.ViewModels
                     }).ToList();
 
                     // Create Local CLI Job
-                    Train_AddEvalJob = _CreateTrainJob(TrainWizardProjectUnit, out string s_OutDir_addEval, out string s_OutDirFull_addEval,out NetworkSizeModes tNeworkSizeMode, out string tNetworkSizeString, out ModelCapacityTypes TrainModelCapacity);
+                    Train_AddEvalJob = _CreateTrainJob(TrainWizardProjectUnit, out string s_OutDir_addEval, out string s_OutDirFull_addEval,out NetworkSizeModes tNeworkSizeMode, out string tNetworkSizeString, out ModelCapacityTypes TrainModelCapacity, NewTrainParamData);
                     if (Train_AddEvalJob == null)
                     {
                         FailMessage = "Create train and Instant evaluate error.";

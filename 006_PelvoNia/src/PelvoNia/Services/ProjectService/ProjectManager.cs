@@ -672,7 +672,7 @@ namespace PelvoNia.ProjectService
 
             Logger.Info("Synchronizing image data...");
             //원본 이미지 경로에 맞춰서 세팅
-            List<ImageModel> newList = images.ToList();
+            List<ImageModel> newList = JsonConvert.DeserializeObject<List<ImageModel>>(JsonConvert.SerializeObject(images));
             newList.ForEach(element =>
             {
                 foreach (ImagePathModel imagePath in element.ImageFiles)

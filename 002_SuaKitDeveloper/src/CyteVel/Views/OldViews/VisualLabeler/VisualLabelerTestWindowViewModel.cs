@@ -303,8 +303,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
                 {
                     for (int i = 0; i < imageResults.Count; i++)
                     {
-                        var result = ImageList[i];
                         var original = imageResults[i];
+                        var result = ImageList.First(img => img.ImageFiles[0].FileName.Equals(original.ImageFiles[0].FileName)); // unlabeled images are not evaluated
 
                         result.IsTested = true;
                         result.DetectedLabels = original.DetectedLabels;

@@ -11,5 +11,12 @@ namespace CyteVel.Views.PopupWindows.Views
         {
             InitializeComponent();
         }
+
+        // Only a change the user makes (the binding sets the first value before the class grid is loaded).
+        private void OnOpacityChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (((System.Windows.FrameworkElement)sender).IsLoaded)
+                (DataContext as CyteVel.Views.PopupWindows.ViewModels.ClassEditWindowViewModel)?.ColorOpacityChangedCommand.Execute(e);
+        }
     }
 }

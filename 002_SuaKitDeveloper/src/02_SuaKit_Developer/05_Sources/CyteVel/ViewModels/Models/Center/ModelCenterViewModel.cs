@@ -141,6 +141,9 @@ namespace CyteVel.ViewModels
                                             case EvaluateSetTypes.ALL:
                                                 if (sm.Set == ImageSet.Train || sm.Set == ImageSet.Validation || sm.Set == ImageSet.Test) return true;
                                                 break;
+                                            case EvaluateSetTypes.Train: // the set the job and CheckAddEvaluateWaiting take
+                                                if (sm.Set == ImageSet.Train) return true;
+                                                break;
                                             case EvaluateSetTypes.Test:
                                                 if (sm.Set == ImageSet.Test) return true;
                                                 break;

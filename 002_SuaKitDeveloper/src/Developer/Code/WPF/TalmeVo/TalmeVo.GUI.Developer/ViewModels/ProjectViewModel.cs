@@ -159,7 +159,7 @@ namespace CyteVel.ViewModels
 		public MenuEnabledModel MenuControl
 		{
 			get { return _menuControl; }
-			set { _menuControl = value; }
+			set { _menuControl = value; RaisePropertyChanged(nameof(MenuControl)); }
 		}
 
 		private ObservableCollection<ProjectContentModel> _projectList;
@@ -654,6 +654,8 @@ namespace CyteVel.ViewModels
                     dialog.OkString = TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String188");
                     dialog.Owner = (System.Windows.Application.Current as System.Windows.Application).MainWindow;
                     dialog.IsCenter = true;
+                    dialog.WindowWidth = 400;
+                    dialog.WindowHeight = 200;
 
                     var result = dialog.ShowDialog();
 					break;
@@ -846,7 +848,7 @@ namespace CyteVel.ViewModels
 			else return;
 
 			//데이터를 정상적으로 열었으면?
-			if (ProjectList.Count(a => a.ProjectInfo.ProjectPath.Equals(path) && a.ProjectInfo.ProjectName.Equals(name)) != 0)
+			if (ProjectList.Count(a => a.ProjectInfo.ProjectPath.Equals(data.ProjectInfo.ProjectPath) && a.ProjectInfo.ProjectName.Equals(data.ProjectInfo.ProjectName)) != 0)
 			{
 				//경로, 파일명이 같은 프로젝트가 존재하는 경우 추가하지 않음.
 				Logger.Warn("File With Same Path and Name Exist. File Path: " + path + " / File Name: " + name);
@@ -903,7 +905,7 @@ namespace CyteVel.ViewModels
 				});
 			}
 
-			SelectedProject = ProjectList.FirstOrDefault(a => a.ProjectInfo.ProjectName == name && a.ProjectInfo.ProjectPath == path);
+			SelectedProject = ProjectList.FirstOrDefault(a => a.ProjectInfo.ProjectName == data.ProjectInfo.ProjectName && a.ProjectInfo.ProjectPath == data.ProjectInfo.ProjectPath);
 		}
 
 		private bool InvalidMaxImageWithClassCount(bool isSegmentation, int classCount, IList<ImageModel> images)

@@ -502,6 +502,7 @@ namespace CyteVel.ViewModels
                     KeyInitialize();
                     string content = string.Format(LocalizationLib.GetLocalizaionString("String505"));
                     DialogHelper.Instance.ShowWarning(-1, content);
+                    return;
                 }
 
                 if (System.IO.File.Exists(destPath))
