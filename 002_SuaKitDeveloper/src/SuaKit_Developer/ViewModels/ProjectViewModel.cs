@@ -120,9 +120,13 @@ namespace CyteVel.ViewModels
             }
 
             var invalid = new ProjectIntegrityService(info.Item1, projectData.ImageModels, projectData.TrainModelList).CheckUp();
-            if (!invalid.IsValid && Application.Current.Dispatcher.Invoke(() => DialogHelper.Instance.ShowInvalidProblemDialog(info.Item1.ProjectType, info.Item1.InputType, invalid)))
+            if (!invalid.IsValid)
             {
-                return ErrorBox.Create(ErrorBox.Result.ERROR, -1);
+                var check = Application.Current.Dispatcher.Invoke(() => new CyteVel.Dialogs.ViewModels.IntegrityErrorDialogViewModel(info.Item1, projectData.ImageModels, projectData.TrainModelList, invalid.InvalidImages, invalid.InvalidModels));
+                if (Application.Current.Dispatcher.Invoke(() => DialogHelper.Instance.ShowInvalidProblemDialog(info.Item1.ProjectType, info.Item1.InputType, invalid, check)))
+                    return ErrorBox.Create(ErrorBox.Result.ERROR, -1);
+                projectData.ImageModels = check.OriginalImages.ToList();
+                projectData.TrainModelList = new System.Collections.ObjectModel.ObservableCollection<TrainDataModel>(check.OriginalModels);
             }
 
             try

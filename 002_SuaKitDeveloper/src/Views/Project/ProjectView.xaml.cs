@@ -13,6 +13,11 @@ namespace CyteVel.Views
             InitializeComponent();
         }
 
+        private void OnProjectPicked(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ProjectUnitView.Run((DataContext as ProjectViewModel)?.ProjectSelectionChangedCommand);
+        }
+
         private void OnProjectSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (e.OriginalSource == sender)

@@ -1052,12 +1052,12 @@ namespace CyteVel.Dialogs
         /// <summary>
         /// 없는 이미지/모델 파일 목록 표시. 취소하면 true(프로젝트 열기 중단), 정리하면 false.
         /// </summary>
-        public bool ShowInvalidProblemDialog(ProjectType projectType, ImageInputType inputType, InvalidIntegrityModel result)
+        public bool ShowInvalidProblemDialog(ProjectType projectType, ImageInputType inputType, InvalidIntegrityModel result, IntegrityErrorDialogViewModel viewModel = null)
         {
             ProjectInfoModel info = new ProjectInfoModel() { ProjectType = projectType, InputType = inputType };
             IntegrityErrorDialogView view = new IntegrityErrorDialogView();
             view.Owner = Application.Current.MainWindow;
-            view.DataContext = new IntegrityErrorDialogViewModel(info, new List<ImageModel>(), new List<TrainDataModel>(),
+            view.DataContext = viewModel ?? new IntegrityErrorDialogViewModel(info, new List<ImageModel>(), new List<TrainDataModel>(),
                                                                  result.InvalidImages, result.InvalidModels);
 
             return view.ShowDialog() != true;
