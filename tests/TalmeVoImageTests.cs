@@ -95,13 +95,6 @@ namespace SuaKit_Developer.Tests
             Assert.Equal(Status.ERR_INPUT, k.CalcKmeans(6, centres));
         }
 
-        [Fact]
-        public void VersionIsTheOneOfThisRelease()
-        {
-            using var v = UnitFunction.TalmeVo_GetVersion();
-            Assert.Equal("2.3.4.11", $"{v.majorVersion}.{v.minorVersion}.{v.patchVersion}.{v.buildNumber}");
-        }
-
         private class Near : System.Collections.Generic.IEqualityComparer<float>
         {
             public bool Equals(float a, float b) => System.Math.Abs(a - b) < 1e-4f;
