@@ -887,6 +887,9 @@ namespace CyteVel.Dialogs
         /// <returns></returns>
         public string ShowImageMemoDialog(ImageModel data)
         {
+            if (data == null)
+                return null;
+
             ImageMemoDialogView view = new ImageMemoDialogView();
             view.Owner = Application.Current.MainWindow;
             ImageMemoDialogViewModel viewModel = new ImageMemoDialogViewModel();
