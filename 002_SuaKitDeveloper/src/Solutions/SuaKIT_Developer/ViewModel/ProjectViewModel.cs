@@ -824,7 +824,18 @@ namespace CyteVel.ViewModels
 
                 if (newOpen == true)
                 {
-                    Application.Current.Dispatcher.Invoke(() => { OpenProject(viewModel); });
+                    Application.Current.Dispatcher.Invoke(() => { OpenProject(viewModel); viewModel.Save(); });
+                    try
+                    {
+                        if (PelvoNia.DataBase.HistoryService.Instance.CheckData(viewModel.ProjectInfo))
+                            PelvoNia.DataBase.HistoryService.Instance.UpdateData(viewModel.ProjectInfo);
+                        else
+                            PelvoNia.DataBase.HistoryService.Instance.InsertProjectData(viewModel.ProjectInfo);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error($"Failed to update history: message={ex.Message}");
+                    }
                     return;
                 }
 
