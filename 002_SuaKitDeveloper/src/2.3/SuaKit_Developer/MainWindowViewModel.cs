@@ -2965,6 +2965,20 @@ namespace CyteVel
                         // Temp Image List
                         List<ImageModel> tempList = new List<ImageModel>();
 
+                        // VisualLabeler -> Origianl: images removed there leave the project too
+                        foreach (var visualLabelerImage in visualLabelerImageList)
+                        {
+                            var ret = origianlImageList.BinarySearch(visualLabelerImage,
+                                new ImageFileNameComparer());
+
+                            if (ret >= 0)
+                                tempList.Add(origianlImageList[ret]);
+                        }
+
+                        unitViewModel.ImageList = tempList;
+                        unitViewModel.CurrentImages.Source = unitViewModel.ImageList;
+                        unitViewModel.UpdateDataInfo();
+
                         if (dialogResult == false)
                         {
                             VisualLabeler = null;
@@ -3069,6 +3083,7 @@ namespace CyteVel
 
                         var origianlImageList = unitViewModel.ImageList.OrderBy(img => img.ImageFiles[0].FileName).ToList();
                         var tsneImageList = FeatureVisualizer.ImageList;
+                        List<ImageModel> tempList = new List<ImageModel>();
 
                         // Tsne -> Origianl Delegate
                         foreach (var tsneImage in tsneImageList)
@@ -3081,7 +3096,13 @@ namespace CyteVel
 
                             var origianl = origianlImageList[ret];
                             origianl.SelectedClass = tsneImage.SelectedClass;
+                            tempList.Add(origianl);
                         }
+
+                        // images removed in the Feature Visualizer leave the project too
+                        unitViewModel.ImageList = tempList;
+                        unitViewModel.CurrentImages.Source = unitViewModel.ImageList;
+                        unitViewModel.UpdateDataInfo();
 
                         if (dialogResult == false)
                         {
