@@ -69,7 +69,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
                     new ContextMenuModel()
                     {
                         Title = LocalizationLib.GetLocalizaionString("String2223"),
-                        IsEnabled = false,
+                        IsEnabled = true,
                         Order = MenuOrder.ClearLabel
                     },
                     new ContextMenuModel()
@@ -158,9 +158,7 @@ namespace PelvoNia.ProjectService.OneClassLearning
                     }
                     else
                     {
-                        var beforeIndex = before.IndexOf(before.First(element => element.PrimaryKey == model.SelectedClass.PrimaryKey));
-                        var afterKey = after[beforeIndex];
-                        var afterClass = changed.First(element => element.PrimaryKey == afterKey);
+                        var afterClass = changed.First(element => element.PrimaryKey == model.SelectedClass.PrimaryKey);
                         model.SelectedClass = afterClass;
                         switch (model.Set)
                         {

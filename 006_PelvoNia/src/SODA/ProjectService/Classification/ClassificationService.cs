@@ -48,11 +48,11 @@ namespace PelvoNia.ProjectService.Classification
             menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"), IsEnabled = true, Order = MenuOrder.DeleteImage });
             menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"), IsEnabled = true, Order = MenuOrder.ExportImage });
             menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"), IsEnabled = true, Order = MenuOrder.ClearSet });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"), IsEnabled = false, Order = MenuOrder.ClearMask });
-            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"), IsEnabled = false, Order = MenuOrder.ClearLabel });
-            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Single)
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"), IsEnabled = true, Order = MenuOrder.ClearMask });
+            menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"), IsEnabled = true, Order = MenuOrder.ClearLabel });
+            if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single)
             {
-                menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2224"), IsEnabled = false, Order = MenuOrder.ClearPixelWiseLabel });
+                menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2224"), IsEnabled = true, Order = MenuOrder.ClearPixelWiseLabel });
             }
             menus.Add(new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"), IsEnabled = true, Order = MenuOrder.ClearTag });
 
@@ -144,29 +144,19 @@ namespace PelvoNia.ProjectService.Classification
                         model.SelectedClass = null;
                         continue;
                     }
-                    if (after.Count == before.Count)
+                    ClassModel model2 = changed.First((ClassModel element) => element.PrimaryKey == model.SelectedClass.PrimaryKey);
+                    model.SelectedClass = model2;
+                    switch (model.Set)
                     {
-                        int index = before.IndexOf(before.First((ClassModel element) => element.PrimaryKey == model.SelectedClass.PrimaryKey));
-                        Guid key = after[index];
-                        ClassModel model2 = changed.First((ClassModel element) => element.PrimaryKey == key);
-                        model.SelectedClass = model2;
-                        switch (model.Set)
-                        {
-                            case ImageSet.Train:
-                                model2.TrainImageCount++;
-                                break;
-                            case ImageSet.Validation:
-                                model2.ValidationImageCount++;
-                                break;
-                            case ImageSet.Test:
-                                model2.TestImageCount++;
-                                break;
-                        }
-                        continue;
-                    }
-                    if (model.SelectedClass != null && !after.Any((Guid key) => key == model.SelectedClass.PrimaryKey))
-                    {
-                        model.SelectedClass = null;
+                        case ImageSet.Train:
+                            model2.TrainImageCount++;
+                            break;
+                        case ImageSet.Validation:
+                            model2.ValidationImageCount++;
+                            break;
+                        case ImageSet.Test:
+                            model2.TestImageCount++;
+                            break;
                     }
                 }
             }
@@ -240,7 +230,7 @@ namespace PelvoNia.ProjectService.Classification
             moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2207"), Menu = MoreMenuType.SetByFileName });
             moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2208"), Menu = MoreMenuType.ImportMask });
             moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2209"), Menu = MoreMenuType.ImportLabel });
-            if (ProjectInfo.ProjectType == ProjectType.Segmentation && ProjectInfo.InputType == ImageInputType.Single)
+            if (ProjectInfo.ProjectType == ProjectType.Classification && ProjectInfo.InputType == ImageInputType.Single)
             {
                 moreMenu.Add(new MoreMenuItemModel() { Title = LocalizationLib.GetLocalizaionString("String2210"), Menu = MoreMenuType.LabelingByFileName });
             }

@@ -100,13 +100,13 @@ namespace PelvoNia.ProjectService.Detection
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2222"),
-                    IsEnabled = false,
+                    IsEnabled = true,
                     Order = MenuOrder.ClearMask
                 },
                 new ContextMenuModel()
                 {
                     Title = LocalizationLib.GetLocalizaionString("String2223"),
-                    IsEnabled = false,
+                    IsEnabled = true,
                     Order = MenuOrder.ClearLabel
                 },
                 new ContextMenuModel()
@@ -242,9 +242,7 @@ namespace PelvoNia.ProjectService.Detection
                                 }
                                 else
                                 {
-                                    int index = before.IndexOf(before.First(element => element.PrimaryKey == label.Class.PrimaryKey));
-                                    Guid primaryKey = after[index];
-                                    var value = changed.First(element => element.PrimaryKey == primaryKey);
+                                    var value = changed.First(element => element.PrimaryKey == label.Class.PrimaryKey);
                                     label.Class = value;
                                     switch (image.Set)
                                     {

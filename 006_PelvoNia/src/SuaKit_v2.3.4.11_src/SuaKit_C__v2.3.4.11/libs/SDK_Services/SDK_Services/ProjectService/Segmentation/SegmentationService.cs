@@ -78,8 +78,8 @@ namespace PelvoNia.ProjectService.Segmentation {
                 new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2219"),IsEnabled= true, Order = MenuOrder.DeleteImage},
                 new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2220"),IsEnabled= true, Order = MenuOrder.ExportImage},
                 new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2221"),IsEnabled= true, Order = MenuOrder.ClearSet},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"),IsEnabled= false, Order = MenuOrder.ClearMask},
-                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"),IsEnabled= false, Order = MenuOrder.ClearLabel},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2222"),IsEnabled= true, Order = MenuOrder.ClearMask},
+                new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2223"),IsEnabled= true, Order = MenuOrder.ClearLabel},
                 new ContextMenuModel() { Title = LocalizationLib.GetLocalizaionString("String2251"),IsEnabled= true, Order = MenuOrder.ClearTag},
             };
         }
@@ -171,12 +171,7 @@ namespace PelvoNia.ProjectService.Segmentation {
                                         label.Class = null;
                                     }
                                 } else {
-                                    var index = before.IndexOf(before.First(element => element.PrimaryKey == label.Class.PrimaryKey));
-                                    if (index < 0 || index > after.Count - 1) {
-                                        return;
-                                    }
-                                    var key = after[index];
-                                    var newclass = changed.First(element => element.PrimaryKey == key);
+                                    var newclass = changed.First(element => element.PrimaryKey == label.Class.PrimaryKey);
                                     label.Class = newclass;
                                     switch (image.Set) {
                                         case ImageSet.Train:
