@@ -27,9 +27,11 @@ namespace CyteVel.Views
         private void OnDrawingMenuClick(object sender, RoutedEventArgs e) => ProjectUnitView.DrawingMenuClick(ViewModel, sender);
         private void OnImageSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ImageSelectChangedCommand);
         private void OnModelSelectionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.ModelSelectionChangedCommand);
-        private void OnThresholdLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.OCLDefectScoreThresholdChangedCommand, (sender as TextBox)?.Text);
-        private void OnOclMinWidthLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.OCLMinWChangedCommand, (sender as TextBox)?.Text);
-        private void OnOclMinHeightLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.OCLMinHChangedCommand, (sender as TextBox)?.Text);
+        private void OnTextBoxFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.TextBoxFocusCommand);
+        private void OnTextBoxLostFocus(object sender, RoutedEventArgs e) => ProjectUnitView.Run(ViewModel?.TextBoxLostFocusCommand);
+        private void OnThresholdLostFocus(object sender, RoutedEventArgs e) { OnTextBoxLostFocus(sender, e); ProjectUnitView.Run(ViewModel?.OCLDefectScoreThresholdChangedCommand, (sender as TextBox)?.Text); }
+        private void OnOclMinWidthLostFocus(object sender, RoutedEventArgs e) { OnTextBoxLostFocus(sender, e); ProjectUnitView.Run(ViewModel?.OCLMinWChangedCommand, (sender as TextBox)?.Text); }
+        private void OnOclMinHeightLostFocus(object sender, RoutedEventArgs e) { OnTextBoxLostFocus(sender, e); ProjectUnitView.Run(ViewModel?.OCLMinHChangedCommand, (sender as TextBox)?.Text); }
         private void OnSizeConditionChanged(object sender, SelectionChangedEventArgs e) => ProjectUnitView.Run(ViewModel?.SizeConditionChangedCommand);
 
         private void OnDefectScoreModeChanged(object sender, RoutedEventArgs e)

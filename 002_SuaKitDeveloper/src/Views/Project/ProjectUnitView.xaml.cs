@@ -18,6 +18,8 @@ namespace CyteVel.Views
         public ProjectUnitView()
         {
             InitializeComponent();
+            // The search-type ComboBoxes raise SelectionChanged before the grids' Loaded: hand the confusion matrix grid over with the DataContext.
+            DataContextChanged += (s, e) => Run(ViewModel?.ConfusionMatrixDataGridLoadedCommand, ConfusionMatrixGrid);
         }
 
         private ProjectUnitViewModel ViewModel => DataContext as ProjectUnitViewModel;
@@ -67,6 +69,8 @@ namespace CyteVel.Views
                 case "H": Run(vm?.AreaChangeHCommand, box.Text); break;
             }
         }
+        private void OnTextBoxFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.TextBoxFocusCommand);
+        private void OnTextBoxLostFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.TextBoxLostFocusCommand);
         private void OnAreaFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaFocusCommand);
         private void OnAreaLostFocus(object sender, RoutedEventArgs e) => Run(ViewModel?.AreaLostFocusCommand);
         private void OnAreaPreviewTextInput(object sender, TextCompositionEventArgs e) => Run(ViewModel?.ValidateNumericInputCommand, e);

@@ -1,5 +1,8 @@
+using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using MahApps.Metro.Controls;
 
 namespace CyteVel.Views.PopupWindows.Views
@@ -13,5 +16,15 @@ namespace CyteVel.Views.PopupWindows.Views
         {
             InitializeComponent();
         }
+    }
+
+    /// <summary>
+    /// The train parameter of a model as the one row of its parameter DataGrid.
+    /// </summary>
+    public class ParameterRowConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value == null ? null : new[] { value };
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 }
