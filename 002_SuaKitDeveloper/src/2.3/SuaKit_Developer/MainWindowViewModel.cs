@@ -3119,6 +3119,7 @@ namespace CyteVel
                     {
                         if (_prj != null && _prj.ViewModel != null && _prj.ViewModel != null)
                         {
+                            _prj.ViewModel._capaInfoList = Project.GpuConditions.Where(g => Project.AvailableGPUList.IndexOf(g.TargetGPU) == _prj.ViewModel.SelectedGpuIndex).Select(g => g.MaxPixelCount).ToList(); // each project's GPU capacities, as Order.SetGPU fills them for the selected project
                             _prj.ViewModel.SetCapaList();
                             _projectList.Add(_prj.ViewModel);
                         }

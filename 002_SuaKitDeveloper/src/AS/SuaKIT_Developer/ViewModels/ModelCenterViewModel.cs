@@ -410,7 +410,7 @@ namespace CyteVel.ViewModels
                     }
                     else if (finalState == JobState.COMPLETED || !IsTaskStarting)
                     {
-                        if (TaskItem.Header.ProjectType != ProjectType.OneClassLearning)
+                        if (TaskItem.Header.ProjectType != ProjectType.OneClassLearning || finalState == JobState.COMPLETED)
                         {
                             TaskItem.Header.State = TaskProcessStates.Done;
                         }

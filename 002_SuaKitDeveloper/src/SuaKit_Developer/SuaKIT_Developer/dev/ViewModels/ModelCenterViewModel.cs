@@ -283,7 +283,7 @@ namespace CyteVel.ViewModels
                                             _taskItemDivideResult.Item1.Header.CurrentAfterProcessingType = TaskAfterEvaluateProcessingTypes.Train; //후처리 진행 단계 갱신
 
 
-                                            UpdateWaitingTaskList(_taskItem, CollectionItemActions.Remove, true, false);
+                                            UpdateWaitingTaskList(_taskItem, CollectionItemActions.Remove, false, false);
                                             UpdateProcessingTaskList(_taskItemDivideResult.Item1, CollectionItemActions.Add, true);
                                             UpdateProcessingTaskList(_taskItemDivideResult.Item2, CollectionItemActions.Add, true);
 
@@ -311,7 +311,7 @@ namespace CyteVel.ViewModels
                                             _taskItemDivideResult.Item1.ErrorMessage = "Job active fail.";
                                             _taskItemDivideResult.Item2.ErrorMessage = "Job active fail.";
 
-                                            UpdateWaitingTaskList(_taskItem, CollectionItemActions.Remove, true, false);
+                                            UpdateWaitingTaskList(_taskItem, CollectionItemActions.Remove, false, false);
                                             UpdateDoneTaskList(_taskItemDivideResult.Item1, CollectionItemActions.Add, true);
                                             UpdateDoneTaskList(_taskItemDivideResult.Item2, CollectionItemActions.Add, true);
                                         }
