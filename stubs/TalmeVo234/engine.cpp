@@ -311,12 +311,14 @@ EX int CSharp_UnitFunction_GetTrainedModelInfo(TMI* t, W path) {
   *t = TMI();
   t->aug = c.aug; t->ratio.v = c.ratio; t->lossE.v = m.lossE; t->lossL.v = m.lossL; t->anchors.v = c.anchors;
   t->trainCnt.v = m.trainCnt; t->valCnt.v = m.valCnt;
+  if (!m.G) for (auto* v : {&t->trainCnt.v, &t->valCnt.v}) if (!v->empty()) v->erase(v->begin()); // one count per class, no background
   t->minimumEpoch = c.g("minimumEpoch"); t->savedModelEpoch = m.bestEpoch; t->minLoss = m.minLoss; t->endEpoch = m.endEpoch;
   t->multiImgCount = c.g("multiImgCount", 1); t->numberOfClasses = m.classes();
   t->networkHeight = c.g(px ? "patchSize" : "networkH"); t->networkWidth = c.g(px ? "patchSize" : "networkW");
   t->networkChannel = c.g(px ? "imageChannel" : "networkC", 3); t->validationRatio = c.g("validationRatio");
   t->epochs = c.g("epochs"); t->modelCapacity = c.g("modelCapacity"); t->numModelSelection = c.g("numModelSelection", 1);
-  t->strideRatio = c.g("strideRatio"); t->unlabeledRatio = c.g("unlabeledRatio"); t->patience = c.g("patience");
+  t->strideRatio = c.g("strideRatio"); t->unlabeledRatio = c.g("unlabeledRatio");
+  t->patience = c.g("patience") < 0x1p63 ? (i64)c.g("patience") : INT64_MAX; // long.MaxValue (no patience) is 2^63 as a double
   for (i64 n : m.trainCnt) t->numTrainImage += n;
   for (i64 n : m.valCnt) t->numValidationImage += n;
   t->trainElapsedTime = m.elapsed; t->modelSavedTime = m.saved; t->modelVersion = "2.3.4.11";
@@ -518,27 +520,32 @@ static Res::Ev evalSeg(const Model& m, const Loaded& L, const Opt& o, const std:
     s += (i ? "," : "") + shapeJson(r.lab[b.px[0]] - 1, trace(L.w, b), b, mp, mu);
   }
   e.contour = s + "]}";
-  if (!labelJson.empty()) { // pixel confusion matrix (rows: label, columns: prediction; 0 = background) and IoU
-    Item it; it.labelJson = labelJson;
-    std::vector<u8> gt = labels(it, L);
-    e.conf.assign(m.K * m.K, 0);
-    for (size_t i = 0; i < gt.size(); i++) if (!L.mask[i] && gt[i] < m.K) e.conf[gt[i] * m.K + r.lab[i]]++;
-    for (int k = 0; k < m.K; k++) {
-      double tp = e.conf[k * m.K + k], fp = 0, fn = 0;
-      for (int j = 0; j < m.K; j++) if (j != k) fp += e.conf[j * m.K + k], fn += e.conf[k * m.K + j];
-      e.iouCls.push_back(tp + fp + fn > 0 ? tp / (tp + fp + fn) : 0);
+  // per label (in the given order): best pixel IoU with a predicted region of its class, and that region; per class
+  // three counts: labels found (touched by a region of their class), labels missed, regions touching no label of theirs
+  int C = m.classes();
+  e.conf.assign(3 * C, 0); e.iouCls.assign(C, 0);
+  std::vector<int> hit(r.kept.size()), n(C);
+  for (auto& sh : parseShapes(labelJson)) {
+    std::vector<u8> one((size_t)L.w * L.h, 0);
+    drawShapes(one, L.w, L.h, {sh}, L.roi.x, L.roi.y, true);
+    double area = 0;
+    for (size_t i = 0; i < one.size(); i++) area += one[i] && !L.mask[i];
+    int best = -1; float bi = 0;
+    for (size_t k = 0; k < r.kept.size(); k++) {
+      if (r.lab[r.kept[k].px[0]] - 1 != sh.cls) continue;
+      double in = 0;
+      for (int q : r.kept[k].px) in += one[q] > 0;
+      hit[k] |= in > 0;
+      if (in / (area + r.kept[k].n - in) > bi) bi = in / (area + r.kept[k].n - in), best = k;
     }
-    auto gb = blobs(gt, L.w, L.h);
-    for (auto& pr : e.rects) {
-      int best = -1; float bi = 0;
-      for (size_t j = 0; j < gb.size(); j++)
-        if (gt[gb[j].px[0]] - 1 == (int)pr.cls && iou(pr, box(gb[j], 0)) > bi) bi = iou(pr, box(gb[j], 0)), best = j;
-      e.iouIdx.push_back(best); e.iou.push_back(bi);
-    }
+    e.iouIdx.push_back(best); e.iou.push_back(bi);
+    if (sh.cls >= 0 && sh.cls < C) e.conf[3 * sh.cls + (best < 0)]++, e.iouCls[sh.cls] += bi, n[sh.cls]++;
   }
+  for (size_t k = 0; k < r.kept.size(); k++) if (!hit[k]) e.conf[3 * (r.lab[r.kept[k].px[0]] - 1) + 2]++;
+  for (int c = 0; c < C; c++) if (n[c]) e.iouCls[c] /= n[c];
   return e;
 }
-// Detection: pixel regions as boxes; with ground truth, greedy IoU matching into a (classes+1)^2 matrix (last = none).
+// Detection: pixel regions as boxes; with ground truth, the IoU of each box and three counts per class.
 static Res::Ev evalDet(const Model& m, const Loaded& L, const Opt& o, const std::vector<DetRect>* gt, float iouThr) {
   Res::Ev e;
   PixOut r = evalPix(m, L, o);
@@ -548,19 +555,26 @@ static Res::Ev evalDet(const Model& m, const Loaded& L, const Opt& o, const std:
     if (d.prob >= o.conf) e.det.push_back(d);
   }
   if (!gt) return e;
-  int C = m.classes(), N = C + 1;
-  e.conf.assign(N * N, 0); e.iouCls.assign(C, 0);
-  std::vector<int> used(gt->size()), hits(C);
+  // per ground-truth box (in the given order): best IoU with a prediction of its class, and that prediction; per class
+  // three counts: boxes matched one to one at iouThr (correct), boxes left (missed), predictions left (false)
+  int C = m.classes();
+  e.conf.assign(3 * C, 0); e.iouCls.assign(C, 0);
+  std::vector<int> used(e.det.size()), hits(C);
   auto R = [](const DetRect& d) { return Rect{d.x, d.y, d.width, d.height, d.classNumber}; };
-  for (auto& d : e.det) {
-    int best = -1; float bi = 0;
-    for (size_t j = 0; j < gt->size(); j++) if (iou(R(d), R((*gt)[j])) > bi) bi = iou(R(d), R((*gt)[j])), best = j;
+  for (auto& g : *gt) {
+    int best = -1, pick = -1; float bi = 0, pv = 0;
+    for (size_t k = 0; k < e.det.size(); k++) {
+      float v = e.det[k].classNumber == g.classNumber ? iou(R(e.det[k]), R(g)) : 0;
+      if (v > bi) bi = v, best = k;
+      if (v > pv && !used[k]) pv = v, pick = k;
+    }
     e.iouIdx.push_back(best); e.iou.push_back(bi);
-    int g = best >= 0 && bi >= iouThr && !used[best] ? (used[best] = 1, (int)std::min<u64>((*gt)[best].classNumber, C)) : C;
-    e.conf[g * N + std::min<u64>(d.classNumber, C)]++;
-    if (g < C && (int)d.classNumber == g) e.iouCls[g] += bi, hits[g]++;
+    if (g.classNumber >= (u64)C) continue;
+    bool ok = pick >= 0 && pv >= iouThr;
+    if (ok) used[pick] = 1, e.iouCls[g.classNumber] += pv, hits[g.classNumber]++;
+    e.conf[3 * g.classNumber + !ok]++;
   }
-  for (size_t j = 0; j < gt->size(); j++) if (!used[j]) e.conf[std::min<u64>((*gt)[j].classNumber, C) * N + C]++;
+  for (size_t k = 0; k < e.det.size(); k++) if (!used[k]) e.conf[3 * e.det[k].classNumber + 2]++;
   for (int c = 0; c < C; c++) if (hits[c]) e.iouCls[c] /= hits[c];
   return e;
 }
@@ -592,8 +606,8 @@ static std::vector<float> evalOcs(const Model& m, const Loaded& L, u64 nw, u64 n
   return p;
 }
 static void ocsScore(const std::vector<float>& p, float& score, std::vector<float>& dist) {
-  score = 0; dist.assign(10, 0);
-  for (float v : p) score = std::max(score, v), dist[std::min(9, (int)(v * 10))] += 1.f / p.size();
+  score = 0; dist.assign(256, 0); // 256 bins, bin j from j/256
+  for (float v : p) score = std::max(score, v), dist[std::min(255, (int)(v * 256))] += 1.f / p.size();
 }
 static Img mapImg(const std::vector<float>& v, int w, int h) { Img g(w, h, 1); for (size_t i = 0; i < v.size(); i++) g.set(i % w, i / w, 0, v[i]); return g; }
 
@@ -686,9 +700,11 @@ static std::string collect(const std::vector<const Item*>& items, int G, int K, 
   return "";
 }
 static std::string stamp() { char b[32]; time_t t = time(0); strftime(b, sizeof b, "%m-%d-%Y %H:%M", localtime(&t)); return b; }
-static std::string since(std::chrono::steady_clock::time_point t0) {
+static std::string since(std::chrono::steady_clock::time_point t0, bool days = false) { // "H:MM:SS.ffff" (train messages) or "d, hh:mm:ss" (model info)
   double s = std::chrono::duration<double>(std::chrono::steady_clock::now() - t0).count();
-  char b[32]; snprintf(b, sizeof b, "%d:%02d:%07.4f", (int)s / 3600, (int)s / 60 % 60, fmod(s, 60));
+  char b[32];
+  if (days) snprintf(b, sizeof b, "%d, %02d:%02d:%02d", (int)s / 86400, (int)s / 3600 % 24, (int)s / 60 % 60, (int)s % 60);
+  else snprintf(b, sizeof b, "%d:%02d:%07.4f", (int)s / 3600, (int)s / 60 % 60, fmod(s, 60));
   return b;
 }
 
@@ -800,7 +816,7 @@ static int train(Task& t, Run& r) {
   for (size_t i = 0; i < hist.size() && !dir.empty(); i++) {
     int e = hist[i].second;
     at(e);
-    m.bestEpoch = e; m.minLoss = hist[i].first; m.saved = stamp(); m.elapsed = since(t0);
+    m.bestEpoch = e; m.minLoss = hist[i].first; m.saved = stamp(); m.elapsed = since(t0, true);
     if (ocs) { // z-score threshold: the largest cell z of the normal images
       float z = 0;
       for (auto* X : {&S, &V})
@@ -817,7 +833,7 @@ static int train(Task& t, Run& r) {
     r.res.saved.push_back({path, e * ipe, m.minLoss, (float)e});
     Msg v; v.path = U16(path); v.minLoss = m.minLoss; v.minIt = e * ipe;
     r.post(J({{"TRAINNING_STAT", "MODELSAVE"}, {"iteration", N(e * ipe)}, {"minEpoch", N(e)}, {"validationloss", F(m.minLoss)}, {"modelPath", path},
-              {"modelSavedTime", m.saved}, {"trainElapsedTime", m.elapsed}}), 3, v);
+              {"modelSavedTime", m.saved}, {"trainElapsedTime", since(t0)}}), 3, v);
   }
   at(hist[0].second);
   if (t.type == 9) { // label noise: 1 - probability of the given class with the item's own sample left out of its class mean
@@ -858,18 +874,18 @@ static int evaluate(Task& t, Run& r) {
     } else if (t.type == 2 || t.type == 3) {
       PixOut p;
       if (t.type == 2) e = evalSeg(m, L, o, it.labelJson, p);
-      else e = evalDet(m, L, o, it.gt.empty() ? nullptr : &it.gt, t.iouThr);
+      else e = evalDet(m, L, o, &it.gt, t.iouThr); // no boxes: every prediction a false one
       if (t.type == 2 && !base.empty()) {
         Img lab(L.w, L.h, 1);
         lab.px = p.lab;
         if (saveImage(base + "_result.png", lab)) e.img = base + "_result.png";
-        if (saveImage(base + ".pmap", mapImg(p.prob, L.w, L.h))) e.pmap = base + ".pmap";
-        if (saveImage(base + ".umap", mapImg(p.unc, L.w, L.h))) e.umap = base + ".umap";
+        if (saveFloatTiff(base + ".pmap", p.prob, L.w, L.h)) e.pmap = base + ".pmap";
+        if (saveFloatTiff(base + ".umap", p.unc, L.w, L.h)) e.umap = base + ".umap";
       }
     } else {
       std::vector<float> p = evalOcs(m, L, t.norm.width, t.norm.height);
       ocsScore(p, e.score, e.dist);
-      if (!base.empty() && saveImage(base + ".pmap", mapImg(p, L.w, L.h))) e.pmap = base + ".pmap";
+      if (!base.empty() && saveFloatTiff(base + ".pmap", p, L.w, L.h)) e.pmap = base + ".pmap";
     }
     r.res.ev.push_back(e);
     r.post(J({{"EVALUATING_STAT", "RUN"}, {"completedNum", N(i + 1)}, {"totalNum", N(N0)}}));

@@ -60,6 +60,22 @@ static bool writeBmp(const std::string& path, const Img& s) {
   return fclose(f) == 0 && ok;
 }
 
+// 32-bit float grey TIFF (uncompressed, one strip): the probability/uncertainty maps, which OpenCV reads back as CV_32FC1.
+// Tags (id, type, value): width, height, 32 bits, no compression, min-is-black, strip at 134, 1 sample, rows, bytes, IEEE float.
+bool saveFloatTiff(const std::string& path, const std::vector<float>& v, int w, int h) {
+  const uint32_t tag[10][3] = {{256, 4, (uint32_t)w}, {257, 4, (uint32_t)h}, {258, 3, 32}, {259, 3, 1}, {262, 3, 1}, {273, 4, 134}, {277, 3, 1},
+                               {278, 4, (uint32_t)h}, {279, 4, (uint32_t)(4 * v.size())}, {339, 3, 3}};
+  std::vector<u8> b(134 + 4 * v.size());
+  auto put = [&](size_t at, uint32_t x, int n) { for (int i = 0; i < n; i++) b[at + i] = x >> (8 * i) & 255; };
+  b[0] = b[1] = 'I'; put(2, 42, 2); put(4, 8, 4); put(8, 10, 2);
+  for (int i = 0; i < 10; i++) put(10 + 12 * i, tag[i][0], 2), put(12 + 12 * i, tag[i][1], 2), put(14 + 12 * i, 1, 4), put(18 + 12 * i, tag[i][2], 4);
+  for (size_t i = 0; i < v.size(); i++) { uint32_t x; memcpy(&x, &v[i], 4); put(134 + 4 * i, x, 4); }
+  FILE* f = fopen(path.c_str(), "wb");
+  if (!f) return false;
+  bool ok = fwrite(b.data(), 1, b.size(), f) == b.size();
+  return fclose(f) == 0 && ok;
+}
+
 #ifdef TV_PNG
 static bool readPng(const std::string& path, Img& o) {
   FILE* f = fopen(path.c_str(), "rb");

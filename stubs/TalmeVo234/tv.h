@@ -76,6 +76,7 @@ struct ImgArr { std::vector<ImageData> v; };
 // image.cpp
 bool loadImage(const std::string& path, Img& out);
 bool saveImage(const std::string& path, const Img& img);
+bool saveFloatTiff(const std::string& path, const std::vector<float>& v, int w, int h);
 Img resize(const Img& s, int w, int h);
 Img crop(const Img& s, const Rect& r);
 Img toChannels(const Img& s, int c);
