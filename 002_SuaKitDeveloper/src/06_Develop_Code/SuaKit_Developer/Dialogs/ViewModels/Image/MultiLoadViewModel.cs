@@ -238,6 +238,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                             defaultWidth = image.Width;
                             defaultHeight = image.Height;
                             defaultChannels = image.Channels();
+                            image.Dispose();
                         }
                         else
                         {
@@ -245,6 +246,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                             int width = image.Width;
                             int height = image.Height;
                             int channels = image.Channels();
+                            image.Dispose();
 
                             if (width != defaultWidth || height != defaultHeight ||
                                 channels != defaultChannels)
@@ -360,7 +362,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
 
                 // Show the selected image
 
-                ContentPresenter content = _channelItemsControl.ItemContainerGenerator.ContainerFromItem(channel) as ContentPresenter;
+                ContentPresenter content = _channelItemsControl.ItemContainerGenerator.ContainerFromItem(imageChannel) as ContentPresenter;
                 DataTemplate template = content.ContentTemplate;
                 DataGrid dataGrid = template.FindName("imageDataGrid", content) as DataGrid;
 
