@@ -2060,7 +2060,7 @@ namespace CyteVel
                             Resize._isDownShiftKey = true;
 
                             Resize.SelectManyPreviousItem();
-                            break;
+                            return;
                         case Key.Down:
                             if (Resize.IsFocusTextBox || Resize.SelectedImage == null)
                             {
@@ -2069,7 +2069,7 @@ namespace CyteVel
                             key.Handled = true;
                             Resize._isDownShiftKey = true;
                             Resize.SelectManyNextItem();
-                            break;
+                            return;
                     }
 
                 }
@@ -2271,6 +2271,9 @@ namespace CyteVel
                     catch (Exception ex)
                     {
                         Logger.Error("MainWindowViewModel Error Closing Save Record", ex);
+                        ProjectProcess = false;
+                        DialogHelper.Instance.ShowOkDialog(ex.Message);
+                        result = 2;
                     }
                     
                     
@@ -2744,38 +2747,38 @@ namespace CyteVel
 
                             // 리사이징 이미지 중 원본 이미지보다 큰 사이즈가 있으면 안되게 하기 위한 처리
 							int singleSegmentationMaxPixels = 100000000;		
-							ProjectUnitViewModel selectedUnit = Project.SelectedProject.ViewModel;
+							ProjectUnitViewModel selectedUnit = Project.ProjectList.FirstOrDefault(element => element.ProjectInfo.PrimaryKey == Resize.ProjectInfo.PrimaryKey).ViewModel;
 							ProjectType projectType = selectedUnit.ProjectInfo.ProjectType;
 							int classCount = selectedUnit.ClassInfo.ClassList.Count;
 
-							foreach (var model in Project.SelectedProject.ViewModel.ImageList)
+							foreach (var model in selectedUnit.ImageList)
                             {
                                 bool isValid = false;
 
                                 // ----- Pixel로만 Count ----- [ start]
                                 // crop이 되어있고 업로드 조건을 모두 만족
 								if (model.CROP.AlreadySet &&
-								    model.CROP.Width >= Project.SelectedProject.ViewModel.ProjectInfo.MinWidth &&
-								    model.CROP.Height >= Project.SelectedProject.ViewModel.ProjectInfo.MinHeight &&
+								    model.CROP.Width >= selectedUnit.ProjectInfo.MinWidth &&
+								    model.CROP.Height >= selectedUnit.ProjectInfo.MinHeight &&
 								    model.CROP.Width*
-								    model.CROP.Height <= Project.SelectedProject.ViewModel.ProjectInfo.MaxPixelCount)
+								    model.CROP.Height <= selectedUnit.ProjectInfo.MaxPixelCount)
 								{
                                     isValid = true;
 								}
                                 // Crop 안 되어있음, ROI 되어있고 업로드 조건 모두 만족
 								else if (model.ROI.AlreadySet &&
-								         model.ROI.Width >= Project.SelectedProject.ViewModel.ProjectInfo.MinWidth &&
-								         model.ROI.Height >= Project.SelectedProject.ViewModel.ProjectInfo.MinHeight &&
+								         model.ROI.Width >= selectedUnit.ProjectInfo.MinWidth &&
+								         model.ROI.Height >= selectedUnit.ProjectInfo.MinHeight &&
 								         model.ROI.Width*
-								         model.ROI.Height <= Project.SelectedProject.ViewModel.ProjectInfo.MaxPixelCount)
+								         model.ROI.Height <= selectedUnit.ProjectInfo.MaxPixelCount)
 								{
                                     isValid = true;
 								}
                                 // 아무것도 안되어있고 image size가 백업조건 만족.
-								else if (model.ImageWidth >= Project.SelectedProject.ViewModel.ProjectInfo.MinWidth &&
-								         model.ImageHeight >= Project.SelectedProject.ViewModel.ProjectInfo.MinHeight &&
+								else if (model.ImageWidth >= selectedUnit.ProjectInfo.MinWidth &&
+								         model.ImageHeight >= selectedUnit.ProjectInfo.MinHeight &&
 								         model.ImageWidth*model.ImageHeight <=
-								         Project.SelectedProject.ViewModel.ProjectInfo.MaxPixelCount)
+								         selectedUnit.ProjectInfo.MaxPixelCount)
 								{
 									if (projectType == ProjectType.Segmentation && classCount > 1 &&  !(model.ImageWidth * 
 										model.ImageHeight < singleSegmentationMaxPixels))
