@@ -1271,7 +1271,12 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
         private async void DropImage(DragEventArgs e)
         {
             if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                RunStatus.Hide();
+                DialogVisible.IsProcessVisible = false;
+                IsDialogVisible = false;
                 return;
+            }
 
             List<string> files = null;
             try
@@ -1283,6 +1288,9 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             catch (Exception ex)
             {
                 Logger.Error($"DropImage Exception File Check __ Message is {ex.Message}");
+                RunStatus.Hide();
+                DialogVisible.IsProcessVisible = false;
+                IsDialogVisible = false;
                 return;
             }
 
@@ -1342,7 +1350,8 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
 
         private async void GetData(List<List<ImagePathModel>> imageList)
         {
-
+            try
+            {
             string newPath = ProjectInfo.ProjectPath + "\\" + ProjectInfo.ProjectName + "\\Image";
 
             int nullCnt = 0;
@@ -1423,6 +1432,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                                     tempData.CROP = new AreaModel(0, 0, (mat != null) ? mat.Width : 0, (mat != null) ? mat.Height : 0); // 20.09.26 - CROP Update - 원본 크기로 초기화
                                     tempData.FirstName = Path.GetFileName(model.FirstOrDefault(item => item.OrderInGroup == 0).FileName);
                                 });
+                                mat?.Dispose();
 
                             }
                         }
@@ -1597,6 +1607,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                         ImageFiles = new ObservableCollection<ImagePathModel>(element),
                         FirstName = Path.GetFileName(element.FirstOrDefault(item => item.OrderInGroup == 0).FileName)
                     });
+                    mat?.Dispose();
 
                     Application.Current.Dispatcher.Invoke(() =>
                     {
@@ -1625,6 +1636,18 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
 
                 _dataService.UpdateDataInfo(DataInfo, ImageList, CurrentImages);
             });
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"GetData Exception __ Message is {ex.Message}");
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    RunStatus.CopiedCount = 0;
+                    RunStatus.Hide();
+                    DialogVisible.IsProcessVisible = false;
+                    IsDialogVisible = false;
+                });
+            }
         }
 
         private void UpdateImageListNum()
