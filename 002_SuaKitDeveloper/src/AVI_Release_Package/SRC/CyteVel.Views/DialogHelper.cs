@@ -773,7 +773,6 @@ namespace CyteVel.Dialogs
             CommonOpenFileDialog dialog = null;
 
             dialog = new CommonOpenFileDialog(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String2125"));
-        dialog.Dispose();
 
             dialog.AllowNonFileSystemItems = false;
             dialog.EnsureReadOnly = true;
@@ -783,6 +782,7 @@ namespace CyteVel.Dialogs
             if (!dialog.ShowDialog().Equals(CommonFileDialogResult.Ok) || dialog.FileNames.Count() == 0)
             {
                 Logger.Info("[UX] User canceled image folder dialog.");
+                dialog.Dispose();
                 return null;
             }
 
@@ -798,12 +798,14 @@ namespace CyteVel.Dialogs
                 if ((error.Error) != ErrorBox.Result.OK)
                 {
                     Instance.ShowWarning(-1, string.Format(TalmeVo.Localization.LocalizationLib.GetLocalizaionString("String817"), TalmeVo.Localization.LocalizationLib.GetLocalizaionString($"String{error.DialogCode}")));
+                    dialog.Dispose();
                     return null;
                 }
 
                 retval.Add(str);
             }
 
+            dialog.Dispose();
             return retval;
         }
 
