@@ -368,6 +368,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                 DetectedLines = new ObservableCollection<LineProperty>();
                 DetectedPolylines = new ObservableCollection<PolylineProperty>();
                 DetectedEllipses = new ObservableCollection<EllipseProperty>();
+                DetectedShapes = new ObservableCollection<IShape>();
 
                 var detectedLabels = img.DetectedLabels;
 
