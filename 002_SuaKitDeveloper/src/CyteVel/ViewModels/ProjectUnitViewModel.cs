@@ -57,7 +57,7 @@ namespace CyteVel.ViewModels
 
                     if (ModelList != null && ModelList.Count > 0 && ModelList.Any(element => element.Guid == tempSeletedData.Guid))
                     {
-                        SelectedModel = tempSeletedData;
+                        SelectedModel = ModelList.First(element => element.Guid == tempSeletedData.Guid);
                     }
                     else
                     {
@@ -620,7 +620,7 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            if (!CurrentImages.View.IsEmpty && SelectedImage != null && CurrentImages.View.Contains(SelectedImage))
+            if (!CurrentImages.View.IsEmpty && SelectedImage != null)
             {
                 var list = CurrentImages.View.Cast<ImageModel>().ToList();
 
