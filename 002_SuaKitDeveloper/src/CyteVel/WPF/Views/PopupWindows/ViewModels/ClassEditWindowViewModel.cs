@@ -360,7 +360,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
             {
                 minClassCount = 1;
             }
-            else if (ProjectInfo.ProjectType == ProjectType.Classification)
+            else if (ProjectInfo.ProjectType == ProjectType.Segmentation || ProjectInfo.ProjectType == ProjectType.Detection)
             {
                 minClassCount = 1;
             }
