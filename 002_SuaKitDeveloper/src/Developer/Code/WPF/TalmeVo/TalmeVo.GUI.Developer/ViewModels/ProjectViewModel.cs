@@ -301,7 +301,7 @@ namespace CyteVel.ViewModels
 			{
 				try
 				{
-					List<GpuDeviceModel> temp = new List<GpuDeviceModel>(gpuList.TakeWhile(g => g.DeviceType.Equals(DalmeDor.Model.OldData.TrainModels.DeviceType.DeviceKind_GPU)).ToList());
+					List<GpuDeviceModel> temp = new List<GpuDeviceModel>(gpuList.Where(g => g.DeviceType.Equals(DalmeDor.Model.OldData.TrainModels.DeviceType.DeviceKind_GPU)).ToList());
 
 					if (temp != null && temp.Count > 0)
 						AvailableGPUList = temp;
