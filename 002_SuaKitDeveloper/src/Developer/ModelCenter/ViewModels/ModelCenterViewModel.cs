@@ -102,7 +102,7 @@ namespace CyteVel.ViewModels
 								Logger.Error(
 									$"Max error count('{_maxErrCount}') has been exceeded and the '{prjName}' job(ID = '{jobId}') aborted '{retStopTrain}'!");
 							}
-							return;
+							continue;
 						}
 
 						continue;
@@ -370,13 +370,13 @@ namespace CyteVel.ViewModels
 								if (string.IsNullOrEmpty(errorMessageType).Equals(false)
 									&& Enum.TryParse(errorMessageType, out ErrorType errorTypeResult))
 								{
-									_trainModels[_saveModelCnt].IsTrainErrorType = errorTypeResult;
+									_trainModels[Math.Min(_saveModelCnt, _trainModels.Count - 1)].IsTrainErrorType = errorTypeResult;
 								}
 
 								if (errorMessageCon != "")
 								{
 									this.TaskItem.ErrorMessage = errorMessageCon;
-									_trainModels[_saveModelCnt].TrainErrorMessage = errorMessageCon;
+									_trainModels[Math.Min(_saveModelCnt, _trainModels.Count - 1)].TrainErrorMessage = errorMessageCon;
 									
 								}
 
@@ -496,14 +496,14 @@ namespace CyteVel.ViewModels
 					string abortMessageData = message.GetData();
 					if (abortMessageData != null)
 					{
-						_trainModels[_saveModelCnt].TrainErrorMessage = abortMessageData;
+						_trainModels[Math.Min(_saveModelCnt, _trainModels.Count - 1)].TrainErrorMessage = abortMessageData;
 						this.TaskItem.ErrorMessage = abortMessageData;
 						Logger.Error(GetConsoleOrLogFormatMessage("TrainTaskProcessing", abortMessageData));
 					}
 					else
 					{
 						this.TaskItem.ErrorMessage = "Train aborted!";
-						_trainModels[_saveModelCnt].TrainErrorMessage = "Train aborted!";
+						_trainModels[Math.Min(_saveModelCnt, _trainModels.Count - 1)].TrainErrorMessage = "Train aborted!";
 						Logger.Error(GetConsoleOrLogFormatMessage("TrainTaskProcessing", "Train aborted!"));
 					}
 					
@@ -518,7 +518,7 @@ namespace CyteVel.ViewModels
 				else
 				{
 					this.TaskItem.ErrorMessage = "Train aborted!";
-					_trainModels[_saveModelCnt].TrainErrorMessage = "Train aborted!";
+					_trainModels[Math.Min(_saveModelCnt, _trainModels.Count - 1)].TrainErrorMessage = "Train aborted!";
 					Logger.Error(GetConsoleOrLogFormatMessage("TrainTaskProcessing", "Train aborted!"));
 				}
 
