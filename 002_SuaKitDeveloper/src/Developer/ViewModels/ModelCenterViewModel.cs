@@ -122,6 +122,13 @@ namespace CyteVel.ViewModels
                     }
                     break;
 
+                case EvaluateSetTypes.Train:
+                    if (sm.Set == ImageSet.Train)
+                    {
+                        return true;
+                    }
+                    break;
+
                 case EvaluateSetTypes.Test:
                     if (sm.Set == ImageSet.Test)
                     {
