@@ -261,6 +261,9 @@ namespace CyteVel.ViewModels
                 Console.WriteLine("----------------------------------------------------------------------\r\n");
                 for (int detectionIdx = 0; detectionIdx < NumberOfClasses; detectionIdx++)
                 {
+                    if (ClassList[detectionIdx].ClassType != ClassType.Normal)
+                        continue;
+                    int rowIdx = ClassList.Take(detectionIdx).Count(c => c.ClassType == ClassType.Normal);
                     List<double> imageComponent = new List<double>();
 
                     int startingIndex = detectionIdx * 3;
@@ -291,11 +294,11 @@ namespace CyteVel.ViewModels
                             || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train) 
                             && (TaskItem.ImageInfoList[idx].Set == ImageSet.Train || TaskItem.ImageInfoList[idx].Set == ImageSet.Validation))
                         {
-                            confusionMatrixEvaluatedSet.CmLabelMatrixValues[detectionIdx][compareIdx + 1] += compare;
+                            confusionMatrixEvaluatedSet.CmLabelMatrixValues[rowIdx][compareIdx + 1] += compare;
                         }
                         else
                         {
-                            confusionMatrixTestSet.CmLabelMatrixValues[detectionIdx][compareIdx + 1] += compare;
+                            confusionMatrixTestSet.CmLabelMatrixValues[rowIdx][compareIdx + 1] += compare;
                         }
                     }
                 }
@@ -393,7 +396,7 @@ namespace CyteVel.ViewModels
                 || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Test)
             {
                 IEnumerable<TaskItemEvalModel.EvaluateImageInfo> testSetImageInfo = ImageInfoList.Where(image => image.Set == ImageSet.Test);
-                confusionMatrixTestSet.MakeConfusionMatrixOfDetection(testSetImageInfo, TaskItem.ClassList);
+                confusionMatrixTestSet.MakeConfusionMatrixOfDetection(testSetImageInfo, TaskItem.ClassList.Where(c => c.ClassType == ClassType.Normal).ToList());
                 TaskItem.TrainModels[0].ConfusionMatrixTest = confusionMatrixTestSet;
             }
             else
@@ -406,7 +409,7 @@ namespace CyteVel.ViewModels
                 || TaskItem.EvaluateFilterSetting.EvaluateSet == EvaluateSetTypes.Train)
             {
                 IEnumerable<TaskItemEvalModel.EvaluateImageInfo> trainValidationSetImageInfo = ImageInfoList.Where(image => image.Set == ImageSet.Train || image.Set == ImageSet.Validation);
-                confusionMatrixEvaluatedSet.MakeConfusionMatrixOfDetection(trainValidationSetImageInfo, TaskItem.ClassList);
+                confusionMatrixEvaluatedSet.MakeConfusionMatrixOfDetection(trainValidationSetImageInfo, TaskItem.ClassList.Where(c => c.ClassType == ClassType.Normal).ToList());
                 TaskItem.TrainModels[0].ConfusionMatrixTrainValid = confusionMatrixEvaluatedSet;
             }
             else
