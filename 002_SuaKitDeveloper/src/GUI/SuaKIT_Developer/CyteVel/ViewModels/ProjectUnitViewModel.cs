@@ -89,10 +89,12 @@ namespace CyteVel.ViewModels
                 List<ImageModel> notActiveList = new List<ImageModel>();
                 foreach (var model in ImageList)
                 {
+                    var originalRoi  = model.ROI;
                     model.ROI = new AreaModel(SelectedImage.ROI.PosX, SelectedImage.ROI.PosY, SelectedImage.ROI.Width, SelectedImage.ROI.Height);
                     var areaOk       =  FixArea(model, true);
                     if (!areaOk.HasValue) invalidList.Add(model);
                     if (areaOk == false) notActiveList.Add(model);
+                    model.ROI = originalRoi ?? model.ROI;
                 }
 
                 /* 리스트 모두 잘못된 이미지들인 경우 */
