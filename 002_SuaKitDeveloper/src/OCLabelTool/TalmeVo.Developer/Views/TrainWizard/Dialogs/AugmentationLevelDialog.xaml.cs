@@ -373,6 +373,10 @@ namespace CyteVel.Views.TrainWizard.Dialogs
         private Mat NoiseProecess()
         {
             Mat res = originImage.Clone();
+            if (res.Channels() == 1)
+                Cv2.CvtColor(originImage, res, ColorConversionCodes.GRAY2BGR);
+            else if (res.Channels() == 4)
+                Cv2.CvtColor(originImage, res, ColorConversionCodes.BGRA2BGR);
 
             double[] arr = new double[256];
             Random random = new Random(Guid.NewGuid().GetHashCode());
@@ -387,9 +391,9 @@ namespace CyteVel.Views.TrainWizard.Dialogs
                 {
                     int randCol = random.Next(0, 255);
                     Vec3b pixel = res.At<Vec3b>(i, j);
-                    pixel.Item0 = (byte)(pixel.Item0 * arr[randCol]);
-                    pixel.Item1 = (byte)(pixel.Item1 * arr[randCol]);
-                    pixel.Item2 = (byte)(pixel.Item2 * arr[randCol]);
+                    pixel.Item0 = (byte)Math.Min(255, pixel.Item0 * arr[randCol]);
+                    pixel.Item1 = (byte)Math.Min(255, pixel.Item1 * arr[randCol]);
+                    pixel.Item2 = (byte)Math.Min(255, pixel.Item2 * arr[randCol]);
                     res.Set(i, j, pixel);
                 }
             }
