@@ -1282,6 +1282,13 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             IsDialogVisible = true;
         }
 
+        private void HideProcess()
+        {
+            RunStatus.Hide();
+            DialogVisible.IsProcessVisible = false;
+            IsDialogVisible = false;
+        }
+
         private List<string> CheckImageFiles(List<string> files)
         {
             List<string> folderList = new List<string>();
@@ -1350,7 +1357,10 @@ namespace CyteVel.Views.OldViews.VisualLabeler
         private async void DropImage(DragEventArgs e)
         {
             if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                HideProcess();
                 return;
+            }
 
             List<string> files = null;
             try
@@ -1360,6 +1370,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             catch (Exception ex)
             {
                 Logger.Error("DropImage Exception File Check __ Message is " + ex.Message, null);
+                HideProcess();
                 return;
             }
 
@@ -1443,6 +1454,8 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
         private async void GetData(List<List<ImagePathModel>> imageList)
         {
+            try
+            {
             string newPath = ProjectInfo.ProjectPath + "\\" + ProjectInfo.ProjectName + "\\" + "Image";
 
             int nullCnt = 0;
@@ -1521,6 +1534,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
                                     tempData.FirstName = Path.GetFileName(model.FirstOrDefault(item => item.OrderInGroup == 0).FileName);
                                 });
+                                mat?.Dispose();
                             }
                         }
 
@@ -1667,7 +1681,7 @@ namespace CyteVel.Views.OldViews.VisualLabeler
             {
                 if (element != null && element[0] != null && !string.IsNullOrEmpty(element[0].FilePath))
                 {
-                    Mat mat = OpenCVHelper.ImReadW(element[0].FilePath, ImreadModes.Unchanged);
+                    using (Mat mat = OpenCVHelper.ImReadW(element[0].FilePath, ImreadModes.Unchanged))
                     {
                         updatedList.Add(new ImageModel
                         {
@@ -1719,6 +1733,16 @@ namespace CyteVel.Views.OldViews.VisualLabeler
 
                 _dataService.UpdateDataInfo(DataInfo, ImageList, CurrentImages);
             });
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("GetData Exception __ Message is " + ex.Message, ex);
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    RunStatus.CopiedCount = 0;
+                    HideProcess();
+                });
+            }
         }
 
         private void UpdateImageListNum()
