@@ -659,11 +659,11 @@ namespace CyteVel.ViewModels
             List<ImageModel> targetItems = new List<ImageModel>();
             if (!_isAllFlag && _beforeSelected.Count > 0)
             {
-                targetItems = _beforeSelected;
+                targetItems = new List<ImageModel>(_beforeSelected);
             }
             else if (_isAllFlag && _allSelected.Count > 0)
             {
-                targetItems = _allSelected;
+                targetItems = new List<ImageModel>(_allSelected);
             }
             else
             {
