@@ -497,6 +497,14 @@ namespace CyteVel.ViewModels
             return true;
         }
 
+        private void RestoreRois(List<ImageModel> models, List<AreaModel> rois)
+        {
+            for (int i = 0; i < models.Count && i < rois.Count; ++i)
+            {
+                models[i].ROI = rois[i];
+            }
+        }
+
         public void UpdateInvalidImages()
         {
             _imageService.UpdateInvalidImages(ImageList, ProjectInfo.MaxPixelCount);
@@ -562,6 +570,7 @@ namespace CyteVel.ViewModels
                         if (tempDatas == null)
                             return;
 
+                        List<AreaModel> previousRois = tempDatas.Select(m => m.ROI).ToList();
                         List<ImageModel> invalidList = new List<ImageModel>();
                         {
                             List<ImageModel> notActiveList = new List<ImageModel>();
@@ -615,6 +624,7 @@ namespace CyteVel.ViewModels
 
                             if (!viewModel.DialogResult)
                             {
+                                RestoreRois(tempDatas, previousRois);
                                 Drawing.ApplyArea(SelectedImage);
                                 return;
                             }
@@ -624,6 +634,7 @@ namespace CyteVel.ViewModels
                         var result = DialogHelper.Instance.ShowOkCancelDialog(606, null);
                         if (result == false)
                         {
+                            RestoreRois(tempDatas, previousRois);
                             Drawing.ApplyArea(SelectedImage);
                             return;
                         }
