@@ -336,7 +336,9 @@ namespace CyteVel.ViewModels
         				}
         				await Task.Delay(1500);
         				ProjectProcess = false;
-        				SelectedProject = ProjectList[0];
+        				if (ProjectList.Count > 0) {
+        					SelectedProject = ProjectList[0];
+        				}
         			}
         			else {
         				DialogHelper.Instance.ShowWarning(823, null);
