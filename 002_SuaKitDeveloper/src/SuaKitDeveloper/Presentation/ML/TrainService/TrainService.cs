@@ -97,6 +97,7 @@ namespace CyteVel.Views.OldViews
             var images = SimpleImageService.GetSimpleTypeImages(imageList);
 
             var projectType = ProjectInfo.ProjectType;
+            _isOneClassLearning = projectType == ProjectType.OneClassLearning;
             if (projectType == ProjectType.Classification || ProjectInfo.ProjectType == ProjectType.OneClassLearning || _isVisualLabeler)
             {
                 return ValidateClassificationForTraining(classList, images);
