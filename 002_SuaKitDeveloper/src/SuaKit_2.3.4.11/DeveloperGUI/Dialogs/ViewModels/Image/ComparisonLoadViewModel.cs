@@ -396,12 +396,14 @@ namespace CyteVel.Dialogs.ViewModels.Image
                             width = tempMat.Width;
                             height = tempMat.Height;
                             channel = tempMat.Channels();
+                            tempMat.Dispose();
                             continue;
                         }
 
                         var tempWidth = tempMat.Width;
                         var tempHeight = tempMat.Height;
                         var tempChannel = tempMat.Channels();
+                        tempMat.Dispose();
 
                         if (!((tempWidth == width && tempHeight == height) && (channel == tempChannel)))
                         {
@@ -507,7 +509,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                     {
                         var originPath = string.Format("{0}\\{1}_({2}){3}", directoryPath, originName, i + 1, Path.GetExtension(firstPath));
 
-                        if (TargetImages.Any(element => element.OriginPath == originPath))
+                        if (TargetImages.Any(element => element.OriginPath == originPath) || (File.Exists(originPath) && !File.ReadAllBytes(originPath).SequenceEqual(File.ReadAllBytes(firstPath))))
                         {
                             existCount++;
                             existCheck = true;
@@ -599,7 +601,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                     {
                         var originPath = string.Format("{0}\\{1}_({2}){3}", directoryPath, originName, i + 1, Path.GetExtension(firstPath));
 
-                        if (TargetImages.Any(element => element.OriginPath == originPath))
+                        if (TargetImages.Any(element => element.OriginPath == originPath) || (File.Exists(originPath) && !File.ReadAllBytes(originPath).SequenceEqual(File.ReadAllBytes(firstPath))))
                         {
                             existCount++;
                             existCheck = true;
@@ -766,7 +768,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                     {
                         var originPath = string.Format("{0}\\{1}_({2}){3}", directoryPath, originName, i + 1, Path.GetExtension(firstPath));
 
-                        if (TargetImages.Any(element => element.OriginPath == originPath))
+                        if (TargetImages.Any(element => element.OriginPath == originPath) || (File.Exists(originPath) && !File.ReadAllBytes(originPath).SequenceEqual(File.ReadAllBytes(firstPath))))
                         {
                             existCount++;
                             existCheck = true;
@@ -894,7 +896,7 @@ namespace CyteVel.Dialogs.ViewModels.Image
                     {
                         var originPath = string.Format("{0}\\{1}_({2}){3}", directoryPath, originName, i + 1, Path.GetExtension(firstPath));
 
-                        if (TargetImages.Any(element => element.OriginPath == originPath))
+                        if (TargetImages.Any(element => element.OriginPath == originPath) || (File.Exists(originPath) && !File.ReadAllBytes(originPath).SequenceEqual(File.ReadAllBytes(firstPath))))
                         {
                             existCount++;
                             existCheck = true;
