@@ -1490,7 +1490,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 dstPath = dstPath + Path.GetFileNameWithoutExtension(path.FileName) + "_mask." + extension;
             }
 
-            list =
+            list = info.Masks == null ? new List<ShapeModel>() :
                 from s in info.Masks
                 where s != null
                 select new ShapeModel
@@ -1626,7 +1626,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 dstPath = dstPath + Path.GetFileNameWithoutExtension(path.FileName) + "_mask." + extension;
             }
 
-            list =
+            list = info.Masks == null ? new List<ShapeModel>() :
                 from s in info.Masks
                 where s != null
                 select new ShapeModel
