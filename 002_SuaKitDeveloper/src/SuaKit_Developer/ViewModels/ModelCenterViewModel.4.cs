@@ -206,7 +206,7 @@ namespace CyteVel.ViewModels
             try
             {
                 /* Processing Task */
-                if (ProcessingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) > 0)
+                if (IsLock == true && ProcessingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) > 0)
                 {
                     ProjectUnitViewModel unit = ProjectUnits.FirstOrDefault(p => p != null && p.ProjectInfo != null && p.ProjectInfo.PrimaryKey == ProjectKey);
                     if (unit != null)
@@ -214,7 +214,10 @@ namespace CyteVel.ViewModels
                 }
 
                 /* WaitingTask */
-                else if (WaitingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) > 0)
+                else if (IsLock == true
+                    ? WaitingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) > 0
+                    : ProcessingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) == 0
+                        && WaitingTaskList.Count(p => p != null && p.Header != null && p.Header.ProjectKey == ProjectKey) == 0)
                 {
                     ProjectUnitViewModel unit = ProjectUnits.FirstOrDefault(p => p != null && p.ProjectInfo != null && p.ProjectInfo.PrimaryKey == ProjectKey);
                     if (unit != null)
