@@ -739,6 +739,11 @@ namespace CyteVel.ViewModels
 
                     if (currentIndex < big)
                     {
+                        if (big == list.IndexOf(list.Last()))
+                        {
+                            DataInfo.Selected = _beforeSelected.Count;
+                            return;
+                        }
                         var nextIndex = big + 1;
                         var nextData = list[nextIndex];
                         nextData.IsSelected = true;
