@@ -356,7 +356,7 @@ namespace CyteVel.ViewModels
                 }
             }
 
-            DeleteHighResolutionDirectory(SelectedProject?.ViewModel);
+            DeleteHighResolutionDirectory(Application.Current.Dispatcher.Invoke(() => ProjectList?.FirstOrDefault(p => p.ProjectInfo == info)?.ViewModel));
         }
 
         public void ModelFileSynchronize(ProjectInfoModel info, Dictionary<string, string> ids)
