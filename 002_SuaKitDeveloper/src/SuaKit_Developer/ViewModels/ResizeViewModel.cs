@@ -1969,7 +1969,7 @@ namespace CyteVel.ViewModels
                     {
                         this.ResizeChangedSyncFlag = true;
                         ResizeHeight = result;
-                        ResizeWidth = (int)(result * (double)_imageRatio + 0.5);
+                        ResizeWidth = (int)(result / (double)_imageRatio + 0.5);
 
                         var val = ResizeWidth * ResizeHeight;
 
@@ -2391,9 +2391,9 @@ namespace CyteVel.ViewModels
         {
             if (OriginalViewImage != null)
             {
+                Mat origin = null;
                 try
                 {
-                    Mat origin = null;
                     bool resizing = OriginalViewImage.Width >= 20000 || OriginalViewImage.Height >= 20000;
                     if (resizing)
                     {
@@ -2431,6 +2431,7 @@ namespace CyteVel.ViewModels
                         {
                             Logger.Error("ResizeViewImage is null");
                         }
+                        resize.Dispose();
                     }
                     else
                     {
@@ -2446,6 +2447,10 @@ namespace CyteVel.ViewModels
                 {
                     Logger.Info("BitmapSourceConverter.ToMat error");
                     Logger.Info(ex.Message);
+                }
+                finally
+                {
+                    origin?.Dispose();
                 }
             }
             else
@@ -2558,7 +2563,7 @@ namespace CyteVel.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    GpuItems = new List<GpuDeviceModel>(deviceModels.TakeWhile(g => g.DeviceType.Equals(DeviceType.DeviceKind_GPU)).ToList());
+                    GpuItems = new List<GpuDeviceModel>(deviceModels.Where(g => g.DeviceType.Equals(DeviceType.DeviceKind_GPU)).ToList());
                 });
 
                 if (GpuItems != null && GpuItems.Count > 0)
