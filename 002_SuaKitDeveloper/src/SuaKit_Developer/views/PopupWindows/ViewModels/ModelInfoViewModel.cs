@@ -468,7 +468,8 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     return;
                 }
 
-                if (File.Exists(destPath))
+                bool destExisted = File.Exists(destPath);
+                if (destExisted)
                 {
                     Logger.Info($"Exist model: {destPath}");
                     string content = string.Format(LocalizationLib.GetLocalizaionString("String419"));
@@ -476,22 +477,6 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     if (result == false)
                     {
                         return;
-                    }
-
-                    int removedIndex = 0;
-                    for (int i = 0; i < ProjectModelList.Count; i++)
-                    {
-                        if (ProjectModelList[i].ModelName == Path.GetFileName(destPath))
-                        {
-                            ProjectModelList.RemoveAt(i);
-                            removedIndex = i;
-                            break;
-                        }
-                    }
-
-                    for (int i = removedIndex; i < ProjectModelList.Count; i++)
-                    {
-                        ProjectModelList[i].Num = i + 1;
                     }
                 }
 
@@ -526,7 +511,10 @@ namespace CyteVel.Views.PopupWindows.ViewModels
 
                             try
                             {
-                                File.Delete(destPath);
+                                if (!destExisted)
+                                {
+                                    File.Delete(destPath);
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -545,6 +533,25 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                         {
                             Application.Current.Dispatcher.Invoke(() =>
                             {
+                                if (destExisted)
+                                {
+                                    int removedIndex = 0;
+                                    for (int i = 0; i < ProjectModelList.Count; i++)
+                                    {
+                                        if (ProjectModelList[i].ModelName == Path.GetFileName(destPath))
+                                        {
+                                            ProjectModelList.RemoveAt(i);
+                                            removedIndex = i;
+                                            break;
+                                        }
+                                    }
+
+                                    for (int i = removedIndex; i < ProjectModelList.Count; i++)
+                                    {
+                                        ProjectModelList[i].Num = i + 1;
+                                    }
+                                }
+
                                 savedModel.Num = ProjectModelList.Count + 1;
                                 savedModel.IsEvaluated = null;
                                 ProjectModelList.Add(savedModel);
