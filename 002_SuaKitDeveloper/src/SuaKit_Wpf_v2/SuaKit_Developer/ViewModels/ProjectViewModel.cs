@@ -124,7 +124,7 @@ namespace CyteVel.ViewModels
             {
                 if (result == true)
                 {
-                    string sourcePath = (SelectedProject.ProjectPath + @"/" + SelectedProject.Name + ".sua").Split(new[] { "sua" }, StringSplitOptions.None)[0];
+                    string sourcePath = SelectedProject.ProjectPath + @"/" + SelectedProject.Name + @"/";
 
                     ProjectUnitViewModel tempSaveAs = new ProjectUnitViewModel();
                     tempSaveAs.Save(path, name, memo);
@@ -166,7 +166,8 @@ namespace CyteVel.ViewModels
         public async void ProjectMigration(object sender)
         {
             string projectDataInfoPath = (string)sender;
-            string projectPath = projectDataInfoPath.Split(new[] { "inf" }, StringSplitOptions.None)[0];
+            int infIndex = projectDataInfoPath.LastIndexOf("inf", StringComparison.Ordinal);
+            string projectPath = infIndex < 0 ? projectDataInfoPath : projectDataInfoPath.Substring(0, infIndex);
             var projectUnitViewModel = new ProjectUnitViewModel();
 
             bool? flag = DialogHelper.Instance.ShowOkCancelDialog((int)ErrorDialogCode.DialogCode2049);
@@ -189,7 +190,7 @@ namespace CyteVel.ViewModels
             }
 
             ProjectProcess = true;
-            ProcessMessage = $"Migration {projectDataInfoPath.Split(new[] { "inf" }, StringSplitOptions.None)[0].Split(new[] { @"\" }, StringSplitOptions.None).LastOrDefault()}....";
+            ProcessMessage = $"Migration {projectPath.Split(new[] { @"\" }, StringSplitOptions.None).LastOrDefault()}....";
 
             var oldProjectData = new SuaKITProjectMigrator.OldProjectManager(projectDataInfoPath);
 
@@ -197,6 +198,7 @@ namespace CyteVel.ViewModels
             if (errorBox.DialogCode != -1)
             {
                 DialogHelper.Instance.ShowWarning(-1, string.Format(SuaKitLocalization.LocalizationLib.GetLocalizaionString("String820"), SuaKitLocalization.LocalizationLib.GetLocalizaionString($"String{errorBox.DialogCode}")));
+                ProjectProcess = false;
                 return;
             }
 
@@ -215,7 +217,10 @@ namespace CyteVel.ViewModels
             Nullable<bool> result = DialogHelper.Instance.ShowProjectMigrationDialog(oldProjectData.ProjectName, tempSavePath.FullName, out newPath, out newName, out newOpen, out newMemo);
 
             if (result == null)
+            {
+                ProjectProcess = false;
                 return;
+            }
 
             var projectData = oldProjectData.LoadProjectData();
             projectUnitViewModel.InitProjectMigratorModelList(projectData);
@@ -264,6 +269,7 @@ namespace CyteVel.ViewModels
                             dialog.ShowDialog();
                             if (dialog.DialogResult == false)
                             {
+                                ProjectProcess = false;
                                 return;
                             }
                             else
@@ -316,11 +322,13 @@ namespace CyteVel.ViewModels
                         projectUnitViewModel = null;
                         model = null;
 
+                        ProjectProcess = false;
                         return;
                     }
                     else
                     {
                         DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2050);
+                        ProjectProcess = false;
                         return;
                     }
                 }
@@ -369,6 +377,7 @@ namespace CyteVel.ViewModels
             {
                 DialogHelper.Instance.ShowWarning((int)ErrorDialogCode.DialogCode2254);
             }
+            ProjectProcess = false;
         }
         #endregion
     }
