@@ -145,6 +145,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 ImageModel img  = ImageList[index];
                 img.SelectedClass = _backupClassList[index];
             }
+            _appliedIndexList.Clear();
 
             ApplyCount      = 0;
             ApplyTotalCount = 0;
@@ -166,7 +167,6 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 ApplyCount          = 0;
                 ApplyTotalCount     = 0;
                 ApplyFailCount      = 0;
-                _appliedIndexList.Clear();
 
                 foreach( ImageModel img in ImageList )
                 {
@@ -181,7 +181,9 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
 
                     if ( !flag ){ continue; }
 
-                    _appliedIndexList.Add(ImageList.IndexOf(img));
+                    int imgIndex = ImageList.IndexOf(img);
+                    if (!_appliedIndexList.Contains(imgIndex))
+                        _appliedIndexList.Add(imgIndex);
                     img.SelectedClass = clsModel;
                     ApplyCount++;
                 }
