@@ -138,7 +138,7 @@ namespace CyteVel.ViewModels
             // Filters the content through the search filter when the searched text is written to the textbox.
             OnRefreshFilter();
 
-            if (!CurrentImages.View.IsEmpty && SelectedImage != null && CurrentImages.View.Contains(SelectedImage))
+            if (!CurrentImages.View.IsEmpty)
             {
                 var currentDataList = CurrentImages.View.Cast<ImageModel>().ToList();
 
@@ -259,7 +259,7 @@ namespace CyteVel.ViewModels
 
             OnRefreshFilter();
 
-            if (!CurrentImages.View.IsEmpty && SelectedImage != null && CurrentImages.View.Contains(SelectedImage))
+            if (!CurrentImages.View.IsEmpty)
             {
                 var currentDataList = CurrentImages.View.Cast<ImageModel>().ToList();
 
