@@ -197,7 +197,7 @@ namespace CyteVel.ViewModels
 
                             SegmentationParamModel ParamModel =
                                 (SegmentationParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((SegmentationParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((SegmentationParamView) TrainParamUI).ParentDataContext = this;
@@ -236,7 +236,7 @@ namespace CyteVel.ViewModels
                             var ParamModel =
                                 (ClassficationParamModel) ProjectUnit.WizardParamDataModel;
 
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ParamModel.ContinueModelGUID = cParamVm.DataModel.ContinueModelGUID;
                             ParamModel.ContinueModelCreationDate = cParamVm.DataModel.ContinueModelCreationDate;
                             cParamVm.DataModel = ParamModel;
@@ -271,7 +271,7 @@ namespace CyteVel.ViewModels
                                 ParamModel.Anchors = vm.DataModel.Anchors;
                             }
 
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((DetectionParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((DetectionParamView) TrainParamUI).ParentDataContext = this;
@@ -294,7 +294,7 @@ namespace CyteVel.ViewModels
                             }
                              SegmentationOclParamModel ParamModel =
                                 (SegmentationOclParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((SegmentationOclParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
                             ((SegmentationOclParamView) TrainParamUI).ParentDataContext = this;
                             TrainParameter = TrainParamUI;
@@ -321,7 +321,7 @@ namespace CyteVel.ViewModels
                             }
                             SegmentationICParamModel ParamModel =
                                 (SegmentationICParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((SegmentationICParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((SegmentationICParamView) TrainParamUI).ParentDataContext = this;
@@ -343,7 +343,7 @@ namespace CyteVel.ViewModels
                             }
                             ClassficationICParamModel ParamModel =
                                 (ClassficationICParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((ClassficationICParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((ClassificationICParamView) TrainParamUI).ParentDataContext = this;
@@ -382,7 +382,7 @@ namespace CyteVel.ViewModels
                             
                             SegmentationMultiParamModel ParamModel =
                                 (SegmentationMultiParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((SegmentationMultiParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((SegmentationMultiParamView) TrainParamUI).ParentDataContext = this;
@@ -410,7 +410,7 @@ namespace CyteVel.ViewModels
 
                             ClassficationMultiParamModel ParamModel =
                                 (ClassficationMultiParamModel) ProjectUnit.WizardParamDataModel;
-                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList.ToList());
+                            ParamModel.SetValidationRatio(ProjectUnit?.ImageList?.ToList());
                             ((ClassficationMultiParamViewModel) TrainParamUI.DataContext).DataModel = ParamModel;
 
                             ((ClassificationMultiParamView) TrainParamUI).ParentDataContext = this;
