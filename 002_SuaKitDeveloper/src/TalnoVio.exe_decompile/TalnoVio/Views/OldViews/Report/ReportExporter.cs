@@ -291,6 +291,7 @@ namespace CyteVel.Views.OldViews.Report
                         {
                             var thumbImage = image.GetThumbnailImage((int)destWidth, (int)destHeight, null, IntPtr.Zero);
                             thumbImage.Save(originalImgDest);
+                            thumbImage.Dispose();
                         }
                         catch (Exception ex)
                         {
@@ -298,12 +299,14 @@ namespace CyteVel.Views.OldViews.Report
                         }
 
                         // 라벨 이미지    
+                        image.Dispose();
                         var labeledShapes = evalResult.LabeledList;
                         var predictedShapes = evalResult.PredictedLabelList;
                         try
                         {
                             var labeledImage = WriteLabelImageByGraphics(filePath, tileBrush, labeledShapes, predictedShapes, (int)imageWidth, (int)imageHeight, ".png");
                             labeledImage.Save(labelImgDest);
+                            labeledImage.Dispose();
                         }
                         catch (Exception ex)
                         {
@@ -354,29 +357,34 @@ namespace CyteVel.Views.OldViews.Report
             Bitmap bitmap = new Bitmap(image.Width, image.Height);
             Graphics graphicImage = Graphics.FromImage(bitmap);
             graphicImage.DrawImage(image, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel);
+            graphicImage.Dispose();
+            image.Dispose();
 
-            using (Graphics g = Graphics.FromImage(image))
+            using (Graphics g = Graphics.FromImage(bitmap))
             {
                 if (labeledShapes != null)
                 {
                     foreach (var label in labeledShapes)
                     {
-                        DrawShapeByImage(image, g, tileBrush, label);
+                        DrawShapeByImage(bitmap, g, tileBrush, label);
                     }
                 }
                 if (predictedShapes != null)
                 {
                     foreach (var label in predictedShapes)
                     {
-                        DrawShapeByImage(image, g, tileBrush, label, true);
+                        DrawShapeByImage(bitmap, g, tileBrush, label, true);
                     }
                 }
             }
 
             float maxWidth = 500;
-            var destWidth = image.Width >= maxWidth ? maxWidth : image.Width;
-            var destHeight = image.Height / (image.Width / destWidth);
-            return image.GetThumbnailImage((int)destWidth, (int)destHeight, null, IntPtr.Zero);
+            var destWidth = bitmap.Width >= maxWidth ? maxWidth : bitmap.Width;
+            var destHeight = bitmap.Height / (bitmap.Width / destWidth);
+            using (bitmap)
+            {
+                return bitmap.GetThumbnailImage((int)destWidth, (int)destHeight, null, IntPtr.Zero);
+            }
         }
 
         private void DrawShapeByMat(Mat mat, LabelModel label, bool isPredicted = false)
@@ -539,8 +547,8 @@ namespace CyteVel.Views.OldViews.Report
                 case "ellipse":
                     System.Drawing.Point startPoint = pointList.ElementAt(0);
                     System.Drawing.Point endPoint = pointList.ElementAt(pointList.Count - 1);
-                    var ellipseX = startPoint.X;
-                    var ellipseY = startPoint.Y;
+                    var ellipseX = Math.Min(startPoint.X, endPoint.X);
+                    var ellipseY = Math.Min(startPoint.Y, endPoint.Y);
                     var ellipseWidth = Math.Abs(startPoint.X - endPoint.X);
                     var ellipseHeight = Math.Abs(startPoint.Y - endPoint.Y);
 
@@ -743,6 +751,7 @@ namespace CyteVel.Views.OldViews.Report
             }
             
             Cv2.ImWrite(outPath, labelMat);
+            labelMat.Dispose();
         }
 
         private void DrawLabel(Mat originalMat, IEnumerable<LabelModel> labelList)
