@@ -886,7 +886,7 @@ namespace CyteVel.Converter
                         return Visibility.Visible;
                     case "TRAIN_INFO_PATCH_SIZE":
                         if (Param.PatchSizeList == null || Param.PatchSizeList.Count.Equals(0)
-                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1)
+                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1 || Param.PatchSizeIndex < 0)
                         {
                             return null;
                         }
@@ -970,7 +970,7 @@ namespace CyteVel.Converter
                         return Visibility.Visible;
                     case "TRAIN_INFO_PATCH_SIZE":
                         if (Param.PatchSizeList == null || Param.PatchSizeList.Count.Equals(0)
-                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1)
+                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1 || Param.PatchSizeIndex < 0)
                         {
                             return null;
                         }
@@ -1043,7 +1043,7 @@ namespace CyteVel.Converter
                     case "TRAIN_INFO_PATCH_SIZE":
                         if (Param.PatchSizeList == null || Param.PatchSizeList.Count.Equals(0)
                                                         || Param.PatchSizeList.Count
-                                                            < Param.PatchSizeIndex + 1)
+                                                            < Param.PatchSizeIndex + 1 || Param.PatchSizeIndex < 0)
                         {
                             return null;
                         }
@@ -1233,7 +1233,7 @@ namespace CyteVel.Converter
                         return Visibility.Collapsed;
                     case "TRAIN_INFO_PATCH_SIZE":
                         if (Param.PatchSizeList == null || Param.PatchSizeList.Count.Equals(0)
-                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1)
+                            || Param.PatchSizeList.Count < Param.PatchSizeIndex + 1 || Param.PatchSizeIndex < 0)
                         {
                             return null;
                         }
@@ -1359,7 +1359,8 @@ namespace CyteVel.Converter
                             {
                                 TaskItemTrainAndEvaluateModel tmpRefTask =
                                     (TaskItemTrainAndEvaluateModel)CurrentTask;
-                                if (tmpRefTask.AfterEvaluateSetting.WindowSizeIndex >= 0)
+                                if (tmpRefTask.AfterEvaluateSetting?.WindowSizeIndex >= 0
+                                    && tmpRefTask.AfterEvaluateSetting.WindowSizeIndex < tmpRefTask.AfterEvaluateSetting.WindowSizeList.Count())
                                 {
                                     return tmpRefTask
                                         .AfterEvaluateSetting.WindowSizeList[tmpRefTask
@@ -1369,7 +1370,7 @@ namespace CyteVel.Converter
                             else if (CurrentTask is TaskItemEvalModel)
                             {
                                 TaskItemEvalModel tmpRefTask1 = (TaskItemEvalModel)CurrentTask;
-                                if (tmpRefTask1.AfterEvaluateFilterSetting.WindowSizeIndex >= 0)
+                                if (tmpRefTask1.AfterEvaluateFilterSetting?.WindowSizeIndex >= 0)
                                 {
                                     return tmpRefTask1
                                         .AfterEvaluateFilterSetting.WindowSizeList[tmpRefTask1
