@@ -239,8 +239,16 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                     continue;
 
                 string labelJson = null;
-                if (Json) labelJson = File.ReadAllText(filePath);
-                else if (Image) labelJson = this.FindContours(filePath, this._keyString);
+                try
+                {
+                    if (Json) labelJson = File.ReadAllText(filePath);
+                    else if (Image) labelJson = this.FindContours(filePath, this._keyString);
+                }
+                catch (Exception)
+                {
+                    DialogHelper.Instance.ShowWarning(-1, string.Format(LocalizationLib.GetLocalizaionString("String817"), LocalizationLib.GetLocalizaionString("String2288")), null, null);
+                    continue;
+                }
 
                 if (string.IsNullOrEmpty(labelJson))
                     continue;
