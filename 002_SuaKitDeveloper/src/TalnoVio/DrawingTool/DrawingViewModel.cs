@@ -670,7 +670,7 @@ namespace CyteVel.DrawingTool
     /// </summary>
     private void OnPasteStrokesCommand()
     {
-      if (_copiedList.Count == 0)
+      if (_copiedList.Count == 0 || CurrentImage == null)
       {
         return;
       }
@@ -1473,6 +1473,7 @@ namespace CyteVel.DrawingTool
         case DrawData.Type.ROI:
           if (CurrentImage.ROI == null)
           {
+            _areaChangeFromText = false;
             return;
           }
 
@@ -1501,6 +1502,7 @@ namespace CyteVel.DrawingTool
         case DrawData.Type.Crop:
           if (CurrentImage.CROP == null)
           {
+            _areaChangeFromText = false;
             return;
           }
 
@@ -2234,6 +2236,8 @@ namespace CyteVel.DrawingTool
             if (target != null)
               ImageMarks.Remove(target);
           }
+          result = false;
+          target = null;
 
           if (label.Stroke._dataType == DrawData.Type.Label)
           {
@@ -2275,6 +2279,7 @@ namespace CyteVel.DrawingTool
           {
             ImageMarks.Add(label.Stroke);
           }
+          result = true;
 
           if (label.Stroke._dataType == DrawData.Type.Label)
           {
