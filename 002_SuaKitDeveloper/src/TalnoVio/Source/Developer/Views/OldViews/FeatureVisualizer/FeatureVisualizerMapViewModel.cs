@@ -201,7 +201,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                             if (shape == null) continue;
                             var find = referenceDatas.FirstOrDefault(item => item.FileName == shape.FileName);
                             if (find == null || find.ImageData == null) continue;
-                            var col = (SolidColorBrush)new BrushConverter().ConvertFromString((find.ImageData.SelectedClass == null) ? "#C9C9C9" : find.ImageData.SelectedClass.Color);
+                            var col = (SolidColorBrush)new BrushConverter().ConvertFromString((find.ImageData.SelectedClass == null || string.IsNullOrEmpty(find.ImageData.SelectedClass.Color)) ? "#C9C9C9" : find.ImageData.SelectedClass.Color);
                             shape.ChangeColor(col);
                         }
                     }
@@ -217,7 +217,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                             if (shape == null) continue;
                             var find = referenceDatas.FirstOrDefault(item => item.FileName == shape.FileName);
                             if (find == null || find.ImageData == null) continue;
-                            var col = (SolidColorBrush)new BrushConverter().ConvertFromString((find.ImageData.DetectedClass == null) ? "#C9C9C9" : find.ImageData.DetectedClass.Color);
+                            var col = (SolidColorBrush)new BrushConverter().ConvertFromString((find.ImageData.DetectedClass == null || string.IsNullOrEmpty(find.ImageData.DetectedClass.Color)) ? "#C9C9C9" : find.ImageData.DetectedClass.Color);
                             shape.ChangeColor(col);
                         }
                     }
@@ -852,7 +852,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             switch (name)
             {
                 case "OnImageSelectionChanged":
-                    tsneMap.FitToBounds();
+                    tsneMap?.FitToBounds();
                     IsPopupShow = false;
                     StrokeCollection temp = new StrokeCollection();
                     int num = 0;
