@@ -12,7 +12,7 @@ namespace CyteVel.Validation
 		{
 			string var_str = value.ToString();
 
-			if (Regex.IsMatch(var_str, "^[0-9]") == false)
+			if (Regex.IsMatch(var_str, "^[0-9]+$") == false)
 				return new ValidationResult(false, ErrorMessage);
 
 			return new ValidationResult(true, null);
