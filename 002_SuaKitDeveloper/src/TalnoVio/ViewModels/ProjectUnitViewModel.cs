@@ -209,8 +209,8 @@ namespace CyteVel.ViewModels
             if ((this.SelectedModel != null) && (this.SelectedModel.IsEvaluated == true))
             {
                 var existsThreshold = this.ImageList.Any(element => element.OclThreshold != DefectScoreThreshold);
-                var firstFilter = this.ImageList[0].OclFiltering;
-                var existsModifiedFilter = this.ImageList.Any(
+                var firstFilter = this.ImageList.FirstOrDefault()?.OclFiltering;
+                var existsModifiedFilter = firstFilter != null && this.ImageList.Any(
                     element => element.IsTested && (element.OclFiltering.MinWidth != firstFilter.MinWidth
                                                 || element.OclFiltering.MinHeight != firstFilter.MinHeight
                                                 || element.OclFiltering.Condition != firstFilter.Condition));
