@@ -56,7 +56,7 @@ namespace CyteVel.Views.OldViews
 
         private void Expander_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (((ModelInfoWindowViewModel)this.DataContext).SelectedModel.IsOldModel)
+            if (((ModelInfoWindowViewModel)this.DataContext).SelectedModel?.IsOldModel == true)
                 e.Handled = true;
         }
         #endregion Top Command
@@ -512,7 +512,7 @@ namespace CyteVel.Views.OldViews
             if (mouseArgs == null)
                 return;
 
-            if (SelectedModel.IsOldModel)
+            if (SelectedModel?.IsOldModel == true)
             {
                 mouseArgs.Handled = true;
                 OldDialogHelper.Alert(535);
