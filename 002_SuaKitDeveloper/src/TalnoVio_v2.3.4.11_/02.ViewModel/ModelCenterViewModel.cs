@@ -582,7 +582,7 @@ namespace CyteVel.ViewModels
             if ((GetIsLabelNoiseTaskWaitingList().HasValue.Equals(true) & GetIsLabelNoiseTaskWaitingList().Equals(false))
                 && (GetIsLabelNoiseTaskProcessingList().HasValue.Equals(true) & GetIsLabelNoiseTaskProcessingList().Equals(false)))
             {
-                return AddLabelNoiseDetectionWaiting(model, targetProjectViewModel.ProjectInfo, targetProjectViewModel.WizardAugDataModel, targetProjectViewModel.ClassInfo.ClassList.ToList(), targetProjectViewModel.ImageList.ToList(), targetProjectViewModel.PixelWiseChecked, targetProjectViewModel.GetTrainModelDirPath(), targetProjectViewModel.GetNewTrainBaseModelPath(ProjectType.Segmentation, TrainModelCapacities.Small, "weights"), out var _);
+                return AddLabelNoiseDetectionWaiting(model, targetProjectViewModel.ProjectInfo, targetProjectViewModel.WizardAugDataModel, targetProjectViewModel.ClassInfo.ClassList.ToList(), targetProjectViewModel.ImageList.ToList(), targetProjectViewModel.PixelWiseChecked, targetProjectViewModel.GetTrainModelDirPath(), targetProjectViewModel.GetNewTrainBaseModelPath(ProjectType.Segmentation, _capacityLevel, "weights"), out var _);
             }
             
             return false;
