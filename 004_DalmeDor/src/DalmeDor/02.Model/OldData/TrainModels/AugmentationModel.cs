@@ -309,7 +309,7 @@ namespace DalmeDor.Model.OldData.TrainModels
                 MinValue = 0.01,
                 MaxValue = 1,
                 CurrentMinValue = 0.9,
-                CurrentMaxValue = 1.1,
+                CurrentMaxValue = 1,
                 NoiseIntensity = 0.1,
                 LevelValue = 0.9,
                 Frequency = 0.01
