@@ -344,11 +344,12 @@ namespace DalmeDor.Model.ProjectData
         {
             try
             {
+                var settings = new JsonSerializerSettings()
+                {
+                    TypeNameHandling = TypeNameHandling.Objects
+                };
                 return JsonConvert.DeserializeObject<TrainDataModel>(
-                    JsonConvert.SerializeObject(this, new JsonSerializerSettings()
-                    {
-                        TypeNameHandling = TypeNameHandling.Objects
-                    }));
+                    JsonConvert.SerializeObject(this, settings), settings);
             }
             catch (Exception)
             {
