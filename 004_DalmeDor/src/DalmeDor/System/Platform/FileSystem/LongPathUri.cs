@@ -64,7 +64,7 @@ namespace DalmeDor.Platform.FileSystem
 			} else {
 				SetFileName(trimmed);
 				_fullPath = trimmed;
-				_baseDirectory = trimmed.Substring(0, _fullPath.LastIndexOf('\\'));
+				_baseDirectory = trimmed.Substring(0, Math.Max(0, _fullPath.LastIndexOf('\\')));
 			}
 
 			_fullDirectory = _baseDirectory;
@@ -120,7 +120,7 @@ namespace DalmeDor.Platform.FileSystem
 			SetFileName(trimmed);
 			_fullPath = trimmed;
 			_relativeDirectory = "";
-			_baseDirectory = _fullDirectory = trimmed.Substring(0, _fullPath.LastIndexOf('\\'));
+			_baseDirectory = _fullDirectory = trimmed.Substring(0, _fullPath.LastIndexOf('\\') + 1);
 		}
 
 		public void SetFileName(string fileName) {
@@ -432,24 +432,26 @@ namespace DalmeDor.Platform.FileSystem
 			int lastDirPos = -1;
 
 			if (!string.IsNullOrEmpty(_relativeDirectory)) {
-				lastDirPos = _relativeDirectory.LastIndexOf('\\');
+				lastDirPos = _relativeDirectory.TrimEnd('\\').LastIndexOf('\\');
 				if (lastDirPos > 0) {
 					_relativeDirectory = _relativeDirectory.Substring(0, lastDirPos) + "\\";
 				} else {
 					_relativeDirectory = "";
 				}
 
+				_fullDirectory = _baseDirectory + _relativeDirectory;
 				_fullPath = _baseDirectory + _relativeDirectory + _fileNameWithExt;
 				return;
 			}
 
-			lastDirPos = _baseDirectory.LastIndexOf('\\');
+			lastDirPos = _baseDirectory.TrimEnd('\\').LastIndexOf('\\');
 			if (lastDirPos > 0) {
 				_baseDirectory = _baseDirectory.Substring(0, lastDirPos) + "\\";
 			} else {
 				_baseDirectory = "";
 			}
 
+			_fullDirectory = _baseDirectory;
 			_fullPath = _baseDirectory + _fileNameWithExt;
 		}
 	}
