@@ -92,6 +92,7 @@ namespace DalmeDor.Model.Task
         {
             if (this.CurrentJob != null)
             {
+                this.CurrentJob.Dispose();
                 this.CurrentJob = null;
             }
             if (this.TrainModels != null)
@@ -134,6 +135,7 @@ namespace DalmeDor.Model.Task
             {
                 this.EvalClassList = null;
             }
+            base.Dispose();
         }
     }
 }
