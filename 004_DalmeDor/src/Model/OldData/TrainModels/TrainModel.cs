@@ -796,6 +796,11 @@ namespace DalmeDor.Model.OldData.TrainModels
                     Occlusion = Augmentation.Occlusion,
                 },
                 IsVisualDebugger = IsVisualDebugger,
+                OneClassThreshold = OneClassThreshold,
+                OneClassMinHeight = OneClassMinHeight,
+                OneClassMinWidth = OneClassMinWidth,
+                OneClassKernelSize = OneClassKernelSize,
+                OneClassStride = OneClassStride,
                 _projectType = this._projectType
             };
 
