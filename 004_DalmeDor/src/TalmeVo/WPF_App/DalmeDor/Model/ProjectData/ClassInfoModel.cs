@@ -50,7 +50,7 @@ namespace DalmeDor.Model.ProjectData
             {
                 list.Add(new ClassModel()
                 {
-                    Num = list.Max(c => c.Num) + 1,
+                    Num = list.Select(c => c.Num).DefaultIfEmpty().Max() + 1,
                     PrimaryKey = System.Guid.NewGuid(),
                     ClassType = ClassType.Unlabeled,
                     Color = Brushes.White.Color.ToString(),
