@@ -208,8 +208,8 @@ namespace PelvoNia.DrawingService
                 var point = new StylusPointCollection();
                 for (var i = 0; i < arr.Length; i++)
                 {
-                    var pointX = start.X + arr[i].X - magicRange;
-                    var pointY = start.Y + arr[i].Y - magicRange;
+                    var pointX = _magicROI.X + arr[i].X;
+                    var pointY = _magicROI.Y + arr[i].Y;
                     if (pointX < 0) pointX = 0;
                     if (pointY < 0) pointY = 0;
 
@@ -280,7 +280,7 @@ namespace PelvoNia.DrawingService
                 Cv2.MedianBlur(CROP, CROP, 3);
 
                 Rect floodRect;
-                Cv2.FloodFill(CROP, mask, new OpenCvSharp.Point(CROP.Cols / 2, CROP.Rows / 2), new Scalar(255, 255, 255), out floodRect, new Scalar(colorThreshold, colorThreshold, colorThreshold), new Scalar(colorThreshold, colorThreshold, colorThreshold), FloodFillFlags.Link8 | FloodFillFlags.FixedRange | FloodFillFlags.MaskOnly);
+                Cv2.FloodFill(CROP, mask, new OpenCvSharp.Point(Math.Min(Math.Max((int)startPoint.X - _rect.X, 0), _rect.Width - 1), Math.Min(Math.Max((int)startPoint.Y - _rect.Y, 0), _rect.Height - 1)), new Scalar(255, 255, 255), out floodRect, new Scalar(colorThreshold, colorThreshold, colorThreshold), new Scalar(colorThreshold, colorThreshold, colorThreshold), FloodFillFlags.Link8 | FloodFillFlags.FixedRange | FloodFillFlags.MaskOnly);
 
                 mask = new Mat(mask, new Rect(1, 1, _rect.Width, _rect.Height));
 
