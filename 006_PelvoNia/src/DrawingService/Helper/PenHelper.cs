@@ -64,8 +64,7 @@ namespace PelvoNia.DrawingService.Helper
                 case PenStyle.Custom:
                     if (customized && dashInfo != null)
                     {
-                        if (_dashStyle == null)
-                            _dashStyle = new DashStyle();
+                        _dashStyle = new DashStyle();
                         _dashStyle.Dashes = new DoubleCollection(dashInfo);
                         tempPen.DashStyle = _dashStyle;
                     }
