@@ -187,10 +187,11 @@ namespace PelvoNia.ProjectService
                 {
                     new JsonSerializer().Serialize(writer, result);
 
-                    if (realProjectName != savedProjectName && File.Exists(savedLongPathUri.FullPath))
+                    string obsoleteProjectFile = Path.Combine(longPathUri.FullDirectory, savedProjectName + ".sua");
+                    if (realProjectName != savedProjectName && File.Exists(obsoleteProjectFile))
                     {
-                        Logger.Info("Removing obsolated project file: path=" + savedLongPathUri.FullPath);
-                        File.Delete(savedLongPathUri.FullPath);
+                        Logger.Info("Removing obsolated project file: path=" + obsoleteProjectFile);
+                        File.Delete(obsoleteProjectFile);
                     }
 
                 }, _errorBox => errorBox = _errorBox);
@@ -336,7 +337,7 @@ namespace PelvoNia.ProjectService
                 {
                     using (var sw = new StreamReader(fs))
                     {
-                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects };
+                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects, SerializationBinder = new ProjectTypeBinder() };
 
                         var trainList = serializer.Deserialize(sw, typeof(ObservableCollection<TrainDataModel>)) as ObservableCollection<TrainDataModel>;
 
@@ -371,7 +372,7 @@ namespace PelvoNia.ProjectService
                 {
                     using (var vlFs = File.OpenText(vlTrainListFile.FullName))
                     {
-                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects };
+                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects, SerializationBinder = new ProjectTypeBinder() };
                         var vlTrainList = serializer.Deserialize(vlFs, typeof(List<TrainModel>)) as List<TrainModel>;
                         modelNamesList = modelNamesList.Concat(vlTrainList.Select(m => m.ModelName)).ToList();
                     }
@@ -382,7 +383,7 @@ namespace PelvoNia.ProjectService
                 {
                     using (var fvFs = File.OpenText(fvTrainListFile.FullName))
                     {
-                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects };
+                        var serializer = new JsonSerializer() { TypeNameHandling = TypeNameHandling.Objects, SerializationBinder = new ProjectTypeBinder() };
                         var fvTrainList = serializer.Deserialize(fvFs, typeof(List<TrainModel>)) as List<TrainModel>;
                         modelNamesList = modelNamesList.Concat(fvTrainList.Select(m => m.ModelName)).ToList();
                     }
@@ -734,11 +735,16 @@ namespace PelvoNia.ProjectService
             
             //저장 : 목표 경로에
             Logger.Info("Synchronizing other data...");
-            try { CommonSave(copyModel.LongProjectPath.FullDirectory, copyModel, newList, classData, tag, null, null, null, null, null); }
+            try { errorBox = CommonSave(copyModel.LongProjectPath.FullDirectory, copyModel, newList, classData, tag, null, null, null, null, null); }
             catch (Exception ex)
             {
                 Logger.Error("ProjectManager Copy CommonSave Exception __ ", ex);
                 return ErrorBox.Create(ErrorBox.Result.ERROR, 814);
+            }
+            if (errorBox.Error != ErrorBox.Result.OK)
+            {
+                Logger.Error("Failed to copy project: path=" + copyModel.LongProjectPath.FullDirectory);
+                return errorBox;
             }
             
             Logger.Info("Copying project was successful: path=" + copyModel.LongProjectPath.FullDirectory);
@@ -919,11 +925,16 @@ namespace PelvoNia.ProjectService
             }
 
             Logger.Info("Synchronizing other data...");
-            try { CommonSave(copyModel.LongProjectPath.FullDirectory, copyModel, newList, classData, tag, null, null, null, null, null); }
+            try { errorBox = CommonSave(copyModel.LongProjectPath.FullDirectory, copyModel, newList, classData, tag, vlTrainList, fvTrainList, augSetting, paramSetting, ModelList); }
             catch (Exception ex)
             {
                 Logger.Error("ProjectManager SaveAs CommonSave Exception __ ", ex);
                 return ErrorBox.Create(ErrorBox.Result.ERROR, 814);
+            }
+            if (errorBox.Error != ErrorBox.Result.OK)
+            {
+                Logger.Error("Failed to save as a new project: path=" + copyModel.LongProjectPath.FullDirectory);
+                return errorBox;
             }
 
             Logger.Info("Saving as a new project was successful: path=" + copyModel.LongProjectPath.FullDirectory);
@@ -1241,6 +1252,37 @@ namespace PelvoNia.ProjectService
             {
                 Logger.Error(ex.Message);
                 return null;
+            }
+        }
+
+        private class ProjectTypeBinder : Newtonsoft.Json.Serialization.DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (!IsAllowed(type))
+                {
+                    throw new JsonSerializationException("Type is not allowed: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(TimeSpan))
+                    return true;
+                string ns = type.Namespace ?? string.Empty;
+                bool projectType = ns.StartsWith("DalmeDor.") || ns.StartsWith("PelvoNia.");
+                if (type.IsGenericType)
+                {
+                    bool knownGeneric = ns == "System.Collections.Generic" || ns == "System.Collections.ObjectModel"
+                        || type.GetGenericTypeDefinition() == typeof(Nullable<>) || projectType;
+                    return knownGeneric && type.GetGenericArguments().All(IsAllowed);
+                }
+                return projectType || type == typeof(OxyPlot.DataPoint);
             }
         }
 
