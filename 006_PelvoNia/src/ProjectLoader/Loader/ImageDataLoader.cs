@@ -42,7 +42,7 @@ namespace PelvoNia.ProjectService.ProjectLoader.Loader
                 int mod = (i == 0) ? 0 : (i % groupCount);
 
                 List<ImageModel> groups = new List<ImageModel>();
-                for (int j = 0; j < groupCount; j++)
+                for (int j = 0; j < groupCount && i - mod + j < Images.Count; j++)
                 {
                     groups.Add(Images[i - mod + j]);
                 }
