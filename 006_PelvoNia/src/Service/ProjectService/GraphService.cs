@@ -552,7 +552,7 @@ namespace PelvoNia.ProjectService
                             negativeList.Add(new DataPoint(x, upNegative));
                         }
 
-                        var threshold = selectedModel.RefenceClassList.FirstOrDefault(c => c.PrimaryKey.Equals(selectedClass.PrimaryKey)).MinScore;
+                        var threshold = selectedModel.RefenceClassList.FirstOrDefault(c => c.PrimaryKey.Equals(selectedClass.PrimaryKey))?.MinScore ?? 0;
 
                         if (threshold > 0)
                         {
@@ -624,7 +624,7 @@ namespace PelvoNia.ProjectService
                     {
                         if (imageSet == ImageSet.Train)
                         {
-                            List<double> uncerData = selectedModel.EvaluateData.Where(img => imageSet == ImageSet.Train ? img.EvaluatedSet == ImageSet.Train : img.EvaluatedSet != ImageSet.Train && img.ProbMap != null && img.ProbMap.Count > 0 && img.PredictedClass != null && !string.IsNullOrEmpty(img.PredictedClass.Name) && string.Equals(img.PredictedClass.Name, selectedClass.Name))
+                            List<double> uncerData = selectedModel.EvaluateData.Where(img => (imageSet == ImageSet.Train ? img.EvaluatedSet == ImageSet.Train : img.EvaluatedSet != ImageSet.Train) && img.ProbMap != null && img.ProbMap.Count > 0 && img.PredictedClass != null && !string.IsNullOrEmpty(img.PredictedClass.Name) && string.Equals(img.PredictedClass.Name, selectedClass.Name))
                                                                           .Select(img => Math.Round(img.MaxUncertainty, 2)).ToList();
 
                             for (int i = 0; i < 101; i++)
