@@ -442,8 +442,8 @@ namespace PelvoNia.DrawingService.Shape
                         var straightPoint = new Point(pnts[0].X, pnts[0].Y);
                         var xLength = straightPoint.X - movePoint.X;
                         var yLength = straightPoint.Y - movePoint.Y;
-                        var square = xLength >= yLength ? xLength : yLength;
-                        var newPoint = new StylusPoint(straightPoint.X - square, straightPoint.Y - square);
+                        var square = Math.Max(Math.Abs(xLength), Math.Abs(yLength));
+                        var newPoint = new StylusPoint(straightPoint.X - (xLength >= 0 ? square : -square), straightPoint.Y - (yLength >= 0 ? square : -square));
                         ChangeEndPoint(newPoint);
                     }
                     break;
@@ -459,8 +459,8 @@ namespace PelvoNia.DrawingService.Shape
                         var straightPoint = new Point(pnts[0].X, pnts[0].Y);
                         var xLength = straightPoint.X - movePoint.X;
                         var yLength = straightPoint.Y - movePoint.Y;
-                        var square = xLength >= yLength ? xLength : yLength;
-                        var newPoint = new StylusPoint(straightPoint.X - square, straightPoint.Y - square);
+                        var square = Math.Max(Math.Abs(xLength), Math.Abs(yLength));
+                        var newPoint = new StylusPoint(straightPoint.X - (xLength >= 0 ? square : -square), straightPoint.Y - (yLength >= 0 ? square : -square));
                         ChangeEndPoint(newPoint);
                     }
                     break;
