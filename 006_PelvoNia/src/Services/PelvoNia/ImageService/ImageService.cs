@@ -52,7 +52,7 @@ namespace PelvoNia.ImageService {
         public bool CheckExtensions(string filepath)
         {
             var extension = Path.GetExtension(filepath);
-            return _availableExtensions.Any(element => element == extension);
+            return _availableExtensions.Any(element => element == extension.ToLower());
         }
 
         public List<string> CheckExtensionsAll(List<string> files)
