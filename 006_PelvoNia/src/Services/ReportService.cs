@@ -5,7 +5,7 @@ namespace PelvoNia.ReportService
         #region Init
         private static ReportService _instance;
 
-        public ReportService Instance
+        public static ReportService Instance
         {
             get
             {
