@@ -53,7 +53,7 @@ namespace PelvoNia.ProjectService.ProjectLoader {
         }
         private static string GetVersionFromProjectFile(string projectFullPath) {
             string _version = "2.0.0.0";
-            using (FileStream fs = new FileStream(projectFullPath, FileMode.Open))
+            using (FileStream fs = new FileStream(projectFullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (StreamReader sr = new StreamReader(fs))
             using (JsonReader reader = new JsonTextReader(sr)) {
                 while (reader.Read()) {
