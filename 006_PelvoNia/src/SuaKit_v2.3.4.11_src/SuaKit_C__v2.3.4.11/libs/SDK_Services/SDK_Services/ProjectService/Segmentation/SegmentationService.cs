@@ -147,6 +147,7 @@ namespace PelvoNia.ProjectService.Segmentation {
 
             foreach (var image in images) {
                 if (image.UserLabels != null && image.UserLabels.Count > 0) {
+                    var counted = new HashSet<Guid>();
                     foreach (var label in image.UserLabels) {
                         if (label.Class != null) {
                             if (before.Any(element => element.PrimaryKey == label.Class.PrimaryKey)) {
@@ -156,6 +157,7 @@ namespace PelvoNia.ProjectService.Segmentation {
                                         var key = after[index];
                                         var map = changed.First(element => element.PrimaryKey == key);
                                         label.Class = map;
+                                        if (counted.Add(map.PrimaryKey))
                                         switch (image.Set) {
                                             case ImageSet.Train:
                                                 map.TrainImageCount++;
@@ -173,6 +175,7 @@ namespace PelvoNia.ProjectService.Segmentation {
                                 } else {
                                     var newclass = changed.First(element => element.PrimaryKey == label.Class.PrimaryKey);
                                     label.Class = newclass;
+                                    if (counted.Add(newclass.PrimaryKey))
                                     switch (image.Set) {
                                         case ImageSet.Train:
                                             newclass.TrainImageCount++;
