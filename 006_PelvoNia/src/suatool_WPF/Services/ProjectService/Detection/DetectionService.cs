@@ -208,6 +208,7 @@ namespace PelvoNia.ProjectService.Detection
             {
                 if (image.UserLabels != null && image.UserLabels.Count > 0)
                 {
+                    HashSet<Guid> countedClasses = new HashSet<Guid>();
                     foreach (LabelModel label in image.UserLabels)
                     {
                         if (label.Class != null)
@@ -222,6 +223,7 @@ namespace PelvoNia.ProjectService.Detection
                                         Guid primaryKey = after[index];
                                         var value = changed.First(element => element.PrimaryKey == primaryKey);
                                         label.Class = value;
+                                        if (countedClasses.Add(value.PrimaryKey))
                                         switch (image.Set)
                                         {
                                             case ImageSet.Train:
@@ -244,6 +246,7 @@ namespace PelvoNia.ProjectService.Detection
                                 {
                                     var value = changed.First(element => element.PrimaryKey == label.Class.PrimaryKey);
                                     label.Class = value;
+                                    if (countedClasses.Add(value.PrimaryKey))
                                     switch (image.Set)
                                     {
                                         case ImageSet.Train:
