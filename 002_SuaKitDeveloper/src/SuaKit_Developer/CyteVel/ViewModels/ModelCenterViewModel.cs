@@ -106,7 +106,7 @@ namespace CyteVel.ViewModels
                             Logger.Error($"Max error count('{MaxErrorCount}') has been exceeded and the '{ProjectName}' job(ID = '{jobId}') aborted '{retCode}'!");
                         }
 
-                        return;
+                        continue;
                     }
 
                     switch (ResultOfParse)
