@@ -166,7 +166,7 @@ namespace CyteVel.ViewModels
                                     Logger.Error($"Max error count('{maxErrorCount}') has been exceeded and the '{projectName}' job(ID = '{jobId}') aborted '{abortStatus}'!", null);
                                 }
 
-                                return;
+                                continue;
                             }
                             
                             switch (statusType)
