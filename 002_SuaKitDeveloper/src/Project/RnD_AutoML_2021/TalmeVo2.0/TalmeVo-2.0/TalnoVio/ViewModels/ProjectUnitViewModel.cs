@@ -505,7 +505,8 @@ namespace CyteVel.ViewModels
                     return;
                 }
 
-                if (System.IO.File.Exists(destPath))
+                bool destExisted = System.IO.File.Exists(destPath);
+                if (destExisted)
                 {
                     Logger.Info($"Exist model: {destPath}");
                     KeyInitialize();
@@ -515,22 +516,6 @@ namespace CyteVel.ViewModels
                     if (removeable == false)
                     {
                         return;
-                    }
-
-                    int removedIndex = 0;
-                    for (int i = 0; i < ModelList.Count; ++i)
-                    {
-                        if (ModelList[i].ModelName == System.IO.Path.GetFileName(destPath))
-                        {
-                            ModelList.RemoveAt(i);
-                            removedIndex = i;
-                            break;
-                        }
-                    }
-
-                    for (int i = removedIndex; i < ModelList.Count; ++i)
-                    {
-                        ModelList[i].Num = i + 1;
                     }
                 }
 
@@ -561,7 +546,10 @@ namespace CyteVel.ViewModels
                         {
                             try
                             {
-                                System.IO.File.Delete(destPath);
+                                if (!destExisted)
+                                {
+                                    System.IO.File.Delete(destPath);
+                                }
                             }
                             catch(Exception ex)
                             {
@@ -579,6 +567,25 @@ namespace CyteVel.ViewModels
                         else
                             App.Current.Dispatcher.Invoke(() =>
                             {
+                                if (destExisted)
+                                {
+                                    int removedIndex = 0;
+                                    for (int i = 0; i < ModelList.Count; ++i)
+                                    {
+                                        if (ModelList[i].ModelName == System.IO.Path.GetFileName(destPath))
+                                        {
+                                            ModelList.RemoveAt(i);
+                                            removedIndex = i;
+                                            break;
+                                        }
+                                    }
+
+                                    for (int i = removedIndex; i < ModelList.Count; ++i)
+                                    {
+                                        ModelList[i].Num = i + 1;
+                                    }
+                                }
+
                                 savedModel.Num = ModelList.Count + 1;
                                 savedModel.IsEvaluated = null;
                                 ModelList.Add(savedModel);
