@@ -194,6 +194,7 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             }
 
             RevertTotalCount = RevertCount;
+            _appliedIndexList.Clear();
             ApplyCount = 0;
             ApplyTotalCount = 0;
             _dataService.UpdateDataInfo(DataInfo, ImageList);
@@ -213,7 +214,6 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
             ApplyCount = 0;
             ApplyTotalCount = 0;
             ApplyFailCount = 0;
-            _appliedIndexList.Clear();
 
             if (string.IsNullOrEmpty(FileName))
             {
@@ -235,7 +235,9 @@ namespace CyteVel.Views.OldViews.FeatureVisualizer
                     continue;
                 }
 
-                _appliedIndexList.Add(ImageList.IndexOf(imageModel));
+                int imgIndex = ImageList.IndexOf(imageModel);
+                if (!_appliedIndexList.Contains(imgIndex))
+                    _appliedIndexList.Add(imgIndex);
                 imageModel.SelectedClass = selectedClass;
                 ApplyCount++;
             }
