@@ -208,6 +208,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             this._backupSetList = ImageList
                                     .Select(i => i.Set)
                                     .ToList();
+            this._appliedIndexList.Clear();
             this._dataService = service;
 
             IsTrain = true;
@@ -243,7 +244,6 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
         {
             if (string.IsNullOrEmpty(FileName)) return;
 
-            this._appliedIndexList.Clear();
             this.ApplyCount = 0;
             this.ApplyTotalCount = 0;
             this.ApplyFailCount = 0;
@@ -260,7 +260,9 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
                 }
                 if (!flag) continue;
 
-                _appliedIndexList.Add(ImageList.IndexOf(image));
+                int imgIndex = ImageList.IndexOf(image);
+                if (!_appliedIndexList.Contains(imgIndex))
+                    _appliedIndexList.Add(imgIndex);
 
                 if (IsTrain) image.Set = ImageSet.Train;
                 else if (IsTest) image.Set = ImageSet.Test;
@@ -291,6 +293,7 @@ namespace CyteVel.Dialogs.ViewModels.MoreMenu
             }
 
             this.RevertTotalCount = this.RevertCount;
+            this._appliedIndexList.Clear();
             this.ApplyCount = 0;
             this.ApplyTotalCount = 0;
 
