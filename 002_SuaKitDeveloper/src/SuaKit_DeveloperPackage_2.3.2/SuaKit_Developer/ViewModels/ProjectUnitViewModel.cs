@@ -500,7 +500,15 @@ namespace CyteVel.ViewModels
         private async void DropImage(DragEventArgs e)
         {
             if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    RunStatus.Hide();
+                    DialogVisible.IsProcessVisible = false;
+                    IsDialogVisible = false;
+                });
                 return;
+            }
             var files = new List<string>();
             #region 파일 정렬
             try
@@ -510,6 +518,12 @@ namespace CyteVel.ViewModels
             catch (Exception ex)
             {             
                 Logger.Error("DropImage Exception File Check __ Message is " + ex.Message);
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    RunStatus.Hide();
+                    DialogVisible.IsProcessVisible = false;
+                    IsDialogVisible = false;
+                });
                 return;
             }
 
