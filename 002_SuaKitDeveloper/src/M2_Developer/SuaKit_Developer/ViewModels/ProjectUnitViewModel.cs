@@ -226,6 +226,7 @@ namespace CyteVel.ViewModels
                                                 {
                                                     files.Add(file);
                                                 }
+                                                mat.Dispose();
                                             }
                                             else
                                             {
