@@ -23,7 +23,7 @@ namespace DalmeDor.Utility
             File.WriteAllText(fileName, sb.ToString(), Encoding.UTF8);
         }
 
-        private static string CsvField(object v)
+        public static string CsvField(object v)
         {
             string s = v.ToString();
             if (s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return s;

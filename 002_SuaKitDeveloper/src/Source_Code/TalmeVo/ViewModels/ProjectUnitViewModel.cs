@@ -528,7 +528,7 @@ namespace CyteVel.ViewModels
 
                 foreach (DataColumn column in dt.Columns)
                 {
-                    sb.Append(column.ColumnName + ",");
+                    sb.Append(ExcelUtil.CsvField(column.ColumnName) + ",");
                 }
                 sb.Remove(sb.Length - 1, 1);
                 sb.AppendLine();
@@ -538,7 +538,7 @@ namespace CyteVel.ViewModels
                 {
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
-                        sb.Append(row[j].ToString() + ",");
+                        sb.Append(ExcelUtil.CsvField(row[j]) + ",");
                     }
 
                     sb.AppendLine();
