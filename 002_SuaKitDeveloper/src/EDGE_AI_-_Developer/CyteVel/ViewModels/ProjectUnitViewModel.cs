@@ -327,7 +327,15 @@ namespace CyteVel.ViewModels
             if (TaskManagerException())
                 return;
 
-            _projectMananger.Copy(copyPath, copyName, ProjectInfo, ImageList, ClassInfo, TagInfo, copyMemo);
+            ErrorBox error = _projectMananger.Copy(copyPath, copyName, ProjectInfo, ImageList, ClassInfo, TagInfo, copyMemo);
+            if (error.Error != ErrorBox.Result.OK)
+            {
+                System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    KeyInitialize();
+                    DialogHelper.Instance.ShowWarning(error.DialogCode);
+                }));
+            }
         }
         public void Save(string anotherPath = null, string newName = null, string newMemo = null)
         {
@@ -359,7 +367,7 @@ namespace CyteVel.ViewModels
                 else
                 {
                     //다른 이름으로 저장을 사용한다면 다른 이름으로 저장
-                    ErrorBox error = _projectMananger.SaveAs(anotherPath, newName, newMemo, ProjectInfo, ImageList, ClassInfo, TagInfo, VisualLabelerTrainList, FeatureVisualizerTrainList, WizardAugDataModel, WizardParamDataModel);
+                    ErrorBox error = _projectMananger.SaveAs(anotherPath, newName, newMemo, ProjectInfo, ImageList, ClassInfo, TagInfo, VisualLabelerTrainList, FeatureVisualizerTrainList, WizardAugDataModel, WizardParamDataModel, ModelList);
                     if (error.Error != ErrorBox.Result.OK)
                     {
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
