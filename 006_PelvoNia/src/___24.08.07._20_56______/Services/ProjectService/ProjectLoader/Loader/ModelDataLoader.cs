@@ -78,7 +78,7 @@ namespace PelvoNia.ProjectService.ProjectLoader.Loader
                 var datFiles = Directory.GetFiles(dataFolder, "*.dat", SearchOption.TopDirectoryOnly);
                 foreach (var datFile in datFiles)
                 {
-                    using (var stream = new FileStream(datFile, FileMode.Open))
+                    using (var stream = new FileStream(datFile, FileMode.Open, FileAccess.Read))
                     using (var reader = new StreamReader(stream))
                     {
                         var data = reader.ReadToEnd();
