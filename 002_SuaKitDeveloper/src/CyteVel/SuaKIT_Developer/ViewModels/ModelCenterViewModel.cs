@@ -27,14 +27,14 @@ namespace CyteVel.ViewModels
             ConfusionMatrixModel confusionMatrixModel = new ConfusionMatrixModel();
             ConfusionMatrixModel dataGridConfusionMatrixModel = new ConfusionMatrixModel();
             int ClassCount = TaskItem.ClassList.Count;
-            foreach(ClassModel asdf in TaskItem.ClassList)
+            foreach(ClassModel classModel in TaskItem.ClassList)
             {
-                confusionMatrixModel.ConfusionMatrixRowHeaders.Add(asdf.Name);
-                confusionMatrixModel.ConfusionMatrixColumnHeaders.Add(asdf.Name);
-                confusionMatrixModel.PrecisionRecalls.Add(new PrecisionRecallModel(asdf.Name));
-                dataGridConfusionMatrixModel.ConfusionMatrixRowHeaders.Add(asdf.Name);
-                dataGridConfusionMatrixModel.ConfusionMatrixColumnHeaders.Add(asdf.Name);
-                dataGridConfusionMatrixModel.PrecisionRecalls.Add(new PrecisionRecallModel(asdf.Name));
+                confusionMatrixModel.ConfusionMatrixRowHeaders.Add(classModel.Name);
+                confusionMatrixModel.ConfusionMatrixColumnHeaders.Add(classModel.Name);
+                confusionMatrixModel.PrecisionRecalls.Add(new PrecisionRecallModel(classModel.Name));
+                dataGridConfusionMatrixModel.ConfusionMatrixRowHeaders.Add(classModel.Name);
+                dataGridConfusionMatrixModel.ConfusionMatrixColumnHeaders.Add(classModel.Name);
+                dataGridConfusionMatrixModel.PrecisionRecalls.Add(new PrecisionRecallModel(classModel.Name));
             }
             confusionMatrixModel.PrecisionRecalls.Add(new PrecisionRecallModel("Sum&Average"));
             confusionMatrixModel.ConfusionMatrixColumnHeaders.Add("Unknown");

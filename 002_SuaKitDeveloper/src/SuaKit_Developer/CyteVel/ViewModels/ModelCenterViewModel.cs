@@ -56,7 +56,7 @@ namespace CyteVel.ViewModels
 
             TaskItem.Header.StartTime = DateTime.Now;
 
-            int kkk = 0;
+            int modelSaveCount = 0;
 
             while (true)
             {
@@ -128,17 +128,17 @@ namespace CyteVel.ViewModels
                             break;
                         case TrainStateTypes.CHECKPOINT:
                             Console.WriteLine(GetConsoleOrLogFormatMessage("Train", "CHECKPOINT"));
-                            string ssssssss = obj.Value<string>("currentEpoch");
-                            Console.WriteLine("프로그래스 : " + ssssssss);
+                            string currentEpoch = obj.Value<string>("currentEpoch");
+                            Console.WriteLine("프로그래스 : " + currentEpoch);
                             double value;
-                            if (Double.TryParse(ssssssss, out value))
+                            if (Double.TryParse(currentEpoch, out value))
                             {
                                 _currentProgress = (long)value;
                                 _isLabelNoiseRealProgress = _currentProgress;
                             }
                             break;
                         case TrainStateTypes.MODELSAVE:
-                            Logger.Info($"TRAIN MESSAGE: MODELSAVE Count : {kkk}");
+                            Logger.Info($"TRAIN MESSAGE: MODELSAVE Count : {modelSaveCount}");
                             break;
                         case TrainStateTypes.ERROR:
                             Logger.Info("TRAIN MESSAGE: ERROR");
