@@ -2437,9 +2437,9 @@ namespace CyteVel
                 {
                     try
                     {
-                        await Task.Factory.StartNew(() =>
+                        await Task.Run(() =>
                         {
-							Project.LoadProjectData(filePath);
+							return Project.LoadProjectData(filePath);
                         });
                     }
                     catch (Exception ex)
@@ -2525,9 +2525,9 @@ namespace CyteVel
 
             if (Project.ProjectList.Count < 5)
             {
-                await Task.Factory.StartNew(() =>
+                await Task.Run(() =>
                 {
-					Project.LoadProjectData(filePath);
+					return Project.LoadProjectData(filePath);
 
 				});
 				Project.ProjectProcess = false;

@@ -151,8 +151,8 @@ namespace SystemInfoManagerW
                     cmd.StandardInput.WriteLine(gpu_cmd);
                     cmd.StandardInput.Flush();
                     cmd.StandardInput.Close();
-                    cmd.WaitForExit();
                     string cmd_result = cmd.StandardOutput.ReadToEnd();
+                    cmd.WaitForExit();
                     result += cmd_result;
                 }
                 catch (Exception e) { }

@@ -309,6 +309,7 @@ namespace CyteVel.ViewModels
                                         tempData.ImageWidth = mat.Width;
                                         tempData.ImageHeight = mat.Height;
                                     }));
+                                    LongPathUri.CopyTo(targetData[0].OriginPath, tempData.ImageFiles[0].FilePath, true, (string targetPath) => { }, (errorBox) => { overWriteFailCount++; });
                                     datas.Remove(targetData);
                                 }
                                 else
@@ -327,6 +328,14 @@ namespace CyteVel.ViewModels
                                     RunStatus.CopiedCount++;
                                     RunStatus.FlickingCheck();
                                 }));
+                                foreach (var file in tempData.ImageFiles)
+                                {
+                                    var unitFile = targetData.FirstOrDefault(element => Path.GetFileNameWithoutExtension(element.FileName) == Path.GetFileNameWithoutExtension(file.FileName));
+                                    if (unitFile != null)
+                                    {
+                                        LongPathUri.CopyTo(unitFile.OriginPath, file.FilePath, true, (string targetPath) => { }, (errorBox) => { overWriteFailCount++; });
+                                    }
+                                }
                                 datas.Remove(targetData);
                             }
                         }

@@ -289,7 +289,7 @@ namespace CyteVel.ViewModels
         		case Order.Open:
         		case Order.Tutorial: {
         			await Task.Run(() => {
-        				LoadProjectData(msg.Content?.ToString());
+        				return LoadProjectData(msg.Content?.ToString());
         			});
         
         			Home.SetRecentProjectList();
@@ -446,7 +446,7 @@ namespace CyteVel.ViewModels
         
         		case Order.OpenFromTaskManager: {
         			await Task.Run(() => {
-        				LoadProjectData(msg.Content?.ToString());
+        				return LoadProjectData(msg.Content?.ToString());
         			});
         
         			Home.SetRecentProjectList();

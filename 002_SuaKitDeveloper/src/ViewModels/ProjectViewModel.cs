@@ -377,7 +377,7 @@ namespace CyteVel.ViewModels
 			}
 			await Task.Run(() =>
 			{
-				LoadProjectData(fi.FullName);
+				return LoadProjectData(fi.FullName);
 			});
 
 			Home.SetRecentProjectList();
@@ -528,7 +528,7 @@ namespace CyteVel.ViewModels
 				case "Open":
 					await Task.Run(() =>
 					{
-						LoadProjectData();
+						return LoadProjectData();
 					});
 					Home.SetRecentProjectList();
 					ProjectProcess = false;
@@ -620,7 +620,7 @@ namespace CyteVel.ViewModels
 						ProcessMessage = copyName + " Open....";
 						await Task.Run(() =>
 						{
-							LoadProjectData(Path.Combine(copyPath, copyName, copyName + ".sua"));
+							return LoadProjectData(Path.Combine(copyPath, copyName, copyName + ".sua"));
 						});
 					}
 					ProjectProcess = false;
@@ -778,12 +778,12 @@ namespace CyteVel.ViewModels
 			return retVal;
 		}
 
-		public async void LoadProjectData(string projectPath = null)
+		public async Task LoadProjectData(string projectPath = null)
 		{
 			// dialogs and the project tabs belong to the UI thread; callers start this from Task.Run
 			if (!Application.Current.Dispatcher.CheckAccess())
 			{
-				Application.Current.Dispatcher.Invoke(() => LoadProjectData(projectPath));
+				await Application.Current.Dispatcher.Invoke(() => LoadProjectData(projectPath));
 				return;
 			}
 			ProjectContentModel data = null;

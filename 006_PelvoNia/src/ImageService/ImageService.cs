@@ -89,6 +89,8 @@ namespace PelvoNia.ImageService {
             copyData.ImageHeight = h;
             copyData.ImageChannel = c;
             copyData.ImageBit = bit;
+            copyData.ROI = new AreaModel();
+            copyData.CROP = new AreaModel();
             copyData.ROI.PosX = 0;
             copyData.ROI.PosY = 0;
             copyData.ROI.Width = w;

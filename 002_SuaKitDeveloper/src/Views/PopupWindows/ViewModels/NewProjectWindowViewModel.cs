@@ -310,8 +310,6 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     return;
                 }                
 
-                DialogResult = true;
-
                 ProjectData.CreateDate = DateTime.Now;
                 ProjectData.PrimaryKey = Guid.NewGuid();
                 ProjectData.Version = VersionUtil.GetVersion(Assembly.GetExecutingAssembly());
@@ -355,6 +353,7 @@ namespace CyteVel.Views.PopupWindows.ViewModels
                     ProjectData.ImageCountByGroup = 2;
                 }
 
+                DialogResult = true;
                 Close();
             }            
         }
